@@ -1,0 +1,9 @@
+/*
+ * Declares the MonitorConfiguration type, which holds no data or behavior.
+ */
+namespace ElsaFen.LANDENEX.DataComponents
+{
+        public class MonitorConfiguration
+    {
+    }
+}

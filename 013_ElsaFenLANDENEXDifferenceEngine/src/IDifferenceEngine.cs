@@ -1,0 +1,9 @@
+using System.Data;
+
+namespace ElsaFen.LANDENEX.DifferenceEngine
+{
+    public interface IDifferenceEngine
+    {
+        DataSet GetDifference();
+    }
+}

@@ -1,0 +1,7 @@
+namespace ElsaFen.LANDENEX.Domain.Wrappers
+{
+    public interface IDirectoryWrapper
+    {
+        void CreateDirectory(string path);
+    }
+}

@@ -1,0 +1,7 @@
+namespace ElsaFen.LANDENEX.Domain.Wrappers
+{
+    public interface IPathWrapper
+    {
+        string GetDirectoryName(string path);
+    }
+}

@@ -1,0 +1,11 @@
+namespace ElsaFen.LANDENEX.Encrypter.Certificate
+{
+    using System;
+
+    public class NoCertificateInCollectionException : Exception
+    {
+        public NoCertificateInCollectionException()
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace ElsaFen.LANDENEX.Export.Exporters.Exceptions
+{
+	public class NullPasswordException : Exception
+	{
+	}
+}

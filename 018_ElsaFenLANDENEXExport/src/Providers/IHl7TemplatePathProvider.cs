@@ -1,0 +1,7 @@
+namespace ElsaFen.LANDENEX.Export.Providers
+{
+	public interface IHl7TemplatePathProvider
+	{
+		string GetFullPath();
+	}
+}

@@ -1,0 +1,25 @@
+using System;
+using ElsaFen.LANDENEX.GDTProtocol.Models;
+
+namespace ElsaFen.LANDENEX.GDTProtocol.GDT6302
+{
+    public class Patient
+    {
+        public string Id { get; set; }
+        public string AdditionalName { get; set; }
+        public string Name { get; set; }
+        public string FirstName { get; set; }
+        public DateTime BirthDate { get; set; }
+        public string Title { get; set; }
+        public string InsuranceNumber { get; set; }
+        public string Residence { get; set; }
+        public string Street { get; set; }
+        public InsuranceStatus? InsuranceStatus { get; set; }
+        public Gender? Gender { get; set; }
+        public float? HeightInCm { get; set; }
+        public float? WeightInKg { get; set; }
+        public string FirstLanguage { get; set; }
+        public string MethodSpecificField { get; set; }
+        public string TestId { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using ElsaFen.LANDENEX.GDTProtocol.Models;
+
+namespace ElsaFen.LANDENEX.GDTProtocol.GDT6311
+{
+    public class Header
+    {
+        public GDTFile GDTFile { get; set; }
+        public int FileSize { get; set; }
+        public string GDTReceiverId { get; set; }
+        public string GDTSenderId { get; set; }
+        public string GDTVersion { get; set; }
+        public UsedType? UsedType { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ElsaFen.LANDENEX.GDTProtocol.Mappers
+{
+	public interface IMapper<T>
+	{
+		void Map(T file, string content);
+	}
+}

@@ -1,0 +1,7 @@
+namespace ElsaFen.LANDENEX.GDTProtocol.Models
+{
+    public enum CategoryCode
+    {
+        StartCode = 6330
+    }
+}

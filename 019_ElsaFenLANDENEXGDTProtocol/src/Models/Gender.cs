@@ -1,0 +1,8 @@
+namespace ElsaFen.LANDENEX.GDTProtocol.Models
+{
+    public enum Gender
+    {
+		Male = 1,
+		Female = 2
+	}
+}

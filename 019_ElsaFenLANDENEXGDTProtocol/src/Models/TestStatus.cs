@@ -1,0 +1,8 @@
+namespace ElsaFen.LANDENEX.GDTProtocol.Models
+{
+	public enum TestStatus
+	{
+		AlreadyReported = 0,
+		CorrectedValueOrMissing = 1
+	}
+}

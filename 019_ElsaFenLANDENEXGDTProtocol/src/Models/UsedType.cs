@@ -1,0 +1,10 @@
+namespace ElsaFen.LANDENEX.GDTProtocol.Models
+{
+    public enum UsedType
+    {
+		Bit7 = 1,
+        IBM = 2,
+        CP1252 = 3,
+        Unknown = 999
+    }
+}

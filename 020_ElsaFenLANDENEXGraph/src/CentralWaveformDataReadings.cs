@@ -1,0 +1,9 @@
+using System.Collections.ObjectModel;
+using ElsaFen.LANDENEX.DataComponents;
+
+namespace ElsaFen.LANDENEX.Graph
+{
+    public class CentralWaveformDataReadings : ObservableCollection<CentralWaveformBPData>
+    {
+    }
+}

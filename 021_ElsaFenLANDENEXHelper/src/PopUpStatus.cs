@@ -1,0 +1,18 @@
+namespace ElsaFen.LANDENEX.Helper
+{
+    /// <summary>
+    /// PopUp Status enum
+    /// </summary>
+    public enum PopUpStatus
+    {
+        /// <summary>
+        /// Ok.
+        /// </summary>
+        Ok,
+
+        /// <summary>
+        /// Cancel.
+        /// </summary>
+        Cancel
+    }
+}

@@ -1,0 +1,9 @@
+namespace ElsaFen.LANDENEX.Helper
+{
+   public enum Role
+   {
+        USER,
+        ADMIN
+
+   }
+}

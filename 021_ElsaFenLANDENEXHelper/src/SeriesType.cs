@@ -1,0 +1,33 @@
+namespace ElsaFen.LANDENEX.Helper
+{
+    /// <summary>
+    /// SeriesType enum.
+    /// </summary>
+    public enum SeriesType
+    {
+        /// <summary>
+        /// Area.
+        /// </summary>
+        Area,
+
+        /// <summary>
+        /// HR.
+        /// </summary>
+        HR,
+
+        /// <summary>
+        /// Threshold.
+        /// </summary>
+        Threshold,
+
+        /// <summary>
+        /// BloodPressure.
+        /// </summary>
+        BloodPressure,
+
+        /// <summary>
+        /// CandleSticks.
+        /// </summary>
+        CandleSticks
+    }
+}

@@ -1,0 +1,18 @@
+namespace ElsaFen.LANDENEX.Helper
+{
+    /// <summary>
+    /// StatisticesType enum.
+    /// </summary>
+    public enum StatisticesType
+    {
+        /// <summary>
+        /// Maximum value.
+        /// </summary>
+        Maximum,
+
+        /// <summary>
+        /// Mean value.
+        /// </summary>
+        Mean
+    }
+}

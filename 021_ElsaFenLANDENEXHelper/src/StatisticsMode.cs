@@ -1,0 +1,23 @@
+namespace ElsaFen.LANDENEX.Helper
+{
+    /// <summary>
+    /// StatisticsMode enum
+    /// </summary>
+    public enum StatisticsMode
+    {
+        /// <summary>
+        /// Overview.
+        /// </summary>
+        Overview,
+
+        /// <summary>
+        /// AdditionalTimePeriods.
+        /// </summary>
+        AdditionalTimePeriods,
+
+        /// <summary>
+        /// BPLoadCharts.
+        /// </summary>
+        BPLoadCharts
+    }
+}

@@ -1,0 +1,14 @@
+/*
+ * Holds the user's yes or no answer when a patient match is found.
+ */
+namespace ElsaFen.LANDENEX.MessageBoxDialog.ViewModel
+{
+    public enum PatientMatchFoundResolution
+    {
+        /// <summary>
+        /// This is the first member and so equals 0, which makes an unset value read as Yes.
+        /// </summary>
+        Yes,
+        No
+    }
+}

@@ -1,0 +1,18 @@
+/*
+ * Lists the result codes a message box dialog can return.
+ */
+namespace ElsaFen.LANDENEX.MessageBoxDialog
+{
+    public enum WpfMessageBoxResult
+    {
+        None,
+        Ok,
+        Cancel,
+        /// <summary>
+        /// None, Ok and Cancel take 0 to 2 implicitly, so values 3 to 5 are unassigned.
+        /// </summary>
+        Yes = 6,
+        No = 7,
+        Close = 8,
+    }
+}

@@ -1,0 +1,18 @@
+using AutoMapper;
+using ElsaFen.LANDENEX.DataComponents;
+
+namespace ElsaFen.LANDENEX.PatientInformation.Maps
+{
+    class PatientProfile : Profile
+    {
+        public PatientProfile()
+        {
+            CreateMap<LANDENEXPatientProgram, LANDENEXPatient>()
+                .ForMember(patient => patient.AddressLine1, map => map.MapFrom(program => program.Address1))
+                .ForMember(patient => patient.AddressLine2, map => map.MapFrom(program => program.Address2))
+                .ForMember(patient => patient.AddressLine3, map => map.MapFrom(program => program.Address3))
+                .ForMember(patient => patient.InsurancStatus, map => map.MapFrom(program => program.InsuranceStatus))
+                .ForMember(patient => patient.InsuranceId, map => map.MapFrom(program => program.InsuranceID));
+        }
+    }
+}

@@ -1,0 +1,18 @@
+#region
+
+using System.Windows.Controls;
+using ElsaFen.LANDENEX.Localization;
+using ElsaFen.LANDENEX.WindowLauncher;
+
+#endregion
+
+namespace ElsaFen.LANDENEX.PatientInformation.View
+{
+    public partial class StudyDetail : PopupableUserControl
+    {
+        public StudyDetail()
+        {
+            InitializeComponent();
+        }
+    }
+}

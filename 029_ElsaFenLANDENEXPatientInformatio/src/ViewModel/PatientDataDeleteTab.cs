@@ -1,0 +1,8 @@
+namespace ElsaFen.LANDENEX.PatientInformation.ViewModel
+{
+    public enum PatientDataDeleteTab
+    {
+        Studies,
+        Orders
+    }
+}

@@ -1,0 +1,10 @@
+namespace ElsaFen.LANDENEX.ViewHelper
+{
+    public class SpecialTime : StandardProgramTime
+    {
+        public SpecialTime()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Collections.ObjectModel;
+
+namespace ElsaFen.LANDENEX.ViewModelHelper.Configuration
+{
+    public class DisplayTableContainer : NotifyPropertyChangedBase
+    {
+        private ObservableCollection<ColorContainer> m_Colors;
+        
+        public DisplayTableContainer()
+        {            
+        }
+
+        public ObservableCollection<ColorContainer> ColorList
+        {
+            get
+            {
+                return m_Colors;
+            }
+            set
+            {
+                SetProperty(ref m_Colors, value, () => ColorList);
+            }
+        }
+    }
+}
