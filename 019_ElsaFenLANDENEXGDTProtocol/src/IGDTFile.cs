@@ -1,0 +1,6 @@
+namespace ElsaFen.LANDENEX.GDTProtocol
+{
+	public interface IGDTFile
+	{
+	}
+}
