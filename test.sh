@@ -11,7 +11,7 @@ set +e
 mono "$runner" tests/bin/Debug/net48/ElsaFen.LANDENEX.Tests.dll -noappdomain -xml tests/out/results.xml "$@" | tee tests/out/console.txt
 rc=${PIPESTATUS[0]}
 set -e
-summary=$(grep -E '^\s*=== TEST EXECUTION SUMMARY ===' -A 20 tests/out/console.txt | grep -E 'Total: [0-9]+' | tail -1)
+summary=$(grep -a -A 20 "=== TEST EXECUTION SUMMARY ===" tests/out/console.txt | grep -a -E 'Total: [0-9]+' | tail -1)
 total=$(echo "$summary" | sed -E 's/.*Total: ([0-9]+).*/\1/')
 failed=$(echo "$summary" | sed -E 's/.*Failed: ([0-9]+).*/\1/')
 errors=$(echo "$summary" | sed -E 's/.*Errors: ([0-9]+).*/\1/')

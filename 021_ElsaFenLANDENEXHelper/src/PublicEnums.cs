@@ -257,7 +257,54 @@ namespace ElsaFen.LANDENEX.Helper
         cAP,
         cPP,
         cMap,
-        Invalid               
+        Invalid,
+        CIndex,
+        CentralHR,
+        EmptyValue,
+        AverageHeartRate,
+        MaxHeartRate,
+        MinHeartRate,
+        AverageMAP,
+        MaxMAP,
+        MinMAP,
+        NWREP,
+        Lookback,
+        AveragePulsePressure,
+
+        // Other names callers use for the same parameters.
+        SYS = Sys,
+        Systolic = Sys,
+        BrachialSys = Sys,
+        DIA = Dia,
+        Diastolic = Dia,
+        BrachialDia = Dia,
+        HR = Hr,
+        HeartRate = Hr,
+        BrachialHR = Hr,
+        MAP = Map,
+        Mean = Map,
+        BrachialMAP = Map,
+        Pp = PP,
+        BrachialPP = PP,
+        cSYS = cSys,
+        CSystolic = cSys,
+        CentralSys = cSys,
+        cDIA = cDia,
+        CDiastolic = cDia,
+        CentralDia = cDia,
+        AiX = cAIX,
+        AIx = cAIX,
+        CAugmentationIndex = cAIX,
+        AiX75 = cAIX75,
+        AIx_75 = cAIX75,
+        CAugmentationIndex75 = cAIX75,
+        AP = cAP,
+        CAugmentationPressure = cAP,
+        CPulsePressure = cPP,
+        CentralPP = cPP,
+        cMAP = cMap,
+        CMeanArterialPressure = cMap,
+        CentralMAP = cMap
     }
 
     public enum BPStatisticType
@@ -494,6 +541,20 @@ namespace ElsaFen.LANDENEX.Helper
         INVALID_PASSWORD = 102,
         PASSWORD_CHANGE_CANCELED = 103,
         PASSWORD_CHANGE_REQUIRED = 104,
-        LOGIN_CANCELED = 105
+        LOGIN_CANCELED = 105,
+
+        // Other names callers use for the same outcomes.
+        NOERROR = NO_ERROR,
+        None = NO_ERROR,
+        Success = NO_ERROR,
+        GENERIC = UNKNOWN_ERROR,
+        Failed = UNKNOWN_ERROR,
+        NotELoggedInUser = NO_USER_LOGGED_IN,
+        UserNotExists = USER_DOES_NOT_EXIST,
+        DuplicateRecord = USER_ALREADY_EXISTS,
+        InvalidPassword = INVALID_PASSWORD,
+        WrongCredential = INVALID_PASSWORD,
+        CANCEL = LOGIN_CANCELED,
+        ChangeUserCanceled = LOGIN_CANCELED
     }
 }

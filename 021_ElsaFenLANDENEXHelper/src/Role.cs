@@ -2,8 +2,8 @@ namespace ElsaFen.LANDENEX.Helper
 {
    public enum Role
    {
-        USER,
-        ADMIN
+        User,
+        Administrative
 
    }
 }

@@ -58,6 +58,91 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// Quality control extended
         /// </summary>
-        QualityControlExtended
+        QualityControlExtended,
+
+        /// <summary>
+        /// No statistics shown
+        /// </summary>
+        Off,
+
+        /// <summary>
+        /// Period from a chosen start
+        /// </summary>
+        Start,
+
+        /// <summary>
+        /// Day
+        /// </summary>
+        Day,
+
+        /// <summary>
+        /// Night
+        /// </summary>
+        Night,
+
+        /// <summary>
+        /// Readings by their programmed interval
+        /// </summary>
+        ByInterval,
+
+        /// <summary>
+        /// Hourly
+        /// </summary>
+        Hourly,
+
+        /// <summary>
+        /// One hour
+        /// </summary>
+        Hour_1,
+
+        /// <summary>
+        /// Two hours
+        /// </summary>
+        Hour_2,
+
+        /// <summary>
+        /// Eight hours
+        /// </summary>
+        Hour_8,
+
+        /// <summary>
+        /// Scheduled readings per hour
+        /// </summary>
+        HourlyScheduledReadings,
+
+        /// <summary>
+        /// Valid readings including flagged ones
+        /// </summary>
+        FlaggedValid,
+
+        /// <summary>
+        /// First hour
+        /// </summary>
+        FirstHour,
+
+        /// <summary>
+        /// Asleep dip
+        /// </summary>
+        AsleepDip,
+
+        /// <summary>
+        /// Calculations that depend on the brachial readings
+        /// </summary>
+        BrachialDependentCalculations,
+
+        // Other names callers use for the periods above.
+        OverAll = Overall,
+        Whole = Overall,
+        Total = Overall,
+        FullDay = Overall,
+        TwentyFourHour = Overall,
+        Awake = AwakePeriod,
+        AwakeTime = AwakePeriod,
+        Asleep = AsleepPeriod,
+        BPAverages = TimeSlice,
+        AdditionalTime = AdditionalTimePeriod,
+        CustomPeriod = AdditionalTimePeriod,
+        BPData = TimeSliceSettings,
+        WhiteCoatPeriod = WhiteCoat
     }
 }

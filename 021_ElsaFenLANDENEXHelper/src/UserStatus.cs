@@ -33,6 +33,21 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// ResetPassword.
         /// </summary>
-        ResetPassword
+        ResetPassword,
+
+        /// <summary>
+        /// Active (normal) user.
+        /// </summary>
+        Active,
+
+        // Other names callers use for the same states (the state is stored by name, and any of
+        // these names parses back to the same value).
+        Normal = Active,
+        PasswordChanged = Active,
+        Locked_out = Lock,
+        Change_Password = ResetPassword,
+        PasswordReset = ResetPassword,
+        UserForcedToChangePasswordAtNextLogon = ResetPassword,
+        CredentialsExpired = PasswordExpired
     }
 }
