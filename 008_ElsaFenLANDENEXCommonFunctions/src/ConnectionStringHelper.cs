@@ -34,7 +34,12 @@ namespace ElsaFen.LANDENEX.CommonFunctions
         {
             var sqlConnectionStringBuilder = GetConnectionStringBuilder();
             sqlConnectionStringBuilder.InitialCatalog = database;
-            sqlConnectionStringBuilder.ColumnEncryptionSetting = GetColumnEncryptionSetting();
+            var columnEncryptionSetting = GetColumnEncryptionSetting();
+            // Disabled is the builder's default; it is only set when enabled, since hosts without Always Encrypted (Mono) reject the keyword.
+            if (columnEncryptionSetting != SqlConnectionColumnEncryptionSetting.Disabled)
+            {
+                sqlConnectionStringBuilder.ColumnEncryptionSetting = columnEncryptionSetting;
+            }
             return sqlConnectionStringBuilder.ConnectionString;
         }
 

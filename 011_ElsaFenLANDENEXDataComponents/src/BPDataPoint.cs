@@ -5,11 +5,14 @@ namespace ElsaFen.LANDENEX.DataComponents
 {
     /// <summary>
     /// One point of a BP graph series: a value at a reading time with the threshold that applies to it.
-    /// X is the reading time as an OLE automation date, the form the chart series read.
+    /// X is the reading time as an OLE automation date, the form the chart series read; it follows
+    /// ReadingDate when that is set.
     /// </summary>
     [Serializable]
     public class BPDataPoint
     {
+        private DateTime readingDate;
+
         public BPDataPoint()
         {
         }
@@ -26,12 +29,24 @@ namespace ElsaFen.LANDENEX.DataComponents
 
         public int SrNo { get; set; }
 
-        public DateTime ReadingDate { get; set; }
-
-        public double X
+        /// <summary>
+        /// Reading time; setting it also sets X.
+        /// </summary>
+        public DateTime ReadingDate
         {
-            get { return this.ReadingDate.ToOADate(); }
+            get
+            {
+                return this.readingDate;
+            }
+
+            set
+            {
+                this.readingDate = value;
+                this.X = value.ToOADate();
+            }
         }
+
+        public double X { get; set; }
 
         public double Y { get; set; }
 

@@ -8,6 +8,26 @@ namespace ElsaFen.LANDENEX.DataComponents
     /// </summary>
     public class MonitorConfigurationParameters
     {
+        /// <summary>
+        /// Patient written to the monitor with the program (read back by the Model's patient info
+        /// reader when the study is retrieved).
+        /// </summary>
+        public string ExternalPatientId { get; set; }
+
+        public string PatientFirstName { get; set; }
+
+        public string PatientMiddleName { get; set; }
+
+        public string PatientLastName { get; set; }
+
+        public string BirthDate { get; set; }
+
+        public string StudyReference { get; set; }
+
+        public string Note1 { get; set; }
+
+        public string Note2 { get; set; }
+
         public string SiteNumber { get; set; }
 
         public string StudyNumber { get; set; }

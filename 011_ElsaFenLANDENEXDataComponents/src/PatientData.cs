@@ -14,6 +14,10 @@ namespace ElsaFen.LANDENEX.DataComponents
             this.Studies = new List<LANDENEXPatientProgram>();
         }
 
+        /// <summary>
+        /// The studies; marked so that encrypting a PatientData (016 StandardEncrypter, 022 ImportViewModel) encrypts them.
+        /// </summary>
+        [EncryptedList]
         public IList<LANDENEXPatientProgram> Studies { get; set; }
 
         public string CheckSum { get; set; }

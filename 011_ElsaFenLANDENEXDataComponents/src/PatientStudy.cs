@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 
 namespace ElsaFen.LANDENEX.DataComponents
 {
@@ -7,8 +8,31 @@ namespace ElsaFen.LANDENEX.DataComponents
     /// last reading dates.
     /// </summary>
     [Serializable]
-    public class PatientStudy
+    public class PatientStudy : INotifyPropertyChanged
     {
+        [NonSerialized]
+        private EventHandler settingsUpdated;
+
+        [NonSerialized]
+        private PropertyChangedEventHandler propertyChanged;
+
+        private bool isStudySelected;
+
+        public event PropertyChangedEventHandler PropertyChanged
+        {
+            add { this.propertyChanged += value; }
+            remove { this.propertyChanged -= value; }
+        }
+
+        /// <summary>
+        /// Raised when the study is selected or deselected.
+        /// </summary>
+        public event EventHandler SettingsUpdated
+        {
+            add { this.settingsUpdated += value; }
+            remove { this.settingsUpdated -= value; }
+        }
+
         public long PatientProgramId { get; set; }
 
         public int StudyNumber { get; set; }
@@ -17,6 +41,28 @@ namespace ElsaFen.LANDENEX.DataComponents
 
         public string EndDate { get; set; }
 
-        public bool IsStudySelected { get; set; }
+        public bool IsStudySelected
+        {
+            get
+            {
+                return this.isStudySelected;
+            }
+
+            set
+            {
+                this.isStudySelected = value;
+                var propertyHandler = this.propertyChanged;
+                if (propertyHandler != null)
+                {
+                    propertyHandler(this, new PropertyChangedEventArgs("IsStudySelected"));
+                }
+
+                var handler = this.settingsUpdated;
+                if (handler != null)
+                {
+                    handler(this, EventArgs.Empty);
+                }
+            }
+        }
     }
 }

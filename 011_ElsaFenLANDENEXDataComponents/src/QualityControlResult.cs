@@ -1,5 +1,4 @@
 using System;
-using System.Windows.Media.Imaging;
 using ElsaFen.LANDENEX.Helper;
 
 namespace ElsaFen.LANDENEX.DataComponents
@@ -10,6 +9,13 @@ namespace ElsaFen.LANDENEX.DataComponents
     [Serializable]
     public class QualityControlResult
     {
+        /// <summary>
+        /// The image shown for the outcome (a WPF image source set by the view model); kept as object
+        /// so the data components need no WPF drawing assembly, and not serialized.
+        /// </summary>
+        [NonSerialized]
+        private object imageSource;
+
         public QualityControlParameter QualityControlParameter { get; set; }
 
         public int QualityControlParameterValue { get; set; }
@@ -18,10 +24,7 @@ namespace ElsaFen.LANDENEX.DataComponents
 
         public bool IsCriteriaSatisfied { get; set; }
 
-        [NonSerialized]
-        private BitmapSource imageSource;
-
-        public BitmapSource ImageSource
+        public object ImageSource
         {
             get { return this.imageSource; }
             set { this.imageSource = value; }

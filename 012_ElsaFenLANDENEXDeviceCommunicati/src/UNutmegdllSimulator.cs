@@ -10,6 +10,7 @@ namespace ElsaFen.LANDENEX.DeviceCommunication
         public UNutmegdllSimulator(ushort bpcount)
         {
             m_BPCount = bpcount;
+            CreateDefaultConfiguration();
         }
 
         public UNutmegdllSimulator()
@@ -146,6 +147,8 @@ namespace ElsaFen.LANDENEX.DeviceCommunication
 
         public bool UploadConfig(TM250Params configurationParameters)
         {
+            // Version, timestamps and reading count are the device's own and stay as they were.
+            configurationParameters.downloadParams = m_Configuration.downloadParams;
             m_Configuration = configurationParameters;
             return true;
         }
@@ -216,7 +219,18 @@ namespace ElsaFen.LANDENEX.DeviceCommunication
 
         private void CreateDefaultConfiguration()
         {
+            // The configuration is shared by all instances: a later instance keeps what an earlier
+            // one was given by UploadConfig.
+            if (m_Configuration.TO250ScratchpadEx != null)
+            {
+                return;
+            }
+
             m_Configuration=new TM250Params();            
+            m_Configuration.TO250ScratchpadEx = new char[1024 - 44 - 34 - 22];
+            m_Configuration.schedule = new TM250ScheduleTableEntry[6 * 5 * 1];
+            m_Configuration.downloadParams.version = new char[7];
+            m_Configuration.downloadParams.timestamp = new TM250TimeStampEntry[5];
             m_Configuration.CRC = 0x729f;
             DateTime currentTime = DateTime.UtcNow;
             m_Configuration.clock.year = 14;

@@ -20,13 +20,38 @@ namespace ElsaFen.LANDENEX.Helper
         Case16,
         Case17,
         Case18,
-        CaseDefault
+        CaseDefault,
+
+        CaseA_NormalBothSystolicAndDiastolic,
+        CaseB_SystolicAndDiastolicHypertension,
+        HighDystolicStatment24Hrs,
+        HighDystolicStatmentAsleep,
+        HighDystolicStatmentAwake,
+        HighSystolicStatment24Hrs,
+        HighSystolicStatmentAsleep,
+        HighSystolicStatmentAwake,
+        NoSummaryStatment,
+        NormalDystolicStatment24Hrs,
+        NormalDystolicStatmentAsleep,
+        NormalDystolicStatmentAwake,
+        NormalSystolicStatment24Hrs,
+        NormalSystolicStatmentAsleep,
+        NormalSystolicStatmentAwake,
+        SpecialCaseA_NormalBothSystolicAndDiastolic,
+        SpecialCaseB_MildIsolatedSystolicHypertension,
+        SpecialCaseC_Masked_SystolicAndDiastolicHypertension,
+        SpecialCaseD_Masked_SystolicHypertension
     }
     public enum EshClass
     {
         Hypertension=0,
         NotHypertension,
-        Default
+        Default,
+
+        // Other names the ESH model uses for the same classes.
+        HighStatement = Hypertension,
+        NormalStatement = NotHypertension,
+        None = Default
     }
 
 }

@@ -16,7 +16,12 @@ namespace ElsaFen.LANDENEX.Helper
         /// .gdt file
         /// </summary>
         Gdt,
-        Hl7
+        Hl7,
+
+        // Other names callers use for the same formats (the XML export writes the HL7 file).
+        ASCII = Ascii,
+        GDT = Gdt,
+        XML = Hl7
     }
 
     public enum UserManagementOptions

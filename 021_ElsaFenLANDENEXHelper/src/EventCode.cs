@@ -175,6 +175,17 @@ namespace ElsaFen.LANDENEX.Helper
         /// </summary>
         EC_SCHEDULE_STOPPED = 129,
 
+        /// <summary>
+        /// Reading taken with the left arm above the heart (008 BPDataConverter.GetEventMarkerSymbol). The project holds
+        /// no device number for it, so it takes one no other event code uses.
+        /// </summary>
+        RLeftArmAboveHeart = 113,
+
+        /// <summary>
+        /// Reading taken with the left arm below the heart; see RLeftArmAboveHeart.
+        /// </summary>
+        RLeftArmBelowHeart = 114,
+
     }
 
     /// <summary>
@@ -185,7 +196,11 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// Event_110.
         /// </summary>
-        Event_110 = 110
+        Event_110 = 110,
+
+        // Device codes of these two events are assumed (not given by any caller).
+        Include85thBeat = 115,
+        Include75thBeat = 116
     }
 
     /// <summary>
@@ -282,7 +297,11 @@ namespace ElsaFen.LANDENEX.Helper
         /// EC_MOSFET_ERROR.
         /// </summary>
         EC_MOSFET_ERROR = 99,
+
+        // Device codes of these two events are assumed (not given by any caller); each name has its
+        // own value, as callers list the members with Enum.GetValues and Enum.GetName.
+        InvalidSystolicReadingPrecedingBeat = 117,
+        InvalidALxReadingPrecedingBeat = 118
     }
 
-   
 }

@@ -38,6 +38,26 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// Morning Surg
         /// </summary>
-        MorningSurg = 7
+        MorningSurg = 7,
+
+        /// <summary>
+        /// No symbol of its own: the event code is shown as a normal event (the default).
+        /// </summary>
+        DefaultIsNormalEventCode = 0,
+
+        /// <summary>
+        /// Left arm above heart
+        /// </summary>
+        LeftArmAboveHeart = 8,
+
+        /// <summary>
+        /// Left arm below heart
+        /// </summary>
+        LeftArmBelowHeart = 9,
+
+        /// <summary>
+        /// Very uncomfortable (the symbol id stored with an event is assumed).
+        /// </summary>
+        VeryUncomfortable = 10
     }
 }

@@ -13,6 +13,26 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// Candle stick.
         /// </summary>
-        CandleStick
+        CandleStick,
+
+        /// <summary>
+        /// Readings as points
+        /// </summary>
+        Scatter,
+
+        /// <summary>
+        /// Readings joined by lines
+        /// </summary>
+        Line,
+
+        /// <summary>
+        /// Systolic only
+        /// </summary>
+        Sbp,
+
+        /// <summary>
+        /// Diastolic only
+        /// </summary>
+        Dbp
     }
 }

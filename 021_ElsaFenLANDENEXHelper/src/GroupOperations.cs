@@ -23,6 +23,12 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// Move
         /// </summary>
-        Move
+        Move,
+
+        // Other names callers use for the same operations.
+        AddGroup = Add,
+        RemoveGroup = Delete,
+        RenameGroup = Rename,
+        ChangeGroup = Move
     }
 }

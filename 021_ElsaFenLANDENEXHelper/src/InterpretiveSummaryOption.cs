@@ -19,6 +19,10 @@ namespace ElsaFen.LANDENEX.Helper
 
         [Description("Pediatric – Soergel Tables")]
         Soergel,
+
+        // Other name callers use for no summary.
+        [Description("Disable summary")]
+        None = Disable
     }
 
     public enum InterpretiveSummaryCase
@@ -36,6 +40,11 @@ namespace ElsaFen.LANDENEX.Helper
         InterpretiveSummaryCase6,
 
         InterpretiveSummaryCaseNull,
+
+        Normal,
+        High,
+        SystolicOnly,
+        DiastolicOnly
     }
 
     public enum SummaryStatment
@@ -104,6 +113,75 @@ namespace ElsaFen.LANDENEX.Helper
 
         AwakeWulhBpStatment,
 
-        AsleepWulhBpStatment
+        AsleepWulhBpStatment,
+
+        AvgOverall24Hrs,
+        AvgOverall24HrsNoLevel,
+        AvgOverallDayTime,
+        AvgOverallDayTimeNoLevel,
+        AvgOverallNighttime,
+        AvgOverallNighttimeNoLevel,
+        CaseA_NormalBothSystolicAndDiastolic,
+        CaseB_SystolicAndDiastolicHypertension,
+        DiasHighAsleepMean,
+        DiasHighAwakeMean,
+        DiasHighOverAllMean,
+        Diastolic24Hrs,
+        Diastolic24HrsNoLevel,
+        DiastolicDayTime,
+        DiastolicDayTimeNoLevel,
+        DiastolicNighttime,
+        DiastolicNighttimeNoLevel,
+        HighAsleepMean,
+        HighAwakeMean,
+        HighDystolicStatment24Hrs,
+        HighDystolicStatmentAsleep,
+        HighDystolicStatmentAwake,
+        HighOverAllMean,
+        HighSystolicStatment24Hrs,
+        HighSystolicStatmentAsleep,
+        HighSystolicStatmentAwake,
+        JncGreaterRisk,
+        JncGreaterSymptoms,
+        JncMaybe,
+        JncNeedHelp,
+        JncPriorRisk,
+        JncPriorToTreatment,
+        NoDipIndeterminate,
+        NoEshSummaryAvailable,
+        NoJncSummaryAvailable,
+        NoPediatricSummaryAvailable,
+        NoSoergelSummaryAvailable,
+        NoValidTest,
+        NormAsleepMean,
+        NormAwakeMean,
+        NormOverAllMean,
+        NormalDystolicStatment24Hrs,
+        NormalDystolicStatmentAsleep,
+        NormalDystolicStatmentAwake,
+        NormalSystolicStatment24Hrs,
+        NormalSystolicStatmentAsleep,
+        NormalSystolicStatmentAwake,
+        SoregelsAsleep,
+        SoregelsAwake,
+        SoregelsOverall,
+        SpecialCaseA_NormalBothSystolicAndDiastolic,
+        SpecialCaseB_MildIsolatedSystolicHypertension,
+        SpecialCaseC_Masked_SystolicAndDiastolicHypertension,
+        SpecialCaseD_Masked_SystolicHypertension,
+        SysHighAsleepMean,
+        SysHighAwakeMean,
+        SysHighOverAllMean,
+        Systolic24Hrs,
+        Systolic24HrsNoLevel,
+        SystolicDayTime,
+        SystolicDayTimeNoLevel,
+        SystolicNighttime,
+        SystolicNighttimeNoLevel,
+        TheAsleepSummaryStatment,
+        TheAwakeSummaryStatment,
+        TheOverallSummaryStatment,
+        ValidTest,
+        WhiteCoatPresent
     }
 }

@@ -7,7 +7,7 @@ namespace ElsaFen.LANDENEX.Helper
     /// A user account with its role, the modules the role may open and the pending changes of the
     /// user management screen.
     /// </summary>
-    public class LANDENEXUserDetails
+    public class LANDENEXUserDetails : IUser
     {
         public string UserId { get; set; }
 

@@ -49,7 +49,22 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// 48 hours.
         /// </summary>
-        Hours48
+        Hours48,
+
+        /// <summary>
+        /// The whole study on one graph
+        /// </summary>
+        Whole,
+
+        /// <summary>
+        /// All hours
+        /// </summary>
+        All,
+
+        // Other names callers use for the same scales.
+        TwelveHours = Hours12,
+        TwentyFourHours = Hours24,
+        FourtyEightHours = Hours48
     }
 
     /// <summary>
@@ -70,6 +85,21 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// Bar.
         /// </summary>
-        Bar
+        Bar,
+
+        /// <summary>
+        /// Systolic and diastolic
+        /// </summary>
+        Both,
+
+        /// <summary>
+        /// Systolic only
+        /// </summary>
+        Sbp,
+
+        /// <summary>
+        /// Diastolic only
+        /// </summary>
+        Dbp
     }
 }

@@ -13,6 +13,15 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// Import
         /// </summary>
-        Import
+        Import,
+
+        /// <summary>
+        /// Patient chosen in the select-patient dialog
+        /// </summary>
+        SelectPatientDialog,
+
+        // Other names callers use for the same flows.
+        GetStudy = Retrieve,
+        ImportLANDENEXFile = Import
     }
 }

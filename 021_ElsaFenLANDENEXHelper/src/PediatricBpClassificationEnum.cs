@@ -26,6 +26,14 @@ namespace ElsaFen.LANDENEX.Helper
         Soergel = 0,
 
         Wuhl = 1,
+
+        // The name is the standard type looked up in the paediatric standards table, so each name
+        // has its own value.
+        Soerink = 2,
+        Soregel = 3,
+        AAP = 4,
+        AHA = 5,
+        ESH = 6
     }
 
     public enum Percentile
@@ -35,6 +43,10 @@ namespace ElsaFen.LANDENEX.Helper
         Percentile90 = 90,
 
         Percentile95 = 95,
+
+        // Other names callers use for the 95th percentile.
+        NinetyFifth = Percentile95,
+        P95 = Percentile95
     }
 
     public enum GenderEnum
@@ -47,12 +59,25 @@ namespace ElsaFen.LANDENEX.Helper
 
         [Description("Prefer not to Say")]
         PreferNotToSay,
+
+        [Description("None")]
+        None,
+        [Description("Unknown")]
+        Unknown,
+
+        // Other name callers use for Male.
+        [Description("Male")]
+        M = Male
     }
 
     public enum PediatricBpStauts
     {
         within,
 
-        above
+        above,
+
+        // Other names callers use for the same states.
+        Within = within,
+        Above = above
     }
 }

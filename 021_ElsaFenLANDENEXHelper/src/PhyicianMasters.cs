@@ -23,6 +23,9 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// Reasons Master.
         /// </summary>
-        Reasons
+        Reasons,
+
+        // Other name callers use for the dosage list.
+        Dosages = Dosage
     }
 }

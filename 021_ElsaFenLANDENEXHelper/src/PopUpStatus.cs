@@ -13,6 +13,10 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// Cancel.
         /// </summary>
-        Cancel
+        Cancel,
+
+        // Other names callers use for Ok.
+        OK = Ok,
+        OkClicked = Ok
     }
 }

@@ -13,8 +13,8 @@ using System.ComponentModel;
 namespace ElsaFen.LANDENEX.Helper
 {
     /// <summary>
-    /// Values run in declaration order from NewUserCreated at 0 to LANDENEXDatabaseRestore at 42;
-    /// ImportV3PatientFile, for example, is 40. The Description text is not always the member name
+    /// Values run in declaration order from NewUserCreated at 0 to LANDENEXDatabaseRestore at 42,
+    /// then the later events; ImportV3PatientFile, for example, is 40. The Description text is not always the member name
     /// with spaces: UserLoginAttemptsExceeded has the singular label "attempt exceeded".
     /// </summary>
     public enum LANDENEXEvent
@@ -109,11 +109,54 @@ namespace ElsaFen.LANDENEX.Helper
         [Description("LANDENEX Database(s) backup done")]
         LANDENEXDatabaseBackup,
         [Description("LANDENEX Database(s) restored")]
-        LANDENEXDatabaseRestore
+        LANDENEXDatabaseRestore,
+        [Description("Application started")]
+        AppStarted,
+        [Description("Report generated")]
+        ReportGenerated,
+        [Description("Saved report generated")]
+        SavedReportGenerated,
+
+        // Other names callers use for the same events; each repeats the Description of its value,
+        // so the text logged is the same whichever name the value prints as.
+        [Description("Open study")]
+        Study = OpenStudy,
+        [Description("Close LANDENEX V4")]
+        ApplicationExit = CloseLANDENEX,
+        [Description("Export Displayed file")]
+        ExportFile = ExportDisplayedFile,
+        [Description("Email displayed file")]
+        EmailFile = EmailDisplayedFile,
+        [Description("Email template")]
+        EmailProgramTemplate = EmailTemplate,
+        [Description("Export template")]
+        ExportProgramTemplate = ExportTemplate,
+        [Description("Import LANDENEX v3 Patient file")]
+        ImportPatientFiles = ImportV3PatientFile,
+        [Description("Import study")]
+        ImportPatientStudy = ImportStudy,
+        [Description("Retrieve study")]
+        RetrieveData = RetrieveStudy,
+        [Description("Change awake/asleep times")]
+        LANDENEX0020 = ChangeAwakeAsleepTime,
+        [Description("Change thresholds")]
+        LANDENEX0021 = ChangeThresholds,
+        [Description("New user created")]
+        ManageUsersNewUserCreated = NewUserCreated,
+        [Description("User deleted")]
+        ManageUsersUserDeleted = UserDeleted,
+        [Description("User password reset")]
+        ManageUsersUserPasswordReset = UserPasswordReset,
+        [Description("User role changed")]
+        ManageUsersUserRoleUpdated = UserRoleChanged,
+        [Description("User login settings changed")]
+        ManageUsersAuthenticationSettingsChanged = UserLoginSettingsChanged,
+        [Description("Report pdf")]
+        ReportExported = ReportPdf
     }
 
     /// <summary>
-    /// Members are numbered 0 through 10 in declaration order.
+    /// Members are numbered 0 through 10 in declaration order, then the later items.
     /// </summary>
     public enum AbpDataLegendItem
     {
@@ -127,7 +170,19 @@ namespace ElsaFen.LANDENEX.Helper
         BloodPressure,
         AreaAboveThreshold,
         AreaBelowThreshold,
-        Event
+        Event,
+
+        AreaOfThreshold,
+
+        // Other names callers use for the same legend items.
+        SysDia = Brachial,
+        HR = Hr,
+        CentralPulsePressure = Cpp,
+        AreaBpAboveThreshold = AreaAboveThreshold,
+        AreaBpBelowThreshold = AreaBelowThreshold,
+        SdMrs = MorningSurge,
+        DoseResponse = DoseResposne,
+        EventMarker = Event
     }
 
     /// <summary>
@@ -139,7 +194,17 @@ namespace ElsaFen.LANDENEX.Helper
         None,
         Add,
         Modify,
-        Delete
+        Delete,
+        Close,
+        View,
+        Success,
+        UserAccess,
+
+        // Other names callers use for the same actions.
+        Added = Add,
+        Modified = Modify,
+        Updated = Modify,
+        Removed = Delete
     }
 
     /// <summary>
@@ -171,7 +236,9 @@ namespace ElsaFen.LANDENEX.Helper
         //Show Confirm Change dialog, do not show Reason list dialog
         Interactive,
         //Show Confirm Change dialog and Reason list dialog
-        Esig
+        Esig,
+        //A change made by the user, recorded without dialogs
+        Change
     }
 
     /// <summary>
@@ -180,7 +247,8 @@ namespace ElsaFen.LANDENEX.Helper
     public enum AuditableEvent
     {
         /// <summary>
-        /// None takes 0, so UserLogsIn is 1 and the last member is 16. Import carries the label
+        /// None takes 0, so UserLogsIn is 1 and OutputReportPrintPDFPrintPagePrintPreview is 16; the
+        /// events added later follow it. Import carries the label
         /// "Import Study" although its name is shorter.
         /// </summary>
         [Description("None")]
@@ -220,7 +288,66 @@ namespace ElsaFen.LANDENEX.Helper
         /// description shows it run together.
         /// </summary>
         [Description("OutputReportPrintPDFPrintPagePrintPreview")]
-        OutputReportPrintPDFPrintPagePrintPreview
+        OutputReportPrintPDFPrintPagePrintPreview,
+        [Description("Study Name Changed")]
+        StudyNameChanged,
+        [Description("Change In Study Filename")]
+        ChangeInStudyFilename,
+        [Description("Patient Demographics Edited")]
+        PatientDemographicsEdited,
+        [Description("Associated Annotated Event Codes Edited")]
+        AssociatedAnnotatedEventCodesEdited,
+        [Description("Dosage Procedure Programmed")]
+        DosageProcedureProgrammed,
+        [Description("Patient Merged")]
+        PatientMerged,
+        [Description("Study Deleted")]
+        StudyDeleted,
+        [Description("User Enabled")]
+        UserEnabled,
+
+        // Other names callers use for the same events (the value is what is stored). Each repeats
+        // the Description of its value, as the name a value prints as may be any of its names.
+        [Description("User Logs In")]
+        UserLogon = UserLogsIn,
+        [Description("Edit Study")]
+        StudyPropertiesEdited = EditStudy,
+        [Description("Edit Study")]
+        AttributeChanged = EditStudy,
+        [Description("Change Thresholds")]
+        ThresholdChange = ChangeThresholds,
+        [Description("Change Thresholds")]
+        ABPMThreshold = ChangeThresholds,
+        [Description("Change AwakeAsleep Times")]
+        Awake_AsleepTimes = ChangeAwakeAsleepTimes,
+        [Description("Move Patient")]
+        PatientTransferred = MovePatient,
+        [Description("Delete Patient")]
+        PatientsDeleted = DeletePatient,
+        [Description("Retrieve Study")]
+        Retrieve = RetrieveStudy,
+        [Description("Retrieve Study")]
+        RetrieveStudySuccess = RetrieveStudy,
+        [Description("Create User")]
+        UserNameAdded = CreateUser,
+        [Description("Create User")]
+        UserAddedByAdministrator = CreateUser,
+        [Description("Delete User")]
+        UserNameRemoved = DeleteUser,
+        [Description("Delete User")]
+        UserDisabled = DeleteUser,
+        [Description("Change User Access Level")]
+        UserAccessLevelUpdated = ChangeUserAccessLevel,
+        [Description("Reset Password")]
+        UserPasswordUpdated = ResetPassword,
+        [Description("Change UsePassword Setting")]
+        UsePasswordEnableUpdated = ChangeUsePasswordSetting,
+        [Description("Change AutoLogoff Setting")]
+        AutoLogoffSettingsUpdated = ChangeAutoLogoffSetting,
+        [Description("OutputReportPrintPDFPrintPagePrintPreview")]
+        AuditedReport = OutputReportPrintPDFPrintPagePrintPreview,
+        [Description("Associated Annotated Event Codes Edited")]
+        AbpmEvents = AssociatedAnnotatedEventCodesEdited
     }
 
     /// <summary>
@@ -241,8 +368,8 @@ namespace ElsaFen.LANDENEX.Helper
     public enum BPParameters
     {
         /// <summary>
-        /// Values run from Sys at 0 to Invalid at 13, and any member added before Invalid moves its
-        /// value.
+        /// Values run from Sys at 0 to Invalid at 13, then the later parameters; any member added
+        /// before Invalid moves its value.
         /// </summary>
         Sys,
         Dia,
@@ -321,7 +448,36 @@ namespace ElsaFen.LANDENEX.Helper
         AugmentationIndex = 6,
         AugmentationIndex75 = 7,
         AugmentationPressure = 8,
-        PRP1000 = 9
+        PRP1000 = 9,
+        // The averages 008 BPDataConverter.GetStatisticsType gives for a BP parameter: the statistic of the same value
+        // (a central reading's heart rate is its HeartRate); the cIndex has no statistic of its own, so it gets an unused number.
+        AvgSys = Systolic,
+        AvgDia = Diastolic,
+        AvgBrachialHR = HeartRate,
+        AvgCentralHR = HeartRate,
+        AvgMAP = MeanArterialPressure,
+        AvgPP = PulsePressure,
+        AvgAIx = AugmentationIndex,
+        AvgAIx_75 = AugmentationIndex75,
+        AvgcIndex = 20,
+
+        SBPLoad = 11,
+        DBPLoad = 12,
+
+        // Other names callers use for the same statistics.
+        SYS = Systolic,
+        Sys = Systolic,
+        DIA = Diastolic,
+        Dia = Diastolic,
+        HR = HeartRate,
+        MAP = MeanArterialPressure,
+        Mean = MeanArterialPressure,
+        cAIx = AugmentationIndex,
+        cAIx75 = AugmentationIndex75,
+        AugmentationIndex_75 = AugmentationIndex75,
+        AugmentationIndexAt75BPM = AugmentationIndex75,
+        cAP = AugmentationPressure,
+        PRP = PRP1000
     }
 
     public enum BPType
@@ -343,7 +499,10 @@ namespace ElsaFen.LANDENEX.Helper
         DOSERESPONSE,
         WHITECOAT,
         SURGE,
-        SLICE
+        SLICE,
+
+        // Other name callers use for the night band.
+        NightBand = NIGHTBAND
     }
 
     public enum BpClasses
@@ -358,7 +517,29 @@ namespace ElsaFen.LANDENEX.Helper
         MeanAwakeDiastolic,
         MeanAwakeSystolic,
         MeanAsleepSystolic,
-        MeanAsleepDiastolic
+        MeanAsleepDiastolic,
+
+        // Other names callers use for the same means: the JNC and ESH models name them by period, the
+        // summary statements by the class of each statement (24-hour systolic, 24-hour diastolic,
+        // daytime systolic, daytime diastolic, night-time systolic, night-time diastolic in turn).
+        Systolic = Mean24HrSystolic,
+        Diastolic = Mean24HrDiastolic,
+        Awake_Systolic = MeanAwakeSystolic,
+        Awake_Diastolic = MeanAwakeDiastolic,
+        Asleep_Systolic = MeanAsleepSystolic,
+        Asleep_Diastolic = MeanAsleepDiastolic,
+        Systolic24Hour = Mean24HrSystolic,
+        Diastolic24Hour = Mean24HrDiastolic,
+        SystolicAwake = MeanAwakeSystolic,
+        DiastolicAwake = MeanAwakeDiastolic,
+        SystolicAsleep = MeanAsleepSystolic,
+        DiastolicAsleep = MeanAsleepDiastolic,
+        BpClass24Hr = Mean24HrSystolic,
+        BpClassDaytime = Mean24HrDiastolic,
+        BpClassHypertension = MeanAwakeSystolic,
+        BpClassOptimal = MeanAwakeDiastolic,
+        BpClassSuboptimal = MeanAsleepSystolic,
+        BpClassNighttime = MeanAsleepDiastolic
     }
 
     public enum BpNormalityLevel
@@ -369,7 +550,12 @@ namespace ElsaFen.LANDENEX.Helper
         Optimal = 1,
         Normal,
         Prehypertensive,
-        Hypertension
+        Hypertension,
+
+        // Other names the summary models use for the highest level.
+        Hypertensive = Hypertension,
+        High = Hypertension,
+        Elevated = Hypertension
     }
 
     public enum BrachialBPStandard
@@ -382,7 +568,17 @@ namespace ElsaFen.LANDENEX.Helper
         ESH,
         None,
         Wuhl,
-        Soergel
+        Soergel,
+
+        BP_ABPM_Guildline,
+        Canadian_Hypertension_Society,
+
+        // Other names callers use for the same standards (a standard is stored by name and any of
+        // its names parses back to the same value); custom thresholds follow no standard.
+        JNC7_AHA = JNC7AHA,
+        Pedriatric_Wuhl = Wuhl,
+        Pediatric_Soergel = Soergel,
+        Custom = None
     }
 
     public enum CentralBPStandard
@@ -416,14 +612,20 @@ namespace ElsaFen.LANDENEX.Helper
         CentralInterval1,
         CentralInterval2,
         CentralInterval3,
-        CentralInterval4
+        CentralInterval4,
+
+        // Other names callers use for the same intervals.
+        First = CentralInterval1,
+        Second = CentralInterval2,
+        Third = CentralInterval3,
+        Forth = CentralInterval4
     }
 
     public enum ColorLabel
     {
         /// <summary>
         /// Values run in declaration order from Selectionbartextcolor at 0 to DoseResponseSequence
-        /// at 27.
+        /// at 27, then the later labels.
         /// </summary>
         Selectionbartextcolor,
         Selectionfillcolor,
@@ -452,9 +654,39 @@ namespace ElsaFen.LANDENEX.Helper
         CentralDiaHourlyAvg,
         CentralPPHourlyAvg,
         CentralPulsePressure,
-        DoseResponseSequence
-    }
+        DoseResponseSequence,
 
+        // Labels of the colour settings used by the graphs and legends. Callers compare a stored
+        // label with ToString() of these, so each has its own value.
+        sysBPLine,
+        diaBPLine,
+        PPLine,
+        PPRLine,
+        MAPLine,
+        BrachialHeartRateLine,
+        CentralSysApplanationLine,
+        CentralDiaApplanationLine,
+        CentralPulsePressureApplanationLine,
+        ThresholdLine,
+        PressurePoints,
+        WhiteCoatPeriod,
+        SelectionBarText,
+        SelectionBarBackground,
+        SytolicText,
+        SystolicBackground,
+        DiastolicText,
+        DiastolicBackground,
+        Threshold,
+        Diabrachial,
+        HeartRate,
+        AreaDuetoThresholds,
+        AreaSYS,
+        AreaDIAS,
+        MorningSurge,
+        EventMarker,
+        AboveThreshold,
+        BelowThreshold
+    }
 
     /// <summary>
     /// [Flags] does not assign values, so members take implicit values 0 through 13 in declaration
@@ -511,7 +743,29 @@ namespace ElsaFen.LANDENEX.Helper
         WP_DATAFLASH_COUNT          = 25,
         WP_DOWNLOAD_DATAFLASH       = 26,
         WP_DEVICE_DRIVER_NOT_FOUND  = 30,
-        WP_DEVICE_NOT_CONNECTED     = 31
+        WP_DEVICE_NOT_CONNECTED     = 31,
+        // Messages of the device layer that 008 BPDataConverter.GetMessage maps to texts; the project holds no
+        // numbers for them, so they take the next free ones.
+        WP_DATA_DOWNLOAD            = 32,
+        WP_WAITING_BTN              = 33,
+        ABPM_UPLOAD_FAILED          = 34,
+        ABPM_DOWNLOAD_FAILED        = 35,
+        ABPM_CLEAR_ERROR_FAILED     = 36,
+        ABPM_PROG_FAILED            = 37,
+        ABPM_UPLOAD_SUCCESS         = 38,
+        USER_CANCEL                 = 39,
+        DEVICE_CID_MISMATCH         = 40,
+        WP_DEVICE_DISCONNECTED      = 41,
+        WP_PARAM_DOWNLOAD_WIRED     = 42,
+        WP_PARAM_DOWNLOAD_WIRELESS  = 43,
+        WP_ALL_DATA_RECEIVE         = 44,
+        WP_DOWNLOAD_QUICK_READING   = 45,
+        WP_DOWNLOAD_QUICK_READINGS  = 46,
+        // Messages the patient-program monitor uses for its progress; numbers likewise assumed.
+        TM250_MSG_GLOBALUPDATE      = 47,
+        TM250_MSG_UPDATE_BP_COUNT   = 48,
+        MSG_SAVE_SERVICE_RECORD     = 49,
+        MSG_SAVE_WAVEFORM_DATA      = 50
     }
 
     public enum ErroneousEventCode

@@ -18,6 +18,17 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// MinimumNumberOfHoursContainingValidReadings.
         /// </summary>
-        MinimumNumberOfHoursContainingValidReadings = 2
+        MinimumNumberOfHoursContainingValidReadings = 2,
+
+        // Other names callers use for the same three criteria.
+        PercentageCompleted = MinimumOverallPercentageOfValidReadings,
+        ScheduledReadingsCaptured = MinimumOverallPercentageOfValidReadings,
+        Enable = MinimumOverallPercentageOfValidReadings,
+        ReadingsCapturedPerHour = MinimumNumberOfValidReadingsRequiredPerHour,
+        ReadingCapturedPerHour = MinimumNumberOfValidReadingsRequiredPerHour,
+        MinimumReadingsPerHour = MinimumNumberOfValidReadingsRequiredPerHour,
+        HoursContainingReadings = MinimumNumberOfHoursContainingValidReadings,
+        HoursHoldingValidReadings = MinimumNumberOfHoursContainingValidReadings,
+        Sequence = MinimumNumberOfHoursContainingValidReadings
     }
 }

@@ -28,7 +28,36 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// PDF Report.
         /// </summary>
-        PDFReport
+        PDFReport,
+
+        /// <summary>
+        /// Report sent by e-mail.
+        /// </summary>
+        Email,
+
+        /// <summary>
+        /// Full report.
+        /// </summary>
+        Report,
+
+        /// <summary>
+        /// Report as comma-separated values.
+        /// </summary>
+        Csv,
+
+        /// <summary>
+        /// Edited-readings report.
+        /// </summary>
+        Edited,
+
+        // Other names callers use for the same outputs.
+        View = PrintPreview,
+        Print = PrintReport,
+        PrintDirect = PrintReport,
+        AdhocPrintSoftcopy = PrintPage,
+        SoftCopyPdf = PDFReport,
+        ExportPdf = PDFReport,
+        Pdf = PDFReport
     }
 
     /// <summary>

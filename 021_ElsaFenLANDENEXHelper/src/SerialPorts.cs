@@ -8,6 +8,11 @@ namespace ElsaFen.LANDENEX.Helper
        /// <summary>
        /// USB.
        /// </summary>
-       USB
-    }
+       USB,
+
+       /// <summary>
+       /// No port selected
+       /// </summary>
+       None
+   }
 }

@@ -28,6 +28,9 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// CandleSticks.
         /// </summary>
-        CandleSticks
+        CandleSticks,
+
+        // Other name callers use for the candlestick series.
+        Candlesticks = CandleSticks
     }
 }

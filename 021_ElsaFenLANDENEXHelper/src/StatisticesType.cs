@@ -13,6 +13,11 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// Mean value.
         /// </summary>
-        Mean
+        Mean,
+
+        /// <summary>
+        /// Standard deviation
+        /// </summary>
+        StandardDeviation
     }
 }

@@ -18,6 +18,11 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// BPLoadCharts.
         /// </summary>
-        BPLoadCharts
+        BPLoadCharts,
+
+        // Other names callers use for the same modes.
+        Standard = Overview,
+        AdditionalTime = AdditionalTimePeriods,
+        LoadCalculation = BPLoadCharts
     }
 }

@@ -18,6 +18,18 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// Study Status : Cancel
         /// </summary>
-        Cancel
+        Cancel,
+
+        /// <summary>
+        /// Study Status : Save
+        /// </summary>
+        Save,
+
+        // Other names callers use: listing/viewing studies opens them, the multi-select study
+        // list deletes them.
+        View = Open,
+        StudyList = Open,
+        StudyDetailCollection = Delete,
+        DeleteStudy = Delete
     }
 }

@@ -18,6 +18,14 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// Existing
         /// </summary>
-        Existing
+        Existing,
+
+        /// <summary>
+        /// Time slice selection switched on
+        /// </summary>
+        On,
+
+        // Other name callers use: no time slice mode.
+        Off = None
     }
 }

@@ -14,6 +14,13 @@ namespace ElsaFen.LANDENEX.Helper
         /// inch.
         /// </summary>
         inch,
-        ftinch
+        ftinch,
+
+        // Other names callers use for the same units (a unit is stored by name and any of its names
+        // parses back to the same value).
+        Centimeter = cm,
+        Cmkg = cm,
+        Inches = inch,
+        FeetInches = ftinch
     }
 }

@@ -47,7 +47,7 @@ namespace ElsaFen.LANDENEX.Domain.Helpers
             return nextId;
         }
 
-        public static IEnumerable<string> GetCentralIntervalValues(int brachialInterval, string none)
+        public static Collection<string> GetCentralIntervalValues(int brachialInterval, string none)
         {
             var centralIntervalValues = new Collection<string> { none };
             if (brachialInterval > 0)
@@ -167,7 +167,7 @@ namespace ElsaFen.LANDENEX.Domain.Helpers
             return (int)Math.Round(feetInches[0] * 30.48 + feetInches[1] * 2.54);
         }
 
-        public static DateTime StringToDate(string date)
+        public static DateTime StringToDate(this string date)
         {
             try
             {
@@ -252,7 +252,7 @@ namespace ElsaFen.LANDENEX.Domain.Helpers
             xmlDoc.Save(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
         }
 
-        public static DateTime ClearSeconds(DateTime dateTime)
+        public static DateTime ClearSeconds(this DateTime dateTime)
         {
             return dateTime.AddSeconds(-1 * dateTime.Second);
         }

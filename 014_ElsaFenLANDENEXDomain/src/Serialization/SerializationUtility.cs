@@ -8,7 +8,7 @@ using ElsaFen.LANDENEX.DataComponents;
 
 namespace ElsaFen.LANDENEX.Domain.Serialization
 {
-    public class SerializationUtility
+    public static class SerializationUtility
     {
         private class MovedClassSerializationBinder : SerializationBinder
         {
@@ -101,7 +101,7 @@ namespace ElsaFen.LANDENEX.Domain.Serialization
             public Type NewType { get; }
         }
 
-        public static Stream SerializeToStream<T>(T objectType)
+        public static Stream SerializeToStream<T>(this T objectType)
         {
             var stream = new MemoryStream();
             var formatter = new BinaryFormatter { Binder = new MovedClassSerializationBinder() };
@@ -109,7 +109,7 @@ namespace ElsaFen.LANDENEX.Domain.Serialization
             return stream;
         }
 
-        public static T DeserializeFromStream<T>(Stream stream)
+        public static T DeserializeFromStream<T>(this Stream stream)
         {
             var formatter = new BinaryFormatter {Binder = new MovedClassDeserializationBinder()};
             stream.Seek(0, SeekOrigin.Begin);

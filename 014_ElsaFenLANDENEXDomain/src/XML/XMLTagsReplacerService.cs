@@ -292,7 +292,7 @@ namespace ElsaFen.LANDENEX.Domain.XML
                     {
                         { "ReadingNo", (bpDataReading)=> bpDataReading.SrNo.ToString()},
                         { "DateOfReading", (bpDataReading)=> FormatDateTime(bpDataReading.ReadingDateTime, "yyyy'/'MM'/'dd")},
-                        { "TimeOfReading", (bpDataReading)=> FormatDateTime(bpDataReading.ReadingDateTime, "hh:mm:ss")},
+                        { "TimeOfReading", (bpDataReading)=> FormatDateTime(bpDataReading.ReadingDateTime, "HH:mm:ss")},
                         { "TimezoneOffset", (bpDataReading) =>  string.Empty},
                         { "Systolic", (bpDataReading)=> bpDataReading.BrachialSysValueDisplay },
                         { "Diastolic", (bpDataReading)=> bpDataReading.BrachialDiaValueDisplay},
@@ -318,7 +318,7 @@ namespace ElsaFen.LANDENEX.Domain.XML
                     {
                         { "ReadingNo", bpData.RecordId.ToString() },
                         { "DateOfReading", HelperFunctions.StringToDate(bpData.ReadingDate).ToString("yyyy'/'MM'/'dd")},
-                        { "TimeOfReading", HelperFunctions.StringToDate(bpData.ReadingDate).ToString("hh:mm:ss")},
+                        { "TimeOfReading", HelperFunctions.StringToDate(bpData.ReadingDate).ToString("HH:mm:ss")},
                         { "ReadingDateTimeXML", FormatReadingDateInXML(bpData) },
                         { "TimezoneOffset", string.Empty},
                         { "Systolic", bpData.Systolic},
@@ -377,7 +377,7 @@ namespace ElsaFen.LANDENEX.Domain.XML
                 }
                 private static string FormatReadingDateInXML(AWPBPData bpData)
                 {
-                    var format = "yyyyMMddhhmm";
+                    var format = "yyyyMMddHHmm";
                     if (string.IsNullOrEmpty(bpData.ReadingDate))
                     {
                         return string.Empty;

@@ -18,7 +18,12 @@ namespace ElsaFen.LANDENEX.Domain.Groups.Models
         Worklist,
         All,
         Unassigned,
-        Groups
+        Groups,
+        AllPatientsGroup = All,
+        Custom = Groups,
+        AllSites,
+        SearchGroup,
+        Default
     }
 
     public interface IGroupModel

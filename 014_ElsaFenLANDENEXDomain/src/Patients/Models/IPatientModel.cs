@@ -6,7 +6,9 @@ namespace ElsaFen.LANDENEX.Domain.Patients.Models
     public enum MergeOptions
     {
         KeepPatientFromDatabase,
-        UseImportedPatient
+        UseImportedPatient,
+        KeepOriginalPatientData = KeepPatientFromDatabase,
+        UseImportedPatientData = UseImportedPatient
     }
 
     public interface IPatientModel
