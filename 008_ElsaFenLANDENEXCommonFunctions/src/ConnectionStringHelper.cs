@@ -34,12 +34,7 @@ namespace ElsaFen.LANDENEX.CommonFunctions
         {
             var sqlConnectionStringBuilder = GetConnectionStringBuilder();
             sqlConnectionStringBuilder.InitialCatalog = database;
-            var columnEncryptionSetting = GetColumnEncryptionSetting();
-            // Disabled is the builder's default; it is only set when enabled, since hosts without Always Encrypted (Mono) reject the keyword.
-            if (columnEncryptionSetting != SqlConnectionColumnEncryptionSetting.Disabled)
-            {
-                sqlConnectionStringBuilder.ColumnEncryptionSetting = columnEncryptionSetting;
-            }
+            sqlConnectionStringBuilder.ColumnEncryptionSetting = GetColumnEncryptionSetting();
             return sqlConnectionStringBuilder.ConnectionString;
         }
 

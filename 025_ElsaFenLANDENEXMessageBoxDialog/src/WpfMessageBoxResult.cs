@@ -14,5 +14,10 @@ namespace ElsaFen.LANDENEX.MessageBoxDialog
         Yes = 6,
         No = 7,
         Close = 8,
+        /// <summary>
+        /// The middle button of a message box, e.g. "Continue" of <see cref="WpfMessageBoxButton.CloseContinue"/>.
+        /// </summary>
+        CloseMiddle = 9,
+        OK = Ok,
     }
 }

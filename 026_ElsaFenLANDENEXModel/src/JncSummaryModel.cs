@@ -187,8 +187,8 @@ namespace ElsaFen.LANDENEX.Model
             {
                 var normal = (systolic.Equals(diastolic) && diastolic == BpNormalityLevel.Normal);
                 var high = (systolic.Equals(diastolic) && diastolic == BpNormalityLevel.High);
-                var system_only = (systolic.Equals(BpNormalityLevel.Normal) && diastolic.Equals(BpNormalityLevel.High));
-                var diastolicOnly = (systolic.Equals(BpNormalityLevel.High) && diastolic.Equals(BpNormalityLevel.Normal));
+                var system_only = (systolic.Equals(BpNormalityLevel.High) && diastolic.Equals(BpNormalityLevel.Normal));
+                var diastolicOnly = (systolic.Equals(BpNormalityLevel.Normal) && diastolic.Equals(BpNormalityLevel.High));
                 return normal
                        ? InterpretiveSummaryCase.Normal
                        : high

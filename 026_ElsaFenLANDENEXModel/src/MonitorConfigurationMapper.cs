@@ -29,7 +29,7 @@ namespace ElsaFen.LANDENEX.Model
                 MinTimeBetweenReading = tM250Params.uploadParams.Minimum_Time_Between_Readings.ToString(),
                 AudibleAlerts = tM250Params.uploadParams.beeper_mode.ToString(),
                 MaxPressure = tM250Params.uploadParams.max_pressure.ToString(),
-                InitialPressure = tM250Params.uploadParams.beeper_mode.ToString(),
+                InitialPressure = tM250Params.uploadParams.init_Pressure.ToString(),
                 ConfigByte = tM250Params.uploadParams.config_byte.ToString(),
                 SiteNumber = monitorConfiguration.SiteNumber.ToString(),
                 StudyNumber = monitorConfiguration.StudyNumber,

@@ -140,8 +140,17 @@ namespace ElsaFen.LANDENEX.Model
         /// Initializes a new instance of the <see cref="PatientProgramMonitor" /> class.
         /// </summary>
         public PatientProgramMonitor()
+            : this(new UNutmegdllWrapperFactory())
         {
-            _nutmegdllWrapper = new UNutmegdllWrapper();
+        }
+
+        /// <summary>
+        /// Initializes a new instance with the wrapper the factory chooses (the monitor DLL or
+        /// the simulator).
+        /// </summary>
+        public PatientProgramMonitor(IUNutmegdllWrapperFactory unutmegdllWrapperFactory)
+        {
+            _nutmegdllWrapper = unutmegdllWrapperFactory.CreateUNutmegdllWrapper();
             _databaseEncrypter = EncrypterFactory.GetDatabaseEncrypter();
         }
 

@@ -548,14 +548,14 @@ namespace ElsaFen.LANDENEX.Model
 
                         if (timeEnd > timeStart)
                         {
-                            if (timeReading >= timeStart && timeReading <= timeEnd)
+                            if (timeReading >= timeStart && timeReading < timeEnd)
                             {
                                 isInTimeResult = true;
                             }
                         }
                         else if (timeStart > timeEnd)
                         {
-                            if (timeReading >= timeStart || timeReading <= timeEnd)
+                            if (timeReading >= timeStart || timeReading < timeEnd)
                             {
                                 isInTimeResult = true;
                             }

@@ -137,6 +137,12 @@ namespace ElsaFen.LANDENEX.MessageBoxDialog.Properties {
             }
         }
         
+        public static string MsgButtonContinue {
+            get {
+                return ResourceManager.GetString("MsgButtonContinue", resourceCulture);
+            }
+        }
+        
         public static string MsgButtonNo {
             get {
                 return ResourceManager.GetString("MsgButtonNo", resourceCulture);

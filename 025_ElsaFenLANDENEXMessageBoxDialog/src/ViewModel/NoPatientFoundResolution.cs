@@ -12,5 +12,10 @@ namespace ElsaFen.LANDENEX.MessageBoxDialog.ViewModel
         CancelledYes,
         SelectFromDatabase,
         CreateNewPatient,
+
+        // The names the retrieval flow uses for the same answers.
+        AddPatient = CreateNewPatient,
+        SelectFromList = SelectFromDatabase,
+        Discard = CancelledYes,
     }
 }

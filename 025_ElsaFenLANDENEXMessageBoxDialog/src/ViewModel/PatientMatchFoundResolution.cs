@@ -9,6 +9,10 @@ namespace ElsaFen.LANDENEX.MessageBoxDialog.ViewModel
         /// This is the first member and so equals 0, which makes an unset value read as Yes.
         /// </summary>
         Yes,
-        No
+        No,
+
+        // The names the retrieval flow uses for the same answers: take the matched patient, or pick one from the list.
+        AddNew = Yes,
+        SelectPatient = No
     }
 }

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
+
+namespace ElsaFen.LANDENEX.ViewModelHelper
+{
+    /// <summary>
+    /// Raises PropertyChanged for the properties of view models and configuration containers.
+    /// </summary>
+    [Serializable]
+    public class NotifyPropertyChangedBase : INotifyPropertyChanged
+    {
+        [field: NonSerialized]
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Sets the field and raises PropertyChanged for the property named by the expression
+        /// when the value differs.
+        /// </summary>
+        protected void SetProperty<T>(ref T field, T value, Expression<Func<T>> property)
+        {
+            SetProperty(ref field, value, GetPropertyName(property));
+        }
+
+        /// <summary>
+        /// Sets the field and raises PropertyChanged for the named property (the calling
+        /// property when no name is given) when the value differs.
+        /// </summary>
+        protected void SetProperty<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
+        {
+            if (EqualityComparer<T>.Default.Equals(field, value))
+            {
+                return;
+            }
+
+            field = value;
+            NotifyPropertyChange(propertyName);
+        }
+
+        protected void NotifyPropertyChange(string propertyName)
+        {
+            var handler = PropertyChanged;
+            if (handler != null)
+            {
+                handler(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        private static string GetPropertyName<T>(Expression<Func<T>> property)
+        {
+            var body = property.Body as MemberExpression;
+            if (body == null)
+            {
+                throw new ArgumentException("The expression must name a property.", "property");
+            }
+
+            return body.Member.Name;
+        }
+    }
+}
