@@ -26,8 +26,6 @@ namespace ElsaFen.LANDENEX.Model
         private TimeRange m_WhiteCoatTimeRange;
         protected InterpretiveSummaryBase()
         {
-
-            new ABPMStudyModel();
             m_StatisticsModel = new StatisticsCalculationsModel();
         }
         #region [PROPERTIES]

@@ -58,10 +58,10 @@ namespace ElsaFen.LANDENEX.ViewModelHelper
         #endregion
 
         #region Event Invocator
-        protected void RaiseClose(object sender, EventArgs e)
+        protected void RaiseClose(object sender, EventArgs args)
         {
             if (Close != null)
-                Close(sender, e);
+                Close(sender, args);
         }
 
         protected void RaiseShowHelp(object sender, HelpEventArgs e)
