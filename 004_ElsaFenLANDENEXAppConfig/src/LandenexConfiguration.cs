@@ -114,7 +114,7 @@ namespace ElsaFen.LANDENEX.AppConfig
             var cfg = new ConfigurationModel();
 
             var cfgBuilder = new ConfigurationContainerBuilder();
-            cfg.GetCurrentConfiguration(cfgBuilder);
+            ConfigurationXml = cfg.GetCurrentConfiguration(cfgBuilder).ConfigurationXml;
 
             LandenexHardware = cfgBuilder.HardwareContainer;
             LandenexData = cfgBuilder.DataContainer;

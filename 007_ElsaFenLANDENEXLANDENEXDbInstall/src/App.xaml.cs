@@ -42,7 +42,7 @@ namespace ElsaFen.LANDENEX.LANDENEXDbInstaller
 			catch (LANDENEXCertificateNotExportedException)
 			{
 				error = true;
-				WpfMessageBox.Show(Resources.Certificate_Not_Exported, null, null, WpfMessageBoxButton.Ok, WpfMessageBoxImage.Information, null);	
+				WpfMessageBox.Show(LANDENEXDbInstaller.Properties.Resources.Certificate_Not_Exported, null, null, WpfMessageBoxButton.Ok, WpfMessageBoxImage.Information, null);	
 			}
 			catch (LANDENEXDatabaseMigrationNotRunException)
 			{

@@ -217,17 +217,17 @@ namespace ElsaFen.LANDENEX.Graph
                     }
                     if(currentData.CPP > 0)
                     {
-                        BPDataPoint bpdp = CreateBPDataPoint(currentData.SrNo, currentData.CPP, currentData.ReadingDateTime, isAwake, currentData.IsTagged, CppThreshold, 0);        
+                        BPDataPoint bpdp = CreateBPDataPoint(currentData.SrNo, currentData.CPP, currentData.ReadingDateTime, isAwake, currentData.IsTagged, AwakeCppThreshold, AlseepCppThreshold);        
                         m_CentralPulsePressureDataPoints.Add(bpdp);
                     }
                     if (currentData.CAP > 0)
                     {
-                        BPDataPoint bpdp = CreateBPDataPoint(currentData.SrNo, currentData.CAP, currentData.ReadingDateTime, isAwake, currentData.IsTagged, CapThreshold, 0);
+                        BPDataPoint bpdp = CreateBPDataPoint(currentData.SrNo, currentData.CAP, currentData.ReadingDateTime, isAwake, currentData.IsTagged, AwakeCapThreshold, AlseepCapThreshold);
                         m_CentralAugmentationPressureDataPoints.Add(bpdp);
                     }
                     if (currentData.AIx > 0)
                     {
-                        BPDataPoint bpdp = CreateBPDataPoint(currentData.SrNo, currentData.AIx, currentData.ReadingDateTime, isAwake, currentData.IsTagged, CaixThreshold, 0);
+                        BPDataPoint bpdp = CreateBPDataPoint(currentData.SrNo, currentData.AIx, currentData.ReadingDateTime, isAwake, currentData.IsTagged, AwakeCaixThreshold, AlseepCaixThreshold);
                         m_CentralAugmentationIndexDataPoints.Add(bpdp);
                     }
                 }

@@ -1,5 +1,3 @@
-using ElsaFen.LANDENEX.DataComponents.DBOperations.DataModel;
-
 namespace ElsaFen.LANDENEX.ViewHelper
 {
     using ElsaFen.LANDENEX.ViewModelHelper;

@@ -43,7 +43,7 @@ namespace ElsaFen.LANDENEX.Tests.Localization
         {
             var provider = new LocalizationProvider(typeof(LocalizationStrings).FullName, typeof(LocalizationStrings).Assembly);
 
-            Assert.Equal(string.Format(expected, Configuration.Instance.Data.Device), TranslateWith(provider, key, "Fallback", resourceType));
+            Assert.Equal(string.Format(expected, global::ElsaFen.LANDENEX.WhiteLabel.Configuration.Instance.Data.Device), TranslateWith(provider, key, "Fallback", resourceType));
         }
     }
 }

@@ -63,7 +63,7 @@ namespace ElsaFen.LANDENEX.Tests.WhiteLabel
             var result = Brand(Path.Combine(ToolDir, "ElsaFen.LANDENEX.WhiteLabel.exe"));
 
             Assert.True(result.Code == 0, result.Output);
-            var data = Configuration.Instance.Data;
+            var data = global::ElsaFen.LANDENEX.WhiteLabel.Configuration.Instance.Data;
             Assert.Equal("!define PRODUCT \"" + data.Product + "\"\nHelp " + data.HelpUrls[new CultureInfo("en-US")] + " [Unknown]\n",
                 File.ReadAllText(Dir("setup.nsi")));
             var encrypted = File.ReadAllBytes(Dir("dir", "Configuration", "config.json.enc"));

@@ -18,7 +18,7 @@ namespace ElsaFen.LANDENEX.Tests.WhiteLabel
 
     public class WhitelabelResourceManagerTests
     {
-        private static ConfigurationData Data => Configuration.Instance.Data;
+        private static ConfigurationData Data => global::ElsaFen.LANDENEX.WhiteLabel.Configuration.Instance.Data;
 
         [Fact]
         public void SetUp_makes_a_resources_class_return_strings_with_the_configuration_values()
@@ -47,7 +47,7 @@ namespace ElsaFen.LANDENEX.Tests.WhiteLabel
         [InlineData("\"HelpUrls\"", "\"Unused\"", "HelpUrls: should not be null")]
         public void Configuration_with_a_missing_or_too_large_value_is_invalid(string from, string to, string message)
         {
-            var json = System.IO.File.ReadAllText(System.IO.Path.Combine(Configuration.Instance.Location, "Configuration", "config.json"));
+            var json = System.IO.File.ReadAllText(System.IO.Path.Combine(global::ElsaFen.LANDENEX.WhiteLabel.Configuration.Instance.Location, "Configuration", "config.json"));
             Assert.True(ConfigurationData.Deserialize(json).IsValid());
 
             var data = ConfigurationData.Deserialize(json.Replace(from, to));

@@ -7,21 +7,6 @@ using ElsaFen.LANDENEX.Domain.Helpers;
 
 namespace ElsaFen.LANDENEX.Configuration.Services
 {
-    public interface IPatientProgramPlaceholderService
-    {
-        string PatientIdCode { get; }
-        string StudyDateCode { get; }
-        string FirstNameCode { get; }
-        string CurrentTimeCode { get; }
-        string LastNameCode { get; }
-        string LANDENEXUserCode { get; }
-        string BirthDateCode { get; }
-        string Note1Code { get; }
-        string StudyReferenceCode { get; }
-        string Note2Code { get; }
-        string ReplacePlaceholder(string content, DateTime currentTime, string landenexUserName, LANDENEXPatientProgram patientProgram);
-    }
-
     public class PatientProgramPlaceholderService : IPatientProgramPlaceholderService
     {
         public string PatientIdCode

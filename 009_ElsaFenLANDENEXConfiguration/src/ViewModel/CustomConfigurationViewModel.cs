@@ -493,6 +493,7 @@ namespace ElsaFen.LANDENEX.Configuration.ViewModel
                         }
                         Content = _diaryCommentsViewModel;
                         break;
+                    case ConfigSection.EMAIL:
                     case ConfigSection.Email:
                         if (_emailViewModel == null)
                         {
@@ -537,6 +538,8 @@ namespace ElsaFen.LANDENEX.Configuration.ViewModel
             {
                 SetBusyCursor(true);
                 var isConfigSaved = false;
+                // The Email tab's Default button replaces its container; save what the tab shows.
+                if (_emailViewModel != null) _emailContainer = _emailViewModel.EmailContainer;
                 if (!String.IsNullOrEmpty(SelectedConfiguration))
                 {
                     var newConfigXml =

@@ -45,7 +45,7 @@ namespace ElsaFen.LANDENEX.Configuration.ViewModel
         {
             ConfigurationModel configurationModel = new ConfigurationModel();
             ConfigurationContainerBuilder builder = new ConfigurationContainerBuilder();
-            ConfigurationModel model = configurationModel.GetDefaultConfig(ConfigSection.Email, builder);
+            var model = configurationModel.GetDefaultConfig(ConfigSection.Email, builder);
             if (model.ConfigurationXml != null)
             {
                 this.EmailContainer = builder.EmailContainer;

@@ -62,7 +62,7 @@ namespace ElsaFen.LANDENEX.Configuration.ViewModel
             ConfigurationModel configurationModel = new ConfigurationModel();
             ConfigurationContainerBuilder builder = new ConfigurationContainerBuilder();
 
-            ConfigurationModel model = configurationModel.GetDefaultConfig(ConfigSection.Export, builder);
+            var model = configurationModel.GetDefaultConfig(ConfigSection.Export, builder);
             if (model.ConfigurationXml != null)
             {
                 SetAsciiContainerDefaultValue(builder.ExportContainer.ExportASCIIContainer);

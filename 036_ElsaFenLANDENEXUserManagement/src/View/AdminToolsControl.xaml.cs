@@ -3,7 +3,6 @@ using System.Security.Cryptography;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.XPath;
-using ElsaFen.LANDENEX.Base;
 using ElsaFen.LANDENEX.Model;
 using ElsaFen.LANDENEX.WindowLauncher;
 using ElsaFen.LANDENEX.DataComponents;
