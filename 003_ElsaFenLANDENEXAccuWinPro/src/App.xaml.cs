@@ -25,7 +25,6 @@ using ElsaFen.LANDENEX.MessageBoxDialog.View;
 using ElsaFen.LANDENEX.Model;
 using ElsaFen.LANDENEX.UserAuthentication.View;
 using ElsaFen.LANDENEX.UserAuthentication.ViewModel;
-using ElsaFen.LANDENEX.Configuration.WhiteLabelRuntimeSetup;
 using ElsaFen.LANDENEX.AppConfig;
 using ElsaFen.LANDENEX.Encrypter.Certificate;
 using ElsaFen.LANDENEX.WhiteLabel;

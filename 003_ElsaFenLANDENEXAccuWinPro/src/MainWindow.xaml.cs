@@ -22,6 +22,13 @@ namespace ElsaFen.LANDENEX.AccuWinPro
 			);
 
 			this.Icon = BitmapFrame.Create(new Uri(icoPath));
+			this.DataContextChanged += MainWindow_DataContextChanged;
+		}
+
+		private void MainWindow_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+		{
+			MainWindowViewModel = e.NewValue as ViewModel.MainWindowViewModel;
+			Tbl.ToolBarControlViewModel = MainWindowViewModel?.ToolBarControlViewModel;
 		}
 
 		public ViewModel.MainWindowViewModel MainWindowViewModel { get; set; }

@@ -9,3 +9,73 @@ namespace ElsaFen.LANDENEX.DataComponents.Contracts
     {
     }
 }
+
+namespace ElsaFen.LANDENEX.DataComponents.ExceptionHandler
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}
+
+namespace ElsaFen.LANDENEX.DataComponents.ExceptionHelper
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}
+
+namespace ElsaFen.LANDENEX.DataComponents.Logger
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}
+
+namespace ElsaFen.LANDENEX.DataComponents.Reports.Model
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}
+
+namespace ElsaFen.LANDENEX.DataComponents.StoredProcedure
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}
+
+namespace ElsaFen.LANDENEX.DataComponents.StoredProcedure.SP_ABPM_Doctor_SetupTableAdapters
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}
+
+namespace ElsaFen.LANDENEX.DataComponents.StoredProcedure.SP_ABPMTableAdapters
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 
 namespace ElsaFen.LANDENEX.DataComponents
 {
@@ -22,7 +23,16 @@ namespace ElsaFen.LANDENEX.DataComponents
 
         public string GroupName { get; set; }
 
-        public string Name { get; set; }
+        private string name;
+
+        /// <summary>
+        /// The name set for the patient; when none is set, the last, first and middle name.
+        /// </summary>
+        public string Name
+        {
+            get { return this.name ?? string.Join(" ", new[] { this.PatientLastName, this.PatientFirstName, this.PatientMiddleName }.Where(n => !string.IsNullOrWhiteSpace(n))); }
+            set { this.name = value; }
+        }
 
         public string PatientFirstName { get; set; }
 

@@ -11,3 +11,53 @@ namespace ElsaFen.LANDENEX.Helper.Enum
     {
     }
 }
+
+namespace ElsaFen.LANDENEX.Helper.Constants
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}
+
+namespace ElsaFen.LANDENEX.Helper.Enums.Privileges
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}
+
+namespace ElsaFen.LANDENEX.Helper.Resources
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}
+
+namespace ElsaFen.LANDENEX.Helper.ReadingsCategory
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}
+
+namespace ElsaFen.LANDENEX.Helper.OtherSettings
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}

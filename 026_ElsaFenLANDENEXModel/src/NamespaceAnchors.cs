@@ -9,3 +9,23 @@ namespace ElsaFen.LANDENEX.Model.Exceptions
     {
     }
 }
+
+namespace ElsaFen.LANDENEX.Model.Configuration
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}
+
+namespace ElsaFen.LANDENEX.Model.User
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}

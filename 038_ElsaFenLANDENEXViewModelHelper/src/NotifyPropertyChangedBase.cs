@@ -36,8 +36,14 @@ namespace ElsaFen.LANDENEX.ViewModelHelper
             }
 
             field = value;
+            IsDirty = true;
             NotifyPropertyChange(propertyName);
         }
+
+        /// <summary>
+        /// True once a property has been changed through SetProperty.
+        /// </summary>
+        public bool IsDirty { get; set; }
 
         protected void NotifyPropertyChange(string propertyName)
         {

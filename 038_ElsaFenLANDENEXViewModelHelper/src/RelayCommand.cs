@@ -12,7 +12,7 @@ namespace ElsaFen.LANDENEX.ViewModelHelper
         private Predicate<object> _canExecute;
 
         public RelayCommand(Action<object> execute)
-            : this(execute, null)
+            : this(execute, (Predicate<object>)null)
         {
         }
 
@@ -20,6 +20,14 @@ namespace ElsaFen.LANDENEX.ViewModelHelper
         {
             _execute = execute;
             _canExecute = canExecute;
+        }
+
+        /// <summary>
+        /// A command whose condition takes no parameter.
+        /// </summary>
+        public RelayCommand(Action<object> execute, Func<bool> canExecute)
+            : this(execute, p => canExecute())
+        {
         }
 
         /// <summary>

@@ -107,7 +107,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
             set
             {
                 _abpMainDisplayViewModel = value;
-                NotifyPropertyChange("ABPMainDisplayViewModel");
+                NotifyPropertyChange("AbpMainDisplayViewModel");
             }
         }
 
@@ -241,11 +241,11 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
                     case ReportOutputType.PrintDirect:
                         SetBusyCursor(true);
                         using (var reportViewModel = MakeReportViewModel(reportOutputType))
-                            reportViewModel.GenerateReport(new Microsoft.Reporting.WinForms.ReportViewer(), false, silentPrintMode: true, isAvoidPagination: true);
+                            reportViewModel.GenerateReport(new Microsoft.Reporting.WinForms.ReportViewer(), false, isRenderForm: true);
                         break;
                     case ReportOutputType.Email:
                         using (var reportViewModel = MakeReportViewModel(reportOutputType))
-                            reportViewModel.GenerateReport(new Microsoft.Reporting.WinForms.ReportViewer(), true, silentPrintMode: true);
+                            reportViewModel.GenerateReport(new Microsoft.Reporting.WinForms.ReportViewer(), true, isRenderForm: true);
                         break;
                     case ReportOutputType.ExportPdf:
                         using (var reportViewModel = MakeReportViewModel(reportOutputType))
@@ -373,7 +373,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
 
         private void SetLogFilePath()
         {
-            using (var uNutmeg = new UNutmegdllWrapper())
+            using (var uNutmeg = new UNutmegdllWrapperFactory().CreateUNutmegdllWrapper())
             {
                 if (uNutmeg.Initalize(IntPtr.Zero, 0) > 0)
                 {

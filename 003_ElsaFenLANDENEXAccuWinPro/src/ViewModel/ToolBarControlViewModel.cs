@@ -38,13 +38,14 @@ using ElsaFen.LANDENEX.Export.ViewModel;
 using ElsaFen.LANDENEX.Export.ViewContract;
 using ElsaFen.LANDENEX.Email.View;
 using ElsaFen.LANDENEX.Email.ViewModel;
+using EmailViewModel = ElsaFen.LANDENEX.Email.ViewModel.EmailViewModel;
 using ElsaFen.LANDENEX.Import.View;
 using ElsaFen.LANDENEX.Import.ViewModel;
 using ElsaFen.LANDENEX.Import.ViewContract;
 using System.Threading.Tasks;
-using ElsaFen.LANDENEX.Configuration.Models;
 using ElsaFen.LANDENEX.DeviceCommunication;
 using ElsaFen.LANDENEX.UserAuthentication;
+using ElsaFen.LANDENEX.EncryptionCertificateActions.ViewModel;
 
 namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
 {
@@ -119,6 +120,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
             EmailFromDatabaseCommand = new RelayCommand(p => ExecuteEmailFromDatabaseCommand());
             ExportCommand = new RelayCommand(o => Task.Run(ExecuteExportCommand));
             ElsaFenWebsiteCommand = new RelayCommand(p => ExecuteElsaFenWebsiteCommand());
+            CertificateToolsCommand = new RelayCommand(p => ExecuteCertificateToolsCommand());
 
             Application.Current.MainWindow.Closed += MainWindow_Closed;
         }
@@ -824,6 +826,22 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
             }
         }
         #endregion
+        private void ExecuteCertificateToolsCommand()
+        {
+            try
+            {
+                var dialogCaption = new LocalizationData("Mnu_CertificateTools", "Certificate Tools", typeof(Resources));
+                var viewModel = new CertificateToolsViewModel();
+                _windowLauncherFacade.LaunchChildWindow(dialogCaption.Value.ToString(), viewModel, new CertificateToolsView());
+                _windowLauncherFacade.UnSubscribeEvents(viewModel);
+            }
+            catch (Exception ex)
+            {
+                _windowLauncherFacade.CloseChildWindow();
+                throw new LANDENEXViewModelException(ex);
+            }
+        }
+
         private void ExcuteSandboxCommand()
         {
             try
@@ -928,7 +946,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
                 var headerText = new LocalizationData("ProgramMonitor_Window_Title", "Program monitor", typeof(Resources));
                 var programMonitorView = new ProgramMonitorView();
                 var parentWindowHandle = new WindowInteropHelper(Application.Current.MainWindow).Handle;
-                var model = new ProgramMonitorViewModel(parentWindowHandle,new ProgramMonitorModel(new UNutmegdllWrapper()), WhiteLabel.Configuration.Instance, _gdtService.GdtId);
+                var model = new ProgramMonitorViewModel(parentWindowHandle,new ProgramMonitorModel(new UNutmegdllWrapperFactory().CreateUNutmegdllWrapper()), WhiteLabel.Configuration.Instance, _gdtService.GdtId);
                 _windowLauncherFacade.LaunchChildWindow(headerText.Value.ToString(), model, programMonitorView);
                 _gdtService.GdtId = null;
                 _gdtService.IsGDTCancelled = true;

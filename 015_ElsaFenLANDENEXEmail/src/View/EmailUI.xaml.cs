@@ -84,7 +84,7 @@ namespace ElsaFen.LANDENEX.Email.View
                 {
                     foreach (var patientID in attachedPatients)
                     {
-                        var item = exportFromDatabaseViewModel.PatientsCollection.FirstOrDefault(item1 => item1.Id.Equals(patientID));
+                        var item = exportFromDatabaseViewModel.PatientsCollection.FirstOrDefault(item1 => item1.Id.ToString().Equals(patientID));
 
                         if (item != null)
                         {

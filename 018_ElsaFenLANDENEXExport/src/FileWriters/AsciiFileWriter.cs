@@ -8,7 +8,6 @@ namespace ElsaFen.LANDENEX.Export.FileWriters
 	using System.Collections.Generic;
 	using System.Linq;
 	using Domain.Helpers;
-	using ViewModelHelper.Helpers;
 	using Model;
 	using Localization;
 	using AppConfig;

@@ -1,10 +1,5 @@
-using MessageBoxDialog;
 using ElsaFen.LANDENEX.Helper;
 using ElsaFen.LANDENEX.Localization.Properties;
-using ElsaFen.LANDENEX.Model.ADCSStudy;
-using ElsaFen.LANDENEX.Model.LibraryStudy;
-using ElsaFen.LANDENEX.DataComponents.Models;
-using ElsaFen.LANDENEX.ViewModelHelper.Histogram;
 using Controls = System.Windows.Controls;
 
 namespace ElsaFen.LANDENEX.Export.Helpers

@@ -16,6 +16,8 @@ using System.Windows.Forms;
 
 namespace ElsaFen.LANDENEX.Export.View
 {
+    using ProgramTemplate = ElsaFen.LANDENEX.ProgramTemplate.ProgramTemplate;
+
     /// <summary>
     /// Interaction logic for ExportProgramTemplate.xaml and implemented the <see cref="IExportUi"/> 
     /// interface for displaying templates and browsing files 

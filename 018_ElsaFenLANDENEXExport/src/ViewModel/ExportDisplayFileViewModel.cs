@@ -384,7 +384,7 @@ namespace ElsaFen.LANDENEX.Export.ViewModel
                 ConfigurationModel configurationModel = new ConfigurationModel();
                 configurationViewModel.LoadConfiguration(ConfigSection.Export, configurationModel.GetPreviousConfiguration());
                 string title = string.Format(
-                    new LocalizationData("Configuration_Name_0", "Configuration Name {0]", typeof(Resources)).Value.ToString(),
+                    new LocalizationData("Configuration_Name_0", "Configuration Name {0}", typeof(Resources)).Value.ToString(),
                     LandenexConfiguration.Instance.ConfigurationName);
                 configurationViewModel.ConfigurationTabCommand.Execute(ConfigSection.Export);
                 windowLauncher.LaunchChildWindow(title, configurationViewModel, new CustomConfigurationView());

@@ -4,6 +4,11 @@ namespace ElsaFen.LANDENEX.GDTProtocol.Models
 	{
 		NewStudyRequest = 6302,
 		StudyDataTransfer = 6310,
-		ReviewStudyDataRequest = 6311
+		ReviewStudyDataRequest = 6311,
+
+		// Names the GDT import uses for the same file types.
+		File6302 = NewStudyRequest,
+		File6310 = StudyDataTransfer,
+		File6311 = ReviewStudyDataRequest
 	}
 }

@@ -262,6 +262,8 @@ namespace ElsaFen.LANDENEX.Import.ViewModel
             {
                 if (importResult)
                 {
+                    // Tells the main window that something was imported.
+                    this.WindowStatus = PopUpStatus.Ok;
                     var userManagementModel = new UserManagementModel();
 
                     var directoryPath = this.SelectedFiles != null ? this.SelectedFiles.FirstOrDefault() : string.Empty;

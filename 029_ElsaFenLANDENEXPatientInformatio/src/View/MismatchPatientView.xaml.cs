@@ -3,7 +3,6 @@
 using System.Windows.Controls;
 using ElsaFen.LANDENEX.PatientInformation.ViewModel;
 using ElsaFen.LANDENEX.WindowLauncher;
-using Patient = ElsaFen.LANDENEX.PatientInformation.ViewModel.MismatchPatientViewModel.Patient;
 
 #endregion
 

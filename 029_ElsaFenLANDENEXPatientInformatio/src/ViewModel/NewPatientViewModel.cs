@@ -78,6 +78,7 @@ namespace ElsaFen.LANDENEX.PatientInformation.ViewModel
             _todaysDate = DateTime.UtcNow.ToShortDateString();
             GetReasonForTest();
             LoadGroups();
+            IsDirty = false;
         }
 
       
@@ -101,7 +102,7 @@ namespace ElsaFen.LANDENEX.PatientInformation.ViewModel
         public LandenexPatientInformation PatientInformation
         {
             get { return _landenexPatientInformation; }
-            set { SetProperty(ref _landenexPatientInformation, value, () => LandenexPatientInformation); }
+            set { SetProperty(ref _landenexPatientInformation, value, () => PatientInformation); }
         }
 
         public RelayCommand CancelCommand { get; set; }

@@ -77,7 +77,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 SaveCommand = new RelayCommand((p) => { ExecuteSaveCommand(); });
                 CancelCommand = new RelayCommand((p) => { ExecuteCancelCommand(); });
 
-                ProgramMonitorModel programMonitorModel = new ProgramMonitorModel(new UNutmegdllWrapper());
+                ProgramMonitorModel programMonitorModel = new ProgramMonitorModel(new UNutmegdllWrapperFactory().CreateUNutmegdllWrapper());
                 ExistingTemplateNames = programMonitorModel.GetProgramTemplates().ToList();
                 TemplateNameTextBoxFocus = true;
             }

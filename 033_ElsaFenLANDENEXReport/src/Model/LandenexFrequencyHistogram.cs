@@ -359,7 +359,7 @@ namespace ElsaFen.LANDENEX.Report.Model
             }
             else if ((XMin % step) > 0)
             {
-                value = XMin + (step - XMin % step);
+                value = XMin - XMin % step;
             }
             else
             {

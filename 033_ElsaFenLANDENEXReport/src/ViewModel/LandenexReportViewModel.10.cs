@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Xml;
 using Microsoft.Reporting.WinForms;
+using ReportViewer = Microsoft.Reporting.WinForms.ReportViewer;
 using ReadingsCategory = ElsaFen.LANDENEX.Helper.ReadingsCategory;
 using OtherSettings = ElsaFen.LANDENEX.Helper.OtherSettings;
 using ElsaFen.LANDENEX.ABPMStudy;

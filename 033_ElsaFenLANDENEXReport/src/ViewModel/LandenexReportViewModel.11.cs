@@ -19,11 +19,8 @@ using System.Windows;
 using System.Xml;
 using System.Xml.XPath;
 using ElsaFen.LANDENEX.DataComponents.StoredProcedure;
-using ElsaFen.LANDENEX.LocaleCreator;
-using ElsaFen.LANDENEX.LandenexReport;
 using ElsaFen.LANDENEX.DataComponents.Reports.Model;
 using ElsaFen.LANDENEX.Converter;
-using ElsaFen.LANDENEX.Report.Enum;
 using ElsaFen.LANDENEX.DataComponents.StoredProcedure.SP_ABPM_Doctor_SetupTableAdapters;
 using DeviceModelStatic = ElsaFen.LANDENEX.DataComponents.StoredProcedure.SP_ABPMTableAdapters;
 

@@ -1,4 +1,5 @@
 using Microsoft.Reporting.WinForms;
+using ReportViewer = Microsoft.Reporting.WinForms.ReportViewer;
 using Steema.TeeChart.WPF;
 using ElsaFen.LANDENEX.ABPMStudy.Model;
 using ElsaFen.LANDENEX.ABPMStudy.View;
@@ -26,8 +27,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Media;
 using System.Xml;
-using ViewModelHelper.Commands;
-using ViewModelHelper.StaticHelpers;
 using Windows = System.Windows;
 using ElsaFen.LANDENEX.Report.Properties;
 

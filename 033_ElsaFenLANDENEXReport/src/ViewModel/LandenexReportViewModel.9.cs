@@ -7,6 +7,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
     using System.Linq;
 
     using Microsoft.Reporting.WinForms;
+    using ReportViewer = Microsoft.Reporting.WinForms.ReportViewer;
 
     using ElsaFen.LANDENEX.ABPMStudy.ViewModel;
     using ElsaFen.LANDENEX.DataComponents;

@@ -1,4 +1,5 @@
 using Microsoft.Reporting.WinForms;
+using ReportViewer = Microsoft.Reporting.WinForms.ReportViewer;
 using ElsaFen.LANDENEX.AppConfig;
 using ElsaFen.LANDENEX.ABPMStudy.ViewModel;
 using ElsaFen.LANDENEX.Configuration.View;
@@ -42,6 +43,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
 		private string _selectedPage;
 		private Form _form;
 		private bool _multiplePagesSelected;
+		private bool _avoidPagination;
         private readonly ABPDataTabOverviewGraphViewModel _mainABPDataTabOverviewGraphViewModel;
         private readonly HourlyAverageViewModel _hourlyAverageViewModel;
         private readonly IConfigurationProvider _configurationProvider;
@@ -170,6 +172,23 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
 			catch (Exception ex)
 			{
 				throw new LANDENEXViewModelException(ex);
+			}
+		}
+
+		/// <summary>
+		/// Prints without showing the report: silentPrintMode renders it on a hidden form and opens the print dialog;
+		/// isAvoidPagination lays the selected pages out without page breaks between them.
+		/// </summary>
+		public void GenerateReport(ReportViewer rpt, bool isSinglePage, bool silentPrintMode, bool isAvoidPagination = false, bool isLog = true)
+		{
+			_avoidPagination = isAvoidPagination;
+			try
+			{
+				GenerateReport(rpt, isSinglePage, silentPrintMode, isLog);
+			}
+			finally
+			{
+				_avoidPagination = false;
 			}
 		}
 
@@ -470,7 +489,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
 			if (reportFormat.ReportPages.IsTimeSliceStatisticsPage)
 				count++;
 
-			_multiplePagesSelected = count > 1;
+			_multiplePagesSelected = count > 1 && !_avoidPagination;
 
             xmlDocument.Load(_multiplePagesSelected ? GetReportFullPath("LANDENEXReportWithPageBreak.rdlc") : GetReportFullPath("LANDENEXReport.rdlc"));
 		}

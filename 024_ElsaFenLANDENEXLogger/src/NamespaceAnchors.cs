@@ -1,0 +1,11 @@
+// Namespaces that callers import but from which they use no type; a namespace of a referenced
+// assembly exists only through a type in it.
+namespace ElsaFen.LANDENEX.Logger.Enums
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}

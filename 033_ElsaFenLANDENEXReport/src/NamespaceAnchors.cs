@@ -1,0 +1,41 @@
+// Namespaces that callers import but from which they use no type; a namespace of a referenced
+// assembly exists only through a type in it.
+namespace ElsaFen.LANDENEX.Report.View
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}
+
+namespace ElsaFen.LANDENEX.Report.Views
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}
+
+namespace ElsaFen.LANDENEX.Report.Interfaces
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}
+
+namespace ElsaFen.LANDENEX.Report.Model.Utility
+{
+    /// <summary>
+    /// Keeps the namespace (imported by the Report's view model).
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}
