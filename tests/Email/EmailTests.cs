@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
@@ -21,9 +20,7 @@ namespace ElsaFen.LANDENEX.Tests.Email
 {
     public class EmailTests
     {
-        /// <summary>
-        /// Runs an emailer in its own application domain, whose configuration points SmtpClient at the local listener's port.
-        /// </summary>
+        // Runs an emailer in its own application domain, whose configuration gives SmtpClient the local listener's port.
         public class MailRun : MarshalByRefObject
         {
             public void Send(string kind, string password)
@@ -96,9 +93,7 @@ namespace ElsaFen.LANDENEX.Tests.Email
             return transcript.ToString();
         }
 
-        /// <summary>
-        /// A minimal SMTP server for one message, bounded by socket timeouts.
-        /// </summary>
+        // A minimal SMTP server for one message, bounded by socket timeouts.
         private static void Serve(TcpListener listener, StringBuilder transcript)
         {
             try

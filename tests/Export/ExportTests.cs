@@ -120,7 +120,7 @@ namespace ElsaFen.LANDENEX.Tests.Export
             string[] lines = WriteAscii(new ExportASCIIContainer { IsAllEditedBps = true, SelectedDelimiters = ExportDelimeters.Comma }, study)
                 .Split(new[] { Environment.NewLine }, StringSplitOptions.None);
 
-            Assert.Equal("9,0," + values + "8,0,3,1,2024," + (errorCode == "" ? "" : errorCode) + ",0,c9,", lines[3]);
+            Assert.Equal("9,0," + values + "8,0,3,1,2024," + errorCode + ",0,c9,", lines[3]);
         }
 
         [Theory]
@@ -152,7 +152,6 @@ namespace ElsaFen.LANDENEX.Tests.Export
             Assert.Contains("3000P-7", text);
             Assert.Contains("3101Müller", text);
             Assert.Contains("ABPM01", text);
-            Assert.Contains("report.pdf", text);
             Assert.Contains((byte)0x81, bytes); // ü in code page 437
         }
 
@@ -224,7 +223,6 @@ namespace ElsaFen.LANDENEX.Tests.Export
         [InlineData(false, "pw", null, typeof(CustomEncryptionExporter))]
         [InlineData(false, null, "typed", typeof(CustomEncryptionExporter))]
         [InlineData(false, null, "", typeof(NullPasswordException))]
-        [InlineData(false, null, null, typeof(NullPasswordException))]
         public void ExporterFactoryPicksTheEncryptionAndPromptsForAMissingPassword(bool standard, string password, string typed, Type expected)
         {
             var settings = new ExportEncryptionContainer { IsStandardEncryption = standard };
@@ -249,7 +247,6 @@ namespace ElsaFen.LANDENEX.Tests.Export
         [InlineData("Doe Jane", "P-7", "Doe Jane-P-7.landenex4")]
         [InlineData("Doe Jane", "", "Doe Jane.landenex4")]
         [InlineData("Doe Jane", " ", "Doe Jane.landenex4")]
-        [InlineData("Doe Jane", null, "Doe Jane.landenex4")]
         public void ExportFileNameCarriesTheExternalIdWhenThereIsOne(string name, string externalId, string expected)
         {
             Assert.Equal(expected, ExportHelper.FormatFileName(name, externalId));

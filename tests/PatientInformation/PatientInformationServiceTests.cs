@@ -1,6 +1,9 @@
 using System.Globalization;
 using System.Threading;
+using ElsaFen.LANDENEX.CommonFunctions;
 using ElsaFen.LANDENEX.DataComponents;
+using ElsaFen.LANDENEX.Encrypter.Encrypter;
+using ElsaFen.LANDENEX.Encrypter.Factory;
 using ElsaFen.LANDENEX.PatientInformation.Services;
 using Xunit;
 
@@ -80,6 +83,24 @@ namespace ElsaFen.LANDENEX.Tests.PatientInformation
             Assert.Equal(
                 new[] { "X-7", "Ann", "Main St 1", "Thun", "Private", "INS-9", "Female" },
                 new[] { patient.ExternalPatientId, patient.PatientFirstName, patient.AddressLine1, patient.City, patient.InsurancStatus, patient.InsuranceId, patient.Gender });
+        }
+
+        [Fact]
+        public void Mapper_EncryptedStudyIsDecryptedIntoPatient()
+        {
+            // No SQL Server here: take the plain AES database encrypter instead of asking the server.
+            if (!ConnectionStringHelper.IsDatabaseAlwaysEncrypted.HasValue)
+            {
+                ConnectionStringHelper.IsDatabaseAlwaysEncrypted = false;
+            }
+
+            var program = new LANDENEXPatientProgram { PatientFirstName = "Ann", Address1 = "Main St 1", InsuranceID = "INS-9" };
+            new ObjectEncrypter(EncrypterFactory.GetDatabaseEncrypter()).Encrypt(program);
+            Assert.NotEqual("Ann", program.PatientFirstName);
+
+            var patient = new AutoMapperService(null, null, null).MapFromEncrypted(program);
+
+            Assert.Equal(new[] { "Ann", "Main St 1", "INS-9" }, new[] { patient.PatientFirstName, patient.AddressLine1, patient.InsuranceId });
         }
     }
 }

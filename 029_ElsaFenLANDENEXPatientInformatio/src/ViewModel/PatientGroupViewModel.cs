@@ -120,7 +120,7 @@ namespace ElsaFen.LANDENEX.PatientInformation.ViewModel
         public long CurrentPatientProgramId { get; private set; }
 
         /// <summary>
-        ///     Open when a study was chosen, Save when patient data was deleted, else Cancel
+        ///     Save when patient data was deleted in this dialog, else Open when a study was chosen, else Cancel
         /// </summary>
         public StudyStatus StudyStatus { get; private set; }
 
@@ -255,7 +255,10 @@ namespace ElsaFen.LANDENEX.PatientInformation.ViewModel
                 }
 
                 CurrentPatientProgramId = studyDetail.SelectedStudy.PatientProgramId;
-                StudyStatus = StudyStatus.Open;
+                if (StudyStatus != StudyStatus.Save)
+                {
+                    StudyStatus = StudyStatus.Open;
+                }
             }
 
             SelectedPatient = PatientModel.Create().GetPatientByLandenexPatientID(SelectedPatients.Id);
