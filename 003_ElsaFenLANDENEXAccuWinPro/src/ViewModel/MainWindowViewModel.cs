@@ -243,6 +243,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
                         using (var reportViewModel = MakeReportViewModel(reportOutputType))
                             reportViewModel.GenerateReport(new Microsoft.Reporting.WinForms.ReportViewer(), false, isRenderForm: true);
                         break;
+                    case ReportOutputType.AdhocPrintSoftcopy:
                     case ReportOutputType.Email:
                         using (var reportViewModel = MakeReportViewModel(reportOutputType))
                             reportViewModel.GenerateReport(new Microsoft.Reporting.WinForms.ReportViewer(), true, isRenderForm: true);

@@ -120,7 +120,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
             EmailFromDatabaseCommand = new RelayCommand(p => ExecuteEmailFromDatabaseCommand());
             ExportCommand = new RelayCommand(o => Task.Run(ExecuteExportCommand));
             ElsaFenWebsiteCommand = new RelayCommand(p => ExecuteElsaFenWebsiteCommand());
-            CertificateToolsCommand = new RelayCommand(p => ExecuteCertificateToolsCommand());
+            CertificateToolsCommand = new RelayCommand(p => ExecuteCertificateToolsCommand(), c => CommonFunctions.ConnectionStringHelper.UseSqlAlwaysEncrypted());
 
             Application.Current.MainWindow.Closed += MainWindow_Closed;
         }
