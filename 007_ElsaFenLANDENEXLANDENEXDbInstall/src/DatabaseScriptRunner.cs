@@ -77,7 +77,7 @@ namespace ElsaFen.LANDENEX.LANDENEXDbInstaller
             {
                 command.CommandTimeout = 600;
                 command.Connection = sqlConnection;
-                SqlParameter[] parameters = DatabaseManager.GetSqlParameters(Replacer.PropertyNamesAndValues, WhiteLabel.Configuration.Instance.Features);
+                SqlParameter[] parameters = DatabaseManager.GetSqlParameters(Replacer.PropertyNamesAndValues, Configuration.Instance.Features);
                 command.Parameters.AddRange(parameters);
                 foreach (string commandText in commands)
                 {

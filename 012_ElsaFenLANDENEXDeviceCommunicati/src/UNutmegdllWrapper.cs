@@ -87,7 +87,7 @@ namespace ElsaFen.LANDENEX.DeviceCommunication
             LogEvent("Initializing M250Dll.dll");
             Init(windowHandle, (ushort)message);
             SetDllConfig(2);
-            IList<ushort> cidlist = WhiteLabel.Configuration.Instance.Data.CustomerIds;
+            IList<ushort> cidlist = Configuration.Instance.Data.CustomerIds;
             ushort returnValue = SetCIDList(cidlist.ToArray(), (ushort)cidlist.Count);
             LogEvent("Initialized M250Dll.dll");
             return returnValue;

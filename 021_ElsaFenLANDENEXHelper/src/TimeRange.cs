@@ -8,10 +8,6 @@ namespace ElsaFen.LANDENEX.Helper
     [Serializable]
     public class TimeRange
     {
-        public TimeRange()
-        {
-        }
-
         public DateTime DtStart { get; set; }
 
         public DateTime DtEnd { get; set; }

@@ -16,8 +16,7 @@ namespace ElsaFen.LANDENEX.ViewModelHelper
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
-        /// Sets the field and raises PropertyChanged for the property named by the expression
-        /// when the value differs.
+        /// Sets the field and raises PropertyChanged for the property named by the expression.
         /// </summary>
         protected void SetProperty<T>(ref T field, T value, Expression<Func<T>> property)
         {
@@ -26,17 +25,17 @@ namespace ElsaFen.LANDENEX.ViewModelHelper
 
         /// <summary>
         /// Sets the field and raises PropertyChanged for the named property (the calling
-        /// property when no name is given) when the value differs.
+        /// property when no name is given). Setters that store the value themselves before
+        /// calling still notify; only a changed value marks the object dirty.
         /// </summary>
         protected void SetProperty<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
         {
-            if (EqualityComparer<T>.Default.Equals(field, value))
+            if (!EqualityComparer<T>.Default.Equals(field, value))
             {
-                return;
+                field = value;
+                IsDirty = true;
             }
 
-            field = value;
-            IsDirty = true;
             NotifyPropertyChange(propertyName);
         }
 

@@ -10,12 +10,11 @@ using System.Xml.Linq;
 
 namespace EntityFramework.Verify
 {
-    /// <summary>A table as the entity model maps it: the entity sets stored in it and the columns they use.</summary>
+    /// <summary>A table as the entity model maps it, with the columns the model uses.</summary>
     public class MappedTable
     {
         public string Schema { get; set; }
         public string Table { get; set; }
-        public IList<string> EntitySets { get; set; }
         public IList<string> Columns { get; set; }
     }
 
@@ -70,17 +69,9 @@ namespace EntityFramework.Verify
                         {
                             Schema = (string)storeSet.Attribute("Schema") ?? "dbo",
                             Table = (string)storeSet.Attribute("Table") ?? storeSetName,
-                            EntitySets = new List<string>(),
                             Columns = new List<string>()
                         };
                         tables.Add(storeSetName, table);
-                    }
-
-                    var setMapping = fragment.Name.LocalName == "AssociationSetMapping" ? fragment : fragment.Ancestors().First(e => e.Name.LocalName == "EntitySetMapping");
-                    var setName = (string)setMapping.Attribute("Name");
-                    if (!table.EntitySets.Contains(setName))
-                    {
-                        table.EntitySets.Add(setName);
                     }
 
                     foreach (var column in fragment.Descendants().Select(e => (string)e.Attribute("ColumnName")).Where(c => c != null))

@@ -13,7 +13,6 @@ namespace EntityFramework.Verify
         public string Database { get; set; }
         public string Schema { get; set; }
         public string Table { get; set; }
-        public IList<string> EntitySets { get; set; }
         public bool TableMissing { get; set; }
         public IList<string> MissingColumns { get; set; }
         public bool HasMissingColumns { get { return MissingColumns.Count > 0; } }
@@ -58,7 +57,6 @@ namespace EntityFramework.Verify
                     Database = database,
                     Schema = mapped.Schema,
                     Table = mapped.Table,
-                    EntitySets = mapped.EntitySets,
                     TableMissing = !found,
                     MissingColumns = found ? mapped.Columns.Where(c => !sqlTable.Columns.Contains(c)).ToList() : new List<string>()
                 });

@@ -21,11 +21,6 @@ namespace Plossum.CommandLine
             this.errors = errors;
         }
 
-        public override string ToString()
-        {
-            return ToString(78, false);
-        }
-
         /// <summary>The usage text wrapped to width columns, with the parse errors first when asked.</summary>
         public string ToString(int width, bool includeErrors)
         {

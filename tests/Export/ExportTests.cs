@@ -156,17 +156,24 @@ namespace ElsaFen.LANDENEX.Tests.Export
         }
 
         [Fact]
-        public void XmlExportFillsTheHl7TemplateAndNeedsIt()
+        public void XmlExportFillsTheShippedHl7TemplateAndNeedsIt()
         {
-            Directory.CreateDirectory(_dir);
-            string template = Path.Combine(_dir, "HL7Template.xml");
-            File.WriteAllText(template, "<p id=\"%@%{PatientID}\">%@%[PatientLastName]</p>");
+            var study = Study();
+            study.PatientLastName = "Doe & Sons";
             string output = Path.Combine(_dir, "xml", "study.xml");
 
-            Assert.True(new XMLFileWriter(new TemplateAt(template), new FileWrapper(), new DirectoryWrapper(), new PathWrapper(), new XMLTagsReplacerService())
-                .Write(output, Study()));
-            Assert.Equal("<p id=\"P-7\">Doe</p>", File.ReadAllText(output));
+            Assert.True(XMLFileWriter.Create().Write(output, study));
+            var xml = System.Xml.Linq.XDocument.Load(output).Root;
+            Assert.Equal("P-7", xml.Element("patient").Attribute("id").Value);
+            Assert.Equal("Doe & Sons", xml.Element("patient").Element("lastName").Value);
+            var all = xml.Elements("readings").First(r => r.Attribute("set").Value == "all");
+            Assert.Equal("4", all.Attribute("count").Value);
+            Assert.Equal(new[] { "140", "150", "120", "125" }, all.Elements("reading").Select(r => r.Attribute("sys").Value));
+            Assert.Equal("2024/03/01", all.Element("reading").Attribute("date").Value);
+            Assert.Equal(new[] { "1", "2", "4" }, xml.Elements("readings").First(r => r.Attribute("set").Value == "edited").Elements("reading").Select(r => r.Attribute("no").Value));
+            Assert.DoesNotContain("%@%", File.ReadAllText(output));
 
+            string template = Path.Combine(_dir, "HL7Template.xml");
             string missing = Path.Combine(_dir, "missing", "study.xml");
             Assert.False(new XMLFileWriter(new TemplateAt(template + ".gone"), new FileWrapper(), new DirectoryWrapper(), new PathWrapper(), new XMLTagsReplacerService())
                 .Write(missing, Study()));

@@ -1,6 +1,4 @@
-using System.Linq;
-using System.Windows.Media;
-using ElsaFen.LANDENEX.AppConfig;
+using ElsaFen.LANDENEX.ABPMStudy.View;
 using ElsaFen.LANDENEX.Helper;
 using Steema.TeeChart.WPF;
 
@@ -25,8 +23,8 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Extensions
 
         private static void Toggle(TChart chart, bool showSystolic, bool showDiastolic)
         {
-            var sysColor = GetColor(ColorLabel.sysBPLine);
-            var diaColor = GetColor(ColorLabel.diaBPLine);
+            var sysColor = LandenexChart.GetColor(ColorLabel.sysBPLine);
+            var diaColor = LandenexChart.GetColor(ColorLabel.diaBPLine);
             foreach (var series in chart.Series)
             {
                 if (series.Color == sysColor)
@@ -38,12 +36,6 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Extensions
                     series.Visible = showDiastolic;
                 }
             }
-        }
-
-        private static Color GetColor(ColorLabel label)
-        {
-            var container = LandenexConfiguration.Instance.LandenexDisplay.DisplayABPGraphContainer.ColorList.FirstOrDefault(p => p.Label == label.ToString());
-            return container != null ? container.BrachialColor : Colors.Black;
         }
     }
 }

@@ -235,7 +235,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
             }
         }
 
-        private static Color GetColor(ColorLabel label)
+        internal static Color GetColor(ColorLabel label)
         {
             var container = LandenexConfiguration.Instance.LandenexDisplay.DisplayABPGraphContainer.ColorList.FirstOrDefault(p => p.Label == label.ToString());
             return container != null ? container.BrachialColor : Colors.Black;

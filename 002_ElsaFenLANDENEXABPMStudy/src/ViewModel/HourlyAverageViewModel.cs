@@ -44,7 +44,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                 {
                     Key = k.ToString(),
                     LegendName = k.ToString(),
-                    LegendColor = GetColor(k),
+                    LegendColor = LandenexChart.GetColor(k),
                     IsChecked = m_HasCentral || !k.ToString().StartsWith("Central", StringComparison.Ordinal),
                     NotifyCheckUnCheck = true
                 })
@@ -217,12 +217,6 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
             NotifyPropertyChange("IsReferenceStudySelected");
             RefreshHourlyAveragePage();
             HourlyGraphType = HAGraphType.Both;
-        }
-
-        private static System.Windows.Media.Color GetColor(ColorLabel label)
-        {
-            var container = LandenexConfiguration.Instance.LandenexDisplay.DisplayABPGraphContainer.ColorList.FirstOrDefault(p => p.Label == label.ToString());
-            return container != null ? container.BrachialColor : System.Windows.Media.Colors.Black;
         }
     }
 }

@@ -241,12 +241,12 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
                     case ReportOutputType.PrintDirect:
                         SetBusyCursor(true);
                         using (var reportViewModel = MakeReportViewModel(reportOutputType))
-                            reportViewModel.GenerateReport(new Microsoft.Reporting.WinForms.ReportViewer(), false, isRenderForm: true);
+                            reportViewModel.GenerateReport(new Microsoft.Reporting.WinForms.ReportViewer(), false, silentPrintMode: true, isAvoidPagination: true);
                         break;
                     case ReportOutputType.AdhocPrintSoftcopy:
                     case ReportOutputType.Email:
                         using (var reportViewModel = MakeReportViewModel(reportOutputType))
-                            reportViewModel.GenerateReport(new Microsoft.Reporting.WinForms.ReportViewer(), true, isRenderForm: true);
+                            reportViewModel.GenerateReport(new Microsoft.Reporting.WinForms.ReportViewer(), true, silentPrintMode: true);
                         break;
                     case ReportOutputType.ExportPdf:
                         using (var reportViewModel = MakeReportViewModel(reportOutputType))

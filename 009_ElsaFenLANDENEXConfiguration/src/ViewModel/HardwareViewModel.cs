@@ -17,7 +17,6 @@ namespace ElsaFen.LANDENEX.Configuration.ViewModel
     /// </summary>
     public class HardwareViewModel : ViewModelBase
     {
-        private readonly CustomConfigurationViewModel _customConfigurationViewModel;
         private HardwareContainer _hardwareContainer;
         private string _communicationStatus;
 
@@ -43,7 +42,6 @@ namespace ElsaFen.LANDENEX.Configuration.ViewModel
         public HardwareViewModel(HardwareContainer hardwareContainer, CustomConfigurationViewModel customConfigurationViewModel)
         {
             HardwareContainer = hardwareContainer ?? new HardwareContainer();
-            _customConfigurationViewModel = customConfigurationViewModel;
             Ports = new ObservableCollection<string>(SerialPort.GetPortNames().OrderBy(p => p.Length).ThenBy(p => p));
             Ports.Add(Helper.Ports.TelnetPort.ToString());
             if (!string.IsNullOrEmpty(HardwareContainer.SelectedPort) && !Ports.Contains(HardwareContainer.SelectedPort))
@@ -71,9 +69,9 @@ namespace ElsaFen.LANDENEX.Configuration.ViewModel
                 {
                     port = (ushort)Helper.Ports.TelnetPort;
                 }
-                else if (!ushort.TryParse(Regex.Match(selectedPort, @"\d+").Value, out port))
+                else
                 {
-                    port = 0;
+                    ushort.TryParse(Regex.Match(selectedPort, @"\d+").Value, out port);
                 }
 
                 if (port != 0)

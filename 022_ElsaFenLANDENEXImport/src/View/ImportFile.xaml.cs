@@ -4,7 +4,6 @@
  */
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -13,6 +12,7 @@ using ElsaFen.LANDENEX.Import.ViewContract;
 using ElsaFen.LANDENEX.Import.ViewModel;
 using ElsaFen.LANDENEX.Localization;
 using ElsaFen.LANDENEX.MessageBoxDialog.View;
+using ElsaFen.LANDENEX.Model;
 using ElsaFen.LANDENEX.WindowLauncher;
 
 namespace ElsaFen.LANDENEX.Import.View
@@ -40,7 +40,7 @@ namespace ElsaFen.LANDENEX.Import.View
             {
                 return new[] { ".acn", ".axp", ".atbp", ".blp", ".bax" };
             }
-            return new[] { GetDescription(fileExtension) };
+            return new[] { fileExtension.Description() };
         }
 
         public IEnumerable<string> BrowseFiles(AccuWinProFileExtension accuWinProFileExtension)
@@ -59,7 +59,7 @@ namespace ElsaFen.LANDENEX.Import.View
                 }
             }
 
-            string extension = GetDescription(accuWinProFileExtension);
+            string extension = accuWinProFileExtension.Description();
             return PathBrowserHelper.BrowseFiles(new PathBrowserParameters
             {
                 Multiselect = true,
@@ -99,13 +99,6 @@ namespace ElsaFen.LANDENEX.Import.View
             {
                 WpfMessageBox.Show(string.Format(Properties.Resources.FailedImport_Content, file), Properties.Resources.FailedImport_Title);
             }
-        }
-
-        private static string GetDescription(AccuWinProFileExtension fileExtension)
-        {
-            var attribute = typeof(AccuWinProFileExtension).GetField(fileExtension.ToString())
-                .GetCustomAttributes(typeof(DescriptionAttribute), false).Cast<DescriptionAttribute>().FirstOrDefault();
-            return attribute != null ? attribute.Description : string.Empty;
         }
     }
 }

@@ -11,8 +11,7 @@ namespace ElsaFen.LANDENEX.MessageBoxDialog.View
         /// <returns>The password entered; null when the user cancels.</returns>
         public static string Show(string prompt)
         {
-            var view = new PasswordView(prompt);
-            return view.ShowDialog() == true ? view.Password : null;
+            return WpfInputBox.PromptPassword(prompt, Properties.Resources.EnterPassword);
         }
     }
 }

@@ -20,6 +20,8 @@ namespace ElsaFen.LANDENEX.Model.DevicePatientInfo
 
     public const char Separator = '#';
 
+    public const int ChecksumLength = 3;
+
     /// <summary>
     /// Field order in the block; the legacy block ends after Note2.
     /// </summary>

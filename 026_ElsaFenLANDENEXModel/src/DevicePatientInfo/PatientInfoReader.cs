@@ -7,15 +7,13 @@ namespace ElsaFen.LANDENEX.Model.DevicePatientInfo
   /// </summary>
   public class PatientInfoReader : IPatientInfoReader
   {
-    private const int ChecksumLength = 3;
-
     /// <summary>
     /// See definition in the interface
     /// </summary>
     public LANDENEXPatient GetPatientInfoFromMonitorConfiguration(LANDENEXPatient patientInfo, string patientInfoWithChecksum)
     {
-      string patientInfoText = patientInfoWithChecksum != null && patientInfoWithChecksum.Length > ChecksumLength
-        ? patientInfoWithChecksum.Substring(0, patientInfoWithChecksum.Length - ChecksumLength)
+      string patientInfoText = patientInfoWithChecksum != null && patientInfoWithChecksum.Length > PatientInfoBlock.ChecksumLength
+        ? patientInfoWithChecksum.Substring(0, patientInfoWithChecksum.Length - PatientInfoBlock.ChecksumLength)
         : string.Empty;
       return PatientInfoBlock.Fill(patientInfo, patientInfoText, PatientInfoBlock.Getters.Length);
     }

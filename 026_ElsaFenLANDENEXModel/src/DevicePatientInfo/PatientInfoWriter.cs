@@ -12,8 +12,6 @@ namespace ElsaFen.LANDENEX.Model.DevicePatientInfo
   {
     private const int ScratchpadLength = 924;
 
-    private const int ChecksumLength = 3;
-
     public TM250Params WritePatientInfo(MonitorConfigurationParameters monitorConfigurationParameters, TM250Params parameters)
     {
       if (parameters.TO250ScratchpadEx == null)
@@ -43,13 +41,13 @@ namespace ElsaFen.LANDENEX.Model.DevicePatientInfo
       {
         foreach (char ch in (getter(patient) ?? string.Empty).Replace(PatientInfoBlock.Separator.ToString(), string.Empty))
         {
-          if (index < block.Length - ChecksumLength - 1)
+          if (index < block.Length - PatientInfoBlock.ChecksumLength - 1)
           {
             block[index++] = ch;
           }
         }
 
-        if (index < block.Length - ChecksumLength)
+        if (index < block.Length - PatientInfoBlock.ChecksumLength)
         {
           block[index++] = PatientInfoBlock.Separator;
         }
