@@ -8,6 +8,16 @@ namespace ElsaFen.LANDENEX.Tests.AppConfig
 {
     public class AppConfigTests
     {
+        [Fact]
+        public void GetLinkerTime_of_a_built_assembly_is_its_build_time()
+        {
+            var assembly = typeof(AssemblyExtensions).Assembly;
+
+            var linkerTime = assembly.GetLinkerTime(TimeZoneInfo.Utc);
+
+            Assert.InRange(File.GetLastWriteTimeUtc(assembly.Location) - linkerTime, TimeSpan.Zero, TimeSpan.FromHours(1));
+        }
+
         [Theory]
         [InlineData(true)]
         [InlineData(false)]

@@ -19,7 +19,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
 				"About_Box_AccuWin_Pro_Copyright",
 				"Copyright © 1998-" + linkerYear + " Northwind Instruments Ltd",
 				typeof(AccuWinPro.Properties.Resources));
-			CopyrightInfo = localization.Value.ToString();
+			CopyrightInfo = string.Format(localization.Value.ToString(), linkerYear);
 			OkCommand = new RelayCommand(c => this.ExecuteAboutCommand());
 		}
 		public override string HelpId
