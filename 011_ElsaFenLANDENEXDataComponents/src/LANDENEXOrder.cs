@@ -12,8 +12,10 @@ namespace ElsaFen.LANDENEX.DataComponents
 
         public long LANDENEXPatientId { get; set; }
 
+        [EncryptedString]
         public string ExternalPatientId { get; set; }
 
+        [EncryptedString]
         public string StudyReference { get; set; }
 
         public string OrderDate { get; set; }
@@ -24,14 +26,19 @@ namespace ElsaFen.LANDENEX.DataComponents
 
         public long? ReferringPhysicianId { get; set; }
 
+        [EncryptedString]
         public string ReasonForTest { get; set; }
 
+        [EncryptedString]
         public string SiteNumber { get; set; }
 
+        [EncryptedString]
         public string StudyNumber { get; set; }
 
+        [EncryptedString]
         public string Note1 { get; set; }
 
+        [EncryptedString]
         public string Note2 { get; set; }
     }
 }
