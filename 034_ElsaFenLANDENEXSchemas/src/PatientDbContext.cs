@@ -144,7 +144,6 @@ namespace ElsaFen.LANDENEX.Schemas
                         patient.Race = patientWithStudy.Race;
                         patient.Height = patientWithStudy.Height;
                         patient.Weight = patientWithStudy.Weight;
-                        patient.Address1 = patientWithStudy.Address1;
                         patient.Address2 = patientWithStudy.Address2;
                         patient.Address3 = patientWithStudy.Address3;
                         patient.City = patientWithStudy.City;
