@@ -1,7 +1,10 @@
 using System;
 using System.Globalization;
+using System.Xml.Linq;
 using ElsaFen.LANDENEX.DataComponents;
+using ElsaFen.LANDENEX.DifferenceEngine;
 using ElsaFen.LANDENEX.Domain.Helpers;
+using ElsaFen.LANDENEX.Helper;
 using ElsaFen.LANDENEX.Localization;
 using ElsaFen.LANDENEX.Model;
 using ElsaFen.LANDENEX.ViewModelHelper;
@@ -129,6 +132,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                 return;
             }
 
+            var before = program.Clone();
             program.PatientFirstName = FirstName;
             program.PatientMiddleName = MiddleName;
             program.PatientLastName = LastName;
@@ -147,7 +151,18 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                 program.Age = BirthDate.Value.Date > today.AddYears(-age) ? age - 1 : age;
             }
 
+            XElement diffElement = new CompareObjects().GetDifferenceinXML(before, program.Clone());
             PatientModel.Create().SavePatient(program);
+            if (diffElement.HasElements)
+            {
+                LogAudit(ActionType.Modified,
+                         AuditableEvent.PatientDemographicsEdited,
+                         new XElement("AuditBody", diffElement),
+                         program.ExternalPatientID,
+                         string.Format("{0} {1} {2}", program.PatientLastName, program.PatientFirstName, program.PatientMiddleName),
+                         program.StudyName,
+                         program.StudyNumber);
+            }
 
             PatientInfoUpdated?.Invoke(new PatientInfoEventArgs
             {
