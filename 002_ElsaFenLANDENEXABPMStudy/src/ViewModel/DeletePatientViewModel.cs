@@ -1,8 +1,12 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Xml.Linq;
 using ElsaFen.LANDENEX.DataComponents;
+using ElsaFen.LANDENEX.Domain.Groups.Models;
+using ElsaFen.LANDENEX.Helper;
 using ElsaFen.LANDENEX.Localization;
+using ElsaFen.LANDENEX.Logger;
 using ElsaFen.LANDENEX.MessageBoxDialog;
 using ElsaFen.LANDENEX.MessageBoxDialog.View;
 using ElsaFen.LANDENEX.Model;
@@ -40,27 +44,14 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
 
         private void LoadPatients()
         {
-            var patients = new GroupModel().GetPatients()
-                .GroupBy(p => p.PatientId)
-                .Select(g => g.First())
-                .Where(p => p.PatientId != m_OpenPatientId)
-                .Select(p => new Patients
-                {
-                    Id = p.PatientId,
-                    ActualPatientId = p.ExternalPatientId,
-                    GroupName = p.GroupName,
-                    PatientFirstName = p.PatientFirstName,
-                    PatientMiddleName = p.PatientMiddleName,
-                    PatientLastName = p.PatientLastName,
-                    PatientBirthdate = p.PatientBirthdate,
-                    Name = string.Join(" ", new[] { p.PatientLastName, p.PatientFirstName }).Trim()
-                });
+            var patients = new GroupModel().GetPatientsByGroup(DefaultGroups.All)
+                .Where(p => p.Id != m_OpenPatientId);
             PatientCollection = new ObservableCollection<Patients>(patients);
         }
 
         private void ExecuteDeleteCommand()
         {
-            var selected = PatientCollection.Where(p => p.IsSelected && p.Id != m_OpenPatientId).Select(p => p.Id).ToList();
+            var selected = PatientCollection.Where(p => p.IsSelected && p.Id != m_OpenPatientId).ToList();
             if (selected.Count == 0)
             {
                 return;
@@ -72,7 +63,11 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                 return;
             }
 
-            PatientModel.Create().DeletePatient(new Collection<long>(selected));
+            PatientModel.Create().DeletePatient(new Collection<long>(selected.Select(p => p.Id).ToList()));
+            LogAudit(ActionType.Delete,
+                     AuditableEvent.PatientsDeleted,
+                     new XElement("AuditBody", selected.Select(p => new XElement("Patient", new XAttribute("Id", p.ActualPatientId ?? string.Empty), new XAttribute("Name", p.Name)))));
+            Log.Instance.Write(LANDENEXEvent.DeletePatient.Description(), AuthEngine.Instance.LANDENEXLoggedInUser != null ? AuthEngine.Instance.LANDENEXLoggedInUser.UserName : "AppDefault");
             LoadPatients();
         }
     }
