@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Xml.Linq;
+using ElsaFen.LANDENEX.DataComponents;
 using ElsaFen.LANDENEX.Helper;
 using ElsaFen.LANDENEX.Localization;
 using ElsaFen.LANDENEX.Model;
@@ -11,18 +14,21 @@ using ElsaFen.LANDENEX.ABPMStudy.View;
 namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
 {
     /// <summary>
-    /// View model of group management: the group tree (groups with their patients); add, rename and delete groups.
+    /// View model of group management: the group tree (groups with their patients); add, rename and delete groups,
+    /// move the checked patients to a group.
     /// </summary>
     public class GroupManagementViewModel : ViewModelBase
     {
         private ObservableCollection<MainGroup> m_Groups;
         private MainGroup m_SelectedGroup;
+        private readonly Dictionary<SubGroup, LandenexGroupDetail> m_SubGroupPatients = new Dictionary<SubGroup, LandenexGroupDetail>();
 
         public GroupManagementViewModel()
         {
             AddGroupCommand = new RelayCommand(p => ExecuteAddGroupCommand());
             RenameGroupCommand = new RelayCommand(p => ExecuteRenameGroupCommand(), p => SelectedGroup != null);
             DeleteGroupCommand = new RelayCommand(p => ExecuteDeleteGroupCommand(), p => SelectedGroup != null);
+            MovePatientsCommand = new RelayCommand(p => ExecuteMovePatientsCommand(), p => SelectedGroup != null && SelectedGroup.SubGroups.Any(s => s.IsSelected));
             CloseCommand = new RelayCommand(p => RaiseClose(this, EventArgs.Empty));
             LoadGroups();
         }
@@ -32,6 +38,8 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         public RelayCommand RenameGroupCommand { get; private set; }
 
         public RelayCommand DeleteGroupCommand { get; private set; }
+
+        public RelayCommand MovePatientsCommand { get; private set; }
 
         public RelayCommand CloseCommand { get; private set; }
 
@@ -63,8 +71,15 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                 SubGroups = new ObservableCollection<SubGroup>(patients
                     .Where(p => string.Equals(p.GroupName, name, StringComparison.OrdinalIgnoreCase))
                     .GroupBy(p => p.PatientId)
-                    .Select(g => new SubGroup { SubGroupName = string.Join(" ", new[] { g.First().PatientLastName, g.First().PatientFirstName }).Trim() }))
+                    .Select(g => NewSubGroup(g.First())))
             }));
+        }
+
+        private SubGroup NewSubGroup(LandenexGroupDetail patient)
+        {
+            var subGroup = new SubGroup { SubGroupName = string.Join(" ", new[] { patient.PatientLastName, patient.PatientFirstName }).Trim() };
+            m_SubGroupPatients[subGroup] = patient;
+            return subGroup;
         }
 
         private AddGroupViewModel AskGroupName(string title, string current)
@@ -96,9 +111,33 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
             }
         }
 
+        private void ExecuteMovePatientsCommand()
+        {
+            var title = new LocalizationData("Move_Patients", "Move to Group", typeof(Properties.Resources));
+            var moveGroup = new AddGroupViewModel(true) { IsShowDropDown = true };
+            new ChildWindowLauncherFacade().LaunchChildWindow(title.Value.ToString(), moveGroup, new GroupWindow());
+            if (!moveGroup.IsOk || string.IsNullOrWhiteSpace(moveGroup.GroupName))
+            {
+                return;
+            }
+
+            var patients = SelectedGroup.SubGroups.Where(s => s.IsSelected).Select(s => m_SubGroupPatients[s]).ToList();
+            new GroupModel().MovePatientsToGroup(moveGroup.GroupName.Trim(), new Collection<long>(patients.Select(p => p.PatientId).ToList()), UserId);
+            foreach (var patient in patients)
+            {
+                LogAudit(ActionType.Modify,
+                         AuditableEvent.PatientTransferred,
+                         new XElement("AuditBody", new XElement("Patient", new XAttribute("Id", patient.ExternalPatientId ?? string.Empty))),
+                         patient.ExternalPatientId,
+                         string.Format("{0} {1} {2}", patient.PatientLastName, patient.PatientFirstName, patient.PatientMiddleName));
+            }
+
+            LoadGroups();
+        }
+
         private void ExecuteDeleteGroupCommand()
         {
-            new GroupModel().UpdateGroup(GroupOperations.Delete, SelectedGroup.MainGroupName, string.Empty, UserId);
+            new GroupModel().UpdateGroup(GroupOperations.Delete, SelectedGroup.MainGroupName, GroupsDto.Unassigned.Key, UserId);
             LoadGroups();
         }
     }
