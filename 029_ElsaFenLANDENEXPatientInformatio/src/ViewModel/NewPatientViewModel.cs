@@ -78,7 +78,6 @@ namespace ElsaFen.LANDENEX.PatientInformation.ViewModel
             _todaysDate = DateTime.UtcNow.ToShortDateString();
             GetReasonForTest();
             LoadGroups();
-            IsDirty = false;
         }
 
       
