@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.Xml.Linq;
 
@@ -18,27 +19,59 @@ namespace ElsaFen.LANDENEX.DifferenceEngine
                 return fields;
             }
 
-            DataSet difference = new DifferenceEngine<T>(oldObject, newObject).GetDifference();
+            AddDifferences(fields, string.Empty, oldObject, newObject);
+            return fields;
+        }
+
+        /// <summary>
+        /// Adds the changed members of two objects; members holding objects are compared member by member
+        /// (named Member.Inner), and a null collection counts as an empty one.
+        /// </summary>
+        private static void AddDifferences(XElement fields, string prefix, object oldObject, object newObject)
+        {
+            DataSet difference = new DifferenceEngine<object>(oldObject, newObject).GetDifference();
             if (difference == null)
             {
-                return fields;
+                return;
             }
 
             foreach (DataRow row in difference.Tables["Field"].Rows)
             {
                 XElement change = XElement.Parse(Convert.ToString(row["DifferenceXML"]));
-                string oldValue = (string)change.Element("OriginalValue");
-                string newValue = (string)change.Element("NewValue");
+                string name = (string)(change.Element("MemberName") ?? change.Element("ColumnName"));
+                object oldMember = MemberValue(oldObject, name), newMember = MemberValue(newObject, name);
+                if (oldMember != null && newMember != null && !(oldMember is string) && !(oldMember is IEnumerable) && !oldMember.GetType().IsValueType)
+                {
+                    AddDifferences(fields, prefix + name + ".", oldMember, newMember);
+                    continue;
+                }
+
+                string oldValue = IsEmptyCollection(oldMember) ? string.Empty : (string)change.Element("OriginalValue");
+                string newValue = IsEmptyCollection(newMember) ? string.Empty : (string)change.Element("NewValue");
                 if (string.CompareOrdinal(oldValue, newValue) != 0)
                 {
                     fields.Add(new XElement("Field",
-                        new XAttribute("Name", (string)(change.Element("MemberName") ?? change.Element("ColumnName"))),
+                        new XAttribute("Name", prefix + name),
                         new XAttribute("OldValue", oldValue),
                         new XAttribute("NewValue", newValue)));
                 }
             }
+        }
 
-            return fields;
+        private static object MemberValue(object obj, string name)
+        {
+            var property = obj.GetType().GetProperty(name);
+            if (property != null && property.GetIndexParameters().Length == 0)
+            {
+                return property.GetValue(obj, null);
+            }
+
+            return obj.GetType().GetField(name)?.GetValue(obj);
+        }
+
+        private static bool IsEmptyCollection(object value)
+        {
+            return value is ICollection collection && collection.Count == 0;
         }
     }
 }
