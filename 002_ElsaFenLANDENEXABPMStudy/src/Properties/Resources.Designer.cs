@@ -85,5 +85,77 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
                 return ResourceManager.GetString("Patient_Gender_Age_NotAvailable", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ABP Data.
+        /// </summary>
+        internal static string Tab_ABPData {
+            get {
+                return ResourceManager.GetString("Tab_ABPData", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Patient Info.
+        /// </summary>
+        internal static string Tab_PatientInfo {
+            get {
+                return ResourceManager.GetString("Tab_PatientInfo", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Physician Info.
+        /// </summary>
+        internal static string Tab_PhysicianInfo {
+            get {
+                return ResourceManager.GetString("Tab_PhysicianInfo", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Statistics.
+        /// </summary>
+        internal static string Tab_Statistics {
+            get {
+                return ResourceManager.GetString("Tab_Statistics", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Time Slice Statistics.
+        /// </summary>
+        internal static string Tab_TimeSliceStatistics {
+            get {
+                return ResourceManager.GetString("Tab_TimeSliceStatistics", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Dose Response.
+        /// </summary>
+        internal static string Tab_DoseResponseStatistics {
+            get {
+                return ResourceManager.GetString("Tab_DoseResponseStatistics", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Hourly Averages.
+        /// </summary>
+        internal static string Tab_HourlyAverage {
+            get {
+                return ResourceManager.GetString("Tab_HourlyAverage", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Summary.
+        /// </summary>
+        internal static string Tab_Summary {
+            get {
+                return ResourceManager.GetString("Tab_Summary", resourceCulture);
+            }
+        }
     }
 }

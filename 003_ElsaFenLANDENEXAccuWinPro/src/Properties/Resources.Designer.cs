@@ -478,52 +478,12 @@ namespace ElsaFen.LANDENEX.AccuWinPro.Properties {
             }
         }
 
-        public static string Tab_ABPData {
-            get {
-                return ResourceManager.GetString("Tab_ABPData", resourceCulture);
-            }
-        }
 
-        public static string Tab_DoseResponseStatistics {
-            get {
-                return ResourceManager.GetString("Tab_DoseResponseStatistics", resourceCulture);
-            }
-        }
 
-        public static string Tab_HourlyAverage {
-            get {
-                return ResourceManager.GetString("Tab_HourlyAverage", resourceCulture);
-            }
-        }
 
-        public static string Tab_PatientInfo {
-            get {
-                return ResourceManager.GetString("Tab_PatientInfo", resourceCulture);
-            }
-        }
 
-        public static string Tab_PhysicianInfo {
-            get {
-                return ResourceManager.GetString("Tab_PhysicianInfo", resourceCulture);
-            }
-        }
 
-        public static string Tab_Statistics {
-            get {
-                return ResourceManager.GetString("Tab_Statistics", resourceCulture);
-            }
-        }
 
-        public static string Tab_Summary {
-            get {
-                return ResourceManager.GetString("Tab_Summary", resourceCulture);
-            }
-        }
 
-        public static string Tab_TimeSliceStatistics {
-            get {
-                return ResourceManager.GetString("Tab_TimeSliceStatistics", resourceCulture);
-            }
-        }
     }
 }
