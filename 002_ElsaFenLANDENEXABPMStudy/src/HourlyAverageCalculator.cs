@@ -93,7 +93,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy
         private static double Average<T>(ICollection<T> items, Func<T, double> value)
         {
             var values = items.Select(value).Where(v => v > 0).ToList();
-            return values.Count == 0 ? 0 : Math.Round(values.Average());
+            return values.Count == 0 ? 0 : Math.Round(values.Average(), MidpointRounding.AwayFromZero);
         }
     }
 }

@@ -504,6 +504,9 @@ namespace ElsaFen.LANDENEX.CommonFunctions
                 case BPParameters.AIx_75:
                     types = BPStatisticType.AvgAIx_75;
                     break;
+                case BPParameters.cAP:
+                    types = BPStatisticType.AugmentationPressure;
+                    break;
                 case BPParameters.CIndex:
                     types = BPStatisticType.AvgcIndex;
                     break;

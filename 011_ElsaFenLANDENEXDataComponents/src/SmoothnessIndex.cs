@@ -6,7 +6,8 @@ namespace ElsaFen.LANDENEX.DataComponents
     public enum SmoothnessIndexMessage
     {
         None,
-        Success,
+        // The calculation's name for a value with no message (TimeSliceViewModel shows the value for None).
+        Success = None,
         InsufficientData,
         DataDispersionZero
     }

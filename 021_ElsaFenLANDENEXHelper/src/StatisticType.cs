@@ -66,21 +66,6 @@ namespace ElsaFen.LANDENEX.Helper
         Off,
 
         /// <summary>
-        /// Period from a chosen start
-        /// </summary>
-        Start,
-
-        /// <summary>
-        /// Day
-        /// </summary>
-        Day,
-
-        /// <summary>
-        /// Night
-        /// </summary>
-        Night,
-
-        /// <summary>
         /// Readings by their programmed interval
         /// </summary>
         ByInterval,
@@ -131,6 +116,11 @@ namespace ElsaFen.LANDENEX.Helper
         BrachialDependentCalculations,
 
         // Other names callers use for the periods above.
+        // The names TimeSliceViewModel's cases give the white-coat period (first day only), the time slices
+        // (dated ranges) and the additional time periods (times of day).
+        Start = WhiteCoat,
+        Day = TimeSlice,
+        Night = AdditionalTimePeriod,
         OverAll = Overall,
         Whole = Overall,
         Total = Overall,

@@ -157,5 +157,113 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
                 return ResourceManager.GetString("Tab_Summary", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Interpretive summary.
+        /// </summary>
+        internal static string Interpretive_Summary_Header {
+            get {
+                return ResourceManager.GetString("Interpretive_Summary_Header", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to OK.
+        /// </summary>
+        internal static string Button_Ok {
+            get {
+                return ResourceManager.GetString("Button_Ok", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        internal static string Button_Cancel {
+            get {
+                return ResourceManager.GetString("Button_Cancel", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Study.
+        /// </summary>
+        internal static string Study_Number_Header {
+            get {
+                return ResourceManager.GetString("Study_Number_Header", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to SYS/DIA.
+        /// </summary>
+        internal static string Legend_Brachial_Pressure {
+            get {
+                return ResourceManager.GetString("Legend_Brachial_Pressure", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to cSYS/cDIA.
+        /// </summary>
+        internal static string Legend_Central_Pressure {
+            get {
+                return ResourceManager.GetString("Legend_Central_Pressure", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Start Time.
+        /// </summary>
+        internal static string StartTime {
+            get {
+                return ResourceManager.GetString("StartTime", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to End Time.
+        /// </summary>
+        internal static string EndTime {
+            get {
+                return ResourceManager.GetString("EndTime", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to cSYS.
+        /// </summary>
+        internal static string cSYS {
+            get {
+                return ResourceManager.GetString("cSYS", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to cDIA.
+        /// </summary>
+        internal static string c_DIA {
+            get {
+                return ResourceManager.GetString("c_DIA", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to cPP.
+        /// </summary>
+        internal static string c_PP {
+            get {
+                return ResourceManager.GetString("c_PP", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to cMAP.
+        /// </summary>
+        internal static string c_MAP {
+            get {
+                return ResourceManager.GetString("c_MAP", resourceCulture);
+            }
+        }
     }
 }

@@ -1,38 +1,68 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using ElsaFen.LANDENEX.AppConfig;
+using ElsaFen.LANDENEX.Helper;
+using ElsaFen.LANDENEX.Localization;
+using ElsaFen.LANDENEX.Model;
 using ElsaFen.LANDENEX.ViewModelHelper;
 
 namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
 {
     /// <summary>
-    /// View model of the summary tab: the interpretive summary (the physician's interpretation) of the open study.
+    /// View model of the summary tab: the interpretive summary of the open study, built by InterpretiveSummaryModel
+    /// for the chosen guideline (kept for the program's run, so the report gives the summary shown).
     /// </summary>
     public class SummaryViewModel : ViewModelBase
     {
+        private static string _selectedSummaryOption = InterpretiveSummaryOptions.Disable.ToString();
+
         /// <summary>Gets or sets what is called when the shown data changes.</summary>
         public Action ResetExportButtonState { get; set; }
 
+        /// <summary>Gets the guidelines: option name and the text shown.</summary>
+        public IDictionary<string, string> SummaryOptions { get; } = new InterpretiveSummaryModel().GetSummaryOptions();
+
+        /// <summary>Gets or sets the name of the chosen guideline (InterpretiveSummaryOptions).</summary>
+        public string SelectedSummaryOption
+        {
+            get { return _selectedSummaryOption; }
+            set
+            {
+                _selectedSummaryOption = value;
+                NotifyPropertyChange("SelectedSummaryOption");
+                NotifyPropertyChange("InterpretiveSummary");
+                ResetExportButtonState?.Invoke();
+            }
+        }
+
         /// <summary>
-        /// Gets or sets the interpretive summary; it is kept in the study (saved with it).
+        /// Gets the interpretive summary: one text of the part's resources for each statement the guideline gives the study.
         /// </summary>
         public string InterpretiveSummary
         {
             get
             {
-                var program = ABPStudyDataHelper.Instance.LANDENEXPatientProgram;
-                return program == null ? string.Empty : program.PhysicianIntepretations;
-            }
-
-            set
-            {
-                var program = ABPStudyDataHelper.Instance.LANDENEXPatientProgram;
-                if (program == null || program.PhysicianIntepretations == value)
+                var study = ABPStudyDataHelper.Instance;
+                if (study.LANDENEXPatientProgram == null || !Enum.TryParse(_selectedSummaryOption, out InterpretiveSummaryOptions option)
+                    || option == InterpretiveSummaryOptions.Disable)
                 {
-                    return;
+                    return string.Empty;
                 }
 
-                program.PhysicianIntepretations = value;
-                NotifyPropertyChange("InterpretiveSummary");
-                ResetExportButtonState?.Invoke();
+                var model = new InterpretiveSummaryModel
+                {
+                    CurrentSummaryOptions = option,
+                    PediatricThreshold = study.PediatricThreshold,
+                    Gender = study.Gender,
+                    HeightInCentimeters = study.HeightInCentimeters
+                };
+                model.InitializeSummaryModel(LandenexConfiguration.Instance.LandenexData.DataParamterOptionsContainer.IsWhiteCoatAnalysis,
+                    study.AwakeTime, study.AsleepTime, study.BrachialBPDataReadings, study.LANDENEXPatientProgram);
+                model.InitializeStandards();
+                model.GetSummaryStatments();
+                return string.Join(Environment.NewLine, model.SummaryStatments.Keys
+                    .Select(statement => LocalizationManager.Instance().Translate(statement, statement, typeof(Properties.Resources))));
             }
         }
     }
