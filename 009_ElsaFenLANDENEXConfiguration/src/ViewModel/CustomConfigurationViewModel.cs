@@ -538,8 +538,9 @@ namespace ElsaFen.LANDENEX.Configuration.ViewModel
             {
                 SetBusyCursor(true);
                 var isConfigSaved = false;
-                // The Email tab's Default button replaces its container; save what the tab shows.
+                // The Default buttons of the Email tab and the report details replace their containers; save what the tabs show.
                 if (_emailViewModel != null) _emailContainer = _emailViewModel.EmailContainer;
+                if (_reportViewModel?.ReportDetailsViewModel != null) _reportContainer.ReportDetailContainer = _reportViewModel.ReportDetailsViewModel.ReportDetailContainer;
                 if (!String.IsNullOrEmpty(SelectedConfiguration))
                 {
                     var newConfigXml =
