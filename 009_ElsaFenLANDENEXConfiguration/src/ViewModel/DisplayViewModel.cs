@@ -1,5 +1,8 @@
+using System.Linq;
 using System.Windows.Forms;
 using ElsaFen.LANDENEX.Configuration.ConfigurationDataContainer;
+using ElsaFen.LANDENEX.Configuration.Properties;
+using ElsaFen.LANDENEX.Localization;
 using ElsaFen.LANDENEX.ViewModelHelper;
 using ElsaFen.LANDENEX.ViewModelHelper.Configuration;
 
@@ -31,6 +34,12 @@ namespace ElsaFen.LANDENEX.Configuration.ViewModel
         public DisplayViewModel(DisplayContainer displayContainer)
         {
             DisplayContainer = displayContainer;
+            var colorLists = new[] { displayContainer.DisplayTableContainer.ColorList, displayContainer.DisplayABPGraphContainer.ColorList, displayContainer.DisplayAVGGraphContainer.ColorList };
+            foreach (var color in colorLists.Where(list => list != null).SelectMany(list => list))
+            {
+                color.Caption = new LocalizationData("LANDENEXConfiguration_ColorTab_" + color.Label, color.Label, typeof(Resources)).Value.ToString();
+            }
+
             BrachialColorCommand = new RelayCommand(p => PickColor(p as ColorContainer, false), p => p is ColorContainer);
             CentralColorCommand = new RelayCommand(p => PickColor(p as ColorContainer, true), p => p is ColorContainer);
         }
