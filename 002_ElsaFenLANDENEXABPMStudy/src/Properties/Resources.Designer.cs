@@ -51,6 +51,96 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Date.
+        /// </summary>
+        internal static string AuditTrail_Date {
+            get {
+                return ResourceManager.GetString("AuditTrail_Date", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to User.
+        /// </summary>
+        internal static string AuditTrail_User {
+            get {
+                return ResourceManager.GetString("AuditTrail_User", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Event.
+        /// </summary>
+        internal static string AuditTrail_Event {
+            get {
+                return ResourceManager.GetString("AuditTrail_Event", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Patient ID.
+        /// </summary>
+        internal static string AuditTrail_PatientId {
+            get {
+                return ResourceManager.GetString("AuditTrail_PatientId", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Patient.
+        /// </summary>
+        internal static string AuditTrail_Patient {
+            get {
+                return ResourceManager.GetString("AuditTrail_Patient", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Study.
+        /// </summary>
+        internal static string AuditTrail_Study {
+            get {
+                return ResourceManager.GetString("AuditTrail_Study", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Property.
+        /// </summary>
+        internal static string AuditTrail_Property {
+            get {
+                return ResourceManager.GetString("AuditTrail_Property", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Old value.
+        /// </summary>
+        internal static string AuditTrail_OldValue {
+            get {
+                return ResourceManager.GetString("AuditTrail_OldValue", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to New value.
+        /// </summary>
+        internal static string AuditTrail_NewValue {
+            get {
+                return ResourceManager.GetString("AuditTrail_NewValue", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to OK.
+        /// </summary>
+        internal static string AuditTrail_Ok {
+            get {
+                return ResourceManager.GetString("AuditTrail_Ok", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Calx not available.
         /// </summary>
         internal static string Calx_NotAvaliable {
