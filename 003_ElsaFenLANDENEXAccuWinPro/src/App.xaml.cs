@@ -78,6 +78,8 @@ namespace ElsaFen.LANDENEX.AccuWinPro
 
             try
             {
+                // The splash shows branded texts of the resources before the culture is set up.
+                WhitelabelResourceManager.SetUp(typeof(Properties.Resources));
                 _splashWindow = new SplashWindow();
                 _splashWindow.BeginDisplay();
 

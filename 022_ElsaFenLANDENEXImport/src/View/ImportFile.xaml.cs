@@ -50,7 +50,7 @@ namespace ElsaFen.LANDENEX.Import.View
                 using (var openFileDialog = new OpenFileDialog
                 {
                     Multiselect = true,
-                    Filter = Properties.Resources.ProductV3FileType + Properties.Resources.PatientFileType + Properties.Resources.ProgramFileTypeDescription + Properties.Resources.Browse_File_Content,
+                    Filter = new LocalizationData().GetLocalizedValue(nameof(Properties.Resources.ProductV3FileType), Properties.Resources.ProductV3FileType, typeof(Properties.Resources)) + Properties.Resources.PatientFileType + Properties.Resources.ProgramFileTypeDescription + Properties.Resources.Browse_File_Content,
                     CheckFileExists = true,
                     RestoreDirectory = true
                 })
