@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
+using System.Xml.Serialization;
 
 namespace ElsaFen.LANDENEX.ViewModelHelper
 {
@@ -42,6 +43,7 @@ namespace ElsaFen.LANDENEX.ViewModelHelper
         /// <summary>
         /// True once a property has been changed through SetProperty.
         /// </summary>
+        [XmlIgnore]
         public bool IsDirty { get; set; }
 
         protected void NotifyPropertyChange(string propertyName)
