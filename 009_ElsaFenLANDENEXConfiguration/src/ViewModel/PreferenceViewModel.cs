@@ -23,7 +23,7 @@ namespace ElsaFen.LANDENEX.Configuration.ViewModel
         private string _newConfigurationName;
 
         /// <summary>
-        /// The user configurations; the per-section default rows (named after a ConfigSection) are not listed.
+        /// The configurations stored in the database (not deleted), by name.
         /// </summary>
         public ObservableCollection<string> Configurations { get; private set; }
 
@@ -58,10 +58,8 @@ namespace ElsaFen.LANDENEX.Configuration.ViewModel
 
         private void LoadConfigurations()
         {
-            var sectionNames = Enum.GetNames(typeof(ConfigSection));
             Configurations.Clear();
-            foreach (var name in _configurationModel.GetConfigList().Keys
-                         .Where(n => !sectionNames.Contains(n, StringComparer.OrdinalIgnoreCase)).OrderBy(n => n))
+            foreach (var name in _configurationModel.GetConfigList().Keys.OrderBy(n => n))
             {
                 Configurations.Add(name);
             }
