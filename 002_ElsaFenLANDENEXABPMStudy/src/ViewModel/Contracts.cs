@@ -112,10 +112,11 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         Both,
         Difference,
 
-        // The report's names: modes this graph does not have, then other names of the modes above.
+        // The report's names: a mode this graph does not have, then other names of the modes above
+        // (the report's study comparison page compares both studies or shows their difference).
         Homebp,
-        ThreeMonth,
-        AverageCompare,
+        AverageCompare = Both,
+        ThreeMonth = Difference,
         Abpm = Hourly,
         Std15MinAvg = Hourly,
         TwoReadings = Both,
