@@ -432,7 +432,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
 
         private void RemoveNodeFromXMLDocument(ref XmlDocument xmlDocument, string nodeType, string nodeName)
         {
-            XmlNamespaceManager nsmgr = GetXmlSchema(xmlDocument.NameTable);
+            XmlNamespaceManager nsmgr = GetXmlSchema(xmlDocument);
             XmlNodeList xmlNodeList = xmlDocument.SelectNodes("//reportDefinition:" + nodeType, nsmgr);            
             try
             {

@@ -372,7 +372,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
             #region Binding rdlc file
             try
             {
-                XmlNamespaceManager xmlNS = GetXmlSchema(objXmlDocument.NameTable);
+                XmlNamespaceManager xmlNS = GetXmlSchema(objXmlDocument);
                 // For a image found in rdlc means it has duplicate "Tag with Parent" and "unique ID" so use this condition with loop
                 XmlNodeList xmlDLNode = objXmlDocument.SelectNodes("//reportDefinition:" + strUniquelyIdentifiedParentTagName, xmlNS);
 
@@ -735,13 +735,13 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
             pageBreakTagRdlc.Load(GetReportFullPath("PageBreakTag.rdlc"));
             if (pageBreakTagRdlc != null)
             {
-                XmlNamespaceManager xmlNS = GetXmlSchema(pageBreakTagRdlc.NameTable);
+                XmlNamespaceManager xmlNS = GetXmlSchema(pageBreakTagRdlc);
                 XmlNode languageNode = pageBreakTagRdlc.SelectSingleNode("//reportDefinition:Report//reportDefinition:Language", xmlNS);
                 if (languageNode != null)
                 {
                     XmlNode cloneLanguageNode = languageNode.CloneNode(true);
                     cloneLanguageNode.InnerText = CultureInfo.CurrentCulture.ToString();
-                    xmlNS = GetXmlSchema(rdlcDocument.NameTable);
+                    xmlNS = GetXmlSchema(rdlcDocument);
                     XmlNode reportNode = rdlcDocument.SelectSingleNode("//reportDefinition:Report", xmlNS);
                     if (reportNode != null)
                     {

@@ -50,7 +50,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
 
             if (row < noOfRectanglesTobeClone)
             {
-                XmlNamespaceManager xmlSchema = GetXmlSchema(dosageResponseXmlDocument.NameTable);
+                XmlNamespaceManager xmlSchema = GetXmlSchema(dosageResponseXmlDocument);
 
                 //Get <DataSets> Element to insert the article dataset
                 XmlNode dataSetNode = dosageResponseXmlDocument.SelectSingleNode("//reportDefinition:DataSets", xmlSchema);
@@ -269,7 +269,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.Load(GetReportFullPath("PageBreakTag.rdlc"));
 
-            XmlNamespaceManager xmlSchema = GetXmlSchema(xmlDoc.NameTable);
+            XmlNamespaceManager xmlSchema = GetXmlSchema(xmlDoc);
             XmlNode reportItems = xmlDoc.SelectSingleNode("//reportDefinition:Report//reportDefinition:Body//reportDefinition:ReportItems", xmlSchema);
 
             XmlNode clonedPageBreakTag = null;
@@ -301,7 +301,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
         {
             if (iRow < noOfRectanglesTobeClone)
             {
-                XmlNamespaceManager xmlSchema = GetXmlSchema(adpXmlDocument.NameTable);
+                XmlNamespaceManager xmlSchema = GetXmlSchema(adpXmlDocument);
 
                 //Get <DataSets> Element to insert the article dataset
                 XmlNode dataSetNode = adpXmlDocument.SelectSingleNode("//reportDefinition:DataSets", xmlSchema);
@@ -425,7 +425,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
         {
             if (iRow < noOfRectanglesTobeClone)
             {
-                XmlNamespaceManager xmlSchema = GetXmlSchema(xmlDocument.NameTable);
+                XmlNamespaceManager xmlSchema = GetXmlSchema(xmlDocument);
 
                 //Get <DataSets> Element to insert the article dataset
                 XmlNode dataSetNode = xmlDocument.SelectSingleNode("//reportDefinition:DataSets", xmlSchema);
@@ -545,14 +545,14 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
         /// <summary>
         /// Retrieve the schema from the XmlDocument.
         /// </summary>
-        /// <param name="xmlTable">XmlNameTable</param>
+        /// <param name="xmlDocument">XmlDocument whose own report definition namespace is taken</param>
         /// <returns>return XmlNamespaceManager</returns>
-        private static XmlNamespaceManager GetXmlSchema(XmlNameTable xmlTable)
+        private static XmlNamespaceManager GetXmlSchema(XmlDocument xmlDocument)
         {
-            XmlNamespaceManager xmlManager = new XmlNamespaceManager(xmlTable);
+            XmlNamespaceManager xmlManager = new XmlNamespaceManager(xmlDocument.NameTable);
             xmlManager.AddNamespace("rd", "http://schemas.microsoft.com/SQLServer/reporting/reportdesigner");
 
-            xmlManager.AddNamespace("reportDefinition", "http://schemas.microsoft.com/sqlserver/reporting/2016/01/reportdefinition");
+            xmlManager.AddNamespace("reportDefinition", xmlDocument.DocumentElement.NamespaceURI);
 
             return xmlManager;
         }

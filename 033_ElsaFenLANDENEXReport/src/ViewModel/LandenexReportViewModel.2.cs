@@ -468,7 +468,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                     {
                         AddFontsToRdlc(ref xmlCBPPage, "SimSun");
                     }
-                    xmlCBPPage = ReplaceXmlTags(_xmlDocument);
+                    xmlCBPPage = ReplaceXmlTags(xmlCBPPage);
                     using (System.IO.StringReader sr = new System.IO.StringReader(xmlCBPPage.InnerXml))
                     {
                         _cbprptViewer.LocalReport.LoadReportDefinition(sr);

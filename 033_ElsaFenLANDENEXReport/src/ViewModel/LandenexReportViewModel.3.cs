@@ -197,7 +197,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
         /// </summary>
         private void UpdateSeriesColor(XmlDocument xmlBpLoadPage)
         {
-            XmlNamespaceManager nsmgr = GetXmlSchema(xmlBpLoadPage.NameTable);
+            XmlNamespaceManager nsmgr = GetXmlSchema(xmlBpLoadPage);
             XmlNodeList chart = xmlBpLoadPage.SelectNodes("//reportDefinition:Chart", nsmgr);
             if (chart != null)
             {

@@ -231,7 +231,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
             var returnValue = string.Empty;
             try
             {
-                var nsmgr = GetXmlSchema(objXmlDocument.NameTable);
+                var nsmgr = GetXmlSchema(objXmlDocument);
                 var nodelist = objXmlDocument.SelectNodes("//reportDefinition:" + strUniquelyIdentifiedParentTagName, nsmgr);
                 if (nodelist != null)
                 {
@@ -328,7 +328,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
             var currentReportFormat = LandenexConfiguration.Instance.LandenexReport.ReportFormatContainer.ReportCollection
                 .FirstOrDefault(c => c.Name == currentReport);
 
-            ReportPages = new ObservableCollection<string>();
+            ReportPages.Clear();
             if (currentReportFormat != null)
             {
                 if (currentReportFormat.ReportPages.IsSummaryPage)
@@ -634,7 +634,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
         /// <param name="sectionName">name of the rectangle</param>
         private void SetPageBreakInRectangle(ref XmlDocument xmlEditedDataPage, string sectionName)
         {
-            var nsmgr = GetXmlSchema(xmlEditedDataPage.NameTable);
+            var nsmgr = GetXmlSchema(xmlEditedDataPage);
             foreach (XmlNode node in xmlEditedDataPage.SelectNodes("//reportDefinition:Body//reportDefinition:ReportItems//reportDefinition:Rectangle", nsmgr))
             {
                 if (node.Attributes["Name"].Value.ToLower() == sectionName.ToLower())

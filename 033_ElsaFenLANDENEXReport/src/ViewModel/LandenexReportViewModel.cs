@@ -76,7 +76,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
 			set
 			{
 				SetProperty(ref _selectedPage, value, () => SelectedPage);
-				if (_rptViewer != null)
+				if (_rptViewer != null && value != null)
 				{
 					string value1 = value.Replace(" ", "").Trim();
 					_rptViewer.JumpToBookmark(value1);
