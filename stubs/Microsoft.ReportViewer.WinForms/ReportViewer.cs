@@ -1,6 +1,8 @@
 // Stand-in for Microsoft.ReportViewer.WinForms (the RDLC report renderer; not served by any registry).
 // It keeps what it is given (report definitions, parameters, data sets) and renders nothing: Render("PDF") returns a
 // plain one-page-per-50-lines PDF listing only the parameters and data sets it was given; PrintDialog prints nothing.
+// As the real viewer, it refuses a parameter its report definition does not declare and, when rendering, a subreport's
+// data sources that do not match the DataSets its definition declares.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,6 +12,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using System.Xml.Linq;
 
 namespace Microsoft.Reporting.WinForms
 {
@@ -27,6 +30,8 @@ namespace Microsoft.Reporting.WinForms
     public class LocalProcessingException : Exception
     {
         public LocalProcessingException(string message) : base(message) { }
+
+        public LocalProcessingException(string message, Exception innerException) : base(message, innerException) { }
     }
 
     public class ReportParameter
@@ -85,7 +90,7 @@ namespace Microsoft.Reporting.WinForms
     public class LocalReport
     {
         private readonly Dictionary<string, ReportParameter> _parameters = new Dictionary<string, ReportParameter>();
-        private readonly List<string> _subreports = new List<string>();
+        private readonly Dictionary<string, string> _subreports = new Dictionary<string, string>();
         private string _definition;
 
         public event SubreportProcessingEventHandler SubreportProcessing;
@@ -99,16 +104,28 @@ namespace Microsoft.Reporting.WinForms
 
         public void LoadSubreportDefinition(string reportName, TextReader reader)
         {
-            reader.ReadToEnd();
-            if (!_subreports.Contains(reportName))
-            {
-                _subreports.Add(reportName);
-            }
+            _subreports[reportName] = reader.ReadToEnd();
         }
 
         public void SetParameters(ReportParameter parameter)
         {
+            if (_definition == null)
+            {
+                throw new LocalProcessingException("The report definition has not been specified.");
+            }
+            if (!DeclaredNames(_definition, "ReportParameter").Contains(parameter.Name))
+            {
+                throw new LocalProcessingException("An error occurred during local report processing.",
+                    new ArgumentException("An attempt was made to set a report parameter '" + parameter.Name + "' that is not defined in this report."));
+            }
             _parameters[parameter.Name] = parameter;
+        }
+
+        /// <summary>The Name attributes of the definition's elements of the given local name (ReportParameter, DataSet).</summary>
+        private static HashSet<string> DeclaredNames(string definition, string elementName)
+        {
+            return new HashSet<string>(XDocument.Parse(definition).Descendants().Where(e => e.Name.LocalName == elementName)
+                .Select(e => (string)e.Attribute("Name")));
         }
 
         public void Refresh()
@@ -150,10 +167,22 @@ namespace Microsoft.Reporting.WinForms
         {
             var lines = new List<string> { "Report (not rendered)" };
             lines.AddRange(_parameters.Values.Select(p => "Parameter " + p.Name + " = " + string.Join(", ", p.Values)));
-            foreach (string name in _subreports)
+            foreach (KeyValuePair<string, string> subreport in _subreports)
             {
+                string name = subreport.Key;
                 var args = new SubreportProcessingEventArgs(name);
                 SubreportProcessing?.Invoke(this, args);
+                HashSet<string> declared = DeclaredNames(subreport.Value, "DataSet");
+                foreach (string dataSet in declared.Where(d => args.DataSources.All(s => s.Name != d)))
+                {
+                    throw new LocalProcessingException("An error occurred during local report processing.",
+                        new InvalidOperationException("A data source instance has not been supplied for the data source '" + dataSet + "'."));
+                }
+                foreach (ReportDataSource source in args.DataSources.Where(s => !declared.Contains(s.Name)))
+                {
+                    throw new LocalProcessingException("An error occurred during local report processing.",
+                        new InvalidOperationException("The data source '" + source.Name + "' is not a DataSet of the subreport '" + name + "'."));
+                }
                 lines.Add("Subreport " + name);
                 lines.AddRange(args.DataSources.Select(d => "  Data set " + d.Name + ": " + CountRows(d.Value) + " rows"));
             }
