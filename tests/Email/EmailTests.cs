@@ -23,7 +23,7 @@ namespace ElsaFen.LANDENEX.Tests.Email
         // Runs an emailer in its own application domain, whose configuration gives SmtpClient the local listener's port.
         public class MailRun : MarshalByRefObject
         {
-            public void Send(string kind, string password)
+            public void Send(string kind, string password, string recipients)
             {
                 var configuration = new EmailContainer { SmtpHost = "127.0.0.1", UserName = "user", Password = "secret", UserMailAddress = "me@example.org" };
                 var factory = new ExporterFactory(new ExportEncryptionContainer { IsStandardEncryption = false, Password = password });
@@ -46,7 +46,7 @@ namespace ElsaFen.LANDENEX.Tests.Email
                         break;
                 }
 
-                emailer.Recipients = "a@example.org;b@example.org".Split(';');
+                emailer.Recipients = recipients.Split(';');
                 emailer.Subject = "Study";
                 emailer.Message = "<b>Hello</b>";
                 emailer.Send(false);
@@ -60,7 +60,7 @@ namespace ElsaFen.LANDENEX.Tests.Email
             }
         }
 
-        private static string SendThroughLocalListener(string kind, string password)
+        private static string SendThroughLocalListener(string kind, string password, string recipients = "a@example.org;b@example.org")
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -80,7 +80,7 @@ namespace ElsaFen.LANDENEX.Tests.Email
                     ConfigurationFile = config
                 });
                 var run = (MailRun)domain.CreateInstanceAndUnwrap(typeof(MailRun).Assembly.FullName, typeof(MailRun).FullName);
-                run.Send(kind, password);
+                run.Send(kind, password, recipients);
                 Assert.True(server.Join(TimeSpan.FromSeconds(10)));
             }
             finally
@@ -115,6 +115,7 @@ namespace ElsaFen.LANDENEX.Tests.Email
                         }
                         else if (line.StartsWith("DATA")) { data = true; writer.WriteLine("354 go on"); }
                         else if (line.StartsWith("QUIT")) { writer.WriteLine("221 bye"); break; }
+                        else if (line.StartsWith("RCPT TO:<refused")) writer.WriteLine("550 no such user");
                         else writer.WriteLine("250 ok");
                     }
                 }
@@ -162,6 +163,14 @@ namespace ElsaFen.LANDENEX.Tests.Email
             {
                 Assert.NotNull(ElsaFen.LANDENEX.Domain.Serialization.SerializationUtility.DeserializeFromStream<ProgramTemplateData>(new MemoryStream(bytes)).Checksum);
             }
+        }
+
+        [Fact]
+        public void RefusedRecipientFailsTheSendAsTheRecipientErrorTheViewModelReports()
+        {
+            var error = Assert.Throws<System.Net.Mail.SmtpFailedRecipientsException>(() => SendThroughLocalListener("template", "pw", "a@example.org;refused@example.org"));
+
+            Assert.Contains("refused@example.org", error.InnerExceptions.Single().FailedRecipient);
         }
     }
 }
