@@ -118,7 +118,7 @@ CREATE TABLE [dbo].[Groups]
     [CreatedOn] datetime NULL,
     [ModifiedBy] varchar(max) NULL,
     [ModifiedOn] datetime NULL,
-    [Deleted] varchar(max) NULL,
+    [Deleted] varchar(max) NULL CONSTRAINT [DF_Groups_Deleted] DEFAULT ('N'),
     CONSTRAINT [PK_Groups] PRIMARY KEY ([GroupID])
 );
 

@@ -74,11 +74,11 @@ ALTER TABLE [dbo].[RoleDetail] ADD CONSTRAINT [FK__RoleDetai__Modul__0F975522] F
 
 ALTER TABLE [dbo].[LANDENEXUsers] ADD CONSTRAINT [Fk_LANDENEXUser_RoleID] FOREIGN KEY ([RoleID]) REFERENCES [dbo].[RoleHeader] ([RoleID]);
 
--- Roles of the seeded users (1: licence administrator, 3: default application user) and of the user administration.
-INSERT INTO [dbo].[RoleHeader] ([RoleID], [RoleName], [IsInternal]) VALUES ('1', 'LicenseAdministrator', 1);
-INSERT INTO [dbo].[RoleHeader] ([RoleID], [RoleName], [IsInternal]) VALUES ('2', 'Administrative', 0);
+-- One row per role name the code looks up (GetRoleID, AuthEngine.IsAdminUser): the seeded AWPV4 account (1) is the
+-- first administrator; APPDEFAULT (3) is the internal account the application logs in by itself.
+INSERT INTO [dbo].[RoleHeader] ([RoleID], [RoleName], [IsInternal]) VALUES ('1', 'Administrative', 0);
+INSERT INTO [dbo].[RoleHeader] ([RoleID], [RoleName], [IsInternal]) VALUES ('2', 'User', 0);
 INSERT INTO [dbo].[RoleHeader] ([RoleID], [RoleName], [IsInternal]) VALUES ('3', 'APP_DEFAULT_ADMIN', 1);
-INSERT INTO [dbo].[RoleHeader] ([RoleID], [RoleName], [IsInternal]) VALUES ('4', 'User', 0);
 
 -- The default configuration (one element per configuration section) and the last used configuration.
 INSERT INTO [dbo].[SystemParameters] ([SysParamKey], [SysSection], [ParamValue], [ParamDescription])
