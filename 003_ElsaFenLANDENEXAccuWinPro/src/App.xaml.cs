@@ -202,7 +202,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro
         private void InitializeMainWindowPtr()
         {
             var mainWindow = new WindowInteropHelper(Application.Current.MainWindow);
-            var mainWindowPtr = mainWindow.Handle;
+            var mainWindowPtr = mainWindow.EnsureHandle();
             if (mainWindowPtr != IntPtr.Zero)
             {
                 var mainWindowSrc = HwndSource.FromHwnd(mainWindowPtr);
@@ -451,7 +451,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro
             {
                 foreach (Window window in Current.Windows)
                 {
-                    if (window.Content is PopupableUserControl popupableUserControl && popupableUserControl.UserControlName == "ProgramMonitor")
+                    if ((window as ChildWindow)?.UserControlContent is PopupableUserControl popupableUserControl && popupableUserControl.UserControlName == "ProgramMonitor")
                     {
                         isProgramMonitorOpen = true;
                         return;

@@ -43,10 +43,10 @@ namespace ElsaFen.LANDENEX.Helper
         // Other names callers use for the same states (the state is stored by name, and any of
         // these names parses back to the same value).
         Normal = Active,
-        PasswordChanged = Active,
         Locked_out = Lock,
         Change_Password = ResetPassword,
         PasswordReset = ResetPassword,
+        PasswordChanged = ResetPassword,
         UserForcedToChangePasswordAtNextLogon = ResetPassword,
         CredentialsExpired = PasswordExpired
     }

@@ -573,7 +573,7 @@ namespace ElsaFen.LANDENEX.UserManagement.ViewModel
 
                             if (userChangeRole != null)
                             {
-                                LANDENEXUserInfo userInfo = this.AuditUserInfo.FirstOrDefault(c => c.UserId == userChangeRole.UserId && string.CompareOrdinal(c.UserName, userChangeRole.UserName) == 0);
+                                LANDENEXUserInfo userInfo = this.AuditUserInfo.FirstOrDefault(c => c.UserId == userChangeRole.UserId);
 
                                 if (userInfo != null)
                                 {
