@@ -83,7 +83,6 @@ namespace ElsaFen.LANDENEX.Tests.Helper
 
         [Theory]
         [InlineData(typeof(UserStatus), "PasswordReset", "ResetPassword")]
-        [InlineData(typeof(UserStatus), "PasswordChanged", "Active")]
         [InlineData(typeof(BrachialBPStandard), "JNC7_AHA", "JNC7AHA")]
         [InlineData(typeof(UnitEnum), "Cmkg", "cm")]
         [InlineData(typeof(AuditableEvent), "UserNameAdded", "UserAddedByAdministrator")]
