@@ -44,7 +44,7 @@ namespace ElsaFen.LANDENEX.Import.Helper
             this.threshold = new BPThreshold();
 
             ushort patientId = 0;
-            ushort landenexFileHandle = AWPv3DllWrapper.LANDENEXFileOpen(WhichParameter, filePath.ToCharArray());
+            ushort landenexFileHandle = AWPv3DllWrapper.LANDENEXFileOpen(WhichParameter, (filePath + "\0").ToCharArray());
             if (!landenexFileHandle.SuccessfullyRead() || landenexFileHandle <= 0)
             {
                 return;
