@@ -1394,10 +1394,12 @@ namespace ElsaFen.LANDENEX.Model
                     {
                         var awakeSystolicExceedCount = awakeReadings.Count(x => x.Systolic > bpThreshold.AwakeSystolic);
                         var asleepSystolicExceedCount = asleepReadings.Count(x => x.Systolic > bpThreshold.AsleepSystolic);
+                        statisticSummary.RecordCountAboveSystolicThreshold = awakeSystolicExceedCount + asleepSystolicExceedCount;
                         statisticSummary.PercentageOfRecordsAboveSystolicThreshold = Convert.ToInt32(Convert.ToDouble(((awakeSystolicExceedCount + asleepSystolicExceedCount) * 100)) / statisticSummary.ValidRecordCount);
 
                         var awakeDiastolicExceedCount = awakeReadings.Count(x => x.Diastolic > bpThreshold.AwakeDiastolic);
                         var asleepDiastolicExceedCount = asleepReadings.Count(x => x.Diastolic > bpThreshold.AsleepDiastolic);
+                        statisticSummary.RecordCountAboveDiastolicThreshold = awakeDiastolicExceedCount + asleepDiastolicExceedCount;
                         statisticSummary.PercentageOfRecordsAboveDiastolicThreshold = Convert.ToInt32(Convert.ToDouble(((awakeDiastolicExceedCount + asleepDiastolicExceedCount) * 100)) / statisticSummary.ValidRecordCount);
                     }
                 }

@@ -141,7 +141,7 @@ namespace ElsaFen.LANDENEX.Tests.Export
             var study = Study();
             study.PatientLastName = "Müller";
             string path = Path.Combine(_dir, "gdt", "study.gdt");
-            var config = new ExportGDTContainer { DefaultTestId = "ABPM01", ShouldValidateField = true };
+            var config = new ExportGDTContainer { DefaultTestId = "ABPM01", GDTVersion = "02.10", MethodSpecificField = "BD24", ShouldValidateField = true };
 
             Assert.True(new GDTFileWriter(GDTWriter.Create(), new FileWrapper(), new DirectoryWrapper(), new PathWrapper(), config)
                 .Write(path, study, new LinkedPDF("000001", new Uri(Path.Combine(_dir, "report.pdf")))));

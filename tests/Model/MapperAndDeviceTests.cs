@@ -43,7 +43,7 @@ namespace ElsaFen.LANDENEX.Tests.Model
         {
             var study = new LANDENEXPatientProgram { ExternalPatientID = "1234", PatientLastName = "Muster", PatientFirstName = "Max", BirthDate = "1970-02-01", StudyStartDateDate = "2024-03-04 08:00:00" };
 
-            var file = LANDENEXPatientProgramMapper.MapToFile6310(study, "T1", new LinkedPDF("000001", new Uri("file:///tmp/report.pdf")));
+            var file = LANDENEXPatientProgramMapper.MapToFile6310(study, "T1", new LinkedPDF("000001", new Uri("file:///tmp/report.pdf")), "02.10", "ABPM01");
             var text = GDTWriter.Create().WriteFile(file, true);
 
             foreach (var field in new[] { "80006310", "30001234", "3101Muster", "310301021970", "620004032024", "6302000001", "6303PDF", "6305/tmp/report.pdf", "8410T1" })

@@ -79,14 +79,24 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
 			switch (gdtFile)
 			{
 				case File6311 file6311:
+					KeepRequestFields(file6311.Header.GDTVersion, file6311.Patient.MethodSpecificField);
 					OpenStudyForFile6311(file6311);
 					break;
 				case File6302 file6302:
+					KeepRequestFields(file6302.Header.GDTVersion, file6302.Patient.MethodSpecificField);
 					OpenProgrammingWindowForFile6302(file6302);
 					break;
 				default:
 					throw new UnsupportedGDTFileTypeException(gdtFile.GetType());
 			}
+		}
+
+		// The result file (6310) answers with the GDT version and the device and method-specific field of the request.
+		private static void KeepRequestFields(string gdtVersion, string methodSpecificField)
+		{
+			var gdtConfiguration = LandenexConfiguration.Instance.LandenexExport.ExportGDTContainer;
+			if (!string.IsNullOrEmpty(gdtVersion)) gdtConfiguration.GDTVersion = gdtVersion;
+			if (!string.IsNullOrEmpty(methodSpecificField)) gdtConfiguration.MethodSpecificField = methodSpecificField;
 		}
 
 		private string CheckFolderAndGetGDTFilePath()

@@ -40,7 +40,7 @@ namespace ElsaFen.LANDENEX.Export.FileWriters
 		public bool Write(string path, LANDENEXPatientProgram patientProgram, LinkedPDF linkedPDF)
 		{
 			_directoryWrapper.CreateDirectory(_pathWrapper.GetDirectoryName(path));
-			File6310 file6310 = LANDENEXPatientProgramMapper.MapToFile6310(patientProgram, _exportGDTContainer.DefaultTestId, linkedPDF);
+			File6310 file6310 = LANDENEXPatientProgramMapper.MapToFile6310(patientProgram, _exportGDTContainer.DefaultTestId, linkedPDF, _exportGDTContainer.GDTVersion, _exportGDTContainer.MethodSpecificField);
 			try
 			{
 				WriteFile(path, file6310, _exportGDTContainer.ShouldValidateField);

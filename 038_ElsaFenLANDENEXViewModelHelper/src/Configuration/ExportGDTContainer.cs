@@ -18,6 +18,8 @@ namespace ElsaFen.LANDENEX.ViewModelHelper.Configuration
         private bool m_isExportGDTEnabled;
         private bool m_isCloseAfterExport;
         private bool m_shouldValidateField = true;
+        private string m_gdtVersion;
+        private string m_methodSpecificField;
 
         [XmlIgnore]
         public string ImportFolderPath
@@ -94,6 +96,38 @@ namespace ElsaFen.LANDENEX.ViewModelHelper.Configuration
             set
             {
                 SetProperty(ref m_defaultTestId, value, () => DefaultTestId);
+            }
+        }
+
+        /// <summary>
+        /// The GDT version the result file (6310) carries: the one of the last GDT request (6302/6311).
+        /// </summary>
+        [XmlAttribute("GDTVersion")]
+        public string GDTVersion
+        {
+            get
+            {
+                return m_gdtVersion;
+            }
+            set
+            {
+                SetProperty(ref m_gdtVersion, value, () => GDTVersion);
+            }
+        }
+
+        /// <summary>
+        /// The device and method-specific field (8402) the result file carries: the one of the last GDT request.
+        /// </summary>
+        [XmlAttribute("MethodSpecificField")]
+        public string MethodSpecificField
+        {
+            get
+            {
+                return m_methodSpecificField;
+            }
+            set
+            {
+                SetProperty(ref m_methodSpecificField, value, () => MethodSpecificField);
             }
         }
 
