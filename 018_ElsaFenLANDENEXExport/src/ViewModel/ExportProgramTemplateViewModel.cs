@@ -76,20 +76,14 @@ namespace ElsaFen.LANDENEX.Export.ViewModel
         }
 
         /// <summary>
-        /// Opens the template chooser with the templates of the database; the window
-        /// closes when nothing was chosen before and nothing is chosen now.
+        /// Opens the template chooser (the templates of the database) with the chosen ones ticked;
+        /// the window closes when nothing was chosen before and nothing is chosen now.
         /// </summary>
         private void ExecuteEditCommand()
         {
             try
             {
-                var templates = new Collection<ProgramTemplate>();
-                foreach (string name in new EmailModel().GetProgramConfigurationTemplatesNames())
-                {
-                    templates.Add(new ProgramTemplate { ProgramName = name, IsSelected = this.SelectedTemplates.Any(t => t.ProgramName == name) });
-                }
-
-                Collection<ProgramTemplate> chosen = this.ExportContract.DisplayTemplates(templates);
+                Collection<ProgramTemplate> chosen = this.ExportContract.DisplayTemplates(new Collection<ProgramTemplate>(this.SelectedTemplates.ToList()));
                 if (chosen != null && chosen.Count > 0)
                 {
                     this.SelectedTemplates = new ObservableCollection<ProgramTemplate>(chosen);
