@@ -34,14 +34,14 @@ namespace ElsaFen.LANDENEX.Tests.Model
             var reviewed = LANDENEXPatientMapper.MapFromFile6311(file6311);
 
             Assert.Equal(new[] { "1234", "Max", "Muster", new DateTime(1970, 2, 1).ToString(CultureInfo.CurrentCulture), "Female", "180", "75", "12345 Berlin", "Hauptstr. 1", "" },
-                new[] { patient.ExternalPatientId, patient.PatientFirstName, patient.PatientLastName, patient.BirthDate, patient.Gender, patient.Height, patient.Weight, patient.PostalCode, patient.Address, patient.InsurancStatus });
+                new[] { patient.ExternalPatientId, patient.PatientFirstName, patient.PatientLastName, patient.BirthDate, patient.Gender, patient.Height, patient.Weight, patient.PostalCode, patient.AddressLine1, patient.InsurancStatus });
             Assert.Equal(new[] { "77", "Eva", "Muster", null }, new[] { reviewed.ExternalPatientId, reviewed.PatientFirstName, reviewed.PatientLastName, reviewed.BirthDate });
         }
 
         [Fact]
         public void A_study_maps_to_a_gdt_6310_result_linking_its_pdf_report()
         {
-            var study = new LANDENEXPatientProgram { ExternalPatientID = "1234", PatientLastName = "Muster", PatientFirstName = "Max", BirthDate = "1970-02-01", StudyStartDateDate = "2024-03-04 08:00:00" };
+            var study = new LANDENEXPatientProgram { ExternalPatientID = "1234", PatientLastName = "Muster", PatientFirstName = "Max", BirthDate = "1970-02-01", StudyStartDateDate = "2024-03-04 08:00:00", AwakeTime = "2024-03-04 07:00", SleepTime = "2024-03-04 22:00" };
 
             var file = LANDENEXPatientProgramMapper.MapToFile6310(study, "T1", new LinkedPDF("000001", new Uri("file:///tmp/report.pdf")), "02.10", "ABPM01");
             var text = GDTWriter.Create().WriteFile(file, true);

@@ -21,7 +21,7 @@ namespace ElsaFen.LANDENEX.Model.Mappers
         Height = file.Patient.HeightInCm.ToString(), 
         Weight = file.Patient.WeightInKg.ToString(),
         PostalCode = file.Patient.Residence,
-        Address = file.Patient.Street,
+        AddressLine1 = file.Patient.Street,
         InsurancStatus = file.Patient.InsuranceStatus.ToString()
       };
       return patient;
