@@ -54,6 +54,8 @@ namespace ElsaFen.LANDENEX.Import.ViewModel
         {
             objectEncrypter = new ObjectEncrypter(EncrypterFactory.GetDatabaseEncrypter());
             this.accuWinProFileExtension = accuWinProFileExtension;
+            // Nothing imported until ImportCompleted says so: the toolbar refreshes and logs on Ok only.
+            this.WindowStatus = PopUpStatus.Cancel;
             selectedFiles = new ObservableCollection<string>();
             this.ImportCommand = new RelayCommand(
                 p => this.ExecuteImport(),
