@@ -501,5 +501,77 @@ namespace ElsaFen.LANDENEX.Export.Properties {
                 return ResourceManager.GetString("Time", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Configure.
+        /// </summary>
+        internal static string Configure_Button {
+            get {
+                return ResourceManager.GetString("Configure_Button", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Edit.
+        /// </summary>
+        internal static string Edit_Button {
+            get {
+                return ResourceManager.GetString("Edit_Button", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OK.
+        /// </summary>
+        internal static string OK_Button {
+            get {
+                return ResourceManager.GetString("OK_Button", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        internal static string Cancel_Button {
+            get {
+                return ResourceManager.GetString("Cancel_Button", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ASCII (.asc).
+        /// </summary>
+        internal static string Export_ASCII {
+            get {
+                return ResourceManager.GetString("Export_ASCII", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to GDT (.gdt).
+        /// </summary>
+        internal static string Export_GDT {
+            get {
+                return ResourceManager.GetString("Export_GDT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to XML (.xml).
+        /// </summary>
+        internal static string Export_XML {
+            get {
+                return ResourceManager.GetString("Export_XML", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to LANDENEX4 (.landenex4).
+        /// </summary>
+        internal static string Export_LANDENEX4 {
+            get {
+                return ResourceManager.GetString("Export_LANDENEX4", resourceCulture);
+            }
+        }
     }
 }

@@ -27,17 +27,11 @@ namespace ElsaFen.LANDENEX.Export.ViewModel
         /// <param name="isExport">True when the studies are chosen for export, false when they are chosen for e-mail.</param>
         public ExportFromDatabaseViewModel(bool isExport)
         {
-            this.IsExport = isExport;
             this.WindowStatus = PopUpStatus.Cancel;
             this.OkCommand = new RelayCommand(p => this.ExecuteOkCommand(), p => this.CanExecuteOkCommand());
             this.CancelCommand = new RelayCommand(p => this.ExecuteCancelCommand());
             this.PatientsCollection = new PatientGroupsService(new GroupModel()).GetPatientsByGroup(DefaultGroups.Studies).ToList();
         }
-
-        /// <summary>
-        /// Gets a value indicating whether the studies are chosen for export (true) or e-mail (false).
-        /// </summary>
-        public bool IsExport { get; private set; }
 
         /// <summary>
         /// Gets or sets the Ok command.

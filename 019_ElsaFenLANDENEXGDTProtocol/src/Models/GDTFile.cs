@@ -8,7 +8,6 @@ namespace ElsaFen.LANDENEX.GDTProtocol.Models
 
 		// Names the GDT import uses for the same file types.
 		File6302 = NewStudyRequest,
-		File6310 = StudyDataTransfer,
 		File6311 = ReviewStudyDataRequest
 	}
 }
