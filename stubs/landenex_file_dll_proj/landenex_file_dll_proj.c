@@ -22,8 +22,13 @@
  *                  display enabled (0/1)|start key enabled (0/1)
  *   BP             YYYY-MM-DD hh:mm|sys|dia|heart rate|mean|qc|tag (empty or one character)|awake (0/1)|comment
  *
+ * The import dialog offers the v3 program's file names (.acn, .axp, .atbp, .blp, .bax); any of them in this
+ * layout is read, a file in another layout is refused (LANDENEXFileOpen fails).
+ *
  * Every function returns 0xFFFF when it fails (file not open, study or reading out of range); the counts
- * are returned as the value. Studies and readings are numbered from 1 in file order. Texts go out as
+ * are returned as the value: LANDENEXFileGetStudyCount the studies (curr_study: the last one),
+ * LANDENEXFileGetBPCount the readings with (tagged 1) or without (tagged 0) a tag among the awake (awake 1)
+ * and the asleep (asleep 1) ones. Studies and readings are numbered from 1 in file order. Texts go out as
  * UTF-16, cut to the size of the caller's buffers; a reading's Reason is 0 and CS the low byte of the sum
  * of its other bytes. Built by 022's project where a C compiler is (liblandenex_file_dll_proj.so, which
  * Mono finds beside the assemblies).

@@ -11,7 +11,7 @@ namespace ElsaFen.LANDENEX.Tests.Import
     // A version-3 patient file read through the stand-in of the vendor's reader (stubs/landenex_file_dll_proj).
     public class V3PatientFileTests : IDisposable
     {
-        private readonly string _path = Path.Combine(Path.GetTempPath(), "v3-" + Guid.NewGuid().ToString("N") + ".landenex");
+        private readonly string _path = Path.Combine(Path.GetTempPath(), "v3-" + Guid.NewGuid().ToString("N") + ".acn");
 
         public void Dispose() { File.Delete(_path); }
 
