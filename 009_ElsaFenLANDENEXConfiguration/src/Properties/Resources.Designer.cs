@@ -1469,6 +1469,18 @@ namespace ElsaFen.LANDENEX.Configuration.Properties {
             }
         }
         
+        internal static string GDT_Method_Specific_Field {
+            get {
+                return ResourceManager.GetString("GDT_Method_Specific_Field", resourceCulture);
+            }
+        }
+        
+        internal static string GDT_Version {
+            get {
+                return ResourceManager.GetString("GDT_Version", resourceCulture);
+            }
+        }
+        
         internal static string GDT_Exchange_Directory {
             get {
                 return ResourceManager.GetString("GDT_Exchange_Directory", resourceCulture);

@@ -100,7 +100,7 @@ namespace ElsaFen.LANDENEX.ViewModelHelper.Configuration
         }
 
         /// <summary>
-        /// The GDT version the result file (6310) carries: the one of the last GDT request (6302/6311).
+        /// The GDT version the result file (6310) carries: as configured, or the one of the last GDT request (6302/6311).
         /// </summary>
         [XmlAttribute("GDTVersion")]
         public string GDTVersion
@@ -116,7 +116,7 @@ namespace ElsaFen.LANDENEX.ViewModelHelper.Configuration
         }
 
         /// <summary>
-        /// The device and method-specific field (8402) the result file carries: the one of the last GDT request.
+        /// The device and method-specific field (8402) the result file carries: as configured, or the one of the last GDT request.
         /// </summary>
         [XmlAttribute("MethodSpecificField")]
         public string MethodSpecificField
