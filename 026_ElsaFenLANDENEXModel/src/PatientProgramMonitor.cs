@@ -597,6 +597,11 @@ namespace ElsaFen.LANDENEX.Model
         {
             MonitorConfigurationParameters monitorConfigurationParameters = new MonitorConfigurationParameters();
 
+            // Site and study number as programmed with the patient.
+            LANDENEXPatient patient = PatientInfoReaderService.Create().GetPatientInfoFromMonitorConfiguration(monitorConfiguration);
+            monitorConfigurationParameters.SiteNumber = patient.SiteNumber;
+            monitorConfigurationParameters.StudyNumber = patient.StudyNumber;
+
             // staring offset for device data in PAW file
             int start = 792;
             int lengthOfData = 15;
