@@ -167,5 +167,32 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.Properties {
                 return ResourceManager.GetString("Save_Template", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add period.
+        /// </summary>
+        public static string Add_Special_Period {
+            get {
+                return ResourceManager.GetString("Add_Special_Period", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Remove.
+        /// </summary>
+        public static string Remove_Special_Period {
+            get {
+                return ResourceManager.GetString("Remove_Special_Period", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete template.
+        /// </summary>
+        public static string Delete_Template {
+            get {
+                return ResourceManager.GetString("Delete_Template", resourceCulture);
+            }
+        }
     }
 }

@@ -103,6 +103,27 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             }
         }
 
+        /// <summary>
+        /// Start and end of the time slice as the hour lists show them ("13:30").
+        /// </summary>
+        public String StartTime
+        {
+            get { return TimeSlice?.DtStart.ToString("H:mm"); }
+            set { TimeSlice = new TimeRange { DtStart = ToDateTime(value), DtEnd = TimeSlice?.DtEnd ?? ToDateTime(value) }; }
+        }
+
+        public String EndTime
+        {
+            get { return TimeSlice?.DtEnd.ToString("H:mm"); }
+            set { TimeSlice = new TimeRange { DtStart = TimeSlice?.DtStart ?? ToDateTime(value), DtEnd = ToDateTime(value) }; }
+        }
+
+        private static DateTime ToDateTime(String time)
+        {
+            TimeSpan timeOfDay;
+            return DateTime.Today.Add(TimeSpan.TryParse(time, out timeOfDay) ? timeOfDay : TimeSpan.Zero);
+        }
+
         [XmlAttribute("CentralInterval")]
         public TimeInterval CentralInterval
         {

@@ -6,15 +6,16 @@ using ElsaFen.LANDENEX.ViewModelHelper;
 namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
 {
     /// <summary>
-    /// Behind AvailableTemplatesView: pick one template name from the list.
+    /// Behind AvailableTemplatesView: pick one template name from the list, or delete one.
     /// </summary>
     public class AvailableTemplatesViewModel : ViewModelBase
     {
         private string _selectedTemplateName;
 
-        public AvailableTemplatesViewModel(IEnumerable<string> templateNames)
+        public AvailableTemplatesViewModel(ObservableCollection<string> templateNames, RelayCommand deleteTemplateCommand)
         {
-            TemplateNames = new ObservableCollection<string>(templateNames);
+            TemplateNames = templateNames;
+            DeleteTemplateCommand = deleteTemplateCommand;
             OkCommand = new RelayCommand(p => { WindowStatus = PopUpStatus.Ok; RaiseClose(this, System.EventArgs.Empty); }, p => !string.IsNullOrEmpty(SelectedTemplateName));
             CancelCommand = new RelayCommand(p => { SelectedTemplateName = null; RaiseClose(this, System.EventArgs.Empty); });
         }
@@ -30,5 +31,10 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
         public RelayCommand OkCommand { get; private set; }
 
         public RelayCommand CancelCommand { get; private set; }
+
+        /// <summary>
+        /// The program monitor's delete command; it removes the name from the shared list.
+        /// </summary>
+        public RelayCommand DeleteTemplateCommand { get; private set; }
     }
 }

@@ -33,6 +33,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
         private bool _isErrorReported;
         private int _maxPressure;
         private string _selectedInterval;
+        private string _intervalType;
         private TimeSpan _monitorTimeOffset;
         private string _studyNumber;
         private string _siteNumber;
@@ -49,7 +50,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 _model = programMonitorModel;
                 _configuration = configuration;
                 Visibility cbpVisibility = configuration.Features.CentralBloodPressure ? Visibility.Visible : Visibility.Collapsed;
-                Standard = new StandardViewModel(cbpVisibility);
+                Standard = new StandardViewModel(cbpVisibility, configuration.Features.SpecialPeriodsLimits);
                 QualityControl = new QualityControlViewModel();
                 TimeIntervals = Standard.TimeIntervals;
                 MaxPressureCollection = TimeIntervals.FillMaxPressureCollection();
@@ -57,6 +58,8 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 DurationValues = new Collection<string>(DurationCollection.Select(d => d.ToString()).ToList());
                 MaxPressure = MaxPressureCollection.Contains(220) ? 220 : MaxPressureCollection.Last();
                 SelectedInterval = TimeIntervals.IntervalCollection[0];
+                IntervalTypes = new Collection<string> { IntervalDto.Fixed.Key, IntervalDto.Standard.Key };
+                IntervalType = IntervalDto.Fixed.Key;
                 DoseResponseSequences = new ObservableCollection<LANDENEXDoseResponseSequence>();
                 RetryAttempts = true;
                 ManualReadings = true;
@@ -87,7 +90,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 {
                     Standard.PatientId = gdtId;
                     Standard.PatientSearcher.PatientIdChanged();
-                    var search = Standard.PatientSearcher.ExecuteSearchByPatientId();
+                    Standard.PatientSearcher.ExecuteSearchByPatientId();
                 }
             }
             catch (LANDENEXModelException)
@@ -113,6 +116,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
         public Collection<string> DurationValues { get; private set; }
         public ObservableCollection<LANDENEXDoseResponseSequence> DoseResponseSequences { get; private set; }
         public ObservableCollection<string> TemplateNames { get; private set; }
+        public Collection<string> IntervalTypes { get; private set; }
 
         public RelayCommand ProgramMonitorCommand { get; private set; }
         public RelayCommand UseTemplateCommand { get; private set; }
@@ -138,6 +142,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
         public string TemplateName { get { return _templateName; } set { SetProperty(ref _templateName, value, () => TemplateName); } }
         public int MaxPressure { get { return _maxPressure; } set { SetProperty(ref _maxPressure, value, () => MaxPressure); } }
         public string SelectedInterval { get { return _selectedInterval; } set { SetProperty(ref _selectedInterval, value, () => SelectedInterval); } }
+        public string IntervalType { get { return _intervalType; } set { SetProperty(ref _intervalType, value, () => IntervalType); } }
         public string StudyNumber { get { return _studyNumber; } set { SetProperty(ref _studyNumber, value, () => StudyNumber); } }
         public string SiteNumber { get { return _siteNumber; } set { SetProperty(ref _siteNumber, value, () => SiteNumber); } }
         public string Note1 { get { return _note1; } set { SetProperty(ref _note1, value, () => Note1); } }
@@ -196,7 +201,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                     return;
                 }
 
-                MonitorConfigurationParameters parameters = BuildMonitorConfigurationParameters();
+                MonitorConfigurationParameters parameters = BuildMonitorConfigurationParameters(orderResult.Order?.StudyReference ?? Standard.StudyReference);
                 _isErrorReported = false;
                 if (!_model.TryInitializeDevice(_parentHwnd, parameters, LandenexConfiguration.Instance.LandenexHardware.SelectedPort, LandenexDiagnostics.Instance.IsLogEnabled))
                 {
@@ -305,7 +310,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
 
         private void ExecuteUseTemplate()
         {
-            var viewModel = new AvailableTemplatesViewModel(TemplateNames);
+            var viewModel = new AvailableTemplatesViewModel(TemplateNames, DeleteTemplateCommand);
             new ChildWindowLauncherFacade().LaunchChildWindow(Text("Available_Templates", "Available templates"), viewModel, new AvailableTemplatesView());
             if (viewModel.WindowStatus != PopUpStatus.Ok || string.IsNullOrEmpty(viewModel.SelectedTemplateName))
             {
@@ -396,7 +401,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             };
         }
 
-        private MonitorConfigurationParameters BuildMonitorConfigurationParameters()
+        private MonitorConfigurationParameters BuildMonitorConfigurationParameters(string studyReference)
         {
             return new MonitorConfigurationParameters
             {
@@ -405,7 +410,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 PatientMiddleName = Standard.PatientMiddleName,
                 PatientLastName = Standard.PatientLastName,
                 BirthDate = Standard.DateOfBirth,
-                StudyReference = Standard.StudyReference,
+                StudyReference = studyReference,
                 Note1 = Note1,
                 Note2 = Note2,
                 SiteNumber = SiteNumber,
@@ -418,6 +423,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 HoursContainingReadings = QualityControl.HourContaingingReading ?? 0,
                 MaxPressure = (ushort)MaxPressure,
                 MinimumTimeBetweenReadings = StandardViewModel.GetMinutes(SelectedInterval),
+                DitheringMode = IntervalType == IntervalDto.Standard.Key,
                 BpRetry = RetryAttempts,
                 CBpRetry = RetryAttempts && SphygmoCor,
                 ManualBpEnable = ManualReadings ? (byte)1 : (byte)0,
@@ -481,6 +487,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 SleepTimeBrachialBPInterval = Standard.SleepTimeBBPInterval,
                 SleepTimeCentralBPInterval = Standard.SleepTimeCBPInterval,
                 MinTimeBetweenReading = SelectedInterval,
+                IntervalType = IntervalType == IntervalDto.Standard.Key ? "1" : "0",
                 MaxPressure = MaxPressure.ToString(),
                 RetryAttempts = RetryAttempts.ToString(),
                 ManualReading = ManualReadings.ToString(),
@@ -517,10 +524,12 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 SleepTimeBrachialBPInterval = Standard.SleepTimeBBPInterval,
                 SleepTimeCentralBPInterval = Standard.SleepTimeCBPInterval,
                 MinTimeBetweenReading = SelectedInterval,
+                IntervalType = IntervalType,
                 ArmMeasured = ArmMeasured,
                 Dominant = Dominant,
                 StartStudyInFiveMinutes = StartStudyInFiveMinutes,
                 SphygmoCor = SphygmoCor,
+                BrachialBPonly = !SphygmoCor,
                 MaxPressure = MaxPressure,
                 RetryAttempts = RetryAttempts,
                 ManualReadings = ManualReadings,
@@ -549,10 +558,11 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             Standard.SleepTimeBBPInterval = template.SleepTimeBrachialBPInterval;
             Standard.SleepTimeCBPInterval = template.SleepTimeCentralBPInterval;
             SelectedInterval = template.MinTimeBetweenReading;
+            IntervalType = template.IntervalType;
             ArmMeasured = template.ArmMeasured;
             Dominant = template.Dominant;
             StartStudyInFiveMinutes = template.StartStudyInFiveMinutes;
-            SphygmoCor = template.SphygmoCor && _configuration.Features.CentralBloodPressure;
+            SphygmoCor = template.BrachialBPonly != true && _configuration.Features.CentralBloodPressure;
             MaxPressure = template.MaxPressure;
             RetryAttempts = template.RetryAttempts;
             ManualReadings = template.ManualReadings;

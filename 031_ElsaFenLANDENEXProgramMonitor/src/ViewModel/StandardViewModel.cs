@@ -1,14 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
 using ElsaFen.LANDENEX.DataComponents;
 using ElsaFen.LANDENEX.Domain.Helpers;
+using ElsaFen.LANDENEX.Helper;
 using ElsaFen.LANDENEX.Localization;
 using ElsaFen.LANDENEX.Model;
+using ElsaFen.LANDENEX.PatientInformation.View;
+using ElsaFen.LANDENEX.PatientInformation.ViewModel;
 using ElsaFen.LANDENEX.ViewHelper;
 using ElsaFen.LANDENEX.ViewModelHelper;
+using ElsaFen.LANDENEX.WindowLauncher;
 
 namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
 {
@@ -40,7 +45,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
         private Collection<string> _awakeCentralIntervalCollection;
         private Collection<string> _sleepCentralIntervalCollection;
 
-        public StandardViewModel(Visibility cbpVisibility)
+        public StandardViewModel(Visibility cbpVisibility, byte specialPeriodsLimit)
         {
             CBPVisibility = cbpVisibility;
             None = LocalizationExtensions.Translate("None", "None", null);
@@ -48,6 +53,10 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             TimeIntervals.FillIntervalCollection(None, LocalizationExtensions.Translate("mins", "mins", null));
             TimeIntervals.FillHourValueCollection(None);
             AdditionalTimePeriods = new ObservableCollection<AdditionalTimePeriod>();
+            TimeSlices = new ObservableCollection<TimeRange>();
+            AdditionalTimePeriods.CollectionChanged += OnAdditionalTimePeriodsChanged;
+            AddTimePeriodCommand = new RelayCommand(p => AddTimePeriod(), p => AdditionalTimePeriods.Count < specialPeriodsLimit);
+            RemoveTimePeriodCommand = new RelayCommand(p => AdditionalTimePeriods.Remove(p as AdditionalTimePeriod));
             _checkPatientButtonText = LocalizationExtensions.Translate("Check Patient", "Check_Patient", null);
             AwakeTimeHour = "7:00";
             SleepTimeHour = "22:00";
@@ -56,7 +65,18 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             AwakeTimeCBPInterval = AwakeCentralIntervalCollection[0];
             SleepTimeCBPInterval = SleepCentralIntervalCollection[0];
             PatientSearcher = new PatientSearcher(this, PatientModel.Create(), OrderModel.Create());
+            CheckPatientCommand = new RelayCommand(p => ExecuteCheckPatient());
         }
+
+        public RelayCommand CheckPatientCommand { get; private set; }
+        public RelayCommand AddTimePeriodCommand { get; private set; }
+        public RelayCommand RemoveTimePeriodCommand { get; private set; }
+
+        /// <summary>
+        /// What the time slicer draws: the asleep stretch and one slice per special period.
+        /// </summary>
+        public ObservableCollection<TimeRange> TimeSlices { get; private set; }
+        public TimeRange SleepInterval { get { return new TimeRange { DtStart = ToDateTime(SleepTimeHour), DtEnd = ToDateTime(AwakeTimeHour) }; } }
 
         public PatientSearcher PatientSearcher { get; private set; }
 
@@ -81,8 +101,8 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
         public bool IsStudyRefFieldEnabled { get { return _isStudyRefFieldEnabled; } set { SetProperty(ref _isStudyRefFieldEnabled, value, () => IsStudyRefFieldEnabled); } }
         public bool IsCheckPatientButtonEnabled { get { return _isCheckPatientButtonEnabled; } set { SetProperty(ref _isCheckPatientButtonEnabled, value, () => IsCheckPatientButtonEnabled); } }
         public bool IsProgrammingButtonEnabled { get { return _isProgrammingButtonEnabled; } set { SetProperty(ref _isProgrammingButtonEnabled, value, () => IsProgrammingButtonEnabled); } }
-        public string AwakeTimeHour { get { return _awakeTimeHour; } set { SetProperty(ref _awakeTimeHour, value, () => AwakeTimeHour); } }
-        public string SleepTimeHour { get { return _sleepTimeHour; } set { SetProperty(ref _sleepTimeHour, value, () => SleepTimeHour); } }
+        public string AwakeTimeHour { get { return _awakeTimeHour; } set { SetProperty(ref _awakeTimeHour, value, () => AwakeTimeHour); NotifyPropertyChange("SleepInterval"); } }
+        public string SleepTimeHour { get { return _sleepTimeHour; } set { SetProperty(ref _sleepTimeHour, value, () => SleepTimeHour); NotifyPropertyChange("SleepInterval"); } }
         public string AwakeTimeCBPInterval { get { return _awakeTimeCBPInterval; } set { SetProperty(ref _awakeTimeCBPInterval, value, () => AwakeTimeCBPInterval); } }
         public string SleepTimeCBPInterval { get { return _sleepTimeCBPInterval; } set { SetProperty(ref _sleepTimeCBPInterval, value, () => SleepTimeCBPInterval); } }
         public Collection<string> AwakeCentralIntervalCollection { get { return _awakeCentralIntervalCollection; } set { SetProperty(ref _awakeCentralIntervalCollection, value, () => AwakeCentralIntervalCollection); } }
@@ -111,6 +131,69 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 SleepCentralIntervalCollection = HelperFunctions.GetCentralIntervalValues(GetMinutes(value), None);
                 SleepTimeCBPInterval = SleepCentralIntervalCollection[0];
             }
+        }
+
+        /// <summary>
+        /// A patient not in the database: New Patient opens filled from the fields; the patient it
+        /// creates is then searched like a typed patient ID, which keeps its id.
+        /// </summary>
+        private async void ExecuteCheckPatient()
+        {
+            DateTime birthDate;
+            var patientViewModel = new NewPatientViewModel(PatientModel.Create(), AuthEngine.Instance.LANDENEXLoggedInUser, new PhysicianModel())
+            {
+                PatientId = PatientId?.Trim(),
+                PatientFirstName = PatientFirstName,
+                PatientMidddleName = PatientMiddleName,
+                PatientLastName = PatientLastName,
+                BirthDate = DateTime.TryParse(DateOfBirth, out birthDate) ? birthDate : (DateTime?)null
+            };
+            new ChildWindowLauncherFacade().LaunchChildWindow(LocalizationExtensions.Translate("Patient Information", "NewPatient_Title", typeof(Properties.Resources)), patientViewModel, new NewPatient());
+            if (patientViewModel.GetCreatedPatientId() > 0)
+            {
+                PatientId = patientViewModel.PatientId;
+                PatientSearcher.PatientIdChanged();
+                await PatientSearcher.ExecuteSearchByPatientId();
+            }
+        }
+
+        /// <summary>
+        /// A new special period starts as the hour after the awake start, at the awake brachial interval.
+        /// </summary>
+        private void AddTimePeriod()
+        {
+            var period = new AdditionalTimePeriod(TimeIntervals.IntervalCollection, CBPVisibility)
+            {
+                Id = AdditionalTimePeriods.Count + 1,
+                ColorIndex = AdditionalTimePeriods.Count + 1,
+                TimeSlice = new TimeRange { DtStart = ToDateTime(AwakeTimeHour), DtEnd = ToDateTime(AwakeTimeHour).AddHours(1) }
+            };
+            period.BrachialInterval.IntervalValue = AwakeTimeBBPInterval;
+            AdditionalTimePeriods.Add(period);
+        }
+
+        private void OnAdditionalTimePeriodsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            foreach (AdditionalTimePeriod period in e.NewItems ?? new List<AdditionalTimePeriod>())
+            {
+                period.PropertyChanged += (s, a) => RefreshTimeSlices();
+            }
+            RefreshTimeSlices();
+        }
+
+        private void RefreshTimeSlices()
+        {
+            TimeSlices.Clear();
+            foreach (AdditionalTimePeriod period in AdditionalTimePeriods.Where(p => p.TimeSlice != null))
+            {
+                TimeSlices.Add(period.TimeSlice);
+            }
+        }
+
+        private static DateTime ToDateTime(string time)
+        {
+            TimeSpan timeOfDay;
+            return DateTime.Today.Add(TimeSpan.TryParse(time, out timeOfDay) ? timeOfDay : TimeSpan.Zero);
         }
 
         public void DisableCheckPatientButton() { IsCheckPatientButtonEnabled = false; }
