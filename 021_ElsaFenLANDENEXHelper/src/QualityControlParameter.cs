@@ -18,17 +18,6 @@ namespace ElsaFen.LANDENEX.Helper
         /// <summary>
         /// MinimumNumberOfHoursContainingValidReadings.
         /// </summary>
-        MinimumNumberOfHoursContainingValidReadings = 2,
-
-        // Other names callers use for the same three criteria.
-        PercentageCompleted = MinimumOverallPercentageOfValidReadings,
-        ScheduledReadingsCaptured = MinimumOverallPercentageOfValidReadings,
-        Enable = MinimumOverallPercentageOfValidReadings,
-        ReadingsCapturedPerHour = MinimumNumberOfValidReadingsRequiredPerHour,
-        ReadingCapturedPerHour = MinimumNumberOfValidReadingsRequiredPerHour,
-        MinimumReadingsPerHour = MinimumNumberOfValidReadingsRequiredPerHour,
-        HoursContainingReadings = MinimumNumberOfHoursContainingValidReadings,
-        HoursHoldingValidReadings = MinimumNumberOfHoursContainingValidReadings,
-        Sequence = MinimumNumberOfHoursContainingValidReadings
+        MinimumNumberOfHoursContainingValidReadings = 2
     }
 }

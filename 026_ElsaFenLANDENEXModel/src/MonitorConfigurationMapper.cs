@@ -88,11 +88,11 @@ namespace ElsaFen.LANDENEX.Model
                     var qualityControlResults = statisticsCalculationsModel.GetQualityControlResults(monitorConfiguration, brachialBPData);
                     if (qualityControlResults != null && qualityControlResults.Count > 0)
                     {
-                        var qcResult = qualityControlResults.FirstOrDefault(x => x.QualityControlParameter == ElsaFen.LANDENEX.Helper.QualityControlParameter.ScheduledReadingsCaptured);
+                        var qcResult = qualityControlResults.FirstOrDefault(x => x.QualityControlParameter == ElsaFen.LANDENEX.Helper.QualityControlParameter.MinimumOverallPercentageOfValidReadings);
                         landenexMonitorConfigurationSettings.ScheduledReadingCapturedResult = new bool?(qcResult != null && qcResult.IsCriteriaSatisfied);
-                        qcResult = qualityControlResults.FirstOrDefault(x => x.QualityControlParameter == ElsaFen.LANDENEX.Helper.QualityControlParameter.ReadingCapturedPerHour);
+                        qcResult = qualityControlResults.FirstOrDefault(x => x.QualityControlParameter == ElsaFen.LANDENEX.Helper.QualityControlParameter.MinimumNumberOfValidReadingsRequiredPerHour);
                         landenexMonitorConfigurationSettings.ReadingsRequiredPerHourResult = new bool?(qcResult != null && qcResult.IsCriteriaSatisfied);
-                        qcResult = qualityControlResults.FirstOrDefault(x => x.QualityControlParameter == ElsaFen.LANDENEX.Helper.QualityControlParameter.HoursHoldingValidReadings);
+                        qcResult = qualityControlResults.FirstOrDefault(x => x.QualityControlParameter == ElsaFen.LANDENEX.Helper.QualityControlParameter.MinimumNumberOfHoursContainingValidReadings);
                         landenexMonitorConfigurationSettings.HoursContainingValidReadingsResult = new bool?(qcResult != null && qcResult.IsCriteriaSatisfied);
                     }
                 }

@@ -666,21 +666,21 @@ namespace ElsaFen.LANDENEX.Model
 
                 qualityControlResults.Add(new QualityControlResult
                 {
-                    QualityControlParameter = QualityControlParameter.Enable,
+                    QualityControlParameter = QualityControlParameter.MinimumOverallPercentageOfValidReadings,
                     QualityControlParameterValue = readingCapturePercentage,
                     IsCriteriaSatisfied = monitorConfigurationSettings.ScheduledReadingCapturedResult ?? false
                 });
 
                 qualityControlResults.Add(new QualityControlResult
                 {
-                    QualityControlParameter = QualityControlParameter.MinimumReadingsPerHour,
+                    QualityControlParameter = QualityControlParameter.MinimumNumberOfValidReadingsRequiredPerHour,
                     QualityControlParameterValue = readingCapturePerHour,
                     IsCriteriaSatisfied = monitorConfigurationSettings.ReadingsRequiredPerHourResult ?? false
                 });
 
                 qualityControlResults.Add(new QualityControlResult
                 {
-                    QualityControlParameter = QualityControlParameter.Sequence,
+                    QualityControlParameter = QualityControlParameter.MinimumNumberOfHoursContainingValidReadings,
                     QualityControlParameterValue = hourContainingReadings,
                     IsCriteriaSatisfied = monitorConfigurationSettings.HoursContainingValidReadingsResult ?? false
                 });

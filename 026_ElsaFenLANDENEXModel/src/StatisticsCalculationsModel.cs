@@ -1612,7 +1612,7 @@ namespace ElsaFen.LANDENEX.Model
 
             listQualityControlResult.Add(new QualityControlResult
             {
-                QualityControlParameter = QualityControlParameter.PercentageCompleted,
+                QualityControlParameter = QualityControlParameter.MinimumOverallPercentageOfValidReadings,
                 QualityControlParameterValue = monitorConfiguration.ScheduledReadingsCaptured,
                 IsCriteriaSatisfied = percentCompletedReading >= monitorConfiguration.ScheduledReadingsCaptured
             });
@@ -1653,14 +1653,14 @@ namespace ElsaFen.LANDENEX.Model
 
             listQualityControlResult.Add(new QualityControlResult
             {
-                QualityControlParameter = QualityControlParameter.ReadingsCapturedPerHour,
+                QualityControlParameter = QualityControlParameter.MinimumNumberOfValidReadingsRequiredPerHour,
                 QualityControlParameterValue = monitorConfiguration.ReadingsCapturedPerHour,
                 IsCriteriaSatisfied = isCriteriaSatisfied && daysContainingReadings > 0
             });
 
             listQualityControlResult.Add(new QualityControlResult
             {
-                QualityControlParameter = QualityControlParameter.HoursContainingReadings,
+                QualityControlParameter = QualityControlParameter.MinimumNumberOfHoursContainingValidReadings,
                 QualityControlParameterValue = monitorConfiguration.HoursContainingReadings,
                 IsCriteriaSatisfied = daysContainingReadings >= monitorConfiguration.HoursContainingReadings
             });

@@ -170,8 +170,9 @@ namespace ElsaFen.LANDENEX.Tests.Model
             var off = QualityControl();
             off.IsQualityControlSelected = false;
 
-            Assert.Equal(new List<QualityControlParameter> { QualityControlParameter.PercentageCompleted, QualityControlParameter.ReadingsCapturedPerHour, QualityControlParameter.HoursContainingReadings },
-                results.Select(r => r.QualityControlParameter).ToList());
+            // The names the QC results screen looks its labels up by.
+            Assert.Equal(new[] { "MinimumOverallPercentageOfValidReadings", "MinimumNumberOfValidReadingsRequiredPerHour", "MinimumNumberOfHoursContainingValidReadings" },
+                results.Select(r => r.QualityControlParameter.ToString()));
             Assert.Equal(new[] { 80, 2, 4 }, results.Select(r => r.QualityControlParameterValue));
             Assert.Equal(new[] { true, false, true }, results.Select(r => r.IsCriteriaSatisfied));
             Assert.Null(model.GetQualityControlResults(off, QualityControlReadings()));

@@ -3,6 +3,8 @@ using System.Collections.ObjectModel;
 using System.IO.Ports;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Windows;
+using System.Windows.Interop;
 using ElsaFen.LANDENEX.Configuration.Properties;
 using ElsaFen.LANDENEX.DeviceCommunication;
 using ElsaFen.LANDENEX.Helper;
@@ -78,7 +80,9 @@ namespace ElsaFen.LANDENEX.Configuration.ViewModel
                 {
                     wrapper = new UNutmegdllWrapperFactory().CreateUNutmegdllWrapper();
                     ushort bpCount = 0;
-                    connected = wrapper.OpenPort(port) == 1 && wrapper.WakeUpDevice(ref bpCount) == 1;
+                    // Initalize first, as the device flows do, with the main window and their message number.
+                    connected = wrapper.Initalize(new WindowInteropHelper(Application.Current.MainWindow).Handle, 1025) > 0
+                        && wrapper.OpenPort(port) == 1 && wrapper.WakeUpDevice(ref bpCount) == 1;
                 }
 
                 CommunicationStatus = connected

@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
+using System.Xml.Linq;
 using ElsaFen.LANDENEX.AppConfig;
 using ElsaFen.LANDENEX.DataComponents;
 using ElsaFen.LANDENEX.Domain.Orders.Models;
 using ElsaFen.LANDENEX.Domain.Orders.Services;
 using ElsaFen.LANDENEX.Helper;
 using ElsaFen.LANDENEX.Localization;
+using ElsaFen.LANDENEX.Logger;
 using ElsaFen.LANDENEX.MessageBoxDialog;
 using ElsaFen.LANDENEX.MessageBoxDialog.View;
 using ElsaFen.LANDENEX.Model;
@@ -218,11 +220,16 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 List<LANDENEXDoseResponseSequence> doseResponseSequences = BuildDoseResponseSequences();
                 if (!_model.UploadProgram(parameters, _model.ScheduleTableEntries, timePeriodIndexes, doseResponseSequences))
                 {
+                    LogEvent(LANDENEXEvent.ProgramStudyFailed);
                     WpfMessageBox.Show(Text("Program_Monitor_Failed", "Programming the monitor failed."));
                     return;
                 }
 
                 _model.SaveProgramPrescribe(BuildSettings(patient, doseResponseSequences), BuildAdditionalTimePeriods(), doseResponseSequences);
+                LogEvent(LANDENEXEvent.ProgramStudySuccessful);
+                var auditBody = new XElement("AuditBody");
+                auditBody.Add(new XElement("Patient", new XAttribute("Id", patient.ExternalPatientId ?? string.Empty), new XAttribute("LANDENEXId", patient.LandenexPatientID.ToString())));
+                LogAudit(ActionType.UserAccess, AuditableEvent.ProgramStudy, auditBody);
                 WpfMessageBox.Show(Text("Program_Monitor_Success", "The monitor has been programmed successfully."));
                 WindowStatus = PopUpStatus.Ok;
                 RaiseClose(this, EventArgs.Empty);
@@ -322,6 +329,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             {
                 ApplyTemplate(template);
                 _model.SetLastOpenTemplate(template.TemplateID);
+                LogEvent(LANDENEXEvent.MonitorConfigurationTemplateOpened);
             }
         }
 
@@ -336,6 +344,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
 
             if (_model.SaveProgramTemplate(BuildTemplate(viewModel.TemplateName)))
             {
+                LogEvent(TemplateNames.Contains(viewModel.TemplateName) ? LANDENEXEvent.MonitorConfigurationTemplateEdited : LANDENEXEvent.NewTemplateCreated);
                 TemplateName = viewModel.TemplateName;
                 if (!TemplateNames.Contains(TemplateName))
                 {
@@ -355,7 +364,14 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             if (_model.DeleteTemplate(templateName))
             {
                 TemplateNames.Remove(templateName);
+                LogEvent(LANDENEXEvent.MonitorConfigurationTemplateDeleted);
             }
+        }
+
+        private static void LogEvent(LANDENEXEvent landenexEvent)
+        {
+            var userName = AuthEngine.Instance.LANDENEXLoggedInUser != null ? AuthEngine.Instance.LANDENEXLoggedInUser.UserName : "AppDefault";
+            Log.Instance.Write(landenexEvent.Description(), userName);
         }
 
         private int IntervalIndex(string interval)
@@ -467,7 +483,8 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             {
                 sequence.DoseResponseDuration = int.Parse(sequence.Duration);
                 sequence.BrachialBPIntervalIndex = IntervalIndex(sequence.BrachialBPInterval);
-                sequence.CentralBPIntervalIndex = Math.Max(0, Domain.Helpers.HelperFunctions.GetCentralIntervalValues(StandardViewModel.GetMinutes(sequence.BrachialBPInterval), Standard.None).IndexOf(sequence.CentralBPInterval));
+                // The central combos list the awake central intervals.
+                sequence.CentralBPIntervalIndex = Math.Max(0, Standard.AwakeCentralIntervalCollection.IndexOf(sequence.CentralBPInterval));
             }
             return DoseResponseSequences.ToList();
         }
