@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
+using System.Xml.Linq;
 using ElsaFen.LANDENEX.AppConfig;
 using ElsaFen.LANDENEX.DataComponents;
 using ElsaFen.LANDENEX.Domain.Orders.Models;
 using ElsaFen.LANDENEX.Domain.Orders.Services;
 using ElsaFen.LANDENEX.Helper;
 using ElsaFen.LANDENEX.Localization;
+using ElsaFen.LANDENEX.Logger;
 using ElsaFen.LANDENEX.MessageBoxDialog;
 using ElsaFen.LANDENEX.MessageBoxDialog.View;
 using ElsaFen.LANDENEX.Model;
@@ -33,6 +35,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
         private bool _isErrorReported;
         private int _maxPressure;
         private string _selectedInterval;
+        private string _intervalType;
         private TimeSpan _monitorTimeOffset;
         private string _studyNumber;
         private string _siteNumber;
@@ -49,7 +52,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 _model = programMonitorModel;
                 _configuration = configuration;
                 Visibility cbpVisibility = configuration.Features.CentralBloodPressure ? Visibility.Visible : Visibility.Collapsed;
-                Standard = new StandardViewModel(cbpVisibility);
+                Standard = new StandardViewModel(cbpVisibility, configuration.Features.SpecialPeriodsLimits);
                 QualityControl = new QualityControlViewModel();
                 TimeIntervals = Standard.TimeIntervals;
                 MaxPressureCollection = TimeIntervals.FillMaxPressureCollection();
@@ -57,6 +60,8 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 DurationValues = new Collection<string>(DurationCollection.Select(d => d.ToString()).ToList());
                 MaxPressure = MaxPressureCollection.Contains(220) ? 220 : MaxPressureCollection.Last();
                 SelectedInterval = TimeIntervals.IntervalCollection[0];
+                IntervalTypes = new Collection<string> { IntervalDto.Fixed.Key, IntervalDto.Standard.Key };
+                IntervalType = IntervalDto.Fixed.Key;
                 DoseResponseSequences = new ObservableCollection<LANDENEXDoseResponseSequence>();
                 RetryAttempts = true;
                 ManualReadings = true;
@@ -87,7 +92,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 {
                     Standard.PatientId = gdtId;
                     Standard.PatientSearcher.PatientIdChanged();
-                    var search = Standard.PatientSearcher.ExecuteSearchByPatientId();
+                    Standard.PatientSearcher.ExecuteSearchByPatientId();
                 }
             }
             catch (LANDENEXModelException)
@@ -113,6 +118,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
         public Collection<string> DurationValues { get; private set; }
         public ObservableCollection<LANDENEXDoseResponseSequence> DoseResponseSequences { get; private set; }
         public ObservableCollection<string> TemplateNames { get; private set; }
+        public Collection<string> IntervalTypes { get; private set; }
 
         public RelayCommand ProgramMonitorCommand { get; private set; }
         public RelayCommand UseTemplateCommand { get; private set; }
@@ -138,6 +144,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
         public string TemplateName { get { return _templateName; } set { SetProperty(ref _templateName, value, () => TemplateName); } }
         public int MaxPressure { get { return _maxPressure; } set { SetProperty(ref _maxPressure, value, () => MaxPressure); } }
         public string SelectedInterval { get { return _selectedInterval; } set { SetProperty(ref _selectedInterval, value, () => SelectedInterval); } }
+        public string IntervalType { get { return _intervalType; } set { SetProperty(ref _intervalType, value, () => IntervalType); } }
         public string StudyNumber { get { return _studyNumber; } set { SetProperty(ref _studyNumber, value, () => StudyNumber); } }
         public string SiteNumber { get { return _siteNumber; } set { SetProperty(ref _siteNumber, value, () => SiteNumber); } }
         public string Note1 { get { return _note1; } set { SetProperty(ref _note1, value, () => Note1); } }
@@ -196,7 +203,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                     return;
                 }
 
-                MonitorConfigurationParameters parameters = BuildMonitorConfigurationParameters();
+                MonitorConfigurationParameters parameters = BuildMonitorConfigurationParameters(orderResult.Order?.StudyReference ?? Standard.StudyReference);
                 _isErrorReported = false;
                 if (!_model.TryInitializeDevice(_parentHwnd, parameters, LandenexConfiguration.Instance.LandenexHardware.SelectedPort, LandenexDiagnostics.Instance.IsLogEnabled))
                 {
@@ -213,11 +220,16 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 List<LANDENEXDoseResponseSequence> doseResponseSequences = BuildDoseResponseSequences();
                 if (!_model.UploadProgram(parameters, _model.ScheduleTableEntries, timePeriodIndexes, doseResponseSequences))
                 {
+                    LogEvent(LANDENEXEvent.ProgramStudyFailed);
                     WpfMessageBox.Show(Text("Program_Monitor_Failed", "Programming the monitor failed."));
                     return;
                 }
 
                 _model.SaveProgramPrescribe(BuildSettings(patient, doseResponseSequences), BuildAdditionalTimePeriods(), doseResponseSequences);
+                LogEvent(LANDENEXEvent.ProgramStudySuccessful);
+                var auditBody = new XElement("AuditBody");
+                auditBody.Add(new XElement("Patient", new XAttribute("Id", patient.ExternalPatientId ?? string.Empty), new XAttribute("LANDENEXId", patient.LandenexPatientID.ToString())));
+                LogAudit(ActionType.UserAccess, AuditableEvent.ProgramStudy, auditBody);
                 WpfMessageBox.Show(Text("Program_Monitor_Success", "The monitor has been programmed successfully."));
                 WindowStatus = PopUpStatus.Ok;
                 RaiseClose(this, EventArgs.Empty);
@@ -305,7 +317,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
 
         private void ExecuteUseTemplate()
         {
-            var viewModel = new AvailableTemplatesViewModel(TemplateNames);
+            var viewModel = new AvailableTemplatesViewModel(TemplateNames, DeleteTemplateCommand);
             new ChildWindowLauncherFacade().LaunchChildWindow(Text("Available_Templates", "Available templates"), viewModel, new AvailableTemplatesView());
             if (viewModel.WindowStatus != PopUpStatus.Ok || string.IsNullOrEmpty(viewModel.SelectedTemplateName))
             {
@@ -317,6 +329,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             {
                 ApplyTemplate(template);
                 _model.SetLastOpenTemplate(template.TemplateID);
+                LogEvent(LANDENEXEvent.MonitorConfigurationTemplateOpened);
             }
         }
 
@@ -331,6 +344,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
 
             if (_model.SaveProgramTemplate(BuildTemplate(viewModel.TemplateName)))
             {
+                LogEvent(TemplateNames.Contains(viewModel.TemplateName) ? LANDENEXEvent.MonitorConfigurationTemplateEdited : LANDENEXEvent.NewTemplateCreated);
                 TemplateName = viewModel.TemplateName;
                 if (!TemplateNames.Contains(TemplateName))
                 {
@@ -350,7 +364,14 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             if (_model.DeleteTemplate(templateName))
             {
                 TemplateNames.Remove(templateName);
+                LogEvent(LANDENEXEvent.MonitorConfigurationTemplateDeleted);
             }
+        }
+
+        private static void LogEvent(LANDENEXEvent landenexEvent)
+        {
+            var userName = AuthEngine.Instance.LANDENEXLoggedInUser != null ? AuthEngine.Instance.LANDENEXLoggedInUser.UserName : "AppDefault";
+            Log.Instance.Write(landenexEvent.Description(), userName);
         }
 
         private int IntervalIndex(string interval)
@@ -396,7 +417,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             };
         }
 
-        private MonitorConfigurationParameters BuildMonitorConfigurationParameters()
+        private MonitorConfigurationParameters BuildMonitorConfigurationParameters(string studyReference)
         {
             return new MonitorConfigurationParameters
             {
@@ -405,7 +426,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 PatientMiddleName = Standard.PatientMiddleName,
                 PatientLastName = Standard.PatientLastName,
                 BirthDate = Standard.DateOfBirth,
-                StudyReference = Standard.StudyReference,
+                StudyReference = studyReference,
                 Note1 = Note1,
                 Note2 = Note2,
                 SiteNumber = SiteNumber,
@@ -418,6 +439,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 HoursContainingReadings = QualityControl.HourContaingingReading ?? 0,
                 MaxPressure = (ushort)MaxPressure,
                 MinimumTimeBetweenReadings = StandardViewModel.GetMinutes(SelectedInterval),
+                DitheringMode = IntervalType == IntervalDto.Standard.Key,
                 BpRetry = RetryAttempts,
                 CBpRetry = RetryAttempts && SphygmoCor,
                 ManualBpEnable = ManualReadings ? (byte)1 : (byte)0,
@@ -461,7 +483,8 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             {
                 sequence.DoseResponseDuration = int.Parse(sequence.Duration);
                 sequence.BrachialBPIntervalIndex = IntervalIndex(sequence.BrachialBPInterval);
-                sequence.CentralBPIntervalIndex = Math.Max(0, Domain.Helpers.HelperFunctions.GetCentralIntervalValues(StandardViewModel.GetMinutes(sequence.BrachialBPInterval), Standard.None).IndexOf(sequence.CentralBPInterval));
+                // The central combos list the awake central intervals.
+                sequence.CentralBPIntervalIndex = Math.Max(0, Standard.AwakeCentralIntervalCollection.IndexOf(sequence.CentralBPInterval));
             }
             return DoseResponseSequences.ToList();
         }
@@ -481,6 +504,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 SleepTimeBrachialBPInterval = Standard.SleepTimeBBPInterval,
                 SleepTimeCentralBPInterval = Standard.SleepTimeCBPInterval,
                 MinTimeBetweenReading = SelectedInterval,
+                IntervalType = IntervalType == IntervalDto.Standard.Key ? "1" : "0",
                 MaxPressure = MaxPressure.ToString(),
                 RetryAttempts = RetryAttempts.ToString(),
                 ManualReading = ManualReadings.ToString(),
@@ -517,10 +541,12 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 SleepTimeBrachialBPInterval = Standard.SleepTimeBBPInterval,
                 SleepTimeCentralBPInterval = Standard.SleepTimeCBPInterval,
                 MinTimeBetweenReading = SelectedInterval,
+                IntervalType = IntervalType,
                 ArmMeasured = ArmMeasured,
                 Dominant = Dominant,
                 StartStudyInFiveMinutes = StartStudyInFiveMinutes,
                 SphygmoCor = SphygmoCor,
+                BrachialBPonly = !SphygmoCor,
                 MaxPressure = MaxPressure,
                 RetryAttempts = RetryAttempts,
                 ManualReadings = ManualReadings,
@@ -549,10 +575,11 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             Standard.SleepTimeBBPInterval = template.SleepTimeBrachialBPInterval;
             Standard.SleepTimeCBPInterval = template.SleepTimeCentralBPInterval;
             SelectedInterval = template.MinTimeBetweenReading;
+            IntervalType = template.IntervalType;
             ArmMeasured = template.ArmMeasured;
             Dominant = template.Dominant;
             StartStudyInFiveMinutes = template.StartStudyInFiveMinutes;
-            SphygmoCor = template.SphygmoCor && _configuration.Features.CentralBloodPressure;
+            SphygmoCor = template.BrachialBPonly != true && _configuration.Features.CentralBloodPressure;
             MaxPressure = template.MaxPressure;
             RetryAttempts = template.RetryAttempts;
             ManualReadings = template.ManualReadings;
