@@ -11,22 +11,7 @@ namespace ElsaFen.LANDENEX.Tests.Model
 {
     public class MonitorRetrieveTests
     {
-        /// <summary>
-        /// PatientProgramMonitor holds an HwndSource, so it loads only where WPF's PresentationCore does
-        /// (Windows); under Mono the test is skipped.
-        /// </summary>
-        public sealed class WpfFactAttribute : FactAttribute
-        {
-            public WpfFactAttribute()
-            {
-                if (Type.GetType("System.Windows.Interop.HwndSource, PresentationCore, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35") == null)
-                {
-                    Skip = "PresentationCore (WPF) is not here";
-                }
-            }
-        }
-
-        [WpfFact]
+        [Fact]
         public void A_study_programmed_on_the_simulated_monitor_is_retrieved_with_its_site_and_study_number()
         {
             Environment.SetEnvironmentVariable(UNutmegdllWrapperFactory.UseMonitorSimulatorKey, "true");

@@ -1,15 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Data.SqlClient;
 using System.Reflection;
 using ElsaFen.LANDENEX.CommonFunctions;
 using ElsaFen.LANDENEX.DatabaseConnection;
 using ElsaFen.LANDENEX.DataComponents;
 using ElsaFen.LANDENEX.Helper;
+using ElsaFen.LANDENEX.Localization;
 using ElsaFen.LANDENEX.Model;
 using ElsaFen.LANDENEX.ProgramMonitor.ViewModel;
 using ElsaFen.LANDENEX.Tests.Model;
 using ElsaFen.LANDENEX.WhiteLabel;
+using HarmonyLib;
 using Xunit;
 
 namespace ElsaFen.LANDENEX.Tests.ProgramMonitor
@@ -45,13 +48,24 @@ namespace ElsaFen.LANDENEX.Tests.ProgramMonitor
         }
 
         // The template as GetProgramTemplate reads it back: central BP lives in BrachialBPonly only.
-        [MonitorRetrieveTests.WpfFact]
+        [Fact]
         public void A_template_keeps_its_interval_type_and_central_bp_choice()
         {
             // No SQL Server here: the patient and order lookups are built on a local configuration but never run.
             var saved = ConnectionStringHelper.ConnectionConfiguration;
             ConnectionStringHelper.ConnectionConfiguration = new DbConnectionConfiguration("localhost", DbAuthenticationMode.WindowsAuthentication);
             ConnectionStringHelper.IsDatabaseAlwaysEncrypted = ConnectionStringHelper.IsDatabaseAlwaysEncrypted ?? false;
+            // The view models' texts name no resource type, so Translate would search their assembly's types, whose views
+            // need WPF's PresentationFramework (not here): look the same keys up in the same resources first.
+            foreach (var key in new[] { "None", "mins", "Check_Patient" })
+            {
+                key.Translate(key, typeof(global::ElsaFen.LANDENEX.ProgramMonitor.Properties.Resources));
+            }
+
+            // Mono's System.Data does not implement SqlConnectionStringBuilder.ColumnEncryptionSetting (it throws): skip
+            // setting it to Disabled, a new builder's default, while the view model builds those lookups.
+            var harmony = new Harmony(nameof(ProgramTemplateTests));
+            harmony.Patch(typeof(SqlConnectionStringBuilder).GetProperty("ColumnEncryptionSetting").GetSetMethod(), new HarmonyMethod(typeof(ProgramTemplateTests).GetMethod(nameof(SetUnlessDisabled), BindingFlags.NonPublic | BindingFlags.Static)));
             try
             {
                 var store = new Store { Last = new ProgramConfigurationTemplate { TemplateName = "T", AwakeTimeHour = "7:00", SleepTimeHour = "22:00", IntervalType = "Standard", BrachialBPonly = false, MaxPressure = 220 } };
@@ -67,7 +81,13 @@ namespace ElsaFen.LANDENEX.Tests.ProgramMonitor
             finally
             {
                 ConnectionStringHelper.ConnectionConfiguration = saved;
+                harmony.UnpatchAll(harmony.Id);
             }
+        }
+
+        private static bool SetUnlessDisabled(SqlConnectionColumnEncryptionSetting value)
+        {
+            return value != SqlConnectionColumnEncryptionSetting.Disabled;
         }
     }
 }
