@@ -10,7 +10,6 @@ using ElsaFen.LANDENEX.Helper;
 using ElsaFen.LANDENEX.Localization;
 using ElsaFen.LANDENEX.Model;
 using ElsaFen.LANDENEX.ProgramMonitor.ViewModel;
-using ElsaFen.LANDENEX.Tests.Model;
 using ElsaFen.LANDENEX.WhiteLabel;
 using HarmonyLib;
 using Xunit;
