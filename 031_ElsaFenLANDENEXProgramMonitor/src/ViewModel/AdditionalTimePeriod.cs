@@ -118,7 +118,8 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             set { TimeSlice = new TimeRange { DtStart = TimeSlice?.DtStart ?? ToDateTime(value), DtEnd = ToDateTime(value) }; }
         }
 
-        private static DateTime ToDateTime(String time)
+        /// <summary>Today at the given time of day ("7:00"); midnight when it is no time.</summary>
+        internal static DateTime ToDateTime(String time)
         {
             TimeSpan timeOfDay;
             return DateTime.Today.Add(TimeSpan.TryParse(time, out timeOfDay) ? timeOfDay : TimeSpan.Zero);

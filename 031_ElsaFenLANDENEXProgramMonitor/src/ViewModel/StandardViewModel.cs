@@ -76,7 +76,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
         /// What the time slicer draws: the asleep stretch and one slice per special period.
         /// </summary>
         public ObservableCollection<TimeRange> TimeSlices { get; private set; }
-        public TimeRange SleepInterval { get { return new TimeRange { DtStart = ToDateTime(SleepTimeHour), DtEnd = ToDateTime(AwakeTimeHour) }; } }
+        public TimeRange SleepInterval { get { return new TimeRange { DtStart = AdditionalTimePeriod.ToDateTime(SleepTimeHour), DtEnd = AdditionalTimePeriod.ToDateTime(AwakeTimeHour) }; } }
 
         public PatientSearcher PatientSearcher { get; private set; }
 
@@ -166,7 +166,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             {
                 Id = AdditionalTimePeriods.Count + 1,
                 ColorIndex = AdditionalTimePeriods.Count + 1,
-                TimeSlice = new TimeRange { DtStart = ToDateTime(AwakeTimeHour), DtEnd = ToDateTime(AwakeTimeHour).AddHours(1) }
+                TimeSlice = new TimeRange { DtStart = AdditionalTimePeriod.ToDateTime(AwakeTimeHour), DtEnd = AdditionalTimePeriod.ToDateTime(AwakeTimeHour).AddHours(1) }
             };
             period.BrachialInterval.IntervalValue = AwakeTimeBBPInterval;
             AdditionalTimePeriods.Add(period);
@@ -188,12 +188,6 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             {
                 TimeSlices.Add(period.TimeSlice);
             }
-        }
-
-        private static DateTime ToDateTime(string time)
-        {
-            TimeSpan timeOfDay;
-            return DateTime.Today.Add(TimeSpan.TryParse(time, out timeOfDay) ? timeOfDay : TimeSpan.Zero);
         }
 
         public void DisableCheckPatientButton() { IsCheckPatientButtonEnabled = false; }
