@@ -113,6 +113,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro
                     AuthenticateMachineLoggedInUser();
                     _splashWindow.EndDisplay();
                     _mainWindowViewModel.IsAdminUser = true;
+                    InitializeMainWindowPtr();
                     MainWindow?.ShowDialog();
                     return;
                 }

@@ -67,19 +67,24 @@ namespace ElsaFen.LANDENEX.Tests.DbInstaller
             Assert.Matches(@"\[Deleted\] varchar\(max\) NULL CONSTRAINT \[\w+\] DEFAULT \('N'\)", Regex.Match(TableScript("LANDENEX"), @"CREATE TABLE \[dbo\]\.\[Groups\][^;]*").Value);
         }
 
-        private static Dictionary<string, string> Inserted(string table, int key, int value)
+        private static List<Dictionary<string, string>> Rows(string database, string table)
         {
-            return Regex.Matches(TableScript("LANDENEXSys"), @"INSERT INTO \[dbo\]\.\[" + table + @"\] \([^)]*\)\s*VALUES \((?:(N?'(?:[^']|'')*'|\d+)(?:, )?)+\);")
+            return Regex.Matches(TableScript(database), @"INSERT INTO \[dbo\]\.\[" + table + @"\] \(([^)]*)\)\s*VALUES \((?:(N?'(?:[^']|'')*'|\d+|GETUTCDATE\(\))(?:, )?)+\);")
                 .Cast<Match>()
-                .Select(m => m.Groups[1].Captures.Cast<Capture>().Select(c => Regex.Replace(c.Value, "^N?'|'$", string.Empty).Replace("''", "'")).ToList())
-                .ToDictionary(v => v[key], v => v[value]);
+                .Select(m => Regex.Matches(m.Groups[1].Value, @"\[(\w+)\]").Cast<Match>().Select(c => c.Groups[1].Value)
+                    .Zip(m.Groups[2].Captures.Cast<Capture>(), (column, value) => new { column, value = Regex.Replace(value.Value, "^N?'|'$", string.Empty).Replace("''", "'") })
+                    .ToDictionary(c => c.column, c => c.value))
+                .ToList();
         }
+
+        private static Dictionary<string, string> Inserted(string table, string key, string value) =>
+            Rows("LANDENEXSys", table).ToDictionary(r => r[key], r => r[value]);
 
         [Fact]
         public void SeedRows_HoldWhatTheCodeReads()
         {
-            var parameters = Inserted("SystemParameters", 0, 2);
-            var roles = Inserted("RoleHeader", 0, 1);
+            var parameters = Inserted("SystemParameters", "SysParamKey", "ParamValue");
+            var roles = Inserted("RoleHeader", "RoleID", "RoleName");
 
             // Read with First() by AuthEngine's constructor (login settings), ConfigurationDBContext (default and last configuration).
             Assert.False(UserParameter.ReadFromXml(parameters[new UserParameter().ParamKey]).AuthenticationRequired);
@@ -118,8 +123,27 @@ namespace ElsaFen.LANDENEX.Tests.DbInstaller
             // One role per name GetRoleID looks up; AWPV4 (role 1) is the administrator AuthEngine.IsAdminUser accepts.
             Assert.Equal(new[] { "1", "2", "3" }, roles.Keys.OrderBy(k => k));
             Assert.Equal(Role.Administrative, (Role)Enum.Parse(typeof(Role), roles["1"], true));
-            Assert.Equal("0", Inserted("RoleHeader", 0, 2)["1"]);
+            Assert.Equal("0", Inserted("RoleHeader", "RoleID", "IsInternal")["1"]);
             Assert.Equal(new[] { "Administrative", "APP_DEFAULT_ADMIN", "User" }, roles.Values.OrderBy(n => n, StringComparer.OrdinalIgnoreCase));
+        }
+
+        [Fact]
+        public void GlobalThresholdRows_AreSeededAsTheStudyReadsThem()
+        {
+            // ABPMStudyDBContext.GetGlobalBrachialThreshold (IsGlobal == "Y") and GetGlobalCentralThreshold (IsGlobal true), which opening a study needs.
+            var brachial = Rows("LANDENEX", "Thresholds").Single(r => r["IsGlobal"] == "Y");
+            var central = Rows("LANDENEX", "CentralThresholds").Single(r => r["IsGlobal"] == "1");
+            Assert.Equal(new[] { "135", "85", "120", "70", "130", "80" }, new[] { "AwakeSystolic", "AwakeDiastolic", "AsleepSystolic", "AsleepDiastolic", "OverallSystolic", "OverallDiastolic" }.Select(c => brachial[c]));
+            Assert.True(Enum.TryParse(brachial["GlobalStandard"], out BrachialBPStandard standard) && standard == BrachialBPStandard.Default);
+            Assert.Equal(new[] { "130", "130", "50", "50", "0", "0", "1" }, new[] { "CentralAwakeSystolic", "CentralAsleepSystolic", "CPPAwake", "CPPAsleep", "CAPAwake", "CAIXAwake", "IsAwakeActive" }.Select(c => central[c]));
+
+            // Every column the server can't fill itself is given.
+            foreach (var row in new[] { Tuple.Create("Thresholds", brachial), Tuple.Create("CentralThresholds", central) })
+            {
+                var required = Regex.Matches(Regex.Match(TableScript("LANDENEX"), @"CREATE TABLE \[dbo\]\.\[" + row.Item1 + @"\][^;]*").Value, @"^\s*\[(\w+)\] (?![^\n]*(IDENTITY|DEFAULT))[^\n]*NOT NULL", RegexOptions.Multiline)
+                    .Cast<Match>().Select(m => m.Groups[1].Value);
+                Assert.Empty(required.Except(row.Item2.Keys));
+            }
         }
     }
 }

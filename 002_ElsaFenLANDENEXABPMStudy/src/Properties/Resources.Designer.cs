@@ -12,7 +12,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resources {
+    public class Resources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -26,7 +26,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         ///   Returns the cached ResourceManager instance used by this class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Resources.ResourceManager ResourceManager {
+        public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
                     global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ElsaFen.LANDENEX.ABPMStudy.Properties.Resources", typeof(Resources).Assembly);
@@ -41,7 +41,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         ///   resource lookups using this strongly typed resource class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Globalization.CultureInfo Culture {
+        public static global::System.Globalization.CultureInfo Culture {
             get {
                 return resourceCulture;
             }
@@ -53,7 +53,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Date.
         /// </summary>
-        internal static string AuditTrail_Date {
+        public static string AuditTrail_Date {
             get {
                 return ResourceManager.GetString("AuditTrail_Date", resourceCulture);
             }
@@ -62,7 +62,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to User.
         /// </summary>
-        internal static string AuditTrail_User {
+        public static string AuditTrail_User {
             get {
                 return ResourceManager.GetString("AuditTrail_User", resourceCulture);
             }
@@ -71,7 +71,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Event.
         /// </summary>
-        internal static string AuditTrail_Event {
+        public static string AuditTrail_Event {
             get {
                 return ResourceManager.GetString("AuditTrail_Event", resourceCulture);
             }
@@ -80,7 +80,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Patient ID.
         /// </summary>
-        internal static string AuditTrail_PatientId {
+        public static string AuditTrail_PatientId {
             get {
                 return ResourceManager.GetString("AuditTrail_PatientId", resourceCulture);
             }
@@ -89,7 +89,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Patient.
         /// </summary>
-        internal static string AuditTrail_Patient {
+        public static string AuditTrail_Patient {
             get {
                 return ResourceManager.GetString("AuditTrail_Patient", resourceCulture);
             }
@@ -98,7 +98,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Study.
         /// </summary>
-        internal static string AuditTrail_Study {
+        public static string AuditTrail_Study {
             get {
                 return ResourceManager.GetString("AuditTrail_Study", resourceCulture);
             }
@@ -107,7 +107,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Property.
         /// </summary>
-        internal static string AuditTrail_Property {
+        public static string AuditTrail_Property {
             get {
                 return ResourceManager.GetString("AuditTrail_Property", resourceCulture);
             }
@@ -116,7 +116,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Old value.
         /// </summary>
-        internal static string AuditTrail_OldValue {
+        public static string AuditTrail_OldValue {
             get {
                 return ResourceManager.GetString("AuditTrail_OldValue", resourceCulture);
             }
@@ -125,7 +125,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to New value.
         /// </summary>
-        internal static string AuditTrail_NewValue {
+        public static string AuditTrail_NewValue {
             get {
                 return ResourceManager.GetString("AuditTrail_NewValue", resourceCulture);
             }
@@ -134,7 +134,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to OK.
         /// </summary>
-        internal static string AuditTrail_Ok {
+        public static string AuditTrail_Ok {
             get {
                 return ResourceManager.GetString("AuditTrail_Ok", resourceCulture);
             }
@@ -143,7 +143,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Calx not available.
         /// </summary>
-        internal static string Calx_NotAvaliable {
+        public static string Calx_NotAvaliable {
             get {
                 return ResourceManager.GetString("Calx_NotAvaliable", resourceCulture);
             }
@@ -152,7 +152,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Caly not available.
         /// </summary>
-        internal static string Caly_NotAvaliable {
+        public static string Caly_NotAvaliable {
             get {
                 return ResourceManager.GetString("Caly_NotAvaliable", resourceCulture);
             }
@@ -161,7 +161,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to NotAvailableString.
         /// </summary>
-        internal static string NotAvailableString {
+        public static string NotAvailableString {
             get {
                 return ResourceManager.GetString("NotAvailableString", resourceCulture);
             }
@@ -170,7 +170,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Patient gender and age are not available..
         /// </summary>
-        internal static string Patient_Gender_Age_NotAvailable {
+        public static string Patient_Gender_Age_NotAvailable {
             get {
                 return ResourceManager.GetString("Patient_Gender_Age_NotAvailable", resourceCulture);
             }
@@ -179,7 +179,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to ABP Data.
         /// </summary>
-        internal static string Tab_ABPData {
+        public static string Tab_ABPData {
             get {
                 return ResourceManager.GetString("Tab_ABPData", resourceCulture);
             }
@@ -188,7 +188,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Patient Info.
         /// </summary>
-        internal static string Tab_PatientInfo {
+        public static string Tab_PatientInfo {
             get {
                 return ResourceManager.GetString("Tab_PatientInfo", resourceCulture);
             }
@@ -197,7 +197,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Physician Info.
         /// </summary>
-        internal static string Tab_PhysicianInfo {
+        public static string Tab_PhysicianInfo {
             get {
                 return ResourceManager.GetString("Tab_PhysicianInfo", resourceCulture);
             }
@@ -206,7 +206,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Statistics.
         /// </summary>
-        internal static string Tab_Statistics {
+        public static string Tab_Statistics {
             get {
                 return ResourceManager.GetString("Tab_Statistics", resourceCulture);
             }
@@ -215,7 +215,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Time Slice Statistics.
         /// </summary>
-        internal static string Tab_TimeSliceStatistics {
+        public static string Tab_TimeSliceStatistics {
             get {
                 return ResourceManager.GetString("Tab_TimeSliceStatistics", resourceCulture);
             }
@@ -224,7 +224,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Dose Response.
         /// </summary>
-        internal static string Tab_DoseResponseStatistics {
+        public static string Tab_DoseResponseStatistics {
             get {
                 return ResourceManager.GetString("Tab_DoseResponseStatistics", resourceCulture);
             }
@@ -233,7 +233,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Hourly Averages.
         /// </summary>
-        internal static string Tab_HourlyAverage {
+        public static string Tab_HourlyAverage {
             get {
                 return ResourceManager.GetString("Tab_HourlyAverage", resourceCulture);
             }
@@ -242,7 +242,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Summary.
         /// </summary>
-        internal static string Tab_Summary {
+        public static string Tab_Summary {
             get {
                 return ResourceManager.GetString("Tab_Summary", resourceCulture);
             }
@@ -251,7 +251,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Interpretive summary.
         /// </summary>
-        internal static string Interpretive_Summary_Header {
+        public static string Interpretive_Summary_Header {
             get {
                 return ResourceManager.GetString("Interpretive_Summary_Header", resourceCulture);
             }
@@ -260,7 +260,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to OK.
         /// </summary>
-        internal static string Button_Ok {
+        public static string Button_Ok {
             get {
                 return ResourceManager.GetString("Button_Ok", resourceCulture);
             }
@@ -269,7 +269,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Cancel.
         /// </summary>
-        internal static string Button_Cancel {
+        public static string Button_Cancel {
             get {
                 return ResourceManager.GetString("Button_Cancel", resourceCulture);
             }
@@ -278,7 +278,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Study.
         /// </summary>
-        internal static string Study_Number_Header {
+        public static string Study_Number_Header {
             get {
                 return ResourceManager.GetString("Study_Number_Header", resourceCulture);
             }
@@ -287,7 +287,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to SYS/DIA.
         /// </summary>
-        internal static string Legend_Brachial_Pressure {
+        public static string Legend_Brachial_Pressure {
             get {
                 return ResourceManager.GetString("Legend_Brachial_Pressure", resourceCulture);
             }
@@ -296,7 +296,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to cSYS/cDIA.
         /// </summary>
-        internal static string Legend_Central_Pressure {
+        public static string Legend_Central_Pressure {
             get {
                 return ResourceManager.GetString("Legend_Central_Pressure", resourceCulture);
             }
@@ -305,7 +305,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Start Time.
         /// </summary>
-        internal static string StartTime {
+        public static string StartTime {
             get {
                 return ResourceManager.GetString("StartTime", resourceCulture);
             }
@@ -314,7 +314,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to End Time.
         /// </summary>
-        internal static string EndTime {
+        public static string EndTime {
             get {
                 return ResourceManager.GetString("EndTime", resourceCulture);
             }
@@ -323,7 +323,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to cSYS.
         /// </summary>
-        internal static string cSYS {
+        public static string cSYS {
             get {
                 return ResourceManager.GetString("cSYS", resourceCulture);
             }
@@ -332,7 +332,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to cDIA.
         /// </summary>
-        internal static string c_DIA {
+        public static string c_DIA {
             get {
                 return ResourceManager.GetString("c_DIA", resourceCulture);
             }
@@ -341,7 +341,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to cPP.
         /// </summary>
-        internal static string c_PP {
+        public static string c_PP {
             get {
                 return ResourceManager.GetString("c_PP", resourceCulture);
             }
@@ -350,7 +350,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.Properties {
         /// <summary>
         ///   Looks up a localized string similar to cMAP.
         /// </summary>
-        internal static string c_MAP {
+        public static string c_MAP {
             get {
                 return ResourceManager.GetString("c_MAP", resourceCulture);
             }

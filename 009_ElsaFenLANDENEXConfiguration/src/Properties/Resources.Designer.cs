@@ -9,7 +9,7 @@ namespace ElsaFen.LANDENEX.Configuration.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resources {
+    public class Resources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -23,7 +23,7 @@ namespace ElsaFen.LANDENEX.Configuration.Properties {
         ///   Returns the cached ResourceManager instance used by this class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Resources.ResourceManager ResourceManager {
+        public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
                     global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ElsaFen.LANDENEX.Configuration.Properties.Resources", typeof(Resources).Assembly);
@@ -38,7 +38,7 @@ namespace ElsaFen.LANDENEX.Configuration.Properties {
         ///   resource lookups using this strongly typed resource class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Globalization.CultureInfo Culture {
+        public static global::System.Globalization.CultureInfo Culture {
             get {
                 return resourceCulture;
             }
@@ -47,1585 +47,1585 @@ namespace ElsaFen.LANDENEX.Configuration.Properties {
             }
         }
         
-        internal static string Area_Below_BP_Threshold_Label_Caption {
+        public static string Area_Below_BP_Threshold_Label_Caption {
             get {
                 return ResourceManager.GetString("Area_Below_BP_Threshold_Label_Caption", resourceCulture);
             }
         }
         
-        internal static string Attempting_Communication {
+        public static string Attempting_Communication {
             get {
                 return ResourceManager.GetString("Attempting_Communication", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_Alwayspromptforstudystartdate {
+        public static string LANDENEXConfiguration_Alwayspromptforstudystartdate {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_Alwayspromptforstudystartdate", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_AlwaysuseDefaultpath {
+        public static string LANDENEXConfiguration_AlwaysuseDefaultpath {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_AlwaysuseDefaultpath", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_Alwaysusepreviouspath {
+        public static string LANDENEXConfiguration_Alwaysusepreviouspath {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_Alwaysusepreviouspath", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_Autodetectserialports {
+        public static string LANDENEXConfiguration_Autodetectserialports {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_Autodetectserialports", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorsTab_ABPCaption {
+        public static string LANDENEXConfiguration_ColorsTab_ABPCaption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorsTab_ABPCaption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorsTab_AVGCaption {
+        public static string LANDENEXConfiguration_ColorsTab_AVGCaption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorsTab_AVGCaption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorsTab_TableCaption {
+        public static string LANDENEXConfiguration_ColorsTab_TableCaption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorsTab_TableCaption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorsTabCaption {
+        public static string LANDENEXConfiguration_ColorsTabCaption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorsTabCaption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_ABPTab_AreaaboveBPthreshold {
+        public static string LANDENEXConfiguration_ColorTab_ABPTab_AreaaboveBPthreshold {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_ABPTab_AreaaboveBPthreshold", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_ABPTab_BPbar {
+        public static string LANDENEXConfiguration_ColorTab_ABPTab_BPbar {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_ABPTab_BPbar", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_ABPTab_BPLine {
+        public static string LANDENEXConfiguration_ColorTab_ABPTab_BPLine {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_ABPTab_BPLine", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_ABPTab_DoseResponseSequence_Caption {
+        public static string LANDENEXConfiguration_ColorTab_ABPTab_DoseResponseSequence_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_ABPTab_DoseResponseSequence_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_ABPTab_Eventmarkers_Caption {
+        public static string LANDENEXConfiguration_ColorTab_ABPTab_Eventmarkers_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_ABPTab_Eventmarkers_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_ABPTab_Grid {
+        public static string LANDENEXConfiguration_ColorTab_ABPTab_Grid {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_ABPTab_Grid", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_ABPTab_Heartline {
+        public static string LANDENEXConfiguration_ColorTab_ABPTab_Heartline {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_ABPTab_Heartline", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_ABPTab_Morningsurgeshading_Caption {
+        public static string LANDENEXConfiguration_ColorTab_ABPTab_Morningsurgeshading_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_ABPTab_Morningsurgeshading_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_ABPTab_Sleepperiod {
+        public static string LANDENEXConfiguration_ColorTab_ABPTab_Sleepperiod {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_ABPTab_Sleepperiod", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_ABPTab_Thresholdline {
+        public static string LANDENEXConfiguration_ColorTab_ABPTab_Thresholdline {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_ABPTab_Thresholdline", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_ABPTab_Whitecoatperiod {
+        public static string LANDENEXConfiguration_ColorTab_ABPTab_Whitecoatperiod {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_ABPTab_Whitecoatperiod", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_AVGTab_Diahourlyavg {
+        public static string LANDENEXConfiguration_ColorTab_AVGTab_Diahourlyavg {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_AVGTab_Diahourlyavg", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_AVGTab_HRhourlyavg {
+        public static string LANDENEXConfiguration_ColorTab_AVGTab_HRhourlyavg {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_AVGTab_HRhourlyavg", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_AVGTab_MAPhourlyavg {
+        public static string LANDENEXConfiguration_ColorTab_AVGTab_MAPhourlyavg {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_AVGTab_MAPhourlyavg", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_AVGTab_PRP1000hourlyavg {
+        public static string LANDENEXConfiguration_ColorTab_AVGTab_PRP1000hourlyavg {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_AVGTab_PRP1000hourlyavg", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_AVGTab_Pulsepressurehourlyavg {
+        public static string LANDENEXConfiguration_ColorTab_AVGTab_Pulsepressurehourlyavg {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_AVGTab_Pulsepressurehourlyavg", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_AVGTab_Syshourlyavg {
+        public static string LANDENEXConfiguration_ColorTab_AVGTab_Syshourlyavg {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_AVGTab_Syshourlyavg", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_Brachial_Caption {
+        public static string LANDENEXConfiguration_ColorTab_Brachial_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_Brachial_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_Central_Caption {
+        public static string LANDENEXConfiguration_ColorTab_Central_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_Central_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_TableTab_Diastolicbackgroundcolor {
+        public static string LANDENEXConfiguration_ColorTab_TableTab_Diastolicbackgroundcolor {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_TableTab_Diastolicbackgroundcolor", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_TableTab_DiastolicFillcolor {
+        public static string LANDENEXConfiguration_ColorTab_TableTab_DiastolicFillcolor {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_TableTab_DiastolicFillcolor", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_TableTab_Diastolictextcolor {
+        public static string LANDENEXConfiguration_ColorTab_TableTab_Diastolictextcolor {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_TableTab_Diastolictextcolor", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_TableTab_Selectionbarbackgroundcolor {
+        public static string LANDENEXConfiguration_ColorTab_TableTab_Selectionbarbackgroundcolor {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_TableTab_Selectionbarbackgroundcolor", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_TableTab_SelectionbarFillcolor {
+        public static string LANDENEXConfiguration_ColorTab_TableTab_SelectionbarFillcolor {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_TableTab_SelectionbarFillcolor", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_TableTab_Selectionbartextcolor {
+        public static string LANDENEXConfiguration_ColorTab_TableTab_Selectionbartextcolor {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_TableTab_Selectionbartextcolor", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_TableTab_Systolicbackgroundcolor {
+        public static string LANDENEXConfiguration_ColorTab_TableTab_Systolicbackgroundcolor {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_TableTab_Systolicbackgroundcolor", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ColorTab_TableTab_Systolictextcolor {
+        public static string LANDENEXConfiguration_ColorTab_TableTab_Systolictextcolor {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ColorTab_TableTab_Systolictextcolor", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_DataTab_ParameterOptions_AASI_Caption {
+        public static string LANDENEXConfiguration_DataTab_ParameterOptions_AASI_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_DataTab_ParameterOptions_AASI_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_DataTab_ParameterOptions_AdditionalCalculation_Caption {
+        public static string LANDENEXConfiguration_DataTab_ParameterOptions_AdditionalCalculation_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_DataTab_ParameterOptions_AdditionalCalculation_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_DataTab_ParameterOptions_Calculation_Caption {
+        public static string LANDENEXConfiguration_DataTab_ParameterOptions_Calculation_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_DataTab_ParameterOptions_Calculation_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_DataTab_ParameterOptions_Caption {
+        public static string LANDENEXConfiguration_DataTab_ParameterOptions_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_DataTab_ParameterOptions_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_DataTab_ParameterOptions_CoefficientOfVariation_Caption {
+        public static string LANDENEXConfiguration_DataTab_ParameterOptions_CoefficientOfVariation_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_DataTab_ParameterOptions_CoefficientOfVariation_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_DataTab_ParameterOptions_DataSource_Caption {
+        public static string LANDENEXConfiguration_DataTab_ParameterOptions_DataSource_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_DataTab_ParameterOptions_DataSource_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_DataTab_ParameterOptions_HeartRate_Caption {
+        public static string LANDENEXConfiguration_DataTab_ParameterOptions_HeartRate_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_DataTab_ParameterOptions_HeartRate_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_DataTab_ParameterOptions_MorningSurge_Caption {
+        public static string LANDENEXConfiguration_DataTab_ParameterOptions_MorningSurge_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_DataTab_ParameterOptions_MorningSurge_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_DataTab_ParameterOptions_SmoothnessIndex_Caption {
+        public static string LANDENEXConfiguration_DataTab_ParameterOptions_SmoothnessIndex_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_DataTab_ParameterOptions_SmoothnessIndex_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_DataTab_ParameterOptions_WhiteCoatAnalysis_Caption {
+        public static string LANDENEXConfiguration_DataTab_ParameterOptions_WhiteCoatAnalysis_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_DataTab_ParameterOptions_WhiteCoatAnalysis_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_Default {
+        public static string LANDENEXConfiguration_Default {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_Default", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_Default_Caption {
+        public static string LANDENEXConfiguration_Default_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_Default_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_Default_Group {
+        public static string LANDENEXConfiguration_Default_Group {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_Default_Group", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_DiaryComments {
+        public static string LANDENEXConfiguration_DiaryComments {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_DiaryComments", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_DiaryCommentTab_DeleteButton {
+        public static string LANDENEXConfiguration_DiaryCommentTab_DeleteButton {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_DiaryCommentTab_DeleteButton", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_DiaryCommentTab_EditButton {
+        public static string LANDENEXConfiguration_DiaryCommentTab_EditButton {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_DiaryCommentTab_EditButton", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_DiaryCommentTab_NewButton {
+        public static string LANDENEXConfiguration_DiaryCommentTab_NewButton {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_DiaryCommentTab_NewButton", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_EmailTab_Authorize {
+        public static string LANDENEXConfiguration_EmailTab_Authorize {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_EmailTab_Authorize", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_EmailTab_Dialup {
+        public static string LANDENEXConfiguration_EmailTab_Dialup {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_EmailTab_Dialup", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_EmailTab_EmailServerSettings {
+        public static string LANDENEXConfiguration_EmailTab_EmailServerSettings {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_EmailTab_EmailServerSettings", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_EmailTab_EmailSettings {
+        public static string LANDENEXConfiguration_EmailTab_EmailSettings {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_EmailTab_EmailSettings", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_EmailTab_GroupEncryptionOptions {
+        public static string LANDENEXConfiguration_EmailTab_GroupEncryptionOptions {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_EmailTab_GroupEncryptionOptions", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_EmailTab_Includekeyinfile {
+        public static string LANDENEXConfiguration_EmailTab_Includekeyinfile {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_EmailTab_Includekeyinfile", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_EmailTab_InternetConnectionGroup {
+        public static string LANDENEXConfiguration_EmailTab_InternetConnectionGroup {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_EmailTab_InternetConnectionGroup", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_EmailTab_Key {
+        public static string LANDENEXConfiguration_EmailTab_Key {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_EmailTab_Key", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_EmailTab_LAN {
+        public static string LANDENEXConfiguration_EmailTab_LAN {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_EmailTab_LAN", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_EmailTab_Message {
+        public static string LANDENEXConfiguration_EmailTab_Message {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_EmailTab_Message", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_EmailTab_Password {
+        public static string LANDENEXConfiguration_EmailTab_Password {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_EmailTab_Password", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_EmailTab_Recipients {
+        public static string LANDENEXConfiguration_EmailTab_Recipients {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_EmailTab_Recipients", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_EmailTab_Required {
+        public static string LANDENEXConfiguration_EmailTab_Required {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_EmailTab_Required", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_EmailTab_SMTPhost {
+        public static string LANDENEXConfiguration_EmailTab_SMTPhost {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_EmailTab_SMTPhost", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_EmailTab_Subject {
+        public static string LANDENEXConfiguration_EmailTab_Subject {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_EmailTab_Subject", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_EmailTab_Useremailaddress {
+        public static string LANDENEXConfiguration_EmailTab_Useremailaddress {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_EmailTab_Useremailaddress", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_EmailTab_Username {
+        public static string LANDENEXConfiguration_EmailTab_Username {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_EmailTab_Username", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_EmailTabCaption {
+        public static string LANDENEXConfiguration_EmailTabCaption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_EmailTabCaption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_Enablepromptforfilename {
+        public static string LANDENEXConfiguration_Enablepromptforfilename {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_Enablepromptforfilename", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_Enableuniquefileidentifier {
+        public static string LANDENEXConfiguration_Enableuniquefileidentifier {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_Enableuniquefileidentifier", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_Encryption_Key {
+        public static string LANDENEXConfiguration_Encryption_Key {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_Encryption_Key", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_ASCII_AllasleepeditedBPs {
+        public static string LANDENEXConfiguration_ExpTab_ASCII_AllasleepeditedBPs {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_ASCII_AllasleepeditedBPs", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_ASCII_AllasleepomittedBPs {
+        public static string LANDENEXConfiguration_ExpTab_ASCII_AllasleepomittedBPs {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_ASCII_AllasleepomittedBPs", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_ASCII_AllawakeeditedBPs {
+        public static string LANDENEXConfiguration_ExpTab_ASCII_AllawakeeditedBPs {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_ASCII_AllawakeeditedBPs", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_ASCII_AllawakeomittedBPs {
+        public static string LANDENEXConfiguration_ExpTab_ASCII_AllawakeomittedBPs {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_ASCII_AllawakeomittedBPs", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_ASCII_AlleditedBPs {
+        public static string LANDENEXConfiguration_ExpTab_ASCII_AlleditedBPs {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_ASCII_AlleditedBPs", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_ASCII_AllomittedBPs {
+        public static string LANDENEXConfiguration_ExpTab_ASCII_AllomittedBPs {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_ASCII_AllomittedBPs", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_ASCII_AMUconfiguration {
+        public static string LANDENEXConfiguration_ExpTab_ASCII_AMUconfiguration {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_ASCII_AMUconfiguration", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_ASCII_Commadelimited {
+        public static string LANDENEXConfiguration_ExpTab_ASCII_Commadelimited {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_ASCII_Commadelimited", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_ASCII_Delimiters {
+        public static string LANDENEXConfiguration_ExpTab_ASCII_Delimiters {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_ASCII_Delimiters", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_ASCII_Demographics {
+        public static string LANDENEXConfiguration_ExpTab_ASCII_Demographics {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_ASCII_Demographics", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_ASCII_IncludeCBP {
+        public static string LANDENEXConfiguration_ExpTab_ASCII_IncludeCBP {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_ASCII_IncludeCBP", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_ASCII_Quoteddelimited {
+        public static string LANDENEXConfiguration_ExpTab_ASCII_Quoteddelimited {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_ASCII_Quoteddelimited", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_ASCII_Quotednumber {
+        public static string LANDENEXConfiguration_ExpTab_ASCII_Quotednumber {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_ASCII_Quotednumber", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_ASCII_QuotedString {
+        public static string LANDENEXConfiguration_ExpTab_ASCII_QuotedString {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_ASCII_QuotedString", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_ASCII_Spacedelimited {
+        public static string LANDENEXConfiguration_ExpTab_ASCII_Spacedelimited {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_ASCII_Spacedelimited", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_ASCII_Statistics {
+        public static string LANDENEXConfiguration_ExpTab_ASCII_Statistics {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_ASCII_Statistics", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_ASCII_Tabdelimited {
+        public static string LANDENEXConfiguration_ExpTab_ASCII_Tabdelimited {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_ASCII_Tabdelimited", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_ASCIICaption {
+        public static string LANDENEXConfiguration_ExpTab_ASCIICaption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_ASCIICaption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_Button_ExportButton {
+        public static string LANDENEXConfiguration_ExpTab_Button_ExportButton {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_Button_ExportButton", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_Button_ExportPDF {
+        public static string LANDENEXConfiguration_ExpTab_Button_ExportPDF {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_Button_ExportPDF", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_GDT_Directory {
+        public static string LANDENEXConfiguration_ExpTab_GDT_Directory {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_GDT_Directory", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_GDT_ExportGDT {
+        public static string LANDENEXConfiguration_ExpTab_GDT_ExportGDT {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_GDT_ExportGDT", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_GDT_GDTsummary {
+        public static string LANDENEXConfiguration_ExpTab_GDT_GDTsummary {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_GDT_GDTsummary", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_GDT_Options {
+        public static string LANDENEXConfiguration_ExpTab_GDT_Options {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_GDT_Options", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_GDTCaption {
+        public static string LANDENEXConfiguration_ExpTab_GDTCaption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_GDTCaption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_XML_ExportXML {
+        public static string LANDENEXConfiguration_ExpTab_XML_ExportXML {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_XML_ExportXML", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTab_XML_XMLsummary {
+        public static string LANDENEXConfiguration_ExpTab_XML_XMLsummary {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTab_XML_XMLsummary", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_ExpTabCaption {
+        public static string LANDENEXConfiguration_ExpTabCaption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_ExpTabCaption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_GroupEncryptionOptions {
+        public static string LANDENEXConfiguration_GroupEncryptionOptions {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_GroupEncryptionOptions", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_GroupMode {
+        public static string LANDENEXConfiguration_GroupMode {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_GroupMode", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_HardwareTab_ABPdevice_Caption {
+        public static string LANDENEXConfiguration_HardwareTab_ABPdevice_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_HardwareTab_ABPdevice_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_HardwareTab_Serialport_Caption {
+        public static string LANDENEXConfiguration_HardwareTab_Serialport_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_HardwareTab_Serialport_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_HardwareTab_Testport_Caption {
+        public static string LANDENEXConfiguration_HardwareTab_Testport_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_HardwareTab_Testport_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_Prompt_For_Erase_Study {
+        public static string LANDENEXConfiguration_Prompt_For_Erase_Study {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_Prompt_For_Erase_Study", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RpTab_FormatsTab_Caption {
+        public static string LANDENEXConfiguration_RpTab_FormatsTab_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RpTab_FormatsTab_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RpTab_FormatsTab_NewReport_Caption {
+        public static string LANDENEXConfiguration_RpTab_FormatsTab_NewReport_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RpTab_FormatsTab_NewReport_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_12hours_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_12hours_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_12hours_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_24hours_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_24hours_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_24hours_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_48hours_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_48hours_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_48hours_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_Autoscale_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_Autoscale_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_Autoscale_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_Bar_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_Bar_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_Bar_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_Caption_OverviewGraphScale_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_Caption_OverviewGraphScale_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_Caption_OverviewGraphScale_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_Horizontal_sight_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_Horizontal_sight_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_Horizontal_sight_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_Horizontalsightreadings_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_Horizontalsightreadings_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_Horizontalsightreadings_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_Line_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_Line_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_Line_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_Medications_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_Medications_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_Medications_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_Medications_patient_History_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_Medications_patient_History_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_Medications_patient_History_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_Medications_Physician_Int_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_Medications_Physician_Int_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_Medications_Physician_Int_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_Medications_TestsReason_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_Medications_TestsReason_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_Medications_TestsReason_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_MultiPageView_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_MultiPageView_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_MultiPageView_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_OverviewGraphType_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_OverviewGraphType_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_OverviewGraphType_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_PatientHistory_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_PatientHistory_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_PatientHistory_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_PatientHistory_Physician_Int_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_PatientHistory_Physician_Int_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_PatientHistory_Physician_Int_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_PatientHistory_TestsReason_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_PatientHistory_TestsReason_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_PatientHistory_TestsReason_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_Physician_Int_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_Physician_Int_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_Physician_Int_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_ReportViewingOptions_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_ReportViewingOptions_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_ReportViewingOptions_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_RptViewingOption_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_RptViewingOption_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_RptViewingOption_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_RptViewingOptionMultiple_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_RptViewingOptionMultiple_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_RptViewingOptionMultiple_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_RptViewingOptionSingle_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_RptViewingOptionSingle_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_RptViewingOptionSingle_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_SameAsdisplay_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_SameAsdisplay_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_SameAsdisplay_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_SummaryPageUsrFields_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_SummaryPageUsrFields_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_SummaryPageUsrFields_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_TestsReason_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_TestsReason_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_TestsReason_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_DetailsTab_TestsReason_Physician_Int_Caption {
+        public static string LANDENEXConfiguration_RptTab_DetailsTab_TestsReason_Physician_Int_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_DetailsTab_TestsReason_Physician_Int_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatsTab_BPLoadPage_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatsTab_BPLoadPage_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatsTab_BPLoadPage_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatsTab_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatsTab_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatsTab_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatsTab_DeleteReport_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatsTab_DeleteReport_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatsTab_DeleteReport_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatsTab_DosageResponsePage_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatsTab_DosageResponsePage_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatsTab_DosageResponsePage_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatsTab_EditedDataPage_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatsTab_EditedDataPage_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatsTab_EditedDataPage_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatsTab_HistogramPage_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatsTab_HistogramPage_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatsTab_HistogramPage_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatsTab_HourlyAveragesPage_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatsTab_HourlyAveragesPage_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatsTab_HourlyAveragesPage_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatsTab_MonitorCofigurationPage_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatsTab_MonitorCofigurationPage_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatsTab_MonitorCofigurationPage_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatsTab_OmittedDataPage_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatsTab_OmittedDataPage_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatsTab_OmittedDataPage_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatsTab_PatientInformationPage_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatsTab_PatientInformationPage_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatsTab_PatientInformationPage_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatsTab_Reportpages_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatsTab_Reportpages_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatsTab_Reportpages_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatsTab_RptDetails_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatsTab_RptDetails_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatsTab_RptDetails_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatsTab_Statistics_Page_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatsTab_Statistics_Page_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatsTab_Statistics_Page_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatsTab_StudyComparisionPage_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatsTab_StudyComparisionPage_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatsTab_StudyComparisionPage_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatsTab_SummaryPage_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatsTab_SummaryPage_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatsTab_SummaryPage_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatsTab_TimeSliceStatisticsPage_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatsTab_TimeSliceStatisticsPage_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatsTab_TimeSliceStatisticsPage_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatTab_AASIPage_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatTab_AASIPage_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatTab_AASIPage_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatTab_BPLoadPage_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatTab_BPLoadPage_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatTab_BPLoadPage_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatTab_DosageResponsePage_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatTab_DosageResponsePage_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatTab_DosageResponsePage_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_RptTab_FormatTab_ReportTitle_Caption {
+        public static string LANDENEXConfiguration_RptTab_FormatTab_ReportTitle_Caption {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_RptTab_FormatTab_ReportTitle_Caption", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_Showhints {
+        public static string LANDENEXConfiguration_Showhints {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_Showhints", resourceCulture);
             }
         }
         
-        internal static string LANDENEXConfiguration_UseDefaultpathonfirstsearchonly {
+        public static string LANDENEXConfiguration_UseDefaultpathonfirstsearchonly {
             get {
                 return ResourceManager.GetString("LANDENEXConfiguration_UseDefaultpathonfirstsearchonly", resourceCulture);
             }
         }
         
-        internal static string Browse_Caption {
+        public static string Browse_Caption {
             get {
                 return ResourceManager.GetString("Browse_Caption", resourceCulture);
             }
         }
         
-        internal static string Browse_Export_Folder {
+        public static string Browse_Export_Folder {
             get {
                 return ResourceManager.GetString("Browse_Export_Folder", resourceCulture);
             }
         }
         
-        internal static string Button_Cancel {
+        public static string Button_Cancel {
             get {
                 return ResourceManager.GetString("Button_Cancel", resourceCulture);
             }
         }
         
-        internal static string Button_Delete {
+        public static string Button_Delete {
             get {
                 return ResourceManager.GetString("Button_Delete", resourceCulture);
             }
         }
         
-        internal static string Button_Edit {
+        public static string Button_Edit {
             get {
                 return ResourceManager.GetString("Button_Edit", resourceCulture);
             }
         }
         
-        internal static string Button_Help {
+        public static string Button_Help {
             get {
                 return ResourceManager.GetString("Button_Help", resourceCulture);
             }
         }
         
-        internal static string Button_New {
+        public static string Button_New {
             get {
                 return ResourceManager.GetString("Button_New", resourceCulture);
             }
         }
         
-        internal static string Button_Ok {
+        public static string Button_Ok {
             get {
                 return ResourceManager.GetString("Button_Ok", resourceCulture);
             }
         }
         
-        internal static string Cannot_Communicate_With_Device {
+        public static string Cannot_Communicate_With_Device {
             get {
                 return ResourceManager.GetString("Cannot_Communicate_With_Device", resourceCulture);
             }
         }
         
-        internal static string Cannot_Communicate_With_USB {
+        public static string Cannot_Communicate_With_USB {
             get {
                 return ResourceManager.GetString("Cannot_Communicate_With_USB", resourceCulture);
             }
         }
         
-        internal static string Communication_Successful {
+        public static string Communication_Successful {
             get {
                 return ResourceManager.GetString("Communication_Successful", resourceCulture);
             }
         }
         
-        internal static string Config_List {
+        public static string Config_List {
             get {
                 return ResourceManager.GetString("Config_List", resourceCulture);
             }
         }
         
-        internal static string Configuration_Default_Name {
+        public static string Configuration_Default_Name {
             get {
                 return ResourceManager.GetString("Configuration_Default_Name", resourceCulture);
             }
         }
         
-        internal static string Configuration_Name_0 {
+        public static string Configuration_Name_0 {
             get {
                 return ResourceManager.GetString("Configuration_Name_0", resourceCulture);
             }
         }
         
-        internal static string ConfigurationDeleted {
+        public static string ConfigurationDeleted {
             get {
                 return ResourceManager.GetString("ConfigurationDeleted", resourceCulture);
             }
         }
         
-        internal static string ConfigurationSaved {
+        public static string ConfigurationSaved {
             get {
                 return ResourceManager.GetString("ConfigurationSaved", resourceCulture);
             }
         }
         
-        internal static string Data {
+        public static string Data {
             get {
                 return ResourceManager.GetString("Data", resourceCulture);
             }
         }
         
-        internal static string DeleteConfiguration {
+        public static string DeleteConfiguration {
             get {
                 return ResourceManager.GetString("DeleteConfiguration", resourceCulture);
             }
         }
         
-        internal static string DeleteConfigurationMsg {
+        public static string DeleteConfigurationMsg {
             get {
                 return ResourceManager.GetString("DeleteConfigurationMsg", resourceCulture);
             }
         }
         
-        internal static string DiaryComments {
+        public static string DiaryComments {
             get {
                 return ResourceManager.GetString("DiaryComments", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_Default_Key {
+        public static string DiaryComments_Default_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_Default_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_dizziness_Key {
+        public static string DiaryComments_dizziness_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_dizziness_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_driving_Key {
+        public static string DiaryComments_driving_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_driving_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_eating_Key {
+        public static string DiaryComments_eating_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_eating_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_feelingstressed_Key {
+        public static string DiaryComments_feelingstressed_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_feelingstressed_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_fullreport_Key {
+        public static string DiaryComments_fullreport_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_fullreport_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_headache_Key {
+        public static string DiaryComments_headache_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_headache_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_heartflutters_Key {
+        public static string DiaryComments_heartflutters_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_heartflutters_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_lyingdown_Key {
+        public static string DiaryComments_lyingdown_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_lyingdown_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_OnePageReport_Key {
+        public static string DiaryComments_OnePageReport_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_OnePageReport_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_other_Key {
+        public static string DiaryComments_other_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_other_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_pain_Key {
+        public static string DiaryComments_pain_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_pain_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_relaxing_Key {
+        public static string DiaryComments_relaxing_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_relaxing_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_sitting_Key {
+        public static string DiaryComments_sitting_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_sitting_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_StandardABPM_Key {
+        public static string DiaryComments_StandardABPM_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_StandardABPM_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_StandardABPM_WithoutCBP_Key {
+        public static string DiaryComments_StandardABPM_WithoutCBP_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_StandardABPM_WithoutCBP_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_StandartReport_Key {
+        public static string DiaryComments_StandartReport_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_StandartReport_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_standing_Key {
+        public static string DiaryComments_standing_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_standing_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_Symptom_Key {
+        public static string DiaryComments_Symptom_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_Symptom_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_talking_Key {
+        public static string DiaryComments_talking_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_talking_Key", resourceCulture);
             }
         }
         
-        internal static string DiaryComments_walking_Key {
+        public static string DiaryComments_walking_Key {
             get {
                 return ResourceManager.GetString("DiaryComments_walking_Key", resourceCulture);
             }
         }
         
-        internal static string Display {
+        public static string Display {
             get {
                 return ResourceManager.GetString("Display", resourceCulture);
             }
         }
         
-        internal static string Email {
+        public static string Email {
             get {
                 return ResourceManager.GetString("Email", resourceCulture);
             }
         }
         
-        internal static string Encryption {
+        public static string Encryption {
             get {
                 return ResourceManager.GetString("Encryption", resourceCulture);
             }
         }
         
-        internal static string EncryptionNotSupportedPrior {
+        public static string EncryptionNotSupportedPrior {
             get {
                 return ResourceManager.GetString("EncryptionNotSupportedPrior", resourceCulture);
             }
         }
         
-        internal static string Export {
+        public static string Export {
             get {
                 return ResourceManager.GetString("Export", resourceCulture);
             }
         }
         
-        internal static string Export_Button {
+        public static string Export_Button {
             get {
                 return ResourceManager.GetString("Export_Button", resourceCulture);
             }
         }
         
-        internal static string Export_PDF {
+        public static string Export_PDF {
             get {
                 return ResourceManager.GetString("Export_PDF", resourceCulture);
             }
         }
         
-        internal static string Export_Succeded {
+        public static string Export_Succeded {
             get {
                 return ResourceManager.GetString("Export_Succeded", resourceCulture);
             }
         }
         
-        internal static string Export_XML {
+        public static string Export_XML {
             get {
                 return ResourceManager.GetString("Export_XML", resourceCulture);
             }
         }
         
-        internal static string ExportButton_LANDENEXUser {
+        public static string ExportButton_LANDENEXUser {
             get {
                 return ResourceManager.GetString("ExportButton_LANDENEXUser", resourceCulture);
             }
         }
         
-        internal static string ExportButton_Choose {
+        public static string ExportButton_Choose {
             get {
                 return ResourceManager.GetString("ExportButton_Choose", resourceCulture);
             }
         }
         
-        internal static string ExportButton_CurrentTime {
+        public static string ExportButton_CurrentTime {
             get {
                 return ResourceManager.GetString("ExportButton_CurrentTime", resourceCulture);
             }
         }
         
-        internal static string ExportButton_DateOfBirth {
+        public static string ExportButton_DateOfBirth {
             get {
                 return ResourceManager.GetString("ExportButton_DateOfBirth", resourceCulture);
             }
         }
         
-        internal static string ExportButton_Export_Ascii {
+        public static string ExportButton_Export_Ascii {
             get {
                 return ResourceManager.GetString("ExportButton_Export_Ascii", resourceCulture);
             }
         }
         
-        internal static string ExportButton_Export_LANDENEX4 {
+        public static string ExportButton_Export_LANDENEX4 {
             get {
                 return ResourceManager.GetString("ExportButton_Export_LANDENEX4", resourceCulture);
             }
         }
         
-        internal static string ExportButton_Export_Directory {
+        public static string ExportButton_Export_Directory {
             get {
                 return ResourceManager.GetString("ExportButton_Export_Directory", resourceCulture);
             }
         }
         
-        internal static string ExportButton_Export_GDT {
+        public static string ExportButton_Export_GDT {
             get {
                 return ResourceManager.GetString("ExportButton_Export_GDT", resourceCulture);
             }
         }
         
-        internal static string ExportButton_Export_PDF {
+        public static string ExportButton_Export_PDF {
             get {
                 return ResourceManager.GetString("ExportButton_Export_PDF", resourceCulture);
             }
         }
         
-        internal static string ExportButton_Export_To_API {
+        public static string ExportButton_Export_To_API {
             get {
                 return ResourceManager.GetString("ExportButton_Export_To_API", resourceCulture);
             }
         }
         
-        internal static string ExportButton_Export_XML {
+        public static string ExportButton_Export_XML {
             get {
                 return ResourceManager.GetString("ExportButton_Export_XML", resourceCulture);
             }
         }
         
-        internal static string ExportButton_FirstName {
+        public static string ExportButton_FirstName {
             get {
                 return ResourceManager.GetString("ExportButton_FirstName", resourceCulture);
             }
         }
         
-        internal static string ExportButton_LastName {
+        public static string ExportButton_LastName {
             get {
                 return ResourceManager.GetString("ExportButton_LastName", resourceCulture);
             }
         }
         
-        internal static string ExportButton_Note1 {
+        public static string ExportButton_Note1 {
             get {
                 return ResourceManager.GetString("ExportButton_Note1", resourceCulture);
             }
         }
         
-        internal static string ExportButton_Note2 {
+        public static string ExportButton_Note2 {
             get {
                 return ResourceManager.GetString("ExportButton_Note2", resourceCulture);
             }
         }
         
-        internal static string ExportButton_PatientId {
+        public static string ExportButton_PatientId {
             get {
                 return ResourceManager.GetString("ExportButton_PatientId", resourceCulture);
             }
         }
         
-        internal static string ExportButton_Placeholders {
+        public static string ExportButton_Placeholders {
             get {
                 return ResourceManager.GetString("ExportButton_Placeholders", resourceCulture);
             }
         }
         
-        internal static string ExportButton_StudyDate {
+        public static string ExportButton_StudyDate {
             get {
                 return ResourceManager.GetString("ExportButton_StudyDate", resourceCulture);
             }
         }
         
-        internal static string ExportButton_StudyReference {
+        public static string ExportButton_StudyReference {
             get {
                 return ResourceManager.GetString("ExportButton_StudyReference", resourceCulture);
             }
         }
         
-        internal static string ExportPDF_Report_Format {
+        public static string ExportPDF_Report_Format {
             get {
                 return ResourceManager.GetString("ExportPDF_Report_Format", resourceCulture);
             }
         }
         
-        internal static string Extra_Info_Enabled {
+        public static string Extra_Info_Enabled {
             get {
                 return ResourceManager.GetString("Extra_Info_Enabled", resourceCulture);
             }
         }
         
-        internal static string Font_Size {
+        public static string Font_Size {
             get {
                 return ResourceManager.GetString("Font_Size", resourceCulture);
             }
         }
         
-        internal static string Font_Weight {
+        public static string Font_Weight {
             get {
                 return ResourceManager.GetString("Font_Weight", resourceCulture);
             }
         }
         
-        internal static string FontWeightBold {
+        public static string FontWeightBold {
             get {
                 return ResourceManager.GetString("FontWeightBold", resourceCulture);
             }
         }
         
-        internal static string FontWeightNormal {
+        public static string FontWeightNormal {
             get {
                 return ResourceManager.GetString("FontWeightNormal", resourceCulture);
             }
         }
         
-        internal static string GDT_Default_Test_ID {
+        public static string GDT_Default_Test_ID {
             get {
                 return ResourceManager.GetString("GDT_Default_Test_ID", resourceCulture);
             }
         }
         
-        internal static string GDT_Method_Specific_Field {
+        public static string GDT_Method_Specific_Field {
             get {
                 return ResourceManager.GetString("GDT_Method_Specific_Field", resourceCulture);
             }
         }
         
-        internal static string GDT_Version {
+        public static string GDT_Version {
             get {
                 return ResourceManager.GetString("GDT_Version", resourceCulture);
             }
         }
         
-        internal static string GDT_Exchange_Directory {
+        public static string GDT_Exchange_Directory {
             get {
                 return ResourceManager.GetString("GDT_Exchange_Directory", resourceCulture);
             }
         }
         
-        internal static string GDT_Export_Directory {
+        public static string GDT_Export_Directory {
             get {
                 return ResourceManager.GetString("GDT_Export_Directory", resourceCulture);
             }
         }
         
-        internal static string GDT_Export_File_Name {
+        public static string GDT_Export_File_Name {
             get {
                 return ResourceManager.GetString("GDT_Export_File_Name", resourceCulture);
             }
         }
         
-        internal static string GDT_Export_Warn_About_GDT_Error {
+        public static string GDT_Export_Warn_About_GDT_Error {
             get {
                 return ResourceManager.GetString("GDT_Export_Warn_About_GDT_Error", resourceCulture);
             }
         }
         
-        internal static string GDT_Import_Directory {
+        public static string GDT_Import_Directory {
             get {
                 return ResourceManager.GetString("GDT_Import_Directory", resourceCulture);
             }
         }
         
-        internal static string GDT_Import_File_Name {
+        public static string GDT_Import_File_Name {
             get {
                 return ResourceManager.GetString("GDT_Import_File_Name", resourceCulture);
             }
         }
         
-        internal static string GTD_Exit_After_Export {
+        public static string GTD_Exit_After_Export {
             get {
                 return ResourceManager.GetString("GTD_Exit_After_Export", resourceCulture);
             }
         }
         
-        internal static string GTD_Export_On_Button_Press {
+        public static string GTD_Export_On_Button_Press {
             get {
                 return ResourceManager.GetString("GTD_Export_On_Button_Press", resourceCulture);
             }
         }
         
-        internal static string HardwareSettings {
+        public static string HardwareSettings {
             get {
                 return ResourceManager.GetString("HardwareSettings", resourceCulture);
             }
         }
         
-        internal static string Log_Enabled {
+        public static string Log_Enabled {
             get {
                 return ResourceManager.GetString("Log_Enabled", resourceCulture);
             }
         }
         
-        internal static string NewConfigurationCreated {
+        public static string NewConfigurationCreated {
             get {
                 return ResourceManager.GetString("NewConfigurationCreated", resourceCulture);
             }
         }
         
-        internal static string Port_Device_Selection {
+        public static string Port_Device_Selection {
             get {
                 return ResourceManager.GetString("Port_Device_Selection", resourceCulture);
             }
         }
         
-        internal static string Report {
+        public static string Report {
             get {
                 return ResourceManager.GetString("Report", resourceCulture);
             }
         }
         
-        internal static string Report_Template_Default_Name {
+        public static string Report_Template_Default_Name {
             get {
                 return ResourceManager.GetString("Report_Template_Default_Name", resourceCulture);
             }
         }
         
-        internal static string Retrieve_Option {
+        public static string Retrieve_Option {
             get {
                 return ResourceManager.GetString("Retrieve_Option", resourceCulture);
             }
         }
         
-        internal static string Select_Logo_Image_Caption {
+        public static string Select_Logo_Image_Caption {
             get {
                 return ResourceManager.GetString("Select_Logo_Image_Caption", resourceCulture);
             }
         }
         
-        internal static string Settings {
+        public static string Settings {
             get {
                 return ResourceManager.GetString("Settings", resourceCulture);
             }
         }
         
-        internal static string SpecifyAsciiFileName {
+        public static string SpecifyAsciiFileName {
             get {
                 return ResourceManager.GetString("SpecifyAsciiFileName", resourceCulture);
             }
         }
         
-        internal static string SpecifyAWPV4FileName {
+        public static string SpecifyAWPV4FileName {
             get {
                 return ResourceManager.GetString("SpecifyAWPV4FileName", resourceCulture);
             }
         }
         
-        internal static string SpecifyExportDirectory {
+        public static string SpecifyExportDirectory {
             get {
                 return ResourceManager.GetString("SpecifyExportDirectory", resourceCulture);
             }
         }
         
-        internal static string SpecifyGDTExportFolderFilePath {
+        public static string SpecifyGDTExportFolderFilePath {
             get {
                 return ResourceManager.GetString("SpecifyGDTExportFolderFilePath", resourceCulture);
             }
         }
         
-        internal static string SpecifyPDFFileName {
+        public static string SpecifyPDFFileName {
             get {
                 return ResourceManager.GetString("SpecifyPDFFileName", resourceCulture);
             }
         }
         
-        internal static string SpecifyXMLFileName {
+        public static string SpecifyXMLFileName {
             get {
                 return ResourceManager.GetString("SpecifyXMLFileName", resourceCulture);
             }
         }
         
-        internal static string UseStandardEncryption {
+        public static string UseStandardEncryption {
             get {
                 return ResourceManager.GetString("UseStandardEncryption", resourceCulture);
             }
         }
         
-        internal static string UseStandardEncryptionOrUpgrade {
+        public static string UseStandardEncryptionOrUpgrade {
             get {
                 return ResourceManager.GetString("UseStandardEncryptionOrUpgrade", resourceCulture);
             }

@@ -14,7 +14,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resources {
+    public class Resources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -28,7 +28,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         ///   Returns the cached ResourceManager instance used by this class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Resources.ResourceManager ResourceManager {
+        public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
                     global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ElsaFen.LANDENEX.Export.Properties.Resources", typeof(Resources).Assembly);
@@ -43,7 +43,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         ///   resource lookups using this strongly typed resource class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Globalization.CultureInfo Culture {
+        public static global::System.Globalization.CultureInfo Culture {
             get {
                 return resourceCulture;
             }
@@ -55,7 +55,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Audible Alerts:.
         /// </summary>
-        internal static string AUDIBLE_ALERTS {
+        public static string AUDIBLE_ALERTS {
             get {
                 return ResourceManager.GetString("AUDIBLE_ALERTS", resourceCulture);
             }
@@ -64,7 +64,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Brachial BP Only:.
         /// </summary>
-        internal static string BRACHIAL_BP_ONLY {
+        public static string BRACHIAL_BP_ONLY {
             get {
                 return ResourceManager.GetString("BRACHIAL_BP_ONLY", resourceCulture);
             }
@@ -73,7 +73,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Brachial BP w/ Central BP:.
         /// </summary>
-        internal static string BRACHIAL_BP_WITH_CENTRAL_BP {
+        public static string BRACHIAL_BP_WITH_CENTRAL_BP {
             get {
                 return ResourceManager.GetString("BRACHIAL_BP_WITH_CENTRAL_BP", resourceCulture);
             }
@@ -82,7 +82,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Brachial BP Interval.
         /// </summary>
-        internal static string BrachialBPInterval {
+        public static string BrachialBPInterval {
             get {
                 return ResourceManager.GetString("BrachialBPInterval", resourceCulture);
             }
@@ -91,7 +91,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Central BP Interval.
         /// </summary>
-        internal static string CentralBPInterval {
+        public static string CentralBPInterval {
             get {
                 return ResourceManager.GetString("CentralBPInterval", resourceCulture);
             }
@@ -100,7 +100,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Configuration Name {0}.
         /// </summary>
-        internal static string Configuration_Name_0 {
+        public static string Configuration_Name_0 {
             get {
                 return ResourceManager.GetString("Configuration_Name_0", resourceCulture);
             }
@@ -109,7 +109,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Day/night button:.
         /// </summary>
-        internal static string DAY_NIGHT_BUTTON {
+        public static string DAY_NIGHT_BUTTON {
             get {
                 return ResourceManager.GetString("DAY_NIGHT_BUTTON", resourceCulture);
             }
@@ -118,7 +118,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Display Results:.
         /// </summary>
-        internal static string DISPLAY_RESULTS {
+        public static string DISPLAY_RESULTS {
             get {
                 return ResourceManager.GetString("DISPLAY_RESULTS", resourceCulture);
             }
@@ -127,7 +127,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Duration.
         /// </summary>
-        internal static string Duration {
+        public static string Duration {
             get {
                 return ResourceManager.GetString("Duration", resourceCulture);
             }
@@ -136,7 +136,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Please enter the password to encrypt the exported file.
         /// </summary>
-        internal static string EncryptionPasswordPrompt_Content {
+        public static string EncryptionPasswordPrompt_Content {
             get {
                 return ResourceManager.GetString("EncryptionPasswordPrompt_Content", resourceCulture);
             }
@@ -145,7 +145,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Encryption Password.
         /// </summary>
-        internal static string EncryptionPasswordPrompt_Title {
+        public static string EncryptionPasswordPrompt_Title {
             get {
                 return ResourceManager.GetString("EncryptionPasswordPrompt_Title", resourceCulture);
             }
@@ -154,7 +154,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to End Time.
         /// </summary>
-        internal static string EndTime {
+        public static string EndTime {
             get {
                 return ResourceManager.GetString("EndTime", resourceCulture);
             }
@@ -163,7 +163,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Event Markings:.
         /// </summary>
-        internal static string Event_Markings {
+        public static string Event_Markings {
             get {
                 return ResourceManager.GetString("Event_Markings", resourceCulture);
             }
@@ -172,7 +172,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Export- Choose study(s).
         /// </summary>
-        internal static string ExportChooseStudy {
+        public static string ExportChooseStudy {
             get {
                 return ResourceManager.GetString("ExportChooseStudy", resourceCulture);
             }
@@ -181,7 +181,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to A password is required to export the file with custom encryption.
         /// </summary>
-        internal static string ExportPasswordRequiredError_Content {
+        public static string ExportPasswordRequiredError_Content {
             get {
                 return ResourceManager.GetString("ExportPasswordRequiredError_Content", resourceCulture);
             }
@@ -190,7 +190,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Password Required.
         /// </summary>
-        internal static string ExportPasswordRequiredError_Title {
+        public static string ExportPasswordRequiredError_Title {
             get {
                 return ResourceManager.GetString("ExportPasswordRequiredError_Title", resourceCulture);
             }
@@ -199,7 +199,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Data file(s) are successfully exported.
         /// </summary>
-        internal static string Export_Complete {
+        public static string Export_Complete {
             get {
                 return ResourceManager.GetString("Export_Complete", resourceCulture);
             }
@@ -208,7 +208,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to A file with name {0} already exists in the selected file location. Would you like to overwrite?.
         /// </summary>
-        internal static string Export_File_Exists {
+        public static string Export_File_Exists {
             get {
                 return ResourceManager.GetString("Export_File_Exists", resourceCulture);
             }
@@ -217,7 +217,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Cannot save the file. Please check if file is open..
         /// </summary>
-        internal static string Export_NotComplete {
+        public static string Export_NotComplete {
             get {
                 return ResourceManager.GetString("Export_NotComplete", resourceCulture);
             }
@@ -226,7 +226,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Female.
         /// </summary>
-        internal static string Female {
+        public static string Female {
             get {
                 return ResourceManager.GetString("Female", resourceCulture);
             }
@@ -235,7 +235,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Cannot access folder {0} please select another folder..
         /// </summary>
-        internal static string Folder_Access_Error {
+        public static string Folder_Access_Error {
             get {
                 return ResourceManager.GetString("Folder_Access_Error", resourceCulture);
             }
@@ -244,7 +244,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to GDT File Export failed.
         /// </summary>
-        internal static string GDT_Export_Failed {
+        public static string GDT_Export_Failed {
             get {
                 return ResourceManager.GetString("GDT_Export_Failed", resourceCulture);
             }
@@ -253,7 +253,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to HL7 template file not found.
         /// </summary>
-        internal static string HL7_Template_Not_Found {
+        public static string HL7_Template_Not_Found {
             get {
                 return ResourceManager.GetString("HL7_Template_Not_Found", resourceCulture);
             }
@@ -262,7 +262,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to hours containing readings:.
         /// </summary>
-        internal static string HOURS_CONTAINING_READINGS {
+        public static string HOURS_CONTAINING_READINGS {
             get {
                 return ResourceManager.GetString("HOURS_CONTAINING_READINGS", resourceCulture);
             }
@@ -271,7 +271,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Intervals:.
         /// </summary>
-        internal static string INTERVALS {
+        public static string INTERVALS {
             get {
                 return ResourceManager.GetString("INTERVALS", resourceCulture);
             }
@@ -280,7 +280,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Invalid characters in file name,\n ("{0}") characters are not allowed in a file name and hence will be removed.
         /// </summary>
-        internal static string Invalid_Characters_In_FileName {
+        public static string Invalid_Characters_In_FileName {
             get {
                 return ResourceManager.GetString("Invalid_Characters_In_FileName", resourceCulture);
             }
@@ -289,7 +289,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Manual readings:.
         /// </summary>
-        internal static string MANUAL_READINGS {
+        public static string MANUAL_READINGS {
             get {
                 return ResourceManager.GetString("MANUAL_READINGS", resourceCulture);
             }
@@ -298,7 +298,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Minimum Time between readings:.
         /// </summary>
-        internal static string MIN_TIME_BETWEEN_READINGS {
+        public static string MIN_TIME_BETWEEN_READINGS {
             get {
                 return ResourceManager.GetString("MIN_TIME_BETWEEN_READINGS", resourceCulture);
             }
@@ -307,7 +307,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Firmware Version Number:.
         /// </summary>
-        internal static string MONITOR_SOFTWARE_REVISION {
+        public static string MONITOR_SOFTWARE_REVISION {
             get {
                 return ResourceManager.GetString("MONITOR_SOFTWARE_REVISION", resourceCulture);
             }
@@ -316,7 +316,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Monitor Type:.
         /// </summary>
-        internal static string MONITOR_TYPE {
+        public static string MONITOR_TYPE {
             get {
                 return ResourceManager.GetString("MONITOR_TYPE", resourceCulture);
             }
@@ -325,7 +325,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Male.
         /// </summary>
-        internal static string Male {
+        public static string Male {
             get {
                 return ResourceManager.GetString("Male", resourceCulture);
             }
@@ -334,7 +334,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Max Pressure:.
         /// </summary>
-        internal static string Max_Pressure {
+        public static string Max_Pressure {
             get {
                 return ResourceManager.GetString("Max_Pressure", resourceCulture);
             }
@@ -343,7 +343,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Name.
         /// </summary>
-        internal static string Name {
+        public static string Name {
             get {
                 return ResourceManager.GetString("Name", resourceCulture);
             }
@@ -352,7 +352,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Number of dose response sequences(configured):.
         /// </summary>
-        internal static string Number_Of_Dose_Response_Sequences_Configured {
+        public static string Number_Of_Dose_Response_Sequences_Configured {
             get {
                 return ResourceManager.GetString("Number_Of_Dose_Response_Sequences_Configured", resourceCulture);
             }
@@ -361,7 +361,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Number of time periods:.
         /// </summary>
-        internal static string Number_Of_Time_Periods {
+        public static string Number_Of_Time_Periods {
             get {
                 return ResourceManager.GetString("Number_Of_Time_Periods", resourceCulture);
             }
@@ -370,7 +370,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to OFF.
         /// </summary>
-        internal static string OFF {
+        public static string OFF {
             get {
                 return ResourceManager.GetString("OFF", resourceCulture);
             }
@@ -379,7 +379,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to ON.
         /// </summary>
-        internal static string ON {
+        public static string ON {
             get {
                 return ResourceManager.GetString("ON", resourceCulture);
             }
@@ -388,7 +388,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Prefer not to say.
         /// </summary>
-        internal static string Prefer_Not_To_Say {
+        public static string Prefer_Not_To_Say {
             get {
                 return ResourceManager.GetString("Prefer_Not_To_Say", resourceCulture);
             }
@@ -397,7 +397,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Programming template.
         /// </summary>
-        internal static string Programming_Template_Header {
+        public static string Programming_Template_Header {
             get {
                 return ResourceManager.GetString("Programming_Template_Header", resourceCulture);
             }
@@ -406,7 +406,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to QC review period End:.
         /// </summary>
-        internal static string QC_Review_Period_End {
+        public static string QC_Review_Period_End {
             get {
                 return ResourceManager.GetString("QC_Review_Period_End", resourceCulture);
             }
@@ -415,7 +415,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to QC review period Start:.
         /// </summary>
-        internal static string QC_Review_Period_Start {
+        public static string QC_Review_Period_Start {
             get {
                 return ResourceManager.GetString("QC_Review_Period_Start", resourceCulture);
             }
@@ -424,7 +424,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to readings captured per hour:.
         /// </summary>
-        internal static string READINGS_CAPTURED_PER_HOUR {
+        public static string READINGS_CAPTURED_PER_HOUR {
             get {
                 return ResourceManager.GetString("READINGS_CAPTURED_PER_HOUR", resourceCulture);
             }
@@ -433,7 +433,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Retry attempts:.
         /// </summary>
-        internal static string RETRY_ATTEMPTS {
+        public static string RETRY_ATTEMPTS {
             get {
                 return ResourceManager.GetString("RETRY_ATTEMPTS", resourceCulture);
             }
@@ -442,7 +442,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Serial Number:.
         /// </summary>
-        internal static string SERIAL_NUMBER {
+        public static string SERIAL_NUMBER {
             get {
                 return ResourceManager.GetString("SERIAL_NUMBER", resourceCulture);
             }
@@ -451,7 +451,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Samples.
         /// </summary>
-        internal static string Samples {
+        public static string Samples {
             get {
                 return ResourceManager.GetString("Samples", resourceCulture);
             }
@@ -460,7 +460,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Scheduled readings captured:.
         /// </summary>
-        internal static string Scheduled_Readings_Captured {
+        public static string Scheduled_Readings_Captured {
             get {
                 return ResourceManager.GetString("Scheduled_Readings_Captured", resourceCulture);
             }
@@ -469,7 +469,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to SphygmoCor is enabled:.
         /// </summary>
-        internal static string SphygmoCor_is_enabled {
+        public static string SphygmoCor_is_enabled {
             get {
                 return ResourceManager.GetString("SphygmoCor_is_enabled", resourceCulture);
             }
@@ -478,7 +478,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Start Time.
         /// </summary>
-        internal static string StartTime {
+        public static string StartTime {
             get {
                 return ResourceManager.GetString("StartTime", resourceCulture);
             }
@@ -487,7 +487,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Start study in 5 minutes:.
         /// </summary>
-        internal static string Start_Study_In_5_Minutes {
+        public static string Start_Study_In_5_Minutes {
             get {
                 return ResourceManager.GetString("Start_Study_In_5_Minutes", resourceCulture);
             }
@@ -496,7 +496,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Time.
         /// </summary>
-        internal static string Time {
+        public static string Time {
             get {
                 return ResourceManager.GetString("Time", resourceCulture);
             }
@@ -505,7 +505,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Configure.
         /// </summary>
-        internal static string Configure_Button {
+        public static string Configure_Button {
             get {
                 return ResourceManager.GetString("Configure_Button", resourceCulture);
             }
@@ -514,7 +514,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Edit.
         /// </summary>
-        internal static string Edit_Button {
+        public static string Edit_Button {
             get {
                 return ResourceManager.GetString("Edit_Button", resourceCulture);
             }
@@ -523,7 +523,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to OK.
         /// </summary>
-        internal static string OK_Button {
+        public static string OK_Button {
             get {
                 return ResourceManager.GetString("OK_Button", resourceCulture);
             }
@@ -532,7 +532,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Cancel.
         /// </summary>
-        internal static string Cancel_Button {
+        public static string Cancel_Button {
             get {
                 return ResourceManager.GetString("Cancel_Button", resourceCulture);
             }
@@ -541,7 +541,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to ASCII (.asc).
         /// </summary>
-        internal static string Export_ASCII {
+        public static string Export_ASCII {
             get {
                 return ResourceManager.GetString("Export_ASCII", resourceCulture);
             }
@@ -550,7 +550,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to GDT (.gdt).
         /// </summary>
-        internal static string Export_GDT {
+        public static string Export_GDT {
             get {
                 return ResourceManager.GetString("Export_GDT", resourceCulture);
             }
@@ -559,7 +559,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to XML (.xml).
         /// </summary>
-        internal static string Export_XML {
+        public static string Export_XML {
             get {
                 return ResourceManager.GetString("Export_XML", resourceCulture);
             }
@@ -568,7 +568,7 @@ namespace ElsaFen.LANDENEX.Export.Properties {
         /// <summary>
         ///   Looks up a localized string similar to LANDENEX4 (.landenex4).
         /// </summary>
-        internal static string Export_LANDENEX4 {
+        public static string Export_LANDENEX4 {
             get {
                 return ResourceManager.GetString("Export_LANDENEX4", resourceCulture);
             }

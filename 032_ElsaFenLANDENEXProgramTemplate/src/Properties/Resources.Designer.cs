@@ -14,7 +14,7 @@ namespace ElsaFen.LANDENEX.ProgramTemplate.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resources {
+    public class Resources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -28,7 +28,7 @@ namespace ElsaFen.LANDENEX.ProgramTemplate.Properties {
         ///   Returns the cached ResourceManager instance used by this class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Resources.ResourceManager ResourceManager {
+        public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
                     global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ElsaFen.LANDENEX.ProgramTemplate.Properties.Resources", typeof(Resources).Assembly);
@@ -43,7 +43,7 @@ namespace ElsaFen.LANDENEX.ProgramTemplate.Properties {
         ///   resource lookups using this strongly typed resource class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Globalization.CultureInfo Culture {
+        public static global::System.Globalization.CultureInfo Culture {
             get {
                 return resourceCulture;
             }
@@ -55,7 +55,7 @@ namespace ElsaFen.LANDENEX.ProgramTemplate.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Cancel.
         /// </summary>
-        internal static string Cancel_Button {
+        public static string Cancel_Button {
             get {
                 return ResourceManager.GetString("Cancel_Button", resourceCulture);
             }
@@ -64,7 +64,7 @@ namespace ElsaFen.LANDENEX.ProgramTemplate.Properties {
         /// <summary>
         ///   Looks up a localized string similar to OK.
         /// </summary>
-        internal static string OK_Button {
+        public static string OK_Button {
             get {
                 return ResourceManager.GetString("OK_Button", resourceCulture);
             }

@@ -12,7 +12,7 @@ namespace ElsaFen.LANDENEX.Report.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resources {
+    public class Resources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -26,7 +26,7 @@ namespace ElsaFen.LANDENEX.Report.Properties {
         ///   Returns the cached ResourceManager instance used by this class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Resources.ResourceManager ResourceManager {
+        public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
                     global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ElsaFen.LANDENEX.Report.Properties.Resources", typeof(Resources).Assembly);
@@ -41,7 +41,7 @@ namespace ElsaFen.LANDENEX.Report.Properties {
         ///   resource lookups using this strongly typed resource class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Globalization.CultureInfo Culture {
+        public static global::System.Globalization.CultureInfo Culture {
             get {
                 return resourceCulture;
             }
@@ -50,1627 +50,1627 @@ namespace ElsaFen.LANDENEX.Report.Properties {
             }
         }
         
-        internal static string A_A_S_I {
+        public static string A_A_S_I {
             get {
                 return ResourceManager.GetString("A_A_S_I", resourceCulture);
             }
         }
         
-        internal static string AASI_BP_Type {
+        public static string AASI_BP_Type {
             get {
                 return ResourceManager.GetString("AASI_BP_Type", resourceCulture);
             }
         }
         
-        internal static string AASI_Caption {
+        public static string AASI_Caption {
             get {
                 return ResourceManager.GetString("AASI_Caption", resourceCulture);
             }
         }
         
-        internal static string Above_Threshold {
+        public static string Above_Threshold {
             get {
                 return ResourceManager.GetString("Above_Threshold", resourceCulture);
             }
         }
         
-        internal static string ABP_Report {
+        public static string ABP_Report {
             get {
                 return ResourceManager.GetString("ABP_Report", resourceCulture);
             }
         }
         
-        internal static string ABP_Study_Comparison {
+        public static string ABP_Study_Comparison {
             get {
                 return ResourceManager.GetString("ABP_Study_Comparison", resourceCulture);
             }
         }
         
-        internal static string ABPM_Central_Statistics {
+        public static string ABPM_Central_Statistics {
             get {
                 return ResourceManager.GetString("ABPM_Central_Statistics", resourceCulture);
             }
         }
         
-        internal static string ABPM_Statistics {
+        public static string ABPM_Statistics {
             get {
                 return ResourceManager.GetString("ABPM_Statistics", resourceCulture);
             }
         }
         
-        internal static string AccuWin_Pro_Version {
+        public static string AccuWin_Pro_Version {
             get {
                 return ResourceManager.GetString("AccuWin_Pro_Version", resourceCulture);
             }
         }
         
-        internal static string ADDITIONAL_TIME_PERIOD {
+        public static string ADDITIONAL_TIME_PERIOD {
             get {
                 return ResourceManager.GetString("ADDITIONAL_TIME_PERIOD", resourceCulture);
             }
         }
         
-        internal static string Additional_Time_Periods {
+        public static string Additional_Time_Periods {
             get {
                 return ResourceManager.GetString("Additional_Time_Periods", resourceCulture);
             }
         }
         
-        internal static string Address {
+        public static string Address {
             get {
                 return ResourceManager.GetString("Address", resourceCulture);
             }
         }
         
-        internal static string Age {
+        public static string Age {
             get {
                 return ResourceManager.GetString("Age", resourceCulture);
             }
         }
         
-        internal static string Asleep {
+        public static string Asleep {
             get {
                 return ResourceManager.GetString("Asleep", resourceCulture);
             }
         }
         
-        internal static string Asleep_cDIA {
+        public static string Asleep_cDIA {
             get {
                 return ResourceManager.GetString("Asleep_cDIA", resourceCulture);
             }
         }
         
-        internal static string Asleep_cSYS {
+        public static string Asleep_cSYS {
             get {
                 return ResourceManager.GetString("Asleep_cSYS", resourceCulture);
             }
         }
         
-        internal static string Asleep_DIA {
+        public static string Asleep_DIA {
             get {
                 return ResourceManager.GetString("Asleep_DIA", resourceCulture);
             }
         }
         
-        internal static string Asleep_Dip {
+        public static string Asleep_Dip {
             get {
                 return ResourceManager.GetString("Asleep_Dip", resourceCulture);
             }
         }
         
-        internal static string Asleep_Period {
+        public static string Asleep_Period {
             get {
                 return ResourceManager.GetString("Asleep_Period", resourceCulture);
             }
         }
         
-        internal static string Asleep_SYS {
+        public static string Asleep_SYS {
             get {
                 return ResourceManager.GetString("Asleep_SYS", resourceCulture);
             }
         }
         
-        internal static string Audible_Alerts {
+        public static string Audible_Alerts {
             get {
                 return ResourceManager.GetString("Audible_Alerts", resourceCulture);
             }
         }
         
-        internal static string AverageCentralWaveformHeader {
+        public static string AverageCentralWaveformHeader {
             get {
                 return ResourceManager.GetString("AverageCentralWaveformHeader", resourceCulture);
             }
         }
         
-        internal static string Averaged_ABP_Data {
+        public static string Averaged_ABP_Data {
             get {
                 return ResourceManager.GetString("Averaged_ABP_Data", resourceCulture);
             }
         }
         
-        internal static string Awake {
+        public static string Awake {
             get {
                 return ResourceManager.GetString("Awake", resourceCulture);
             }
         }
         
-        internal static string Awake_cDIA {
+        public static string Awake_cDIA {
             get {
                 return ResourceManager.GetString("Awake_cDIA", resourceCulture);
             }
         }
         
-        internal static string Awake_cSYS {
+        public static string Awake_cSYS {
             get {
                 return ResourceManager.GetString("Awake_cSYS", resourceCulture);
             }
         }
         
-        internal static string Awake_DIA {
+        public static string Awake_DIA {
             get {
                 return ResourceManager.GetString("Awake_DIA", resourceCulture);
             }
         }
         
-        internal static string Awake_Period {
+        public static string Awake_Period {
             get {
                 return ResourceManager.GetString("Awake_Period", resourceCulture);
             }
         }
         
-        internal static string Awake_SYS {
+        public static string Awake_SYS {
             get {
                 return ResourceManager.GetString("Awake_SYS", resourceCulture);
             }
         }
         
-        internal static string BP_DIA_Load {
+        public static string BP_DIA_Load {
             get {
                 return ResourceManager.GetString("BP_DIA_Load", resourceCulture);
             }
         }
         
-        internal static string BP_Load {
+        public static string BP_Load {
             get {
                 return ResourceManager.GetString("BP_Load", resourceCulture);
             }
         }
         
-        internal static string BP_Load_No_CBP_Data_Available {
+        public static string BP_Load_No_CBP_Data_Available {
             get {
                 return ResourceManager.GetString("BP_Load_No_CBP_Data_Available", resourceCulture);
             }
         }
         
-        internal static string BP_Load_No_Data_Available {
+        public static string BP_Load_No_Data_Available {
             get {
                 return ResourceManager.GetString("BP_Load_No_Data_Available", resourceCulture);
             }
         }
         
-        internal static string BP_Load_No_Threshold_Set {
+        public static string BP_Load_No_Threshold_Set {
             get {
                 return ResourceManager.GetString("BP_Load_No_Threshold_Set", resourceCulture);
             }
         }
         
-        internal static string BP_Parameter_cAIX {
+        public static string BP_Parameter_cAIX {
             get {
                 return ResourceManager.GetString("BP_Parameter_cAIX", resourceCulture);
             }
         }
         
-        internal static string BP_Parameter_cAIX75 {
+        public static string BP_Parameter_cAIX75 {
             get {
                 return ResourceManager.GetString("BP_Parameter_cAIX75", resourceCulture);
             }
         }
         
-        internal static string BP_Parameter_cAP {
+        public static string BP_Parameter_cAP {
             get {
                 return ResourceManager.GetString("BP_Parameter_cAP", resourceCulture);
             }
         }
         
-        internal static string BP_Parameter_cDIA {
+        public static string BP_Parameter_cDIA {
             get {
                 return ResourceManager.GetString("BP_Parameter_cDIA", resourceCulture);
             }
         }
         
-        internal static string BP_Parameter_Comment {
+        public static string BP_Parameter_Comment {
             get {
                 return ResourceManager.GetString("BP_Parameter_Comment", resourceCulture);
             }
         }
         
-        internal static string BP_Parameter_cPP {
+        public static string BP_Parameter_cPP {
             get {
                 return ResourceManager.GetString("BP_Parameter_cPP", resourceCulture);
             }
         }
         
-        internal static string BP_Parameter_cSYS {
+        public static string BP_Parameter_cSYS {
             get {
                 return ResourceManager.GetString("BP_Parameter_cSYS", resourceCulture);
             }
         }
         
-        internal static string BP_Parameter_cSYS_cDIA {
+        public static string BP_Parameter_cSYS_cDIA {
             get {
                 return ResourceManager.GetString("BP_Parameter_cSYS_cDIA", resourceCulture);
             }
         }
         
-        internal static string BP_Parameter_DIA {
+        public static string BP_Parameter_DIA {
             get {
                 return ResourceManager.GetString("BP_Parameter_DIA", resourceCulture);
             }
         }
         
-        internal static string BP_Parameter_HR {
+        public static string BP_Parameter_HR {
             get {
                 return ResourceManager.GetString("BP_Parameter_HR", resourceCulture);
             }
         }
         
-        internal static string BP_Parameter_MAP {
+        public static string BP_Parameter_MAP {
             get {
                 return ResourceManager.GetString("BP_Parameter_MAP", resourceCulture);
             }
         }
         
-        internal static string BP_Parameter_PP {
+        public static string BP_Parameter_PP {
             get {
                 return ResourceManager.GetString("BP_Parameter_PP", resourceCulture);
             }
         }
         
-        internal static string BP_Parameter_PRP {
+        public static string BP_Parameter_PRP {
             get {
                 return ResourceManager.GetString("BP_Parameter_PRP", resourceCulture);
             }
         }
         
-        internal static string BP_Parameter_SYS {
+        public static string BP_Parameter_SYS {
             get {
                 return ResourceManager.GetString("BP_Parameter_SYS", resourceCulture);
             }
         }
         
-        internal static string BP_Parameter_SYS_DIA {
+        public static string BP_Parameter_SYS_DIA {
             get {
                 return ResourceManager.GetString("BP_Parameter_SYS_DIA", resourceCulture);
             }
         }
         
-        internal static string BP_Parameter_Time {
+        public static string BP_Parameter_Time {
             get {
                 return ResourceManager.GetString("BP_Parameter_Time", resourceCulture);
             }
         }
         
-        internal static string BP_SYS_Load {
+        public static string BP_SYS_Load {
             get {
                 return ResourceManager.GetString("BP_SYS_Load", resourceCulture);
             }
         }
         
-        internal static string BP_Type_Brachial {
+        public static string BP_Type_Brachial {
             get {
                 return ResourceManager.GetString("BP_Type_Brachial", resourceCulture);
             }
         }
         
-        internal static string BP_Type_Central {
+        public static string BP_Type_Central {
             get {
                 return ResourceManager.GetString("BP_Type_Central", resourceCulture);
             }
         }
         
-        internal static string Brachial_and_Central {
+        public static string Brachial_and_Central {
             get {
                 return ResourceManager.GetString("Brachial_and_Central", resourceCulture);
             }
         }
         
-        internal static string Brachial_BP_Interval_Min {
+        public static string Brachial_BP_Interval_Min {
             get {
                 return ResourceManager.GetString("Brachial_BP_Interval_Min", resourceCulture);
             }
         }
         
-        internal static string Brachial_BP_Only {
+        public static string Brachial_BP_Only {
             get {
                 return ResourceManager.GetString("Brachial_BP_Only", resourceCulture);
             }
         }
         
-        internal static string Brachial_BP_Statistics {
+        public static string Brachial_BP_Statistics {
             get {
                 return ResourceManager.GetString("Brachial_BP_Statistics", resourceCulture);
             }
         }
         
-        internal static string Brachial_BP_W_Central_BP {
+        public static string Brachial_BP_W_Central_BP {
             get {
                 return ResourceManager.GetString("Brachial_BP_W_Central_BP", resourceCulture);
             }
         }
         
-        internal static string Brachial_DIA {
+        public static string Brachial_DIA {
             get {
                 return ResourceManager.GetString("Brachial_DIA", resourceCulture);
             }
         }
         
-        internal static string Brachial_Min_Dia {
+        public static string Brachial_Min_Dia {
             get {
                 return ResourceManager.GetString("Brachial_Min_Dia", resourceCulture);
             }
         }
         
-        internal static string Brachial_Min_Sys {
+        public static string Brachial_Min_Sys {
             get {
                 return ResourceManager.GetString("Brachial_Min_Sys", resourceCulture);
             }
         }
         
-        internal static string Brachial_SYS {
+        public static string Brachial_SYS {
             get {
                 return ResourceManager.GetString("Brachial_SYS", resourceCulture);
             }
         }
         
-        internal static string Button_Configuration_Label {
+        public static string Button_Configuration_Label {
             get {
                 return ResourceManager.GetString("Button_Configuration_Label", resourceCulture);
             }
         }
         
-        internal static string c_AIX {
+        public static string c_AIX {
             get {
                 return ResourceManager.GetString("c_AIX", resourceCulture);
             }
         }
         
-        internal static string c_AIX_75 {
+        public static string c_AIX_75 {
             get {
                 return ResourceManager.GetString("c_AIX_75", resourceCulture);
             }
         }
         
-        internal static string c_AP {
+        public static string c_AP {
             get {
                 return ResourceManager.GetString("c_AP", resourceCulture);
             }
         }
         
-        internal static string c_DIA {
+        public static string c_DIA {
             get {
                 return ResourceManager.GetString("c_DIA", resourceCulture);
             }
         }
         
-        internal static string c_MAP {
+        public static string c_MAP {
             get {
                 return ResourceManager.GetString("c_MAP", resourceCulture);
             }
         }
         
-        internal static string c_PP {
+        public static string c_PP {
             get {
                 return ResourceManager.GetString("c_PP", resourceCulture);
             }
         }
         
-        internal static string c_SYS {
+        public static string c_SYS {
             get {
                 return ResourceManager.GetString("c_SYS", resourceCulture);
             }
         }
         
-        internal static string Can_Not_Save_File {
+        public static string Can_Not_Save_File {
             get {
                 return ResourceManager.GetString("Can_Not_Save_File", resourceCulture);
             }
         }
         
-        internal static string CBP_Report {
+        public static string CBP_Report {
             get {
                 return ResourceManager.GetString("CBP_Report", resourceCulture);
             }
         }
         
-        internal static string CBP_Report_Error {
+        public static string CBP_Report_Error {
             get {
                 return ResourceManager.GetString("CBP_Report_Error", resourceCulture);
             }
         }
         
-        internal static string Central_BP_Interval_Min {
+        public static string Central_BP_Interval_Min {
             get {
                 return ResourceManager.GetString("Central_BP_Interval_Min", resourceCulture);
             }
         }
         
-        internal static string Central_Min_Dia {
+        public static string Central_Min_Dia {
             get {
                 return ResourceManager.GetString("Central_Min_Dia", resourceCulture);
             }
         }
         
-        internal static string Central_Min_Sys {
+        public static string Central_Min_Sys {
             get {
                 return ResourceManager.GetString("Central_Min_Sys", resourceCulture);
             }
         }
         
-        internal static string CentralFileReportOpen {
+        public static string CentralFileReportOpen {
             get {
                 return ResourceManager.GetString("CentralFileReportOpen", resourceCulture);
             }
         }
         
-        internal static string Coefficient_Of_Variation_Header {
+        public static string Coefficient_Of_Variation_Header {
             get {
                 return ResourceManager.GetString("Coefficient_Of_Variation_Header", resourceCulture);
             }
         }
         
-        internal static string Configuration_Name_0 {
+        public static string Configuration_Name_0 {
             get {
                 return ResourceManager.GetString("Configuration_Name_0", resourceCulture);
             }
         }
         
-        internal static string Configure {
+        public static string Configure {
             get {
                 return ResourceManager.GetString("Configure", resourceCulture);
             }
         }
         
-        internal static string Configure_The_Report {
+        public static string Configure_The_Report {
             get {
                 return ResourceManager.GetString("Configure_The_Report", resourceCulture);
             }
         }
         
-        internal static string Copyright {
+        public static string Copyright {
             get {
                 return ResourceManager.GetString("Copyright", resourceCulture);
             }
         }
         
-        internal static string cSYS {
+        public static string cSYS {
             get {
                 return ResourceManager.GetString("cSYS", resourceCulture);
             }
         }
         
-        internal static string Current_Medication {
+        public static string Current_Medication {
             get {
                 return ResourceManager.GetString("Current_Medication", resourceCulture);
             }
         }
         
-        internal static string Current_Threshold {
+        public static string Current_Threshold {
             get {
                 return ResourceManager.GetString("Current_Threshold", resourceCulture);
             }
         }
         
-        internal static string Date {
+        public static string Date {
             get {
                 return ResourceManager.GetString("Date", resourceCulture);
             }
         }
         
-        internal static string Date_of_Birth {
+        public static string Date_of_Birth {
             get {
                 return ResourceManager.GetString("Date_of_Birth", resourceCulture);
             }
         }
         
-        internal static string Day_Night_button {
+        public static string Day_Night_button {
             get {
                 return ResourceManager.GetString("Day_Night_button", resourceCulture);
             }
         }
         
-        internal static string Device_Model {
+        public static string Device_Model {
             get {
                 return ResourceManager.GetString("Device_Model", resourceCulture);
             }
         }
         
-        internal static string Device_Name {
+        public static string Device_Name {
             get {
                 return ResourceManager.GetString("Device_Name", resourceCulture);
             }
         }
         
-        internal static string DIA {
+        public static string DIA {
             get {
                 return ResourceManager.GetString("DIA", resourceCulture);
             }
         }
         
-        internal static string Display_Results {
+        public static string Display_Results {
             get {
                 return ResourceManager.GetString("Display_Results", resourceCulture);
             }
         }
         
-        internal static string Done {
+        public static string Done {
             get {
                 return ResourceManager.GetString("Done", resourceCulture);
             }
         }
         
-        internal static string Dose_Response_Sequences_Configured {
+        public static string Dose_Response_Sequences_Configured {
             get {
                 return ResourceManager.GetString("Dose_Response_Sequences_Configured", resourceCulture);
             }
         }
         
-        internal static string DR_Duration {
+        public static string DR_Duration {
             get {
                 return ResourceManager.GetString("DR_Duration", resourceCulture);
             }
         }
         
-        internal static string DR_Samples {
+        public static string DR_Samples {
             get {
                 return ResourceManager.GetString("DR_Samples", resourceCulture);
             }
         }
         
-        internal static string DR_Sequence {
+        public static string DR_Sequence {
             get {
                 return ResourceManager.GetString("DR_Sequence", resourceCulture);
             }
         }
         
-        internal static string DR_Time {
+        public static string DR_Time {
             get {
                 return ResourceManager.GetString("DR_Time", resourceCulture);
             }
         }
         
-        internal static string Duration {
+        public static string Duration {
             get {
                 return ResourceManager.GetString("Duration", resourceCulture);
             }
         }
         
-        internal static string EC {
+        public static string EC {
             get {
                 return ResourceManager.GetString("EC", resourceCulture);
             }
         }
         
-        internal static string EC_50 {
+        public static string EC_50 {
             get {
                 return ResourceManager.GetString("EC_50", resourceCulture);
             }
         }
         
-        internal static string EC_ARTIFACT_OR_ERRATIC_SIGNAL {
+        public static string EC_ARTIFACT_OR_ERRATIC_SIGNAL {
             get {
                 return ResourceManager.GetString("EC_ARTIFACT_OR_ERRATIC_SIGNAL", resourceCulture);
             }
         }
         
-        internal static string EC_BP_BLOCKED_VALVE {
+        public static string EC_BP_BLOCKED_VALVE {
             get {
                 return ResourceManager.GetString("EC_BP_BLOCKED_VALVE", resourceCulture);
             }
         }
         
-        internal static string EC_BP_INFLATE_OR_LEAK {
+        public static string EC_BP_INFLATE_OR_LEAK {
             get {
                 return ResourceManager.GetString("EC_BP_INFLATE_OR_LEAK", resourceCulture);
             }
         }
         
-        internal static string EC_BP_USER_ABORT {
+        public static string EC_BP_USER_ABORT {
             get {
                 return ResourceManager.GetString("EC_BP_USER_ABORT", resourceCulture);
             }
         }
         
-        internal static string EC_CBP_FAILED_POST {
+        public static string EC_CBP_FAILED_POST {
             get {
                 return ResourceManager.GetString("EC_CBP_FAILED_POST", resourceCulture);
             }
         }
         
-        internal static string EC_DIAGNOSTIC_1 {
+        public static string EC_DIAGNOSTIC_1 {
             get {
                 return ResourceManager.GetString("EC_DIAGNOSTIC_1", resourceCulture);
             }
         }
         
-        internal static string EC_DIAGNOSTIC_2 {
+        public static string EC_DIAGNOSTIC_2 {
             get {
                 return ResourceManager.GetString("EC_DIAGNOSTIC_2", resourceCulture);
             }
         }
         
-        internal static string EC_DOSAGE_SEQUENCE_END {
+        public static string EC_DOSAGE_SEQUENCE_END {
             get {
                 return ResourceManager.GetString("EC_DOSAGE_SEQUENCE_END", resourceCulture);
             }
         }
         
-        internal static string EC_DOSAGE_SEQUENCE_START {
+        public static string EC_DOSAGE_SEQUENCE_START {
             get {
                 return ResourceManager.GetString("EC_DOSAGE_SEQUENCE_START", resourceCulture);
             }
         }
         
-        internal static string EC_LOW_BATTERY {
+        public static string EC_LOW_BATTERY {
             get {
                 return ResourceManager.GetString("EC_LOW_BATTERY", resourceCulture);
             }
         }
         
-        internal static string EC_MOSFET_ERROR {
+        public static string EC_MOSFET_ERROR {
             get {
                 return ResourceManager.GetString("EC_MOSFET_ERROR", resourceCulture);
             }
         }
         
-        internal static string EC_NIBP_FAILED_POST {
+        public static string EC_NIBP_FAILED_POST {
             get {
                 return ResourceManager.GetString("EC_NIBP_FAILED_POST", resourceCulture);
             }
         }
         
-        internal static string EC_NO_SIGNAL {
+        public static string EC_NO_SIGNAL {
             get {
                 return ResourceManager.GetString("EC_NO_SIGNAL", resourceCulture);
             }
         }
         
-        internal static string EC_READING_UNUSABLE {
+        public static string EC_READING_UNUSABLE {
             get {
                 return ResourceManager.GetString("EC_READING_UNUSABLE", resourceCulture);
             }
         }
         
-        internal static string EC_RELEASE_INTERVAL_VIOALATION {
+        public static string EC_RELEASE_INTERVAL_VIOALATION {
             get {
                 return ResourceManager.GetString("EC_RELEASE_INTERVAL_VIOALATION", resourceCulture);
             }
         }
         
-        internal static string EC_RESULT_OUTSIDE_PUBLISHED_RANGE {
+        public static string EC_RESULT_OUTSIDE_PUBLISHED_RANGE {
             get {
                 return ResourceManager.GetString("EC_RESULT_OUTSIDE_PUBLISHED_RANGE", resourceCulture);
             }
         }
         
-        internal static string EC_RETRIES_EXCEEDED {
+        public static string EC_RETRIES_EXCEEDED {
             get {
                 return ResourceManager.GetString("EC_RETRIES_EXCEEDED", resourceCulture);
             }
         }
         
-        internal static string EC_SAFETY_CUFF_OVERPRESSURE {
+        public static string EC_SAFETY_CUFF_OVERPRESSURE {
             get {
                 return ResourceManager.GetString("EC_SAFETY_CUFF_OVERPRESSURE", resourceCulture);
             }
         }
         
-        internal static string EC_SAFETY_PRESSURE_TIMEOUT {
+        public static string EC_SAFETY_PRESSURE_TIMEOUT {
             get {
                 return ResourceManager.GetString("EC_SAFETY_PRESSURE_TIMEOUT", resourceCulture);
             }
         }
         
-        internal static string EC_SCHEDULE_STARTED {
+        public static string EC_SCHEDULE_STARTED {
             get {
                 return ResourceManager.GetString("EC_SCHEDULE_STARTED", resourceCulture);
             }
         }
         
-        internal static string EC_SCHEDULE_STOPPED {
+        public static string EC_SCHEDULE_STOPPED {
             get {
                 return ResourceManager.GetString("EC_SCHEDULE_STOPPED", resourceCulture);
             }
         }
         
-        internal static string EC_SR_A_TO_D_FAILURE {
+        public static string EC_SR_A_TO_D_FAILURE {
             get {
                 return ResourceManager.GetString("EC_SR_A_TO_D_FAILURE", resourceCulture);
             }
         }
         
-        internal static string EC_SR_AUTO_ZERO_FAILURE {
+        public static string EC_SR_AUTO_ZERO_FAILURE {
             get {
                 return ResourceManager.GetString("EC_SR_AUTO_ZERO_FAILURE", resourceCulture);
             }
         }
         
-        internal static string EC_SR_CALIBRATION_ERROR {
+        public static string EC_SR_CALIBRATION_ERROR {
             get {
                 return ResourceManager.GetString("EC_SR_CALIBRATION_ERROR", resourceCulture);
             }
         }
         
-        internal static string EC_SR_CRC_ERROR {
+        public static string EC_SR_CRC_ERROR {
             get {
                 return ResourceManager.GetString("EC_SR_CRC_ERROR", resourceCulture);
             }
         }
         
-        internal static string EC_SR_GENERAL_HARDWARE_ERROR {
+        public static string EC_SR_GENERAL_HARDWARE_ERROR {
             get {
                 return ResourceManager.GetString("EC_SR_GENERAL_HARDWARE_ERROR", resourceCulture);
             }
         }
         
-        internal static string EC_SR_SAFETY_CIRCUIT_FAILURE {
+        public static string EC_SR_SAFETY_CIRCUIT_FAILURE {
             get {
                 return ResourceManager.GetString("EC_SR_SAFETY_CIRCUIT_FAILURE", resourceCulture);
             }
         }
         
-        internal static string EC_SR_TRANSDUCER_RANGE {
+        public static string EC_SR_TRANSDUCER_RANGE {
             get {
                 return ResourceManager.GetString("EC_SR_TRANSDUCER_RANGE", resourceCulture);
             }
         }
         
-        internal static string EC_STUDY_DATABASE_CRC_ERR {
+        public static string EC_STUDY_DATABASE_CRC_ERR {
             get {
                 return ResourceManager.GetString("EC_STUDY_DATABASE_CRC_ERR", resourceCulture);
             }
         }
         
-        internal static string EC_STUDY_DATABASE_INIT {
+        public static string EC_STUDY_DATABASE_INIT {
             get {
                 return ResourceManager.GetString("EC_STUDY_DATABASE_INIT", resourceCulture);
             }
         }
         
-        internal static string EC_STUDY_DOWNLOADED {
+        public static string EC_STUDY_DOWNLOADED {
             get {
                 return ResourceManager.GetString("EC_STUDY_DOWNLOADED", resourceCulture);
             }
         }
         
-        internal static string EC_STUDY_END {
+        public static string EC_STUDY_END {
             get {
                 return ResourceManager.GetString("EC_STUDY_END", resourceCulture);
             }
         }
         
-        internal static string EC_STUDY_EVENT_MARKER {
+        public static string EC_STUDY_EVENT_MARKER {
             get {
                 return ResourceManager.GetString("EC_STUDY_EVENT_MARKER", resourceCulture);
             }
         }
         
-        internal static string EC_STUDY_PAUSED {
+        public static string EC_STUDY_PAUSED {
             get {
                 return ResourceManager.GetString("EC_STUDY_PAUSED", resourceCulture);
             }
         }
         
-        internal static string EC_STUDY_RESULT_UPLOADED {
+        public static string EC_STUDY_RESULT_UPLOADED {
             get {
                 return ResourceManager.GetString("EC_STUDY_RESULT_UPLOADED", resourceCulture);
             }
         }
         
-        internal static string EC_STUDY_START {
+        public static string EC_STUDY_START {
             get {
                 return ResourceManager.GetString("EC_STUDY_START", resourceCulture);
             }
         }
         
-        internal static string EC_SWITCH_TO_DAY_MODE {
+        public static string EC_SWITCH_TO_DAY_MODE {
             get {
                 return ResourceManager.GetString("EC_SWITCH_TO_DAY_MODE", resourceCulture);
             }
         }
         
-        internal static string EC_SWITCH_TO_NIGHT_MODE {
+        public static string EC_SWITCH_TO_NIGHT_MODE {
             get {
                 return ResourceManager.GetString("EC_SWITCH_TO_NIGHT_MODE", resourceCulture);
             }
         }
         
-        internal static string EC_SYSTEM_STARTED {
+        public static string EC_SYSTEM_STARTED {
             get {
                 return ResourceManager.GetString("EC_SYSTEM_STARTED", resourceCulture);
             }
         }
         
-        internal static string EC_TIME_LIMIT_EXCEEDED {
+        public static string EC_TIME_LIMIT_EXCEEDED {
             get {
                 return ResourceManager.GetString("EC_TIME_LIMIT_EXCEEDED", resourceCulture);
             }
         }
         
-        internal static string EC_UI_FAILED_POST {
+        public static string EC_UI_FAILED_POST {
             get {
                 return ResourceManager.GetString("EC_UI_FAILED_POST", resourceCulture);
             }
         }
         
-        internal static string End_Time {
+        public static string End_Time {
             get {
                 return ResourceManager.GetString("End_Time", resourceCulture);
             }
         }
         
-        internal static string Error_Code_Definitions_EC {
+        public static string Error_Code_Definitions_EC {
             get {
                 return ResourceManager.GetString("Error_Code_Definitions_EC", resourceCulture);
             }
         }
         
-        internal static string Event_101 {
+        public static string Event_101 {
             get {
                 return ResourceManager.GetString("Event_101", resourceCulture);
             }
         }
         
-        internal static string Event_102 {
+        public static string Event_102 {
             get {
                 return ResourceManager.GetString("Event_102", resourceCulture);
             }
         }
         
-        internal static string Event_103 {
+        public static string Event_103 {
             get {
                 return ResourceManager.GetString("Event_103", resourceCulture);
             }
         }
         
-        internal static string Event_104 {
+        public static string Event_104 {
             get {
                 return ResourceManager.GetString("Event_104", resourceCulture);
             }
         }
         
-        internal static string Event_110 {
+        public static string Event_110 {
             get {
                 return ResourceManager.GetString("Event_110", resourceCulture);
             }
         }
         
-        internal static string Event_Code {
+        public static string Event_Code {
             get {
                 return ResourceManager.GetString("Event_Code", resourceCulture);
             }
         }
         
-        internal static string Event_Code_Definitions {
+        public static string Event_Code_Definitions {
             get {
                 return ResourceManager.GetString("Event_Code_Definitions", resourceCulture);
             }
         }
         
-        internal static string Event_Markings {
+        public static string Event_Markings {
             get {
                 return ResourceManager.GetString("Event_Markings", resourceCulture);
             }
         }
         
-        internal static string Event_Markings_Label {
+        public static string Event_Markings_Label {
             get {
                 return ResourceManager.GetString("Event_Markings_Label", resourceCulture);
             }
         }
         
-        internal static string Event_Markings_Options_DayNight {
+        public static string Event_Markings_Options_DayNight {
             get {
                 return ResourceManager.GetString("Event_Markings_Options_DayNight", resourceCulture);
             }
         }
         
-        internal static string Event_Markings_Options_Event {
+        public static string Event_Markings_Options_Event {
             get {
                 return ResourceManager.GetString("Event_Markings_Options_Event", resourceCulture);
             }
         }
         
-        internal static string Event_Markings_Options_Event_And_DayNight {
+        public static string Event_Markings_Options_Event_And_DayNight {
             get {
                 return ResourceManager.GetString("Event_Markings_Options_Event_And_DayNight", resourceCulture);
             }
         }
         
-        internal static string Events_Marked {
+        public static string Events_Marked {
             get {
                 return ResourceManager.GetString("Events_Marked", resourceCulture);
             }
         }
         
-        internal static string Female {
+        public static string Female {
             get {
                 return ResourceManager.GetString("Female", resourceCulture);
             }
         }
         
-        internal static string Find {
+        public static string Find {
             get {
                 return ResourceManager.GetString("Find", resourceCulture);
             }
         }
         
-        internal static string Firmware_Version {
+        public static string Firmware_Version {
             get {
                 return ResourceManager.GetString("Firmware_Version", resourceCulture);
             }
         }
         
-        internal static string Firmware_Version_BP {
+        public static string Firmware_Version_BP {
             get {
                 return ResourceManager.GetString("Firmware_Version_BP", resourceCulture);
             }
         }
         
-        internal static string Firmware_Version_CBP {
+        public static string Firmware_Version_CBP {
             get {
                 return ResourceManager.GetString("Firmware_Version_CBP", resourceCulture);
             }
         }
         
-        internal static string Firmware_Version_UI {
+        public static string Firmware_Version_UI {
             get {
                 return ResourceManager.GetString("Firmware_Version_UI", resourceCulture);
             }
         }
         
-        internal static string Fixed {
+        public static string Fixed {
             get {
                 return ResourceManager.GetString("Fixed", resourceCulture);
             }
         }
         
-        internal static string Frequency_Histograms {
+        public static string Frequency_Histograms {
             get {
                 return ResourceManager.GetString("Frequency_Histograms", resourceCulture);
             }
         }
         
-        internal static string Frequency_Histograms_Brachial {
+        public static string Frequency_Histograms_Brachial {
             get {
                 return ResourceManager.GetString("Frequency_Histograms_Brachial", resourceCulture);
             }
         }
         
-        internal static string Full_Page {
+        public static string Full_Page {
             get {
                 return ResourceManager.GetString("Full_Page", resourceCulture);
             }
         }
         
-        internal static string Gender {
+        public static string Gender {
             get {
                 return ResourceManager.GetString("Gender", resourceCulture);
             }
         }
         
-        internal static string Heart_Rate {
+        public static string Heart_Rate {
             get {
                 return ResourceManager.GetString("Heart_Rate", resourceCulture);
             }
         }
         
-        internal static string Height {
+        public static string Height {
             get {
                 return ResourceManager.GetString("Height", resourceCulture);
             }
         }
         
-        internal static string Help {
+        public static string Help {
             get {
                 return ResourceManager.GetString("Help", resourceCulture);
             }
         }
         
-        internal static string History {
+        public static string History {
             get {
                 return ResourceManager.GetString("History", resourceCulture);
             }
         }
         
-        internal static string Hour {
+        public static string Hour {
             get {
                 return ResourceManager.GetString("Hour", resourceCulture);
             }
         }
         
-        internal static string Hours_Containing_Readings {
+        public static string Hours_Containing_Readings {
             get {
                 return ResourceManager.GetString("Hours_Containing_Readings", resourceCulture);
             }
         }
         
-        internal static string HR {
+        public static string HR {
             get {
                 return ResourceManager.GetString("HR", resourceCulture);
             }
         }
         
-        internal static string In_Clinic {
+        public static string In_Clinic {
             get {
                 return ResourceManager.GetString("In_Clinic", resourceCulture);
             }
         }
         
-        internal static string Inte_Physician {
+        public static string Inte_Physician {
             get {
                 return ResourceManager.GetString("Inte_Physician", resourceCulture);
             }
         }
         
-        internal static string Interpretive_Summary {
+        public static string Interpretive_Summary {
             get {
                 return ResourceManager.GetString("Interpretive_Summary", resourceCulture);
             }
         }
         
-        internal static string Intervals {
+        public static string Intervals {
             get {
                 return ResourceManager.GetString("Intervals", resourceCulture);
             }
         }
         
-        internal static string Main_Report_Title {
+        public static string Main_Report_Title {
             get {
                 return ResourceManager.GetString("Main_Report_Title", resourceCulture);
             }
         }
         
-        internal static string Male {
+        public static string Male {
             get {
                 return ResourceManager.GetString("Male", resourceCulture);
             }
         }
         
-        internal static string Manual_Readings {
+        public static string Manual_Readings {
             get {
                 return ResourceManager.GetString("Manual_Readings", resourceCulture);
             }
         }
         
-        internal static string MAP {
+        public static string MAP {
             get {
                 return ResourceManager.GetString("MAP", resourceCulture);
             }
         }
         
-        internal static string Max {
+        public static string Max {
             get {
                 return ResourceManager.GetString("Max", resourceCulture);
             }
         }
         
-        internal static string Max_Pressure {
+        public static string Max_Pressure {
             get {
                 return ResourceManager.GetString("Max_Pressure", resourceCulture);
             }
         }
         
-        internal static string Max_time {
+        public static string Max_time {
             get {
                 return ResourceManager.GetString("Max_time", resourceCulture);
             }
         }
         
-        internal static string Max_With_Time {
+        public static string Max_With_Time {
             get {
                 return ResourceManager.GetString("Max_With_Time", resourceCulture);
             }
         }
         
-        internal static string Mean {
+        public static string Mean {
             get {
                 return ResourceManager.GetString("Mean", resourceCulture);
             }
         }
         
-        internal static string Mean_Central_PP {
+        public static string Mean_Central_PP {
             get {
                 return ResourceManager.GetString("Mean_Central_PP", resourceCulture);
             }
         }
         
-        internal static string MeasuredBrachialWaveformHeader {
+        public static string MeasuredBrachialWaveformHeader {
             get {
                 return ResourceManager.GetString("MeasuredBrachialWaveformHeader", resourceCulture);
             }
         }
         
-        internal static string Min_HR_BPM {
+        public static string Min_HR_BPM {
             get {
                 return ResourceManager.GetString("Min_HR_BPM", resourceCulture);
             }
         }
         
-        internal static string Min_time {
+        public static string Min_time {
             get {
                 return ResourceManager.GetString("Min_time", resourceCulture);
             }
         }
         
-        internal static string Min_With_Time {
+        public static string Min_With_Time {
             get {
                 return ResourceManager.GetString("Min_With_Time", resourceCulture);
             }
         }
         
-        internal static string Minimum_time_between_readings {
+        public static string Minimum_time_between_readings {
             get {
                 return ResourceManager.GetString("Minimum_time_between_readings", resourceCulture);
             }
         }
         
-        internal static string Monitor_System_Configuration {
+        public static string Monitor_System_Configuration {
             get {
                 return ResourceManager.GetString("Monitor_System_Configuration", resourceCulture);
             }
         }
         
-        internal static string Monitor_Type {
+        public static string Monitor_Type {
             get {
                 return ResourceManager.GetString("Monitor_Type", resourceCulture);
             }
         }
         
-        internal static string MorningSurge_Caption {
+        public static string MorningSurge_Caption {
             get {
                 return ResourceManager.GetString("MorningSurge_Caption", resourceCulture);
             }
         }
         
-        internal static string Name {
+        public static string Name {
             get {
                 return ResourceManager.GetString("Name", resourceCulture);
             }
         }
         
-        internal static string Navigate {
+        public static string Navigate {
             get {
                 return ResourceManager.GetString("Navigate", resourceCulture);
             }
         }
         
-        internal static string Next {
+        public static string Next {
             get {
                 return ResourceManager.GetString("Next", resourceCulture);
             }
         }
         
-        internal static string Not_Applicable {
+        public static string Not_Applicable {
             get {
                 return ResourceManager.GetString("Not_Applicable", resourceCulture);
             }
         }
         
-        internal static string Note {
+        public static string Note {
             get {
                 return ResourceManager.GetString("Note", resourceCulture);
             }
         }
         
-        internal static string Number_of_time_periods {
+        public static string Number_of_time_periods {
             get {
                 return ResourceManager.GetString("Number_of_time_periods", resourceCulture);
             }
         }
         
-        internal static string OFF {
+        public static string OFF {
             get {
                 return ResourceManager.GetString("OFF", resourceCulture);
             }
         }
         
-        internal static string Omitted_ABP_Data {
+        public static string Omitted_ABP_Data {
             get {
                 return ResourceManager.GetString("Omitted_ABP_Data", resourceCulture);
             }
         }
         
-        internal static string ON {
+        public static string ON {
             get {
                 return ResourceManager.GetString("ON", resourceCulture);
             }
         }
         
-        internal static string Operations_Manual_Note {
+        public static string Operations_Manual_Note {
             get {
                 return ResourceManager.GetString("Operations_Manual_Note", resourceCulture);
             }
         }
         
-        internal static string Oscar2_ABP_Data {
+        public static string Oscar2_ABP_Data {
             get {
                 return ResourceManager.GetString("Oscar2_ABP_Data", resourceCulture);
             }
         }
         
-        internal static string Oscar2_ABP_Hourly_Averages {
+        public static string Oscar2_ABP_Hourly_Averages {
             get {
                 return ResourceManager.GetString("Oscar2_ABP_Hourly_Averages", resourceCulture);
             }
         }
         
-        internal static string Out_of_Clinic {
+        public static string Out_of_Clinic {
             get {
                 return ResourceManager.GetString("Out_of_Clinic", resourceCulture);
             }
         }
         
-        internal static string Overall {
+        public static string Overall {
             get {
                 return ResourceManager.GetString("Overall", resourceCulture);
             }
         }
         
-        internal static string Overall_Period {
+        public static string Overall_Period {
             get {
                 return ResourceManager.GetString("Overall_Period", resourceCulture);
             }
         }
         
-        internal static string Page_Width {
+        public static string Page_Width {
             get {
                 return ResourceManager.GetString("Page_Width", resourceCulture);
             }
         }
         
-        internal static string Patient_History {
+        public static string Patient_History {
             get {
                 return ResourceManager.GetString("Patient_History", resourceCulture);
             }
         }
         
-        internal static string Patient_ID {
+        public static string Patient_ID {
             get {
                 return ResourceManager.GetString("Patient_ID", resourceCulture);
             }
         }
         
-        internal static string Patient_Info {
+        public static string Patient_Info {
             get {
                 return ResourceManager.GetString("Patient_Info", resourceCulture);
             }
         }
         
-        internal static string Patient_Name {
+        public static string Patient_Name {
             get {
                 return ResourceManager.GetString("Patient_Name", resourceCulture);
             }
         }
         
-        internal static string Patient_StudyReference {
+        public static string Patient_StudyReference {
             get {
                 return ResourceManager.GetString("Patient_StudyReference", resourceCulture);
             }
         }
         
-        internal static string Peak_Central_BP_Results {
+        public static string Peak_Central_BP_Results {
             get {
                 return ResourceManager.GetString("Peak_Central_BP_Results", resourceCulture);
             }
         }
         
-        internal static string Period {
+        public static string Period {
             get {
                 return ResourceManager.GetString("Period", resourceCulture);
             }
         }
         
-        internal static string Physician {
+        public static string Physician {
             get {
                 return ResourceManager.GetString("Physician", resourceCulture);
             }
         }
         
-        internal static string Physician_Interpretation {
+        public static string Physician_Interpretation {
             get {
                 return ResourceManager.GetString("Physician_Interpretation", resourceCulture);
             }
         }
         
-        internal static string Prefer_Not_To_Say {
+        public static string Prefer_Not_To_Say {
             get {
                 return ResourceManager.GetString("Prefer_Not_To_Say", resourceCulture);
             }
         }
         
-        internal static string Prev {
+        public static string Prev {
             get {
                 return ResourceManager.GetString("Prev", resourceCulture);
             }
         }
         
-        internal static string PRP1000 {
+        public static string PRP1000 {
             get {
                 return ResourceManager.GetString("PRP1000", resourceCulture);
             }
         }
         
-        internal static string Pulse_Pressure {
+        public static string Pulse_Pressure {
             get {
                 return ResourceManager.GetString("Pulse_Pressure", resourceCulture);
             }
         }
         
-        internal static string QC_Review_Period_End {
+        public static string QC_Review_Period_End {
             get {
                 return ResourceManager.GetString("QC_Review_Period_End", resourceCulture);
             }
         }
         
-        internal static string QC_Review_Period_Start {
+        public static string QC_Review_Period_Start {
             get {
                 return ResourceManager.GetString("QC_Review_Period_Start", resourceCulture);
             }
         }
         
-        internal static string Quality_Control {
+        public static string Quality_Control {
             get {
                 return ResourceManager.GetString("Quality_Control", resourceCulture);
             }
         }
         
-        internal static string Race {
+        public static string Race {
             get {
                 return ResourceManager.GetString("Race", resourceCulture);
             }
         }
         
-        internal static string Reading {
+        public static string Reading {
             get {
                 return ResourceManager.GetString("Reading", resourceCulture);
             }
         }
         
-        internal static string Readings_Captured_Per_Hour {
+        public static string Readings_Captured_Per_Hour {
             get {
                 return ResourceManager.GetString("Readings_Captured_Per_Hour", resourceCulture);
             }
         }
         
-        internal static string Reason_for_Test {
+        public static string Reason_for_Test {
             get {
                 return ResourceManager.GetString("Reason_for_Test", resourceCulture);
             }
         }
         
-        internal static string ReasonSuspectedWhiteCoat {
+        public static string ReasonSuspectedWhiteCoat {
             get {
                 return ResourceManager.GetString("ReasonSuspectedWhiteCoat", resourceCulture);
             }
         }
         
-        internal static string Ref_Physician {
+        public static string Ref_Physician {
             get {
                 return ResourceManager.GetString("Ref_Physician", resourceCulture);
             }
         }
         
-        internal static string Report {
+        public static string Report {
             get {
                 return ResourceManager.GetString("Report", resourceCulture);
             }
         }
         
-        internal static string Report_Default_Fullreport {
+        public static string Report_Default_Fullreport {
             get {
                 return ResourceManager.GetString("Report_Default_Fullreport", resourceCulture);
             }
         }
         
-        internal static string Report_Default_Onepagereport {
+        public static string Report_Default_Onepagereport {
             get {
                 return ResourceManager.GetString("Report_Default_Onepagereport", resourceCulture);
             }
         }
         
-        internal static string Report_Default_Standardreport {
+        public static string Report_Default_Standardreport {
             get {
                 return ResourceManager.GetString("Report_Default_Standardreport", resourceCulture);
             }
         }
         
-        internal static string ReportPdf {
+        public static string ReportPdf {
             get {
                 return ResourceManager.GetString("ReportPdf", resourceCulture);
             }
         }
         
-        internal static string ReportPreviewPrint {
+        public static string ReportPreviewPrint {
             get {
                 return ResourceManager.GetString("ReportPreviewPrint", resourceCulture);
             }
         }
         
-        internal static string ReportPrint {
+        public static string ReportPrint {
             get {
                 return ResourceManager.GetString("ReportPrint", resourceCulture);
             }
         }
         
-        internal static string ReportPrintPage {
+        public static string ReportPrintPage {
             get {
                 return ResourceManager.GetString("ReportPrintPage", resourceCulture);
             }
         }
         
-        internal static string Retry_Attempts {
+        public static string Retry_Attempts {
             get {
                 return ResourceManager.GetString("Retry_Attempts", resourceCulture);
             }
         }
         
-        internal static string Reviewed_ABP_Data {
+        public static string Reviewed_ABP_Data {
             get {
                 return ResourceManager.GetString("Reviewed_ABP_Data", resourceCulture);
             }
         }
         
-        internal static string Samples {
+        public static string Samples {
             get {
                 return ResourceManager.GetString("Samples", resourceCulture);
             }
         }
         
-        internal static string Scale {
+        public static string Scale {
             get {
                 return ResourceManager.GetString("Scale", resourceCulture);
             }
         }
         
-        internal static string Scheduled_Readings_Captured {
+        public static string Scheduled_Readings_Captured {
             get {
                 return ResourceManager.GetString("Scheduled_Readings_Captured", resourceCulture);
             }
         }
         
-        internal static string Selected_Measurement_Label {
+        public static string Selected_Measurement_Label {
             get {
                 return ResourceManager.GetString("Selected_Measurement_Label", resourceCulture);
             }
         }
         
-        internal static string Selected_Measurement_Options_Brachial {
+        public static string Selected_Measurement_Options_Brachial {
             get {
                 return ResourceManager.GetString("Selected_Measurement_Options_Brachial", resourceCulture);
             }
         }
         
-        internal static string Selected_Measurement_Options_Brachial_and_Central {
+        public static string Selected_Measurement_Options_Brachial_and_Central {
             get {
                 return ResourceManager.GetString("Selected_Measurement_Options_Brachial and Central", resourceCulture);
             }
         }
         
-        internal static string Serial_Number {
+        public static string Serial_Number {
             get {
                 return ResourceManager.GetString("Serial_Number", resourceCulture);
             }
         }
         
-        internal static string Signature {
+        public static string Signature {
             get {
                 return ResourceManager.GetString("Signature", resourceCulture);
             }
         }
         
-        internal static string SmoothnessIndex_Caption {
+        public static string SmoothnessIndex_Caption {
             get {
                 return ResourceManager.GetString("SmoothnessIndex_Caption", resourceCulture);
             }
         }
         
-        internal static string Standard {
+        public static string Standard {
             get {
                 return ResourceManager.GetString("Standard", resourceCulture);
             }
         }
         
-        internal static string Start_Key {
+        public static string Start_Key {
             get {
                 return ResourceManager.GetString("Start_Key", resourceCulture);
             }
         }
         
-        internal static string Start_Study_in_5_Min {
+        public static string Start_Study_in_5_Min {
             get {
                 return ResourceManager.GetString("Start_Study_in_5_Min", resourceCulture);
             }
         }
         
-        internal static string Start_Time {
+        public static string Start_Time {
             get {
                 return ResourceManager.GetString("Start_Time", resourceCulture);
             }
         }
         
-        internal static string Statistics_Asleep_Period {
+        public static string Statistics_Asleep_Period {
             get {
                 return ResourceManager.GetString("Statistics_Asleep_Period", resourceCulture);
             }
         }
         
-        internal static string Statistics_Awake_Period {
+        public static string Statistics_Awake_Period {
             get {
                 return ResourceManager.GetString("Statistics_Awake_Period", resourceCulture);
             }
         }
         
-        internal static string Std_Dev {
+        public static string Std_Dev {
             get {
                 return ResourceManager.GetString("Std_Dev", resourceCulture);
             }
         }
         
-        internal static string SYS {
+        public static string SYS {
             get {
                 return ResourceManager.GetString("SYS", resourceCulture);
             }
         }
         
-        internal static string Telephone {
+        public static string Telephone {
             get {
                 return ResourceManager.GetString("Telephone", resourceCulture);
             }
         }
         
-        internal static string Test_Date {
+        public static string Test_Date {
             get {
                 return ResourceManager.GetString("Test_Date", resourceCulture);
             }
         }
         
-        internal static string Time {
+        public static string Time {
             get {
                 return ResourceManager.GetString("Time", resourceCulture);
             }
         }
         
-        internal static string Time_Periods {
+        public static string Time_Periods {
             get {
                 return ResourceManager.GetString("Time_Periods", resourceCulture);
             }
         }
         
-        internal static string TimeSlice_Statistics {
+        public static string TimeSlice_Statistics {
             get {
                 return ResourceManager.GetString("TimeSlice_Statistics", resourceCulture);
             }
         }
         
-        internal static string Type {
+        public static string Type {
             get {
                 return ResourceManager.GetString("Type", resourceCulture);
             }
         }
         
-        internal static string Weight {
+        public static string Weight {
             get {
                 return ResourceManager.GetString("Weight", resourceCulture);
             }
         }
         
-        internal static string WhiteCoat_Period {
+        public static string WhiteCoat_Period {
             get {
                 return ResourceManager.GetString("WhiteCoat_Period", resourceCulture);
             }
         }
         
-        internal static string Whole_Page {
+        public static string Whole_Page {
             get {
                 return ResourceManager.GetString("Whole_Page", resourceCulture);
             }

@@ -10,7 +10,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "15.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resources
+    public class Resources
     {
         private static global::System.Resources.ResourceManager resourceMan;
         private static global::System.Globalization.CultureInfo resourceCulture;
@@ -24,7 +24,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
         ///   Returns the cached ResourceManager instance used by this class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Resources.ResourceManager ResourceManager
+        public static global::System.Resources.ResourceManager ResourceManager
         {
             get
             {
@@ -42,7 +42,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
         ///   resource lookups using this strongly typed resource class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Globalization.CultureInfo Culture
+        public static global::System.Globalization.CultureInfo Culture
         {
             get
             {
@@ -54,7 +54,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string Auto_Logoff_Enabled
+        public static string Auto_Logoff_Enabled
         {
             get
             {
@@ -62,7 +62,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string Auto_Logoff_Minutes
+        public static string Auto_Logoff_Minutes
         {
             get
             {
@@ -70,7 +70,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string Cancel
+        public static string Cancel
         {
             get
             {
@@ -78,7 +78,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string Change_Level
+        public static string Change_Level
         {
             get
             {
@@ -86,7 +86,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string Delete_User
+        public static string Delete_User
         {
             get
             {
@@ -94,7 +94,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string Done
+        public static string Done
         {
             get
             {
@@ -102,7 +102,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string EXIT_WITHOUT_SAVING
+        public static string EXIT_WITHOUT_SAVING
         {
             get
             {
@@ -110,7 +110,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string Help
+        public static string Help
         {
             get
             {
@@ -118,7 +118,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string Level
+        public static string Level
         {
             get
             {
@@ -126,7 +126,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string New_User
+        public static string New_User
         {
             get
             {
@@ -134,7 +134,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string NewUserCreated
+        public static string NewUserCreated
         {
             get
             {
@@ -142,7 +142,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string OK
+        public static string OK
         {
             get
             {
@@ -150,7 +150,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string OK_TO_DELETE
+        public static string OK_TO_DELETE
         {
             get
             {
@@ -158,7 +158,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string Password_has_been_changed
+        public static string Password_has_been_changed
         {
             get
             {
@@ -166,7 +166,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string RESERVED_USERNAME_TRY_DIFFERENT_NAME
+        public static string RESERVED_USERNAME_TRY_DIFFERENT_NAME
         {
             get
             {
@@ -174,7 +174,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string Reset_Password
+        public static string Reset_Password
         {
             get
             {
@@ -182,7 +182,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string RESET_PASSWORD_FOR
+        public static string RESET_PASSWORD_FOR
         {
             get
             {
@@ -190,7 +190,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string Select_Level
+        public static string Select_Level
         {
             get
             {
@@ -198,7 +198,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string Use_Passwords
+        public static string Use_Passwords
         {
             get
             {
@@ -206,7 +206,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string USER_ALREADY_EXISTS
+        public static string USER_ALREADY_EXISTS
         {
             get
             {
@@ -214,7 +214,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string User_Name
+        public static string User_Name
         {
             get
             {
@@ -222,7 +222,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string UserDeleted
+        public static string UserDeleted
         {
             get
             {
@@ -230,7 +230,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string UserLoginSettingsChanged
+        public static string UserLoginSettingsChanged
         {
             get
             {
@@ -238,7 +238,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string UserPasswordReset
+        public static string UserPasswordReset
         {
             get
             {
@@ -246,7 +246,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string UserRoleChanged
+        public static string UserRoleChanged
         {
             get
             {
@@ -254,7 +254,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string YOU_CANNOT_CHANGE_YOUR_ROLE
+        public static string YOU_CANNOT_CHANGE_YOUR_ROLE
         {
             get
             {
@@ -262,7 +262,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string YOU_CANNOT_DELETE_YOURSELF
+        public static string YOU_CANNOT_DELETE_YOURSELF
         {
             get
             {
@@ -270,7 +270,7 @@ namespace ElsaFen.LANDENEX.UserManagement.Properties
             }
         }
 
-        internal static string YOU_CANNOT_RESET_YOUR_PASSWORD
+        public static string YOU_CANNOT_RESET_YOUR_PASSWORD
         {
             get
             {

@@ -610,3 +610,12 @@ ALTER TABLE [dbo].[ProgramTemplateDoseResponseSequence] ADD CONSTRAINT [Fk_Progr
 
 ALTER TABLE [dbo].[ProgramTemplateAddtionalTimePeriod] ADD CONSTRAINT [Fk_ProgramTemplate_Addtional_TimePeriods_TemplateID] FOREIGN KEY ([TemplateID]) REFERENCES [dbo].[ProgramTemplates] ([TemplateID]);
 
+
+-- The global thresholds ABPMStudyDBContext reads (IsGlobal) and only ever updates: brachial as the seeded Default standard
+-- (awake 135/85, asleep 120/70) with the 24-hour 130/80 of the JNC and ESH summaries; central as the thresholds window's
+-- default for global thresholds (SetDefaultForGlobalThreshold).
+INSERT INTO [dbo].[Thresholds] ([AwakeSystolic], [AwakeDiastolic], [AsleepSystolic], [AsleepDiastolic], [OverallSystolic], [OverallDiastolic], [IsGlobal], [GlobalStandard], [CreatedBy], [CreatedOn])
+VALUES (135, 85, 120, 70, 130, 80, 'Y', 'Default', '001', GETUTCDATE());
+
+INSERT INTO [dbo].[CentralThresholds] ([CPPAwake], [CAPAwake], [CAIXAwake], [CAIX75Awake], [CPPAsleep], [CAPAsleep], [CAIXAsleep], [CAIX75Asleep], [CentralAwakeSystolic], [CentralAsleepSystolic], [IsGlobal], [IsAwakeActive], [CreatedBy], [CreatedOn])
+VALUES (50, 0, 0, 0, 50, 0, 0, 0, 130, 130, 1, 1, '001', GETUTCDATE());
