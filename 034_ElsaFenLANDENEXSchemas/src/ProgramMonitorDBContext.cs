@@ -241,7 +241,8 @@ namespace ElsaFen.LANDENEX.Schemas
                     landenexEntities.Connection.Open();
                     transaction = landenexEntities.Connection.BeginTransaction();
 
-                    ProgramTemplate programTemplate = landenexEntities.ProgramTemplates.FirstOrDefault(x => x.TemplateName == template.TemplateName && x.Deleted == N);
+                    string encryptedTemplateName = valueEncrypter.Encrypt(template.TemplateName);
+                    ProgramTemplate programTemplate = landenexEntities.ProgramTemplates.FirstOrDefault(x => x.TemplateName == encryptedTemplateName && x.Deleted == N);
 
                     if (programTemplate == null)
                     {
@@ -256,36 +257,7 @@ namespace ElsaFen.LANDENEX.Schemas
                         programTemplate.ModifiedOn = DateTime.UtcNow;
                     }
 
-                    programTemplate.TemplateName = template.TemplateName;
-                    programTemplate.AwakeTimeBrachialBPInterval = template.AwakeTimeBrachialBPInterval;
-                    programTemplate.AwakeTimeCentralBPInterval = template.AwakeTimeCentralBPInterval;
-                    programTemplate.AwakeTimeHour = template.AwakeTimeHour;
-                    programTemplate.Deleted = N;
-                    programTemplate.IntervalType = template.IntervalType;
-                    programTemplate.MinTimeBetweenReading = template.MinTimeBetweenReading;
-                    programTemplate.SleepTimeBrachialBPInterval = template.SleepTimeBrachialBPInterval;
-                    programTemplate.SleepTimeCentralBPInterval = template.SleepTimeCentralBPInterval;
-                    programTemplate.SleepTimeHour = template.SleepTimeHour;
-                    programTemplate.ArmMeasured = template.ArmMeasured;
-                    programTemplate.StartStudyInFiveMinutes = template.StartStudyInFiveMinutes;
-                    programTemplate.Dominant = template.Dominant;
-                    programTemplate.AudibleAlerts = template.AudibleAlerts;
-                    programTemplate.BrachialBPonly = template.BrachialBPonly;
-                    programTemplate.DayNightButton = template.DayNightButton;
-                    programTemplate.DisplayResults = template.DisplayResults;
-                    programTemplate.EventMarking = template.EventMarking;
-                    programTemplate.RetryAttempts = template.RetryAttempts;
-                    programTemplate.ManualReadings = template.ManualReadings;
-                    programTemplate.MaxPressure = template.MaxPressure;
-                    programTemplate.IsQualityControlAdded = template.IsQualityControlAdded;
-                    if (template.IsQualityControlAdded)
-                    {
-                        programTemplate.QCReviewPeriodStartTime = template.QCReviewPeriodStartTime;
-                        programTemplate.QCReviewPeriodEndTime = template.QCReviewPeriodEndTime;
-                        programTemplate.ScheduledReadingCaptured = template.ScheduledReadingCaptured;
-                        programTemplate.ReadingCapturedPerHour = template.ReadingCapturedPerHour;
-                        programTemplate.HourContaingingReading = template.HourContaingingReading;
-                    }
+                    SetTemplateValues(programTemplate, template);
                     objectEncrypter.Encrypt(programTemplate);
                     landenexEntities.SaveChanges();
 
@@ -308,16 +280,7 @@ namespace ElsaFen.LANDENEX.Schemas
                         {
                             if (additionalTimePeriod != null)
                             {
-                                var templateAdditionalTimePeriod = new ProgramTemplateAddtionalTimePeriod()
-                                {
-                                    TemplateID = templateId,
-                                    SequenceName = additionalTimePeriod.SequenceName,
-                                    BrachialBPInterval =
-                                        additionalTimePeriod.BrachialBPInterval,
-                                    CentralBPInterval = additionalTimePeriod.CentralBPInterval,
-                                    StartTime = additionalTimePeriod.StartTime,
-                                    EndTime = additionalTimePeriod.EndTime
-                                };
+                                var templateAdditionalTimePeriod = NewTemplateTimePeriod(templateId, additionalTimePeriod);
                                 objectEncrypter.Encrypt(templateAdditionalTimePeriod);
                                 landenexEntities.AddToProgramTemplateAddtionalTimePeriods(templateAdditionalTimePeriod);
                             }
@@ -378,6 +341,60 @@ namespace ElsaFen.LANDENEX.Schemas
                     transaction.Dispose();
                 }
             }
+        }
+
+        /// <summary>
+        /// The template's settings on its row; an arm not chosen is stored empty, as the prescribe path stores it.
+        /// </summary>
+        internal static void SetTemplateValues(ProgramTemplate programTemplate, ProgramConfigurationTemplate template)
+        {
+            programTemplate.TemplateName = template.TemplateName;
+            programTemplate.AwakeTimeBrachialBPInterval = template.AwakeTimeBrachialBPInterval;
+            programTemplate.AwakeTimeCentralBPInterval = template.AwakeTimeCentralBPInterval;
+            programTemplate.AwakeTimeHour = template.AwakeTimeHour;
+            programTemplate.Deleted = N;
+            programTemplate.IntervalType = template.IntervalType;
+            programTemplate.MinTimeBetweenReading = template.MinTimeBetweenReading;
+            programTemplate.SleepTimeBrachialBPInterval = template.SleepTimeBrachialBPInterval;
+            programTemplate.SleepTimeCentralBPInterval = template.SleepTimeCentralBPInterval;
+            programTemplate.SleepTimeHour = template.SleepTimeHour;
+            programTemplate.ArmMeasured = template.ArmMeasured.StringEmptyIfNull();
+            programTemplate.StartStudyInFiveMinutes = template.StartStudyInFiveMinutes;
+            programTemplate.Dominant = template.Dominant;
+            programTemplate.AudibleAlerts = template.AudibleAlerts;
+            programTemplate.BrachialBPonly = template.BrachialBPonly;
+            programTemplate.DayNightButton = template.DayNightButton;
+            programTemplate.DisplayResults = template.DisplayResults;
+            programTemplate.EventMarking = template.EventMarking;
+            programTemplate.RetryAttempts = template.RetryAttempts;
+            programTemplate.ManualReadings = template.ManualReadings;
+            programTemplate.MaxPressure = template.MaxPressure;
+            programTemplate.IsQualityControlAdded = template.IsQualityControlAdded;
+            if (template.IsQualityControlAdded)
+            {
+                programTemplate.QCReviewPeriodStartTime = template.QCReviewPeriodStartTime;
+                programTemplate.QCReviewPeriodEndTime = template.QCReviewPeriodEndTime;
+                programTemplate.ScheduledReadingCaptured = template.ScheduledReadingCaptured;
+                programTemplate.ReadingCapturedPerHour = template.ReadingCapturedPerHour;
+                programTemplate.HourContaingingReading = template.HourContaingingReading;
+            }
+        }
+
+        /// <summary>
+        /// A special period's row of the template; a period left unnamed is stored with an empty name, as the prescribe path stores it.
+        /// </summary>
+        internal static ProgramTemplateAddtionalTimePeriod NewTemplateTimePeriod(long templateId, LANDENEXAdditionalTimePeriod additionalTimePeriod)
+        {
+            return new ProgramTemplateAddtionalTimePeriod()
+            {
+                TemplateID = templateId,
+                SequenceName = additionalTimePeriod.SequenceName.StringEmptyIfNull(),
+                BrachialBPInterval =
+                    additionalTimePeriod.BrachialBPInterval,
+                CentralBPInterval = additionalTimePeriod.CentralBPInterval,
+                StartTime = additionalTimePeriod.StartTime,
+                EndTime = additionalTimePeriod.EndTime
+            };
         }
 
         private IEnumerable<LANDENEXAdditionalTimePeriod> GetAdditionalTimePeriodForTemplate(long templateId)

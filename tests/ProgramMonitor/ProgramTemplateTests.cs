@@ -2,14 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data.SqlClient;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Interop;
 using ElsaFen.LANDENEX.CommonFunctions;
 using ElsaFen.LANDENEX.DatabaseConnection;
+using ElsaFen.LANDENEX.DeviceCommunication;
 using ElsaFen.LANDENEX.DataComponents;
 using ElsaFen.LANDENEX.Helper;
 using ElsaFen.LANDENEX.Localization;
 using ElsaFen.LANDENEX.Model;
 using ElsaFen.LANDENEX.ProgramMonitor.ViewModel;
+using ElsaFen.LANDENEX.Schemas;
 using ElsaFen.LANDENEX.WhiteLabel;
 using HarmonyLib;
 using Xunit;
@@ -46,9 +50,10 @@ namespace ElsaFen.LANDENEX.Tests.ProgramMonitor
             public FeaturesToggles Features { get; set; }
         }
 
-        // The template as GetProgramTemplate reads it back: central BP lives in BrachialBPonly only.
-        [Fact]
-        public void A_template_keeps_its_interval_type_and_central_bp_choice()
+        /// <summary>
+        /// Runs the test on a program monitor window opened on the last template (null: none, as on a fresh install).
+        /// </summary>
+        private static void WithViewModel(ProgramConfigurationTemplate lastTemplate, Action<ProgramMonitorViewModel> test)
         {
             // No SQL Server here: the patient and order lookups are built on a local configuration but never run.
             var saved = ConnectionStringHelper.ConnectionConfiguration;
@@ -67,20 +72,87 @@ namespace ElsaFen.LANDENEX.Tests.ProgramMonitor
             harmony.Patch(typeof(SqlConnectionStringBuilder).GetProperty("ColumnEncryptionSetting").GetSetMethod(), new HarmonyMethod(typeof(ProgramTemplateTests).GetMethod(nameof(SetUnlessDisabled), BindingFlags.NonPublic | BindingFlags.Static)));
             try
             {
-                var store = new Store { Last = new ProgramConfigurationTemplate { TemplateName = "T", AwakeTimeHour = "7:00", SleepTimeHour = "22:00", IntervalType = "Standard", BrachialBPonly = false, MaxPressure = 220 } };
-                var viewModel = new ProgramMonitorViewModel(IntPtr.Zero, store, new Configuration { Features = new FeaturesToggles { CentralBloodPressure = true, SpecialPeriodsLimits = 2 } }, null);
-                Func<ProgramConfigurationTemplate> save = () => (ProgramConfigurationTemplate)typeof(ProgramMonitorViewModel).GetMethod("BuildTemplate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(viewModel, new object[] { "T" });
+                test(new ProgramMonitorViewModel(IntPtr.Zero, new Store { Last = lastTemplate }, new Configuration { Features = new FeaturesToggles { CentralBloodPressure = true, SpecialPeriodsLimits = 2 } }, null));
+            }
+            finally
+            {
+                ConnectionStringHelper.ConnectionConfiguration = saved;
+                harmony.UnpatchAll(harmony.Id);
+            }
+        }
+
+        private static T Build<T>(ProgramMonitorViewModel viewModel, string method, params object[] arguments)
+        {
+            return (T)typeof(ProgramMonitorViewModel).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(viewModel, arguments);
+        }
+
+        // The template as GetProgramTemplate reads it back: central BP lives in BrachialBPonly only.
+        [Fact]
+        public void A_template_keeps_its_interval_type_and_central_bp_choice()
+        {
+            var last = new ProgramConfigurationTemplate { TemplateName = "T", AwakeTimeHour = "7:00", SleepTimeHour = "22:00", IntervalType = "Standard", BrachialBPonly = false, MaxPressure = 220 };
+            WithViewModel(last, viewModel =>
+            {
+                Func<ProgramConfigurationTemplate> save = () => Build<ProgramConfigurationTemplate>(viewModel, "BuildTemplate", "T");
 
                 Assert.Equal(new object[] { "Standard", true }, new object[] { viewModel.IntervalType, viewModel.SphygmoCor });
                 Assert.Equal(new object[] { "Standard", false }, new object[] { save().IntervalType, save().BrachialBPonly });
                 viewModel.IntervalType = IntervalDto.Fixed.Key;
                 viewModel.SphygmoCor = false;
                 Assert.Equal(new object[] { "Fixed", true }, new object[] { save().IntervalType, save().BrachialBPonly });
+            });
+        }
+
+        // A fresh install opens the window on no template: no arm chosen, a special period added is left unnamed.
+        [Fact]
+        public void A_template_of_a_freshly_opened_window_fills_its_rows_and_nothing_unchosen_is_deleted()
+        {
+            WithViewModel(null, viewModel =>
+            {
+                viewModel.Standard.AddTimePeriodCommand.Execute(null);
+                viewModel.AddSequenceCommand.Execute(null);
+                viewModel.DoseResponseSequences.Single().CentralBPInterval = null; // the row's combo drops a choice its new list lacks
+                var template = Build<ProgramConfigurationTemplate>(viewModel, "BuildTemplate", "T");
+
+                // As ProgramMonitorDBContext.SaveProgramTemplate fills the template's rows (required fields throw on null).
+                ProgramMonitorDBContext.SetTemplateValues(new LANDENEX.Schemas.ProgramTemplate(), template);
+                Assert.Equal(string.Empty, ProgramMonitorDBContext.NewTemplateTimePeriod(1, template.LANDENEXAdditionalTimePeriods.Single()).SequenceName);
+                Assert.Equal(viewModel.Standard.None, new ProgramTemplateDoseResponseSequence { CentralBPInterval = template.DoseResponseSequences.Single().CentralBPInterval }.CentralBPInterval);
+
+                Assert.False(viewModel.DeleteTemplateCommand.CanExecute(null));
+            });
+        }
+
+        // The monitor reads a dose-response row's central value as a multiple of that row's own brachial interval.
+        [Fact]
+        public void A_dose_response_row_is_programmed_at_the_central_interval_picked_for_its_brachial_interval()
+        {
+            Environment.SetEnvironmentVariable(UNutmegdllWrapperFactory.UseMonitorSimulatorKey, "true");
+            try
+            {
+                WithViewModel(null, viewModel =>
+                {
+                    viewModel.AddSequenceCommand.Execute(null);
+                    var row = viewModel.DoseResponseSequences.Single();
+                    row.BrachialBPInterval = viewModel.TimeIntervals.IntervalCollection[5]; // 30 minutes; the awake rate is 15
+                    row.CentralBPInterval = StandardViewModel.CentralIntervals(row.BrachialBPInterval, viewModel.Standard.None)[2]; // as the row's combo lists it: 60 minutes
+                    var sequences = Build<List<LANDENEXDoseResponseSequence>>(viewModel, "BuildDoseResponseSequences");
+
+                    var factory = new UNutmegdllWrapperFactory();
+                    var model = new ProgramMonitorModel(factory.CreateUNutmegdllWrapper());
+                    // TryInitializeDevice keeps the window's message source; no window is hosted here.
+                    typeof(ProgramMonitorModel).GetField("src", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(model, Activator.CreateInstance(typeof(HwndSource), true));
+                    var day = new TimeRange { DtStart = DateTime.Today.AddHours(7), DtEnd = DateTime.Today.AddHours(22) };
+                    model.CreateOrUpdateScheduleTableEntries(new List<SpecialTimePeriod>(), day, new Collection<int> { 3, 0 }, new Collection<int> { 5, 0 });
+                    Assert.True(model.UploadProgram(new MonitorConfigurationParameters { ExternalPatientId = "P-4", MonitorTime = DateTime.Now }, model.ScheduleTableEntries, new List<int> { 0, 1 }, sequences));
+
+                    var programmed = factory.CreateUNutmegdllWrapper().DownLoadConfig().schedule[26];
+                    Assert.Equal("60", BPDataConverter.GetCentralTimeInterval(programmed.interval, programmed.cbpInterval));
+                });
             }
             finally
             {
-                ConnectionStringHelper.ConnectionConfiguration = saved;
-                harmony.UnpatchAll(harmony.Id);
+                Environment.SetEnvironmentVariable(UNutmegdllWrapperFactory.UseMonitorSimulatorKey, null);
             }
         }
 

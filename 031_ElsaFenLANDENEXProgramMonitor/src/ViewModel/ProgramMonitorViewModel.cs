@@ -72,7 +72,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
                 ProgramMonitorCommand = new RelayCommand(p => ExecuteProgramMonitor(), p => Standard.IsProgrammingButtonEnabled && QualityControl.CanExecuteSaveTemplate() && IsHour(Standard.AwakeTimeHour) && IsHour(Standard.SleepTimeHour));
                 UseTemplateCommand = new RelayCommand(p => ExecuteUseTemplate());
                 SaveTemplateCommand = new RelayCommand(p => ExecuteSaveTemplate(), p => QualityControl.CanExecuteSaveTemplate());
-                DeleteTemplateCommand = new RelayCommand(p => ExecuteDeleteTemplate(p as string));
+                DeleteTemplateCommand = new RelayCommand(p => ExecuteDeleteTemplate((string)p), p => !string.IsNullOrEmpty(p as string));
                 CancelCommand = new RelayCommand(p => { WindowStatus = PopUpStatus.Cancel; RaiseClose(this, EventArgs.Empty); });
                 PcTimeCommand = new RelayCommand(p => MonitorTimeOffset = TimeSpan.Zero);
                 AddSequenceCommand = new RelayCommand(p => AddDoseResponseSequence(), p => DoseResponseSequences.Count < 4);
@@ -360,7 +360,6 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
 
         private void ExecuteDeleteTemplate(string templateName)
         {
-            templateName = templateName ?? TemplateName;
             if (_model.DeleteTemplate(templateName))
             {
                 TemplateNames.Remove(templateName);
@@ -483,8 +482,10 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             {
                 sequence.DoseResponseDuration = int.Parse(sequence.Duration);
                 sequence.BrachialBPIntervalIndex = IntervalIndex(sequence.BrachialBPInterval);
-                // The central combos list the awake central intervals.
-                sequence.CentralBPIntervalIndex = Math.Max(0, Standard.AwakeCentralIntervalCollection.IndexOf(sequence.CentralBPInterval));
+                // Each row's central combo lists the multiples of that row's brachial interval; a choice its list no longer holds is None.
+                Collection<string> centralIntervals = StandardViewModel.CentralIntervals(sequence.BrachialBPInterval, Standard.None);
+                sequence.CentralBPIntervalIndex = Math.Max(0, centralIntervals.IndexOf(sequence.CentralBPInterval));
+                sequence.CentralBPInterval = centralIntervals[sequence.CentralBPIntervalIndex];
             }
             return DoseResponseSequences.ToList();
         }

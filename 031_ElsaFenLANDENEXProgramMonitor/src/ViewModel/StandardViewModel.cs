@@ -117,7 +117,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             set
             {
                 SetProperty(ref _awakeTimeBBPInterval, value, () => AwakeTimeBBPInterval);
-                AwakeCentralIntervalCollection = HelperFunctions.GetCentralIntervalValues(GetMinutes(value), None);
+                AwakeCentralIntervalCollection = CentralIntervals(value, None);
                 AwakeTimeCBPInterval = AwakeCentralIntervalCollection[0];
             }
         }
@@ -128,7 +128,7 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
             set
             {
                 SetProperty(ref _sleepTimeBBPInterval, value, () => SleepTimeBBPInterval);
-                SleepCentralIntervalCollection = HelperFunctions.GetCentralIntervalValues(GetMinutes(value), None);
+                SleepCentralIntervalCollection = CentralIntervals(value, None);
                 SleepTimeCBPInterval = SleepCentralIntervalCollection[0];
             }
         }
@@ -201,6 +201,14 @@ namespace ElsaFen.LANDENEX.ProgramMonitor.ViewModel
         public LANDENEXOrder GetSelectedOrder(IEnumerable<LANDENEXOrder> orders)
         {
             return orders.OrderByDescending(o => o.Id).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The central choices of a brachial interval: "None", then its multiples, which the monitor reads by their index.
+        /// </summary>
+        public static Collection<string> CentralIntervals(string brachialInterval, string none)
+        {
+            return HelperFunctions.GetCentralIntervalValues(GetMinutes(brachialInterval), none);
         }
 
         /// <summary>
