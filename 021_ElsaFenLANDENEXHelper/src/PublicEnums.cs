@@ -461,8 +461,8 @@ namespace ElsaFen.LANDENEX.Helper
         AvgAIx_75 = AugmentationIndex75,
         AvgcIndex = 20,
 
-        SBPLoad = 11,
-        DBPLoad = 12,
+        SBPLoad = Systolic,
+        DBPLoad = Diastolic,
 
         // Other names callers use for the same statistics.
         SYS = Systolic,

@@ -271,7 +271,10 @@ namespace ElsaFen.LANDENEX.Schemas
             {
                 using (LANDENEXEntities objLANDENEXEntities = new LANDENEXEntities(m_ConnectionString))
                 {
-                    return objLANDENEXEntities.Configurations.Where(e => e.Deleted == "N").ToDictionary(key => key.ConfigurationName, val => val.ConfigurationType);
+                    var configurations = objLANDENEXEntities.Configurations.Where(e => e.Deleted == "N").ToDictionary(key => key.ConfigurationName, val => val.ConfigurationType);
+                    // The default configuration is kept in LANDENEXSys's SystemParameters, not in this table.
+                    configurations[DEFAULTCONFIG] = "Global";
+                    return configurations;
                 }
             }
             catch (Exception ex)

@@ -18,6 +18,7 @@ namespace ElsaFen.LANDENEX.Tests.AccuWinPro
 
             Assert.Equal(data.Product + " v4", Resources.AccuWin_Pro_v4);
             Assert.Equal("Import " + data.ProductV3 + " Patient Files", Resources.Import_Patient_Files_Header);
+            Assert.Equal("Copyright © 1998-{0} " + data.Publisher, Resources.About_Box_AccuWin_Pro_Copyright);
         }
     }
 }

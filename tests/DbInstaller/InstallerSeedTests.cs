@@ -102,6 +102,9 @@ namespace ElsaFen.LANDENEX.Tests.DbInstaller
             comments.Remove();
             new LANDENEXConfigurationContainer(configuration, new LANDENEXExportConfiguration(), builder);
 
+            // ConfigurationDBContext names the configuration from its root; the Data tab's patient-file settings have a container to keep.
+            Assert.Equal("Default", (string)configuration.Attribute("name"));
+            Assert.NotNull(builder.DataContainer.DataPatientFilesContainer);
             var formats = builder.ReportContainer.ReportFormatContainer;
             Assert.True(formats.ReportCollection.Single(f => f.Name == formats.SelectedReportFomatName).ReportPages.IsSummaryPage);
             Assert.Equal(Enum.GetNames(typeof(DeviceDiaryComments)), comments.Element("CommentCollection").Elements("Comment").Select(c => (string)c.Attribute("CommentText")));

@@ -56,6 +56,7 @@ namespace ElsaFen.LANDENEX.Tests.Import
             Assert.Equal("P-3001", study.ExternalPatientID);
             Assert.Equal(new[] { "142/91/1", "150/95/1", "118/72/0" },
                 study.BrachialBPData.Select(r => decrypt.Decrypt(r.Systolic) + "/" + decrypt.Decrypt(r.Diastolic) + "/" + decrypt.Decrypt(r.IsAwake)));
+            Assert.Equal(new[] { "false", "true", "false" }, study.BrachialBPData.Select(r => decrypt.Decrypt(r.IsTagged)));
             Assert.Equal(new DateTime(2024, 3, 1, 23, 15, 0),
                 BPDataConverter.GetDateTimeWithRespectToReference(long.Parse(decrypt.Decrypt(study.BrachialBPData[2].ReadingDate))));
         }

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Data.SqlClient;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Interop;
 using ElsaFen.LANDENEX.CommonFunctions;
-using ElsaFen.LANDENEX.DatabaseConnection;
 using ElsaFen.LANDENEX.DeviceCommunication;
 using ElsaFen.LANDENEX.DataComponents;
 using ElsaFen.LANDENEX.Helper;
@@ -15,7 +13,6 @@ using ElsaFen.LANDENEX.Model;
 using ElsaFen.LANDENEX.ProgramMonitor.ViewModel;
 using ElsaFen.LANDENEX.Schemas;
 using ElsaFen.LANDENEX.WhiteLabel;
-using HarmonyLib;
 using Xunit;
 
 namespace ElsaFen.LANDENEX.Tests.ProgramMonitor
@@ -55,10 +52,6 @@ namespace ElsaFen.LANDENEX.Tests.ProgramMonitor
         /// </summary>
         private static void WithViewModel(ProgramConfigurationTemplate lastTemplate, Action<ProgramMonitorViewModel> test)
         {
-            // No SQL Server here: the patient and order lookups are built on a local configuration but never run.
-            var saved = ConnectionStringHelper.ConnectionConfiguration;
-            ConnectionStringHelper.ConnectionConfiguration = new DbConnectionConfiguration("localhost", DbAuthenticationMode.WindowsAuthentication);
-            ConnectionStringHelper.IsDatabaseAlwaysEncrypted = ConnectionStringHelper.IsDatabaseAlwaysEncrypted ?? false;
             // The view models' texts name no resource type, so Translate would search their assembly's types, whose views
             // need WPF's PresentationFramework (not here): look the same keys up in the same resources first.
             foreach (var key in new[] { "None", "mins", "Check_Patient" })
@@ -66,18 +59,10 @@ namespace ElsaFen.LANDENEX.Tests.ProgramMonitor
                 key.Translate(key, typeof(global::ElsaFen.LANDENEX.ProgramMonitor.Properties.Resources));
             }
 
-            // Mono's System.Data does not implement SqlConnectionStringBuilder.ColumnEncryptionSetting (it throws): skip
-            // setting it to Disabled, a new builder's default, while the view model builds those lookups.
-            var harmony = new Harmony(nameof(ProgramTemplateTests));
-            harmony.Patch(typeof(SqlConnectionStringBuilder).GetProperty("ColumnEncryptionSetting").GetSetMethod(), new HarmonyMethod(typeof(ProgramTemplateTests).GetMethod(nameof(SetUnlessDisabled), BindingFlags.NonPublic | BindingFlags.Static)));
-            try
+            // The patient and order lookups are built but never run.
+            using (new LocalDatabaseConfiguration())
             {
                 test(new ProgramMonitorViewModel(IntPtr.Zero, new Store { Last = lastTemplate }, new Configuration { Features = new FeaturesToggles { CentralBloodPressure = true, SpecialPeriodsLimits = 2 } }, null));
-            }
-            finally
-            {
-                ConnectionStringHelper.ConnectionConfiguration = saved;
-                harmony.UnpatchAll(harmony.Id);
             }
         }
 
@@ -154,11 +139,6 @@ namespace ElsaFen.LANDENEX.Tests.ProgramMonitor
             {
                 Environment.SetEnvironmentVariable(UNutmegdllWrapperFactory.UseMonitorSimulatorKey, null);
             }
-        }
-
-        private static bool SetUnlessDisabled(SqlConnectionColumnEncryptionSetting value)
-        {
-            return value != SqlConnectionColumnEncryptionSetting.Disabled;
         }
     }
 }

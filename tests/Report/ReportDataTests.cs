@@ -58,6 +58,26 @@ namespace ElsaFen.LANDENEX.Tests.Report
             Assert.Equal(100, filled.Sum(b => b.Percent));
         }
 
+        // The BP-load page asks for SYS and DIA; the loads are the systolic and diastolic statistics.
+        [Fact]
+        public void BpLoadPageHasTheAboveAndBelowShareOfTheStudyReadings()
+        {
+            var helper = Study();
+            helper.AwakeTime = Day.AddHours(7);
+            helper.AsleepTime = Day.AddHours(22);
+            helper.BrachialThreshold = new BPThreshold { AwakeSystolic = 135, AwakeDiastolic = 85, AsleepSystolic = 120, AsleepDiastolic = 70 };
+            helper.BrachialBPDataReadings = new List<BPRecord> { Record(9, 140, 90), Record(10, 150, 80), Record(11, 130, 80), Record(12, 120, 75) };
+
+            LandenexBpLoad load;
+            using (new LocalDatabaseConfiguration())
+            {
+                load = new LandenexBpLoad();
+            }
+
+            Assert.Equal("50/50 25/75", string.Join(" ", new[] { BPStatisticType.SYS, BPStatisticType.DIA }
+                .Select(s => load.GetBpLoadStatistics(StatisticType.Overall, BPType.Brachial, s).Single()).Select(p => p.AboveThreshold + "/" + p.BelowThreshold)));
+        }
+
         [Theory]
         [InlineData("0", "1", 108, 111)]
         [InlineData("1", "0", 111, 108)]

@@ -112,9 +112,9 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         Both,
         Difference,
 
-        // The report's names: a mode this graph does not have, then other names of the modes above
-        // (the report's study comparison page compares both studies or shows their difference).
-        Homebp,
+        // The report's names, other names of the modes above (the report's study comparison page
+        // compares both studies or shows their difference).
+        Homebp = Difference,
         AverageCompare = Both,
         ThreeMonth = Difference,
         Abpm = Hourly,

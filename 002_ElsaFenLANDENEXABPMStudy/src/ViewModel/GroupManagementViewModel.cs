@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Linq;
 using ElsaFen.LANDENEX.DataComponents;
+using ElsaFen.LANDENEX.Domain.Groups.Models;
 using ElsaFen.LANDENEX.Helper;
 using ElsaFen.LANDENEX.Localization;
 using ElsaFen.LANDENEX.Model;
@@ -21,7 +22,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
     {
         private ObservableCollection<MainGroup> m_Groups;
         private MainGroup m_SelectedGroup;
-        private readonly Dictionary<SubGroup, LandenexGroupDetail> m_SubGroupPatients = new Dictionary<SubGroup, LandenexGroupDetail>();
+        private readonly Dictionary<SubGroup, Patients> m_SubGroupPatients = new Dictionary<SubGroup, Patients>();
 
         public GroupManagementViewModel()
         {
@@ -63,19 +64,19 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         private void LoadGroups()
         {
             var model = new GroupModel();
-            var patients = model.GetPatients();
+            // Every patient, with or without a study, under its group.
+            var patients = model.GetPatientsByGroup(DefaultGroups.All).ToList();
             Groups = new ObservableCollection<MainGroup>(model.GetLandenexGroupName().Select(name => new MainGroup
             {
                 MainGroupName = name,
                 MainGroupDisplayName = name,
                 SubGroups = new ObservableCollection<SubGroup>(patients
                     .Where(p => string.Equals(p.GroupName, name, StringComparison.OrdinalIgnoreCase))
-                    .GroupBy(p => p.PatientId)
-                    .Select(g => NewSubGroup(g.First())))
+                    .Select(NewSubGroup))
             }));
         }
 
-        private SubGroup NewSubGroup(LandenexGroupDetail patient)
+        private SubGroup NewSubGroup(Patients patient)
         {
             var subGroup = new SubGroup { SubGroupName = string.Join(" ", new[] { patient.PatientLastName, patient.PatientFirstName }).Trim() };
             m_SubGroupPatients[subGroup] = patient;
@@ -122,13 +123,13 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
             }
 
             var patients = SelectedGroup.SubGroups.Where(s => s.IsSelected).Select(s => m_SubGroupPatients[s]).ToList();
-            new GroupModel().MovePatientsToGroup(moveGroup.GroupName.Trim(), new Collection<long>(patients.Select(p => p.PatientId).ToList()), UserId);
+            new GroupModel().MovePatientsToGroup(moveGroup.GroupName.Trim(), new Collection<long>(patients.Select(p => p.Id).ToList()), UserId);
             foreach (var patient in patients)
             {
                 LogAudit(ActionType.Modify,
                          AuditableEvent.PatientTransferred,
-                         new XElement("AuditBody", new XElement("Patient", new XAttribute("Id", patient.ExternalPatientId ?? string.Empty))),
-                         patient.ExternalPatientId,
+                         new XElement("AuditBody", new XElement("Patient", new XAttribute("Id", patient.ActualPatientId ?? string.Empty))),
+                         patient.ActualPatientId,
                          string.Format("{0} {1} {2}", patient.PatientLastName, patient.PatientFirstName, patient.PatientMiddleName));
             }
 

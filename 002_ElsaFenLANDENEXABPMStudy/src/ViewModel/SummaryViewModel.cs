@@ -61,9 +61,40 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                     study.AwakeTime, study.AsleepTime, study.BrachialBPDataReadings, study.LANDENEXPatientProgram);
                 model.InitializeStandards();
                 model.GetSummaryStatments();
-                return string.Join(Environment.NewLine, model.SummaryStatments.Keys
-                    .Select(statement => LocalizationManager.Instance().Translate(statement, statement, typeof(Properties.Resources))));
+                return string.Join(Environment.NewLine, model.SummaryStatments.Keys.Select(statement => Statement(model, option, statement)));
             }
         }
+
+        /// <summary>
+        /// A statement's text. A paediatric period's text is a format the model fills with the classification and the mmHg
+        /// values; its arguments differ when systolic and diastolic classify alike, which has a text of its own.
+        /// </summary>
+        private static string Statement(InterpretiveSummaryModel model, InterpretiveSummaryOptions option, string statement)
+        {
+            if (!PediatricStatements.TryGetValue(statement, out StatisticType period))
+            {
+                return Text(statement);
+            }
+
+            bool isClassificationSame = model.IsPediatricSysDiaClassificationSame(period);
+            return model.GetPediatricBpStatment(Text(isClassificationSame ? statement + "_SameClassification" : statement), period,
+                option == InterpretiveSummaryOptions.Wuhl ? PediatricBpReference.Wuhl : PediatricBpReference.Soergel, isClassificationSame);
+        }
+
+        private static string Text(string key)
+        {
+            return LocalizationManager.Instance().Translate(key, key, typeof(Properties.Resources));
+        }
+
+        /// <summary>The period statements of the Wuhl and Soergel summaries.</summary>
+        private static readonly Dictionary<string, StatisticType> PediatricStatements = new Dictionary<string, StatisticType>
+        {
+            { SummaryStatment.TheOverallSummaryStatment.ToString(), StatisticType.OverAll },
+            { SummaryStatment.TheAwakeSummaryStatment.ToString(), StatisticType.Awake },
+            { SummaryStatment.TheAsleepSummaryStatment.ToString(), StatisticType.Asleep },
+            { SummaryStatment.SoregelsOverall.ToString(), StatisticType.OverAll },
+            { SummaryStatment.SoregelsAwake.ToString(), StatisticType.Awake },
+            { SummaryStatment.SoregelsAsleep.ToString(), StatisticType.Asleep }
+        };
     }
 }

@@ -392,6 +392,8 @@ namespace ElsaFen.LANDENEX.Import.Helper
                         studyIndex));
                 }
 
+                // The tag is a character ('*' tagged, '!' erroneous), as the monitor's readings keep it.
+                string tag = accuWinProBpDataEx.Tag != 0 ? ((char)accuWinProBpDataEx.Tag).ToString() : string.Empty;
                 AWPBPData landenexBpData = new AWPBPData
                 {
                     AugmentationPressure = string.Empty,
@@ -411,7 +413,7 @@ namespace ElsaFen.LANDENEX.Import.Helper
                     Systolic = this.encrypter.Encrypt(accuWinProBpDataEx.Sys.ToString()),
                     MeanArterialPressure = this.encrypter.Encrypt(accuWinProBpDataEx.Mean.ToString()),
                     QualityControl = this.encrypter.Encrypt(accuWinProBpDataEx.QC.ToString()),
-                    Tag = this.encrypter.Encrypt(accuWinProBpDataEx.Tag != 0 ? accuWinProBpDataEx.Tag.ToString() : string.Empty),
+                    Tag = this.encrypter.Encrypt(tag),
                 };
 
                 long totalSeconds = new DateTime(
@@ -423,7 +425,7 @@ namespace ElsaFen.LANDENEX.Import.Helper
                     0).GetTotalSecondsFromReference();
                 landenexBpData.ReadingDate = this.encrypter.Encrypt(totalSeconds);
 
-                var isTagged = landenexBpData.Tag == "*" || landenexBpData.Tag == "!" ? "true" : "false";
+                var isTagged = tag == "*" || tag == "!" ? "true" : "false";
                 landenexBpData.IsTagged = this.encrypter.Encrypt(isTagged);
 
                 var resultReadingStatus = AWPv3DllWrapper.LANDENEXFileBPIsAwake(WhichParameter, studyIndex, recordNumber, ref awake);

@@ -521,6 +521,8 @@ namespace ElsaFen.LANDENEX.Import.ViewModel
                             this.retrieveV3PatientStudyViewModel = new RetrieveV3PatientStudyViewModel(listOfPatient, patientData.Studies);
                             this.retrieveV3PatientStudyViewModel.ProgressChanged += this.RetrieveV3PatientStudyViewModelOnProgressChanged;
                             this.retrieveV3PatientStudyViewModel.RetrieveCompleted += this.RetrieveV3PatientStudyViewModelOnRetrieveCompleted;
+                            // The save goes on in the background after the dialog closes: the main window refreshes and logs the import now.
+                            this.WindowStatus = PopUpStatus.Ok;
                         }
 
                     }

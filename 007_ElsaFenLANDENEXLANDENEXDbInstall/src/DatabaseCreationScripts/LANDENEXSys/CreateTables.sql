@@ -83,11 +83,12 @@ INSERT INTO [dbo].[RoleHeader] ([RoleID], [RoleName], [IsInternal]) VALUES ('3',
 -- The default configuration, in the shape ConfigurationContainerBuilder reads each section: the colours under the labels
 -- the table, ABP graph and report read (the hourly graph reads its lines from the ABP graph list; nothing reads the average
 -- graph list by label), the selected standard report format with its pages, and the diary comments the monitor records
--- (DeviceDiaryComments). Every configuration made in Preferences starts as a copy of it.
+-- (DeviceDiaryComments). Its root carries the name the code falls back to (Default); the Data tab's patient-file settings
+-- start empty. Every configuration made in Preferences starts as a copy of it.
 INSERT INTO [dbo].[SystemParameters] ([SysParamKey], [SysSection], [ParamValue], [ParamDescription])
-VALUES ('Default', 'Configuration', N'<LANDENEX>
+VALUES ('Default', 'Configuration', N'<LANDENEX name="Default">
 <Hardware />
-<Data />
+<Data><DataPatientFile /></Data>
 <Display>
 <DisplayTable><ColorList>
     <ColorContainer Label="SelectionBarText" BrachialColor="255,255,255,255" CentralColor="255,255,255,255" />
