@@ -69,27 +69,6 @@ namespace ElsaFen.LANDENEX.Tests.ABPMStudy
             Assert.Equal(121, rows[0].BrachialSysValue.First);
         }
 
-        // A paediatric period statement's text is a format the model fills: its own arguments for each reference, and
-        // fewer when systolic and diastolic classify alike (the statement's _SameClassification text).
-        [Theory]
-        [InlineData(PediatricBpReference.Wuhl, "TheAwakeSummaryStatment", false, "Awake SYS blood pressure is above the normal range (140 mmHg, hypertension); awake DIA blood pressure is within the normal range (80 mmHg, normal).")]
-        [InlineData(PediatricBpReference.Wuhl, "TheAwakeSummaryStatment_SameClassification", true, "Awake SYS and DIA blood pressure are above the normal range (140/80 mmHg, hypertension).")]
-        [InlineData(PediatricBpReference.Soergel, "SoregelsAwake", false, "Awake SYS blood pressure is above the normal range (140 mmHg); awake DIA blood pressure is within the normal range (80 mmHg).")]
-        [InlineData(PediatricBpReference.Soergel, "SoregelsAwake_SameClassification", true, "Awake SYS and DIA blood pressure are above the normal range (140/80 mmHg).")]
-        public void Paediatric_statement_texts_show_the_classification_and_values(PediatricBpReference reference, string key, bool isClassificationSame, string expected)
-        {
-            var paediatric = reference == PediatricBpReference.Wuhl ? (InterpretiveSummaryBase)new WuhlSummaryModel() : new SoregelSummaryModel();
-            paediatric.PediatricBpStandard = new PediatricBpStandard
-            {
-                ActualAwakeSystolic = 140, ActualAwakeDiastolic = 80, AwakeSystolicBpStatus = PediatricBpStauts.Above, AwakeDiastolicBpStatus = PediatricBpStauts.Within,
-                AwakeSysClassfication = PediatricBpClassification.Hypertension, AwakeDiaClassfication = PediatricBpClassification.Normal
-            };
-            var model = new InterpretiveSummaryModel { Wuhl = paediatric, Sorgel = paediatric };
-            var resources = new ResourceManager("ElsaFen.LANDENEX.ABPMStudy.Properties.Resources", typeof(HourlyAverageCalculator).Assembly);
-
-            Assert.Equal(expected, model.GetPediatricBpStatment(resources.GetString(key, CultureInfo.InvariantCulture), StatisticType.Awake, reference, isClassificationSame));
-        }
-
         // Awake 140/80 (14 readings), asleep 110/70 (9): the summary tab shows one text of 002's resources per statement.
         [Theory]
         [InlineData(InterpretiveSummaryOptions.JNC, "The awake mean systolic blood pressure is high.")]

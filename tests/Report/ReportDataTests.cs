@@ -18,7 +18,7 @@ namespace ElsaFen.LANDENEX.Tests.Report
         private static readonly DateTime Day = new DateTime(2024, 3, 5);
 
         /// <summary>The open-study singleton without its start-up settings query (no SQL Server here).</summary>
-        private static ABPStudyDataHelper Study()
+        internal static ABPStudyDataHelper Study()
         {
             var field = typeof(ABPStudyDataHelper).GetField("m_ABPStudyDataHelper", BindingFlags.NonPublic | BindingFlags.Static);
             if (field.GetValue(null) == null)

@@ -60,6 +60,8 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                 model.InitializeSummaryModel(LandenexConfiguration.Instance.LandenexData.DataParamterOptionsContainer.IsWhiteCoatAnalysis,
                     study.AwakeTime, study.AsleepTime, study.BrachialBPDataReadings, study.LANDENEXPatientProgram);
                 model.InitializeStandards();
+                // A paediatric guideline's period statements come from its own model (the adult guidelines' come with GetSummaryStatments).
+                (option == InterpretiveSummaryOptions.Wuhl ? model.Wuhl : model.Sorgel)?.GetStatments();
                 model.GetSummaryStatments();
                 return string.Join(Environment.NewLine, model.SummaryStatments.Keys.Select(statement => Statement(model, option, statement)));
             }

@@ -78,11 +78,11 @@ namespace ElsaFen.LANDENEX.Configuration.ViewModel
         }
 
         /// <summary>
-        /// The configuration in use cannot be deleted.
+        /// The configuration in use and the default configuration (no row of its own) cannot be deleted.
         /// </summary>
         private bool CanDeleteConfiguration()
         {
-            return !string.IsNullOrEmpty(SelectedConfiguration)
+            return !string.IsNullOrEmpty(SelectedConfiguration) && !string.Equals(SelectedConfiguration, "Default", StringComparison.OrdinalIgnoreCase)
                    && !string.Equals(SelectedConfiguration, LandenexConfiguration.Instance.ConfigurationName, StringComparison.OrdinalIgnoreCase);
         }
 
