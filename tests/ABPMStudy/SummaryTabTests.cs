@@ -11,7 +11,6 @@ using ElsaFen.LANDENEX.Localization;
 using ElsaFen.LANDENEX.Model;
 using ElsaFen.LANDENEX.Tests.Report;
 using ElsaFen.LANDENEX.ViewModelHelper.Configuration;
-using HarmonyLib;
 using Xunit;
 
 namespace ElsaFen.LANDENEX.Tests.ABPMStudy
@@ -74,19 +73,16 @@ namespace ElsaFen.LANDENEX.Tests.ABPMStudy
             var localization = LocalizationManager.Instance();
             var provider = localization.LocalizationProvider;
             localization.LocalizationProvider = new LocalizationProvider(typeof(Resources).FullName, typeof(Resources).Assembly);
-            var harmony = new Harmony(nameof(SummaryTabTests));
             string summary;
-            using (new LocalDatabaseConfiguration())
+            using (new LocalDatabaseConfiguration()
+                .StandIn(typeof(ABPMStudyModel).GetMethod(nameof(ABPMStudyModel.GetPediatricBpStandard)), typeof(SummaryTabTests), nameof(ReferenceRow)))
             {
-                harmony.Patch(typeof(ABPMStudyModel).GetMethod(nameof(ABPMStudyModel.GetPediatricBpStandard)),
-                    new HarmonyMethod(typeof(SummaryTabTests).GetMethod(nameof(ReferenceRow), BindingFlags.NonPublic | BindingFlags.Static)));
                 try
                 {
                     summary = new SummaryViewModel { SelectedSummaryOption = option.ToString() }.InterpretiveSummary;
                 }
                 finally
                 {
-                    harmony.UnpatchAll(harmony.Id);
                     localization.LocalizationProvider = provider;
                 }
             }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using ElsaFen.LANDENEX.Configuration.ViewModel;
 using ElsaFen.LANDENEX.Model;
 using ElsaFen.LANDENEX.Schemas;
@@ -34,24 +33,13 @@ namespace ElsaFen.LANDENEX.Tests.ConfigurationPart
         public void Delete_is_offered_on_a_stored_configuration_not_in_use_only()
         {
             SummaryTabTests.Configuration().ConfigurationName = "Clinic";
-            var harmony = new Harmony(nameof(PreferenceTests));
             PreferenceViewModel preferences;
-            using (new LocalDatabaseConfiguration())
+            using (new LocalDatabaseConfiguration()
+                .StandIn(AccessTools.Method(typeof(ConfigurationDBContext), "LoadDefaultConfig"), typeof(PreferenceTests), nameof(NoRead))
+                .StandIn(typeof(ConfigurationModel).GetMethod(nameof(ConfigurationModel.GetConfigList)), typeof(PreferenceTests), nameof(ConfigList))
+                .StandIn(typeof(ConfigurationModel).GetMethod(nameof(ConfigurationModel.GetPreviousConfiguration)), typeof(PreferenceTests), nameof(PreviousConfiguration)))
             {
-                harmony.Patch(AccessTools.Method(typeof(ConfigurationDBContext), "LoadDefaultConfig"),
-                    new HarmonyMethod(typeof(PreferenceTests).GetMethod(nameof(NoRead), BindingFlags.NonPublic | BindingFlags.Static)));
-                harmony.Patch(typeof(ConfigurationModel).GetMethod(nameof(ConfigurationModel.GetConfigList)),
-                    new HarmonyMethod(typeof(PreferenceTests).GetMethod(nameof(ConfigList), BindingFlags.NonPublic | BindingFlags.Static)));
-                harmony.Patch(typeof(ConfigurationModel).GetMethod(nameof(ConfigurationModel.GetPreviousConfiguration)),
-                    new HarmonyMethod(typeof(PreferenceTests).GetMethod(nameof(PreviousConfiguration), BindingFlags.NonPublic | BindingFlags.Static)));
-                try
-                {
-                    preferences = new PreferenceViewModel();
-                }
-                finally
-                {
-                    harmony.UnpatchAll(harmony.Id);
-                }
+                preferences = new PreferenceViewModel();
             }
 
             Assert.Equal(new[] { "Clinic", "Default", "Ward" }, preferences.Configurations);
