@@ -12,8 +12,7 @@ using Xunit;
 namespace ElsaFen.LANDENEX.Tests.ABPMStudy
 {
     /// <summary>
-    /// The values the study screens show for a made study, through the calculations the panels call. The panels'
-    /// view models derive from ViewModelBase, whose WPF fields Mono cannot load, so the tests stop one step below them.
+    /// The values the study screens show for a made study, through the calculations the panels call.
     /// </summary>
     public class StudyScreenValuesTests
     {

@@ -28,7 +28,7 @@ namespace ElsaFen.LANDENEX.Tests.ConfigurationPart
         /// <summary>Skips the default configuration's read when the data layer is built.</summary>
         private static bool NoRead() => false;
 
-        // With Clinic in use, Ward can be deleted; the default configuration has no row to delete.
+        // With Clinic in use, Ward can be deleted; the default configuration is the installer's, always listed.
         [Fact]
         public void Delete_is_offered_on_a_stored_configuration_not_in_use_only()
         {

@@ -144,7 +144,7 @@ namespace ElsaFen.LANDENEX.Tests.Export
             var config = new ExportGDTContainer { DefaultTestId = "ABPM01", GDTVersion = "02.10", MethodSpecificField = "BD24", ShouldValidateField = true };
 
             Assert.True(new GDTFileWriter(GDTWriter.Create(), new FileWrapper(), new DirectoryWrapper(), new PathWrapper(), config)
-                .Write(path, study, new LinkedPDF("000001", new Uri(Path.Combine(_dir, "report.pdf")))));
+                .Write(path, study, new LinkedPDF("000001", new Uri("file:///reports/report.pdf"))));
 
             byte[] bytes = File.ReadAllBytes(path);
             string text = Encoding.GetEncoding(437).GetString(bytes);

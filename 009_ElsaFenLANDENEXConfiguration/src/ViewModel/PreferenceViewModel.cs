@@ -78,7 +78,7 @@ namespace ElsaFen.LANDENEX.Configuration.ViewModel
         }
 
         /// <summary>
-        /// The configuration in use and the default configuration (no row of its own) cannot be deleted.
+        /// The configuration in use and the default configuration (the installer's, always listed) cannot be deleted.
         /// </summary>
         private bool CanDeleteConfiguration()
         {
