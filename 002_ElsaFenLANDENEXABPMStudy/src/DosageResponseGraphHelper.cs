@@ -233,6 +233,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy
         public void UnSubscribeAxisLabelEvent(TChart tChart)
         {
             tChart.GetAxisLabel -= this.ChartGetAxisLabel;
+            tChart.GetAxisLabel -= this.BrachicalChartGetAxisLabel;
         }
 
         /// <summary>
@@ -262,6 +263,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy
             rightAxesSeries.Add(dummySeries);
             this.SetRightAxesChart(brachicalChart, " ", 0, 100, rightAxesSeries);
             brachicalChart.Series.Add(dummySeries); ////To show legend for the right axis values.
+            brachicalChart.GetAxisLabel -= this.BrachicalChartGetAxisLabel;
             brachicalChart.GetAxisLabel += this.BrachicalChartGetAxisLabel;
         }
 
