@@ -311,7 +311,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy
 						string abpStudyComparison1 = localizationData.GetLocalizedValue("ABP_Study_Comparison", "ABP Study Comparison", typeof(Resources));
 						string linesDefinition1 = localizationData.GetLocalizedValue("ABP_Study_Comparison_Reference", "Reference = {0}", typeof(Resources));
 
-						m_HourlyAverageChart.Header.Text = abpStudyComparison1 + "\n" + string.Format(linesDefinition1, ABPStudyDataHelper.Instance.BPData.First().ReadingDateTime.ToString(existingCultureInfo), m_HourlyAverageViewModel.ReferenceStudy.ToString(existingCultureInfo));
+						m_HourlyAverageChart.Header.Text = abpStudyComparison1 + "\n" + string.Format(linesDefinition1, m_HourlyAverageViewModel.ReferenceStudy.ToString(existingCultureInfo));
 						break;
 					case HAGraphType.Hourly:
 						string hourlyAverages = localizationData.GetLocalizedValue("ABPHourlyAverage_Hourly_Title", "Hourly Averages Graph", typeof(Resources));
@@ -479,7 +479,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy
 				{
 					lineStyle.Add(threshold.X, 0);
 				}
-				lineStyle.DataSource = lineStyle;
+				lineStyle.DataSource = null;
 				lineStyle.LinePen.Style = DashStyles.Solid;
 				lineStyle.ColorEach = false;
 				lineStyle.Color = m_HourlyAverageViewModel.LegendColors.Where(p => p.Key == ColorLabel.ThresholdLine.ToString()).FirstOrDefault().LegendColor;
