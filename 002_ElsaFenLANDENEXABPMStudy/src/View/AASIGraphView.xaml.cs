@@ -72,6 +72,17 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
             this.AASIChart.Axes.Left.Title.Font = currCharFont;
             this.AASIChart.Axes.Bottom.Title.Font = currCharFont;
 
+            if (this.m_AASIGraphViewModel != null)
+            {
+                this.m_AASIGraphViewModel.SelectionChanged -= new System.EventHandler(this.AASIGraphViewModel_SelectionChanged);
+            }
+
+            if (this.m_AasiGraphHelper != null)
+            {
+                this.m_AasiGraphHelper.Dispose();
+                this.m_AasiGraphHelper = null;
+            }
+
             ////Contains the detail of AASIGraphViewModel
             this.m_AASIGraphViewModel = this.DataContext as AASIGraphViewModel;
 
