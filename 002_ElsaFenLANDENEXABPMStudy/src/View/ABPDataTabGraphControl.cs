@@ -76,18 +76,28 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
             abpChart.Aspect.View3D = false;
             abpChart.Legend.Visible = false;
 
+            abpChart.KeyUp -= AbpChartKeyUp;
             abpChart.KeyUp += AbpChartKeyUp;
+            PreviewKeyUp -= ABPDataTabGraphControlKeyUp;
             PreviewKeyUp += ABPDataTabGraphControlKeyUp;
+            MouseEnter -= ABPDataTabGraphControlMouseEnter;
             MouseEnter += ABPDataTabGraphControlMouseEnter;
 
+            abpChart.MouseLeftButtonUp -= AbpChartMouseLeftButtonUp;
             abpChart.MouseLeftButtonUp += AbpChartMouseLeftButtonUp;
 
+            abpChart.Zoomed -= AbpChartZoomed;
             abpChart.Zoomed += AbpChartZoomed;
+            abpChart.UndoneZoom -= AbpChartUndoneZoom;
             abpChart.UndoneZoom += AbpChartUndoneZoom;
+            abpChart.MouseWheel -= AbpChartMouseWheel;
             abpChart.MouseWheel += AbpChartMouseWheel;
 
+            abpChart.PreviewMouseLeftButtonDown -= OnPreviewMouseDown;
             abpChart.PreviewMouseLeftButtonDown += OnPreviewMouseDown;
+            abpChart.PreviewMouseMove -= OnPreviewMouseMove;
             abpChart.PreviewMouseMove += OnPreviewMouseMove;
+            abpChart.PreviewMouseLeftButtonUp -= OnPreviewMouseLeftButtonUp;
             abpChart.PreviewMouseLeftButtonUp += OnPreviewMouseLeftButtonUp;
 
             abpChart.Panel.Bevel.Outer = BevelStyles.None;
@@ -114,6 +124,11 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
             abpChart.Axes.Bottom.Title.Font = font;
 
             abpChart.Header.Color = System.Windows.Media.Colors.Black;
+
+            if (nearestPoint != null)
+            {
+                abpChart.Chart.Tools.Remove(nearestPoint);
+            }
 
             nearestPoint = new NearestPoint(abpChart.Chart)
             {
@@ -250,6 +265,11 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
 
         private void AbpChartMouseWheel(object sender, MouseWheelEventArgs e)
         {
+            if (nearestPoint.Series.XValues.Count == 0)
+            {
+                return;
+            }
+
             if (e.Delta < 0)
             {
                 nearestPoint.Point++;
