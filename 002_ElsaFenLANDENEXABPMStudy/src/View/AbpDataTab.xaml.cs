@@ -30,8 +30,14 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
             this.InitializeComponent();
             this.DataContextChanged += new DependencyPropertyChangedEventHandler(this.ABPDataTab_DataContextChanged);
             //// Setting up to handle Grid selection changed.
-            EventManager.RegisterClassHandler(typeof(DataGrid), DataGrid.PreviewMouseLeftButtonDownEvent, new RoutedEventHandler(EventHelper.DataGridPreviewMouseLeftButtonDownEvent));
+            if (!isDataGridClassHandlerRegistered)
+            {
+                isDataGridClassHandlerRegistered = true;
+                EventManager.RegisterClassHandler(typeof(DataGrid), DataGrid.PreviewMouseLeftButtonDownEvent, new RoutedEventHandler(EventHelper.DataGridPreviewMouseLeftButtonDownEvent));
+            }
         }
+
+        private static bool isDataGridClassHandlerRegistered;
 
         #endregion
 
