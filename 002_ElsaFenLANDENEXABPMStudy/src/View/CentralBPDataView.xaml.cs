@@ -120,6 +120,10 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
         /// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
         private void CentralBPDataView_Loaded(object sender, RoutedEventArgs e)
         {
+            if (mCentralBPDataViewModel != null)
+            {
+                mCentralBPDataViewModel.LandenexCentralSelectionChanged -= CentralBPDataViewModel_LandenexCentralSelectionChanged;
+            }
             mCentralBPDataViewModel = this.DataContext as ABPMStudy.ViewModel.CentralBPDataViewModel;
             mCentralBPDataViewModel.CBPView = this;
             mCentralBPDataViewModel.LandenexCentralSelectionChanged += new EventHandler<LandenexCentralWaveformEventArgs>(CentralBPDataViewModel_LandenexCentralSelectionChanged);
