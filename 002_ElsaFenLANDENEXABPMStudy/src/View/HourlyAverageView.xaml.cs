@@ -60,6 +60,9 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
         {
             try
             {
+                if (_nearestPoint.Series.XValues.Count == 0)
+                    return;
+
                 if (e.Delta < 0)
                     _nearestPoint.Point++;
                 else
@@ -148,6 +151,8 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
 
         private void HourlyAverageView_Loaded(object sender, RoutedEventArgs e)
         {
+            if (_hourlyAverageGraphHelper != null && ReferenceEquals(_hourlyAverageViewModel, this.DataContext))
+                return;
             InitializeGraph();
         }
 
