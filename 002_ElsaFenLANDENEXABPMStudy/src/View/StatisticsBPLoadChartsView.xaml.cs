@@ -77,6 +77,15 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
             AsleepCSystolic.Panel.Bevel.Outer = BevelStyles.None;
             AsleepCSystolic.Panel.Color = Colors.Transparent;
 
+            //Remove the Calculation Alert messages of the previous drawing.
+            foreach (var chart in new[] { OverallSystolic, OverallDiastolic, OverallCSystolic, AwakeSystolic, AwakeDiastolic, AwakeCSystolic, AsleepSystolic, AsleepDiastolic, AsleepCSystolic })
+            {
+                foreach (var oldAnn in chart.Chart.Tools.OfType<Annotation>().ToList())
+                {
+                    chart.Chart.Tools.Remove(oldAnn);
+                }
+            }
+
             DrawOverallPieCharts();
             DrawAwakePieCharts();
             DrawAsleepPieCharts();
@@ -124,6 +133,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
                 pie1.AutoCircleResize = true;
                 OverallSystolic.Height = 140;
                 OverallSystolic.Width = 200;
+                OverallSystolic.Series.Clear();
                 OverallSystolic.Series.Add(pie1);
                 OverallSystolic.Legend.Visible = false;
                 OverallSystolic.Header.Visible = false;
@@ -170,6 +180,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
                 pie2.AutoCircleResize = true;
                 OverallDiastolic.Height = 140;
                 OverallDiastolic.Width = 200;
+                OverallDiastolic.Series.Clear();
                 OverallDiastolic.Series.Add(pie2);
                 OverallDiastolic.Legend.Visible = false;
                 OverallDiastolic.Header.Visible = false;
