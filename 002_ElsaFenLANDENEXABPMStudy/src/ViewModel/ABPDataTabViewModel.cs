@@ -420,6 +420,14 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         /// </summary>
         public void LoadData()
         {
+            if (BPDataReadings != null)
+            {
+                foreach (INotifyPropertyChanged item in BPDataReadings)
+                {
+                    item.PropertyChanged -= this.Item_PropertyChanged;
+                }
+            }
+
             BPDataReadings = new BPDataReadings();
             
             BPDataReadings.CollectionChanged += BPDataReadings_CollectionChanged;
@@ -462,7 +470,11 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
             {
                 this.IsHRVisible = false;
                 this.IsCHRVisible = true;
+                return;
             }
+
+            this.IsHRVisible = false;
+            this.IsCHRVisible = false;
         }
 
         private void OnUpdateComment(BPDataReading e)
@@ -561,6 +573,11 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         {
             try
             {
+                foreach (INotifyPropertyChanged item in this.BPDataReadings)
+                {
+                    item.PropertyChanged -= this.Item_PropertyChanged;
+                }
+
                 this.BPDataReadings.Clear();
 
                 string eventsOnlyBtnLabel = new LocalizationData().GetLocalizedValue("EventsOnlyLabel",
