@@ -229,6 +229,8 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                 }
             }
 
+            if (patientProgram == null) return;
+
             PatientName = $"{patientProgram.PatientLastName} {patientProgram.PatientFirstName} {patientProgram.PatientMiddleName}";
             LANDENEXPatientId = patientProgram.LandenexPatientID;
             PatientId = patientProgram.ExternalPatientID;
@@ -485,6 +487,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         }
         public void Dispose()
         {
+            ABPStudyDataHelper.Instance.TimeSlicesUpdated -= TimeSlices_Updated;
             if (_patientInfoViewModel != null)
             {
                 _patientInfoViewModel.PatientInfoUpdated -= PatientInfoViewModel_PatientInfoUpdated;
