@@ -514,9 +514,11 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                                             : this.m_LANDENEXPatientProgram.SleepTime.StringToDate();
 
                 //// BP target 
-                var abpStudyModel = new ABPMStudyModel();
-                this.BrachialThreshold = abpStudyModel.GetBPThresholds(Instance.LANDENEXPatientProgram.LandenexPatientID);
-                this.CentralThreshold = abpStudyModel.GetCentralBPThresholds(Instance.LANDENEXPatientProgram.LandenexPatientID);
+                using (var abpStudyModel = new ABPMStudyModel())
+                {
+                    this.BrachialThreshold = abpStudyModel.GetBPThresholds(Instance.LANDENEXPatientProgram.LandenexPatientID);
+                    this.CentralThreshold = abpStudyModel.GetCentralBPThresholds(Instance.LANDENEXPatientProgram.LandenexPatientID);
+                }
                 this.UseCentralAwake = true;
                 if (this.CentralThreshold != null && this.CentralThreshold.IsAwake.HasValue)
                 {
@@ -861,7 +863,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
             {
                 if (newTimeSlice.StartDateTime <= newTimeSlice.EndDateTime && !string.IsNullOrEmpty(newTimeSlice.TimeSliceName.Trim()))
                 {
-                    var abpStudyModel = new ABPMStudyModel();
+                    using (var abpStudyModel = new ABPMStudyModel())
                     if (this.TimeSlices.Exists(x => x.TimeSliceId == newTimeSlice.TimeSliceId))
                     {
                         var item = this.TimeSlices.First(x => x.TimeSliceId == newTimeSlice.TimeSliceId);
@@ -900,8 +902,8 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
             try
             {
                 this.TimeSlices.Remove(timeSliceToDelete);
-                var abpStudyModel = new ABPMStudyModel();
-                abpStudyModel.DeleteTimeSlice(timeSliceToDelete, this.LANDENEXPatientProgram.PatientProgramID);
+                using (var abpStudyModel = new ABPMStudyModel())
+                    abpStudyModel.DeleteTimeSlice(timeSliceToDelete, this.LANDENEXPatientProgram.PatientProgramID);
                 this.OnTimeSlicesUpdated(new EventArgs());
             }
             catch (LANDENEXModelException)
