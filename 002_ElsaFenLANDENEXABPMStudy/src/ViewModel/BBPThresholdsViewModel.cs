@@ -199,9 +199,12 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         {
             try
             {
-                this.AwakeDiaValue = ABPStudyDataHelper.Instance.BrachialDefaultThreshold.AwakeDiastolic;
                 this.AwakeSysValue = ABPStudyDataHelper.Instance.BrachialDefaultThreshold.AwakeSystolic;
+                this.AwakeDiaValue = ABPStudyDataHelper.Instance.BrachialDefaultThreshold.AwakeDiastolic;
+                this.AsleepSysValue = ABPStudyDataHelper.Instance.BrachialDefaultThreshold.AsleepSystolic;
                 this.AsleepDiaValue = ABPStudyDataHelper.Instance.BrachialDefaultThreshold.AsleepDiastolic;
+                // a systolic below the old diastolic is refused above; set it again now that the diastolic is lower
+                this.AwakeSysValue = ABPStudyDataHelper.Instance.BrachialDefaultThreshold.AwakeSystolic;
                 this.AsleepSysValue = ABPStudyDataHelper.Instance.BrachialDefaultThreshold.AsleepSystolic;
                 this.IsESHGlobalStandardSelected = false;
                 this.IsJNC7AHAGlobalStandardSelected = false;
@@ -236,12 +239,16 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         {
             try
             {
-                this.AwakeDiaValue = ABPStudyDataHelper.Instance.BrachialJNC7AHAThreshold.AwakeDiastolic;
                 this.AwakeSysValue = ABPStudyDataHelper.Instance.BrachialJNC7AHAThreshold.AwakeSystolic;
+                this.AwakeDiaValue = ABPStudyDataHelper.Instance.BrachialJNC7AHAThreshold.AwakeDiastolic;
+                this.AsleepSysValue = ABPStudyDataHelper.Instance.BrachialJNC7AHAThreshold.AsleepSystolic;
                 this.AsleepDiaValue = ABPStudyDataHelper.Instance.BrachialJNC7AHAThreshold.AsleepDiastolic;
+                // a systolic below the old diastolic is refused above; set it again now that the diastolic is lower
+                this.AwakeSysValue = ABPStudyDataHelper.Instance.BrachialJNC7AHAThreshold.AwakeSystolic;
                 this.AsleepSysValue = ABPStudyDataHelper.Instance.BrachialJNC7AHAThreshold.AsleepSystolic;
                 this.IsJNC7AHAGlobalStandardSelected = true;
                 this.IsESHGlobalStandardSelected = false;
+                this.IsDefaultStandardSelected = false;
             }
             catch (LANDENEXModelException)
             {
@@ -272,12 +279,16 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         {
             try
             {
-                this.AwakeDiaValue = ABPStudyDataHelper.Instance.BrachialESHThreshold.AwakeDiastolic;
                 this.AwakeSysValue = ABPStudyDataHelper.Instance.BrachialESHThreshold.AwakeSystolic;
+                this.AwakeDiaValue = ABPStudyDataHelper.Instance.BrachialESHThreshold.AwakeDiastolic;
+                this.AsleepSysValue = ABPStudyDataHelper.Instance.BrachialESHThreshold.AsleepSystolic;
                 this.AsleepDiaValue = ABPStudyDataHelper.Instance.BrachialESHThreshold.AsleepDiastolic;
+                // a systolic below the old diastolic is refused above; set it again now that the diastolic is lower
+                this.AwakeSysValue = ABPStudyDataHelper.Instance.BrachialESHThreshold.AwakeSystolic;
                 this.AsleepSysValue = ABPStudyDataHelper.Instance.BrachialESHThreshold.AsleepSystolic;
                 this.IsESHGlobalStandardSelected = true;
                 this.IsJNC7AHAGlobalStandardSelected = false;
+                this.IsDefaultStandardSelected = false;
             }
             catch (LANDENEXModelException)
             {
