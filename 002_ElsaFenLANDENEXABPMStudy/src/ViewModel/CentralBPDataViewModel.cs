@@ -538,6 +538,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         /// <param name="outPutType">Print or File</param>
         private void GenerateCBPPageReport(ReportOutputType outPutType)
         {
+            reportViewer?.Dispose();
             reportViewer = new ReportViewer();
             try
             {
@@ -619,6 +620,8 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
             catch (LocalProcessingException ex)
             {
                 WpfMessageBox.Show(localizationData.GetLocalizedValue("CBP_Report_Error", "An error occurred during CBP report processing. Please try again", typeof(Resources)));
+                SaveButtonEnabled = true;
+                PrintButtonEnabled = true;
                 //Log the error
                 string userName = AuthEngine.Instance.LANDENEXLoggedInUser != null ? AuthEngine.Instance.LANDENEXLoggedInUser.UserName : "AppDefault";
                 Log.Instance.WriteException(userName, ex);
@@ -670,11 +673,8 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                     reportViewer.PrintDialog();
                 }
 
-                if (e.Exception == null)
-                {
-                    SaveButtonEnabled = true;
-                    PrintButtonEnabled = true;
-                }
+                SaveButtonEnabled = true;
+                PrintButtonEnabled = true;
             }
             catch (Exception ex)
             {
@@ -951,7 +951,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                                             }
                                             else if (xmlNode.ChildNodes[i].ChildNodes[j].HasChildNodes)
                                             {
-                                                int ccnt = xmlNode.ChildNodes[i].ChildNodes.Count;
+                                                int ccnt = xmlNode.ChildNodes[i].ChildNodes[j].ChildNodes.Count;
                                                 for (int k = 0; k < ccnt; k++)
                                                 {
                                                     if (xmlNode.ChildNodes[i].ChildNodes[j].ChildNodes[k].Name == ActualTagName)
@@ -961,7 +961,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                                                     }
                                                     else if (xmlNode.ChildNodes[i].ChildNodes[j].ChildNodes[k].HasChildNodes)
                                                     {
-                                                        int cccnt = xmlNode.ChildNodes[i].ChildNodes[k].ChildNodes.Count;
+                                                        int cccnt = xmlNode.ChildNodes[i].ChildNodes[j].ChildNodes[k].ChildNodes.Count;
                                                         for (int l = 0; l < cccnt; l++)
                                                         {
                                                             if (xmlNode.ChildNodes[i].ChildNodes[j].ChildNodes[k].ChildNodes[0].Name == "TextRun")
@@ -971,7 +971,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                                                             }
                                                             else if (xmlNode.ChildNodes[i].ChildNodes[j].ChildNodes[k].ChildNodes[l].HasChildNodes)
                                                             {
-                                                                int ccccnt = xmlNode.ChildNodes[i].ChildNodes[k].ChildNodes[l].ChildNodes.Count;
+                                                                int ccccnt = xmlNode.ChildNodes[i].ChildNodes[j].ChildNodes[k].ChildNodes[l].ChildNodes.Count;
                                                                 for (int m = 0; m < ccccnt; m++)
                                                                 {
                                                                     if (xmlNode.ChildNodes[i].ChildNodes[j].ChildNodes[k].ChildNodes[l].ChildNodes[m].Name == ActualTagName)
@@ -981,9 +981,9 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                                                                     }
                                                                     else if (xmlNode.ChildNodes[i].ChildNodes[j].ChildNodes[k].ChildNodes[l].ChildNodes[m].HasChildNodes)
                                                                     {
-                                                                        int endCount = xmlNode.ChildNodes[i].ChildNodes[k].ChildNodes[l].ChildNodes[m].ChildNodes.Count;
+                                                                        int endCount = xmlNode.ChildNodes[i].ChildNodes[j].ChildNodes[k].ChildNodes[l].ChildNodes[m].ChildNodes.Count;
                                                                         int innercount = 0;
-                                                                        while (m < endCount)
+                                                                        while (innercount < endCount)
                                                                         {
                                                                             if (xmlNode.ChildNodes[i].ChildNodes[j].ChildNodes[k].ChildNodes[l].ChildNodes[m].ChildNodes[innercount].Name == ActualTagName)
                                                                             {
@@ -1012,8 +1012,10 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                string userName = AuthEngine.Instance.LANDENEXLoggedInUser != null ? AuthEngine.Instance.LANDENEXLoggedInUser.UserName : "AppDefault";
+                Log.Instance.WriteException(userName, ex);
             }
         }
 
