@@ -278,9 +278,12 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         {
             try
             {
-                ABPMStudyModel model = new ABPMStudyModel();
-                PediatricBpStandard pediatricBPStandard = model.GetPediatricBpStandard(m_ActualHeightInCm, Gender, Percentile.P95,
-                    Soergel.Equals(true) ? PediatricBpReference.Soerink : PediatricBpReference.Wuhl);
+                PediatricBpStandard pediatricBPStandard;
+                using (ABPMStudyModel model = new ABPMStudyModel())
+                {
+                    pediatricBPStandard = model.GetPediatricBpStandard(m_ActualHeightInCm, Gender, Percentile.P95,
+                        Soergel.Equals(true) ? PediatricBpReference.Soerink : PediatricBpReference.Wuhl);
+                }
 
                 if (pediatricBPStandard != null)
                 {
@@ -393,9 +396,9 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                 ABPStudyDataHelper.Instance.HeightInCentimeters = m_ActualHeightInCm;
                 ABPStudyDataHelper.Instance.Gender = Gender;
                 ABPStudyDataHelper.Instance.BrachialThreshold.IsGlobal = false;
-                ABPStudyDataHelper.Instance.BrachialThreshold.BrachialBPStandard = Wuhl == true ? BrachialBPStandard.Pedriatric_Wuhl : BrachialBPStandard.Pediatric_Soergel;
-
                 List<AuditField> AuditLog = AuditTrailPediatricThreshold();
+
+                ABPStudyDataHelper.Instance.BrachialThreshold.BrachialBPStandard = Wuhl == true ? BrachialBPStandard.Pedriatric_Wuhl : BrachialBPStandard.Pediatric_Soergel;
 
                 //copy PediatricThresholds to BrachialThreshold
                 ABPStudyDataHelper.Instance.BrachialThreshold.OverallSystolic = ABPStudyDataHelper.Instance.PediatricThreshold.OverallSystolic;
