@@ -637,8 +637,9 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                 }
 
                 XElement diffElement = new CompareObjects().GetDifferenceinXML(_theLandenexPhysicianDetail, theLandenexPhysicianDetail);
-                _theLandenexPhysicianDetail = theLandenexPhysicianDetail.Clone();
+                var savedLandenexPhysicianDetail = theLandenexPhysicianDetail.Clone();
                 _physicianModel.SavePhysician(theLandenexPhysicianDetail);
+                _theLandenexPhysicianDetail = savedLandenexPhysicianDetail;
                 UpdateLandenexPatientProgram();
 
                 if (diffElement != null && diffElement.HasElements)
@@ -708,7 +709,10 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                 if (string.Compare(reason.Trim(), SuspectedWhiteCoatHypertension, StringComparison.OrdinalIgnoreCase) == 0)
                 {
                     this.IsEnableBpReading = true;
-                    PreStudyBpReadings.LoadPreStudyBpReading(_theLandenexPhysicianDetail.LandenexPreStudyBpReadingCollection);
+                    if (_theLandenexPhysicianDetail != null)
+                    {
+                        PreStudyBpReadings.LoadPreStudyBpReading(_theLandenexPhysicianDetail.LandenexPreStudyBpReadingCollection);
+                    }
                 }
                 else
                 {
