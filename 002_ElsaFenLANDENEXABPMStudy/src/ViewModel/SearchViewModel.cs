@@ -88,9 +88,9 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
             get { return m_TestDateFrom; }
             set
             {
-                if (!string.IsNullOrEmpty(m_TestDateFrom))
+                if (!string.IsNullOrEmpty(value))
                 {
-                    m_TestDateFrom = HelperFunctions.StringToDate(m_TestDateFrom).ToShortDateString();
+                    value = HelperFunctions.StringToDate(value).ToShortDateString();
                 }
                 SetProperty(ref m_TestDateFrom, value, () => TestDateFrom);
             }
@@ -101,7 +101,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
             get { return m_TestDateTo; }
             set
             {
-                if (!string.IsNullOrEmpty(m_TestDateTo)) m_TestDateTo = HelperFunctions.StringToDate(m_TestDateTo).ToShortDateString();
+                if (!string.IsNullOrEmpty(value)) value = HelperFunctions.StringToDate(value).ToShortDateString();
                 SetProperty(ref m_TestDateTo, value, () => TestDateTo);
             }
         }
