@@ -232,6 +232,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         {
             try
             {
+                TimeSliceViewModel previousWhiteCoat = this.WhiteCoatContent as TimeSliceViewModel;
                 StatisticsCalculationsModel statsModel = new StatisticsCalculationsModel();
                 // The range is computed before the option is checked, so the calculation runs even
                 // when the analysis is turned off.
@@ -252,6 +253,10 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                 {
                     // Null means no white-coat panel applies, and Dispose skips it.
                     this.WhiteCoatContent = null;
+                }
+                if (previousWhiteCoat != null)
+                {
+                    previousWhiteCoat.Dispose();
                 }
             }
             catch (LANDENEXModelException)
