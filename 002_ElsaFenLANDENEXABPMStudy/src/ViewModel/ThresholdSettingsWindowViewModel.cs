@@ -83,7 +83,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         public TimeIntervals AwakeIntervals
         {
             get { return m_AwakeIntervals; }
-            set { SetProperty(ref m_AwakeIntervals, value, () => m_AwakeIntervals); }
+            set { SetProperty(ref m_AwakeIntervals, value, () => AwakeIntervals); }
         }
 
         private TimeIntervals m_AsleepIntervals;
@@ -91,7 +91,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         public TimeIntervals AsleepIntervals
         {
             get { return m_AsleepIntervals; }
-            set { SetProperty(ref m_AsleepIntervals, value, () => m_AsleepIntervals); }
+            set { SetProperty(ref m_AsleepIntervals, value, () => AsleepIntervals); }
         }
 
         /// <summary>
@@ -308,7 +308,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                             ABPStudyDataHelper.Instance.LANDENEXPatientProgram != null ? ABPStudyDataHelper.Instance.LANDENEXPatientProgram.ExternalPatientID : string.Empty,
                             patientName,
                             ABPStudyDataHelper.Instance.LANDENEXPatientProgram != null ? ABPStudyDataHelper.Instance.LANDENEXPatientProgram.StudyName : string.Empty,
-                            ABPStudyDataHelper.Instance.LANDENEXPatientProgram != null ? ABPStudyDataHelper.Instance.LANDENEXPatientProgram.StudyName : string.Empty);
+                            ABPStudyDataHelper.Instance.LANDENEXPatientProgram != null ? ABPStudyDataHelper.Instance.LANDENEXPatientProgram.StudyNumber : string.Empty);
                     }
                 }
             }
