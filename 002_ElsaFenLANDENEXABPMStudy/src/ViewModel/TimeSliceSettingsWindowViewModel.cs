@@ -208,8 +208,8 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
 
                     if (m_SliderStartTime != value)
                     {
-                        // step by the actual change when using the buttons, otherwise by the tick frequency
-                        int n = IncreaseOrDecrease ? Math.Abs(value - m_SliderStartTime) : SliderTickFrequency;
+                        // step by the actual change of the slider value
+                        int n = Math.Abs(value - m_SliderStartTime);
 
                         if (value < m_SliderStartTime)
                         {
@@ -251,8 +251,8 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
                     
                     if (m_SliderEndTime != value)
                     {
-                        // step by the actual change when using the buttons, otherwise by the tick frequency
-                        int n = IncreaseOrDecrease ? Math.Abs(value - m_SliderEndTime) : SliderTickFrequency;
+                        // step by the actual change of the slider value
+                        int n = Math.Abs(value - m_SliderEndTime);
 
                         if (value < m_SliderEndTime)
                         {
