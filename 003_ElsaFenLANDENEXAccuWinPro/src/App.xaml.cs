@@ -65,7 +65,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro
         [DllImport("USER32.DLL", EntryPoint = "BroadcastSystemMessageA", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
         public static extern int BroadcastSystemMessage(int dwFlags, ref int pdwRecipients, int uiMessage, int wParam, int lParam);
         
-        [DllImport("USER32.DLL", EntryPoint = "RegisterWindowMessageA", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+        [DllImport("USER32.DLL", EntryPoint = "RegisterWindowMessageW", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
         public static extern int RegisterWindowMessage(string pString);
         #endregion
 
@@ -121,13 +121,19 @@ namespace ElsaFen.LANDENEX.AccuWinPro
                 _mainWindowViewModel.IsAdminUser = true;
                 OperationResponse operationResponse = AuthenticateUser();
 
-                if (operationResponse.ErrorCode == ErrorCode.CANCEL)
+                if (operationResponse?.ErrorCode == ErrorCode.CANCEL)
                 {
                     CloseApplication();
                     return;
                 }
 
-                if (operationResponse.ErrorCode != ErrorCode.NOERROR) return;
+                if (operationResponse?.ErrorCode != ErrorCode.NOERROR)
+                {
+                    _splashWindow.EndDisplay();
+                    CloseApplication();
+                    Current.Shutdown();
+                    return;
+                }
 
                 var viewModel = _authenticationWindow.DataContext as AuthenticationViewModel;
                 if (viewModel != null)
@@ -288,7 +294,8 @@ namespace ElsaFen.LANDENEX.AccuWinPro
         {
             SQLExceptionDetails info = new SQLExceptionDetails();
 
-            if (!(ex.InnerException is Exception innerEx)) return info;
+            Exception innerEx = ex as SqlException ?? ex.InnerException;
+            if (innerEx == null) return info;
 
             if (innerEx is SqlException sqlEx)
             {
@@ -394,7 +401,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro
                         CloseApplication();
                         return null;
                     }
-                    AuthenticateUser();
+                    return AuthenticateUser();
                 }
                 else
                 {
@@ -480,13 +487,13 @@ namespace ElsaFen.LANDENEX.AccuWinPro
             _splashWindow = new SplashWindow();
             _splashWindow.BeginDisplay();
 
-            AuthenticateUser();
+            OperationResponse response = AuthenticateUser();
 
             if (_authenticationWindow != null)
             {
                 var viewModel = _authenticationWindow.DataContext as AuthenticationViewModel;
 
-                if (viewModel != null && viewModel.IsCancel)
+                if ((viewModel != null && viewModel.IsCancel) || response?.ErrorCode != ErrorCode.NOERROR)
                 {
                     CloseApplication();
                 }
@@ -523,7 +530,11 @@ namespace ElsaFen.LANDENEX.AccuWinPro
                 Options = Options | BSF_POSTMESSAGE;
                 BroadcastSystemMessage(Options, ref recipients, m_MessageId, 0, 0);
 
-                if (!restart) Current.Shutdown();
+                if (!restart)
+                {
+                    Current.Shutdown();
+                    Environment.Exit(0);
+                }
             }
             catch (AbandonedMutexException)
             {
