@@ -33,6 +33,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
 				try
 				{
 					lastDeviceConnectionState = MonitorDevice(lastDeviceConnectionState);
+					errorCount = 0;
 				}
 				catch (Exception ex)
 				{
