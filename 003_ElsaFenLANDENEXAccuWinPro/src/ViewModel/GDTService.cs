@@ -172,7 +172,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
 		{
 			var startDate = study.StartDate.StringToDate();
 			var endDate = study.EndDate.StringToDate();
-			return startDate.Date == treatmentDate.Date || endDate.Date == treatmentDate.Date;
+			return Math.Abs((startDate.Date - treatmentDate.Date).TotalDays) <= 1 || Math.Abs((endDate.Date - treatmentDate.Date).TotalDays) <= 1;
 		}
 
 		private bool ShowNoStudyFoundMessageBox()
