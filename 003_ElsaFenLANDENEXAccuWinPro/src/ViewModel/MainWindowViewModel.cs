@@ -168,7 +168,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
             }
             set
             {
-                _toolBarControlViewModel.IsUserAuthenticated = _isUserAuthenticated;
+                _toolBarControlViewModel.IsUserAuthenticated = value;
                 _toolBarControlViewModel.IsAdminUser = AuthEngine.Instance.IsAdminUser;
                 SetProperty(ref _isUserAuthenticated, value, () => IsUserAuthenticated);
             }
@@ -259,6 +259,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
             }
             catch (Exception e)
             {
+                SetBusyCursor(false);
                 throw new LANDENEXViewModelException(e);
             }
         }
@@ -340,6 +341,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
                 if (AbpMainDisplayViewModel == null)
                 {
                     AbpMainDisplayViewModel = new ABPMainDisplayViewModel { MainUiContract = _mainUiContract };
+                    AbpMainDisplayViewModel.ResetExportButtonState += ()=> _toolBarControlViewModel.SetExportState(new Exports.States.ReadyState());
                 }
 
                 if (AbpMainDisplayViewModel != null)
@@ -350,7 +352,6 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
                         var landenexPatientProgram =
                             abpmStudyModel.GetPatientBPbyPatientProgram(
                                 _toolBarControlViewModel.StudyInfo);
-                        AbpMainDisplayViewModel.ResetExportButtonState += ()=> _toolBarControlViewModel.SetExportState(new Exports.States.ReadyState());
                         AbpMainDisplayViewModel.LoadData(landenexPatientProgram);
                         _mainUiContract.SetBusyCursor(false);
                         LogEvent(LANDENEXEvent.Study);
