@@ -1228,7 +1228,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
                                 CloseApplication();
                                 return null;
                             }
-                            AuthenticateUser();
+                            return AuthenticateUser();
                         }
                         else
                         {
@@ -1365,7 +1365,7 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
             if (LoggedInUserChanged != null)
             {
                 // if previously logged in user is not current logged in user then patient will also be reset
-                if (StudyInfo > 0 && !LANDENEXLoggedInUserId.Equals(AuthEngine.Instance.LANDENEXLoggedInUser.UserId))
+                if (StudyInfo > 0 && LANDENEXLoggedInUserId != AuthEngine.Instance.LANDENEXLoggedInUser?.UserId)
                 {
                     CloseExistingStudy();
                 }
