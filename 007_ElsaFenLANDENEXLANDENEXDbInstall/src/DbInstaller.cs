@@ -85,11 +85,14 @@ namespace ElsaFen.LANDENEX.LANDENEXDbInstaller
                 SqlServerMode.EnsureSqlServerMixedModeLoginIsEnabled(dbSettings.Instance);
             }
 
-            var sysDbConnection = new SqlConnection(ConnectionStringHelper.SystemConnectionString(dbSettings.Instance));
-            sysDbConnection.Open();
-            dbOwners = DatabaseManager.GetLANDENEXDatabaseOwners(sysDbConnection);
+            using (var sysDbConnection = new SqlConnection(ConnectionStringHelper.SystemConnectionString(dbSettings.Instance)))
+            using (var sqlCommand = new SqlCommand { CommandTimeout = 600, Connection = sysDbConnection })
+            {
+                sysDbConnection.Open();
+                dbOwners = DatabaseManager.GetLANDENEXDatabaseOwners(sysDbConnection);
 
-            UpdateDatabase(new SqlCommand { CommandTimeout = 600, Connection = sysDbConnection }, lcid, dbSettings.AuthenticationMode);
+                UpdateDatabase(sqlCommand, lcid, dbSettings.AuthenticationMode);
+            }
         }
 
         internal static void DisplayDBOwnerErrorMessage(
