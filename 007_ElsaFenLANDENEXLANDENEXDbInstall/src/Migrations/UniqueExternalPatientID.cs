@@ -146,15 +146,17 @@ namespace ElsaFen.LANDENEX.LANDENEXDbInstaller.Migrations
                 }
             };
 
-            var cmd = new SqlCommand
+            using (var cmd = new SqlCommand
             {
                 CommandTimeout = 600,
                 Connection = sqlConnection
-            };
-            cmd.Parameters.AddRange(parameters);
-            cmd.CommandText = saveQuery;
-            cmd.Transaction = transaction;
-            cmd.ExecuteNonQuery();
+            })
+            {
+                cmd.Parameters.AddRange(parameters);
+                cmd.CommandText = saveQuery;
+                cmd.Transaction = transaction;
+                cmd.ExecuteNonQuery();
+            }
         }
     }
 
