@@ -69,7 +69,7 @@ namespace ElsaFen.LANDENEX.CommonFunctions
                     bool isTag;
                     bool.TryParse(bpData.IsTagged, out isTag);
                     bpDataReading.IsTagged = isTag;
-                    bpDataReading.TaggedContent = isTag ? "*" : string.Empty;
+                    bpDataReading.TaggedContent = bpDataReading.IsErroneousEventCode ? "!" : (isTag ? "*" : string.Empty);
                     ReadingType readingType;
                     if (Enum.TryParse(bpData.ReadingType, out readingType))
                     {
@@ -303,7 +303,6 @@ namespace ElsaFen.LANDENEX.CommonFunctions
                 bpRecordData.DiaryComment = landenexCentralBpData.DiaryComment;
                 bpRecordData.ReadingDateTime =
                     landenexCentralBpData.ReadingDate.StringToDate().ClearSeconds();
-                bpRecordData.EventCode = landenexCentralBpData.EventCode;
                 bpRecords.Add(bpRecordData);
             }
 
