@@ -10,6 +10,7 @@ namespace ElsaFen.LANDENEX.CommonFunctions
     {
         public static DbConnectionConfiguration ConnectionConfiguration;
         private static bool? isDatabaseSupportingAlwaysEncrypted;
+        private static string supportingAlwaysEncryptedConnectionString;
         public static bool? IsDatabaseAlwaysEncrypted;
 
         static ConnectionStringHelper()
@@ -112,7 +113,7 @@ namespace ElsaFen.LANDENEX.CommonFunctions
         /// <returns>True if the database supports Always Encrypted</returns>
         public static bool DatabaseSupportsAlwaysEncrypted(string connectionString)
         {
-            if (isDatabaseSupportingAlwaysEncrypted.HasValue)
+            if (isDatabaseSupportingAlwaysEncrypted.HasValue && connectionString == supportingAlwaysEncryptedConnectionString)
             {
                 return isDatabaseSupportingAlwaysEncrypted.Value;
             }
@@ -120,6 +121,7 @@ namespace ElsaFen.LANDENEX.CommonFunctions
             using (var sqlConnection = new SqlConnection(connectionString))
             {
                 isDatabaseSupportingAlwaysEncrypted = ColumnEncryptionKeyViewExists(sqlConnection);
+                supportingAlwaysEncryptedConnectionString = connectionString;
             
                 return isDatabaseSupportingAlwaysEncrypted.Value;
             }
@@ -140,6 +142,7 @@ namespace ElsaFen.LANDENEX.CommonFunctions
         {
 
             ConnectionConfiguration = DbConnectionConfiguration.ReadFromFile();
+            IsDatabaseAlwaysEncrypted = null;
         }
     }
 }
