@@ -37,11 +37,13 @@ namespace ElsaFen.LANDENEX.CommonFunctions
                 return;
             }
 
+            var connected = false;
             try
             {
                 using (var conn = new SqlConnection(ConnectionStringHelper.ConnectionStringWithoutAlwaysEncrypted()))
                 {
                     conn.Open();
+                    connected = true;
 
                     var count = conn.QuerySingle<int>("SELECT COUNT(*) FROM master.dbo.sysdatabases WHERE name = @name", new { name = dbName });
                     if (count <= 0)
@@ -58,7 +60,7 @@ namespace ElsaFen.LANDENEX.CommonFunctions
                 {
                     SaveError(string.Concat(e.Message, "\n"), dbName);
                 }
-                else if (e.ErrorCode == -2146232060)
+                else if (!connected)
                 {
                     SaveError(Resources.DatabaseUnreachable, dbName);
                 }
