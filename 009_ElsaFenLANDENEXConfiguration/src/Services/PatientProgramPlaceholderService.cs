@@ -83,9 +83,9 @@ namespace ElsaFen.LANDENEX.Configuration.Services
             return new Dictionary<string, string>
             {
                 { PatientIdCode, patientProgram.ExternalPatientID },
-                { StudyDateCode, HelperFunctions.StringToDate(patientProgram.StudyStartDateDate).ToString("yyyy-MM-dd hh-mm-ss")},
+                { StudyDateCode, HelperFunctions.StringToDate(patientProgram.StudyStartDateDate).ToString("yyyy-MM-dd HH-mm-ss")},
                 { FirstNameCode, patientProgram.PatientFirstName },
-                { CurrentTimeCode, currentTime.ToString("hh-mm-ss") },
+                { CurrentTimeCode, currentTime.ToString("HH-mm-ss") },
                 { LastNameCode, patientProgram.PatientLastName },
                 { LANDENEXUserCode, landenexUserName },
                 { BirthDateCode, GetBirthDate(patientProgram) },
