@@ -49,6 +49,11 @@ namespace ElsaFen.LANDENEX.Configuration.ViewModel
             if (model.ConfigurationXml != null)
             {
                 this.EmailContainer = builder.EmailContainer;
+
+                if (EmailContainer != null && !string.IsNullOrWhiteSpace(EmailContainer.Message))
+                {
+                    EmailContainer.Message = EmailContainer.Message.Replace(@"\n", "\n");
+                }
             }
         }
     }
