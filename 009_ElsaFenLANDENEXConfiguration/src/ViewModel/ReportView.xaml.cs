@@ -109,6 +109,10 @@ namespace ElsaFen.LANDENEX.Configuration.ViewModel
             if (reportElement != null)
             {
 				ReportContainer = reportElement.ToString().Deserialize<ReportContainer>(ConfigSection.Report.ToString());
+				bool showDetails = m_reportDetailsViewModel != null && Content == m_reportDetailsViewModel;
+				m_reportFormatViewModel = new ReportFormatViewModel(ReportContainer.ReportFormatContainer, ElsaFen.LANDENEX.WhiteLabel.Configuration.Instance);
+				m_reportDetailsViewModel = showDetails ? new ReportDetailViewModel(ReportContainer.ReportDetailContainer) : null;
+				Content = showDetails ? (object)m_reportDetailsViewModel : m_reportFormatViewModel;
             }
         }
 
