@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Windows;
@@ -41,8 +42,43 @@ namespace ElsaFen.LANDENEX.ControlExtentions
         {
             if (TriggerProperties.Contains(dependencyPropertyChangedEventArgs.Property) && dependencyObject is TextBox)
             {
-                AjustSize(dependencyObject as TextBox, (int)dependencyPropertyChangedEventArgs.NewValue);
+                var textBox = dependencyObject as TextBox;
+                if (textBox.IsLoaded) SubscribeTriggers(textBox, true);
+                textBox.Loaded -= OnTextBoxLoaded;
+                textBox.Loaded += OnTextBoxLoaded;
+                textBox.Unloaded -= OnTextBoxUnloaded;
+                textBox.Unloaded += OnTextBoxUnloaded;
+                AjustSize(textBox, (int)dependencyPropertyChangedEventArgs.NewValue);
             }
+        }
+
+        private static void OnTextBoxLoaded(object sender, RoutedEventArgs e)
+        {
+            SubscribeTriggers((TextBox)sender, true);
+            OnTriggerPropertyChanged(sender, e);
+        }
+
+        private static void OnTextBoxUnloaded(object sender, RoutedEventArgs e)
+        {
+            SubscribeTriggers((TextBox)sender, false);
+        }
+
+        // The descriptor holds the text box strongly, so the handlers are kept only while it is loaded.
+        private static void SubscribeTriggers(TextBox textBox, bool subscribe)
+        {
+            foreach (var property in TriggerProperties.OfType<DependencyProperty>().Where(p => p != MaxDisplayLengthProperty))
+            {
+                var descriptor = DependencyPropertyDescriptor.FromProperty(property, typeof(TextBox));
+                descriptor.RemoveValueChanged(textBox, OnTriggerPropertyChanged);
+                if (subscribe) descriptor.AddValueChanged(textBox, OnTriggerPropertyChanged);
+            }
+        }
+
+        private static void OnTriggerPropertyChanged(object sender, EventArgs e)
+        {
+            var textBox = sender as TextBox;
+            if (textBox != null)
+                AjustSize(textBox, GetMaxDisplayLength(textBox));
         }
 
         private static void AjustSize(TextBox textBox, int lenght)
