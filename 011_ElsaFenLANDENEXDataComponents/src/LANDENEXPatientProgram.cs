@@ -494,7 +494,14 @@ namespace ElsaFen.LANDENEX.DataComponents
                 BinaryFormatter serializer = new BinaryFormatter();
                 serializer.Serialize(stream, this);
                 stream.Position = 0;
-                return (LANDENEXPatientProgram)serializer.Deserialize(stream);
+                LANDENEXPatientProgram clone = (LANDENEXPatientProgram)serializer.Deserialize(stream);
+                clone.landenexPatientId = this.landenexPatientId;
+                clone.patientProgramId = this.patientProgramId;
+                clone.interpretiveSummary = this.interpretiveSummary;
+                clone.dosageResponseSequenceCollection = this.dosageResponseSequenceCollection == null
+                    ? null
+                    : new Collection<DosageResponseSequence>(new List<DosageResponseSequence>(this.dosageResponseSequenceCollection));
+                return clone;
             }
         }
     }

@@ -57,11 +57,8 @@ namespace ElsaFen.LANDENEX.Model
         {
             if (theLandenexPatientProgram == null) return false;
 
-            // The caller keeps its readable object; the clone is encrypted and saved (the ids are not serialized).
-            var original = theLandenexPatientProgram;
-            theLandenexPatientProgram = original.Clone();
-            theLandenexPatientProgram.LandenexPatientID = original.LandenexPatientID;
-            theLandenexPatientProgram.PatientProgramID = original.PatientProgramID;
+            // The caller keeps its readable object; the clone is encrypted and saved.
+            theLandenexPatientProgram = theLandenexPatientProgram.Clone();
             theLandenexPatientProgram.PatientFirstName = _encrypter.Encrypt(theLandenexPatientProgram.PatientFirstName);
             theLandenexPatientProgram.PatientMiddleName = _encrypter.Encrypt(theLandenexPatientProgram.PatientMiddleName);
             theLandenexPatientProgram.PatientLastName = _encrypter.Encrypt(theLandenexPatientProgram.PatientLastName);

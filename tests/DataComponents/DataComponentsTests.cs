@@ -37,8 +37,8 @@ namespace ElsaFen.LANDENEX.Tests.DataComponents
             Assert.Equal(2, copy.DoseResponseSequences[0].DoseResponseDuration);
             Assert.Equal(TimeSpan.FromHours(12), copy.AdditionalTimePeriods[0].StartTime);
             Assert.Equal("Ann", copy.PatientFirstName);
-            Assert.Equal(0, copy.PatientProgramID);
-            Assert.Null(copy.DosageResponseSequences);
+            Assert.Equal(7, copy.PatientProgramID);
+            Assert.Equal(1, copy.DosageResponseSequences[0].SequenceId);
         }
 
         [Fact]
