@@ -5,6 +5,7 @@ using System.Linq;
 using ElsaFen.LANDENEX.DifferenceEngine.Schema;
 using System.Xml;
 using System.Text;
+using System.Globalization;
 
 namespace ElsaFen.LANDENEX.DifferenceEngine
 {
@@ -172,13 +173,22 @@ namespace ElsaFen.LANDENEX.DifferenceEngine
                 foreach (var str in lstPrimaryKeys)
                 {
                     string strKeyValuePair = string.Empty;
-                    if (drModified.Table.Columns[str].DataType.Equals(typeof(System.String)))
+                    string columnExpression = "[" + str.Replace("\\", "\\\\").Replace("]", "\\]") + "]";
+                    if (drModified[str] == DBNull.Value)
                     {
-                        strKeyValuePair = str + " = '" + Convert.ToString(drModified[str]).Replace("'", "''") + "'";
+                        strKeyValuePair = columnExpression + " IS NULL";
+                    }
+                    else if (drModified.Table.Columns[str].DataType.Equals(typeof(System.String)))
+                    {
+                        strKeyValuePair = columnExpression + " = '" + Convert.ToString(drModified[str]).Replace("'", "''") + "'";
+                    }
+                    else if (drModified.Table.Columns[str].DataType.Equals(typeof(System.DateTime)))
+                    {
+                        strKeyValuePair = columnExpression + " = #" + ((DateTime)drModified[str]).ToString("yyyy-MM-ddTHH:mm:ss.fffffff", CultureInfo.InvariantCulture) + "#";
                     }
                     else
                     {
-                        strKeyValuePair = str + " = " + Convert.ToString(drModified[str]) + "";
+                        strKeyValuePair = columnExpression + " = " + Convert.ToString(drModified[str], CultureInfo.InvariantCulture) + "";
                     }
                     if (string.Compare(str, lstPrimaryKeys[lstPrimaryKeys.Count - 1]) != 0)
                     {
