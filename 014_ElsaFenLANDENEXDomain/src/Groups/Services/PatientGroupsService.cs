@@ -39,6 +39,7 @@ namespace ElsaFen.LANDENEX.Domain.Groups.Services
         public void RemoveStudiesFromPatientByExternalId(string externalId, IEnumerable<long> studies)
         {
             var patient = GetPatient(externalId);
+            if (patient == null) return;
             foreach (var studyId in studies)
             {
                 var study = patient.Studies.FirstOrDefault(s => s.PatientProgramId == studyId);
@@ -52,6 +53,7 @@ namespace ElsaFen.LANDENEX.Domain.Groups.Services
         public void RemoveOrdersFromPatientByExternalId(string externalId, IEnumerable<int> orderIds)
         {
             var patient = GetPatient(externalId);
+            if (patient == null) return;
 
             foreach (var orderId in orderIds)
             {
@@ -66,7 +68,8 @@ namespace ElsaFen.LANDENEX.Domain.Groups.Services
         public void UpdatePatient(Patients patient)
         {
             var index = _patients.FindIndex(p => p.Id == patient.Id);
-            _patients[index] = patient;
+            if (index < 0) _patients.Add(patient);
+            else _patients[index] = patient;
         }
 
         private Patients GetPatient(string externalId)
