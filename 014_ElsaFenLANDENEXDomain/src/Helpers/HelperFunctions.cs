@@ -137,7 +137,7 @@ namespace ElsaFen.LANDENEX.Domain.Helpers
 
         public static double GetCoefficientOfVariation(double standardDeviation, double mean)
         {
-            if (((int)mean) != 0)
+            if (mean != 0)
                 return standardDeviation / mean * 100;
 
             return 0;
