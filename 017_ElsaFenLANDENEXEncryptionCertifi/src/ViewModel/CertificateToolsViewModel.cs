@@ -76,7 +76,8 @@ namespace ElsaFen.LANDENEX.EncryptionCertificateActions.ViewModel
         private static void DisplayCertificateNotFoundMessage(string thumbprint, bool fromExport)
         {
             string key = fromExport ? nameof(Resources.NoCertificateFoundExport) : nameof(Resources.NoCertificateFoundBackup);
-            string message = string.Format(LocalizationManager.Instance().Translate(key, key, typeof(Resources)), thumbprint);
+            string fallback = fromExport ? Resources.NoCertificateFoundExport : Resources.NoCertificateFoundBackup;
+            string message = string.Format(LocalizationManager.Instance().Translate(key, fallback, typeof(Resources)), thumbprint);
             WpfMessageBox.Show(message, null, null, WpfMessageBoxButton.OK, WpfMessageBoxImage.Warning);
         }
 
