@@ -789,6 +789,7 @@ namespace ElsaFen.LANDENEX.Export.FileWriters
 			string systolic = record.Systolic;
 			string diastolic = record.Diastolic;
 			string hr = record.HeartRate;
+			string meanArterialPressure = record.MeanArterialPressure;
 			var errorCode = GetErrorCode(record);
 			bool isPermanentTag = _permanentTags.Contains(errorCode);
 			if (systolicNumber == 0 || diastolicNumber == 0 || isPermanentTag || IsSystolicNotInRange(systolicNumber) || IsDiastolicNotInRange(diastolicNumber) ||
@@ -797,12 +798,12 @@ namespace ElsaFen.LANDENEX.Export.FileWriters
 				diastolic = "--";
 				systolic = "--";
 				hr = "--";
-				record.MeanArterialPressure = "--"; 
+				meanArterialPressure = "--";
 			}
 			sb.Append(systolic + _delimiter);
 			sb.Append(diastolic + _delimiter);
 			sb.Append(hr + _delimiter);
-			sb.Append(record.MeanArterialPressure + _delimiter);
+			sb.Append(meanArterialPressure + _delimiter);
 		}
 
 		private bool IsSystolicNotInRange(int sysValue)
