@@ -48,6 +48,7 @@ namespace ElsaFen.LANDENEX.Export.FileWriters
 			catch (RequiredFieldException e)
 			{
 				ShowGDTExportFailedMessageBox(e.Message, WpfMessageBoxButton.OK);
+				return false;
 			}
 			catch (InvalidLengthException ex)
 			{
