@@ -20,7 +20,7 @@ namespace ElsaFen.LANDENEX.GDTProtocol.GDT6310.Writers
 
         public void Write(StringBuilder builder, IEnumerable<Category> categories, bool shouldValidateField)
         {
-            if (categories.Count() >= MaxCategories)
+            if (categories.Count() > MaxCategories)
                 throw new System.InvalidOperationException("The maximum length is 68 for the category");
 
             var nonEmptyCategories = categories.Where(category => !string.IsNullOrEmpty(category.Name));
