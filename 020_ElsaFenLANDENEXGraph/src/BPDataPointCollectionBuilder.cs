@@ -89,6 +89,7 @@ namespace ElsaFen.LANDENEX.Graph
         readonly double brachialAsleepDiaThreshold;
         readonly double centralAwakeSysThreshold;
         readonly double centralAwakeDiaThreshold;
+        readonly double centralAsleepSysThreshold;
         readonly double centralAsleepDiaThreshold;
         
         public int CppThreshold { get; set; }
@@ -117,6 +118,11 @@ namespace ElsaFen.LANDENEX.Graph
             brachialAsleepSysThreshold = bpThreshold.AsleepSystolic;
             brachialAsleepDiaThreshold = bpThreshold.AsleepDiastolic;
 
+            centralAwakeSysThreshold = centralThreshold.AwakeSystolic;
+            centralAwakeDiaThreshold = centralThreshold.AwakeDiastolic;
+            centralAsleepSysThreshold = centralThreshold.AsleepSystolic;
+            centralAsleepDiaThreshold = centralThreshold.AsleepDiastolic;
+
             AwakeCppThreshold = centralThreshold.AwakeCpp;
             AlseepCppThreshold = centralThreshold.AsleepCpp;
             AwakeCapThreshold = centralThreshold.AwakeCap;
@@ -137,21 +143,26 @@ namespace ElsaFen.LANDENEX.Graph
                 bpDataReadings.SleepTime = sleepTime;
 
                 int nCount = bpDataReadings.Count;
+                int bs = 0, bd = 0, bh = 0, cs = 0, cd = 0, ch = 0;
                 for (int i = 0; i < nCount; i++)
                 {
-                    bool isAwake = HelperFunctions.IsAwake(awakeTime, sleepTime, bpDataReadings[i].ReadingDateTime);
-                    bpDataReadings[i].IsAwake = isAwake;
-                    if (i < brachialSysDataPoints.Count)
+                    BPDataReading reading = bpDataReadings[i];
+                    bool isAwake = HelperFunctions.IsAwake(awakeTime, sleepTime, reading.ReadingDateTime);
+                    reading.IsAwake = isAwake;
+                    if (reading.BrachialSysValue > 0 && bs < brachialSysDataPoints.Count)
+                        brachialSysDataPoints[bs++].IsAwake = isAwake;
+                    if (reading.BrachialDiaValue > 0 && bd < brachialDiaDataPoints.Count)
+                        brachialDiaDataPoints[bd++].IsAwake = isAwake;
+                    if (reading.HeartRate > 0 && bh < brachialheartRateDataPoints.Count)
+                        brachialheartRateDataPoints[bh++].IsAwake = isAwake;
+                    if (m_CentralDataReadings.FirstOrDefault(item => item.RecordId.Equals(reading.SrNo)) != null)
                     {
-                        brachialSysDataPoints[i].IsAwake = isAwake;
-                        brachialDiaDataPoints[i].IsAwake = isAwake;
-                        brachialheartRateDataPoints[i].IsAwake = isAwake;
-                    }
-                    if (i < centralheartRateDataPoints.Count)
-                    {
-                        centralheartRateDataPoints[i].IsAwake = isAwake;
-                        centralSysDataPoints[i].IsAwake = isAwake;
-                        centralDiaDataPoints[i].IsAwake = isAwake;
+                        if (reading.CentralHeartRate > 0 && ch < centralheartRateDataPoints.Count)
+                            centralheartRateDataPoints[ch++].IsAwake = isAwake;
+                        if (reading.CentralSysValue > 0 && cs < centralSysDataPoints.Count)
+                            centralSysDataPoints[cs++].IsAwake = isAwake;
+                        if (reading.CentralDiaValue > 0 && cd < centralDiaDataPoints.Count)
+                            centralDiaDataPoints[cd++].IsAwake = isAwake;
                     }
                 }
             }
@@ -202,7 +213,7 @@ namespace ElsaFen.LANDENEX.Graph
                 {
                     if (currentData.CentralSysValue > 0)
                     {
-                        BPDataPoint bpdp = CreateBPDataPoint(currentData.SrNo, currentData.CentralSysValue, currentData.ReadingDateTime, isAwake, currentData.IsTagged, centralAwakeSysThreshold, centralAwakeDiaThreshold);
+                        BPDataPoint bpdp = CreateBPDataPoint(currentData.SrNo, currentData.CentralSysValue, currentData.ReadingDateTime, isAwake, currentData.IsTagged, centralAwakeSysThreshold, centralAsleepSysThreshold);
                         centralSysDataPoints.Add(bpdp);
                     }
                     if (currentData.CentralDiaValue > 0)
