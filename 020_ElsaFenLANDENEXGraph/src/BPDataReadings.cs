@@ -44,6 +44,8 @@ namespace ElsaFen.LANDENEX.Graph
         public BPDataReadings Clone()
         {
             BPDataReadings list = new BPDataReadings();
+            list.AwakeTime = this.AwakeTime;
+            list.SleepTime = this.SleepTime;
 
             foreach(BPDataReading item in this)
             {
