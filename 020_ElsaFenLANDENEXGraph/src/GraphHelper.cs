@@ -441,6 +441,10 @@ namespace ElsaFen.LANDENEX.Graph
             else
             {
                 DateTime nearestDateTime = GetNearestDateTime(currentPoint.ReadingDate, minDateTime, awake, asleep);
+                if (nearestDateTime == default(DateTime))
+                {
+                    nearestDateTime = minDateTime;
+                }
                 minPoint.ReadingDate = nearestDateTime;
                 minPoint.X = nearestDateTime.ToOADate();
             }
@@ -465,6 +469,10 @@ namespace ElsaFen.LANDENEX.Graph
             else
             {
                 DateTime nearestDateTime = GetNearestDateTime(currentPoint.ReadingDate, maxDateTime, awake, asleep);
+                if (nearestDateTime == default(DateTime))
+                {
+                    nearestDateTime = maxDateTime;
+                }
                 maxPoint.ReadingDate = nearestDateTime;
                 maxPoint.X = nearestDateTime.ToOADate();
             }
