@@ -48,7 +48,7 @@ namespace ElsaFen.LANDENEX.Graph.View
         public void SetYAxisLabels(double min, double max, double interval)
         {
             double start = min;
-            for (int i = 0; i < max; i++)
+            for (int i = 0; i <= (max - min) / interval; i++)
             {
                 mChart.Axes.Left.Labels.Items.Add(start, start.ToString());
                 start += interval;
@@ -58,7 +58,7 @@ namespace ElsaFen.LANDENEX.Graph.View
         {
             mChart.Axes.Bottom.Labels.Items.Clear();
             double start = min;
-            for (int i = 0; i < max; i++)
+            for (int i = 0; i <= (max - min) / interval; i++)
             {
                 mChart.Axes.Bottom.Labels.Items.Add(start, start.ToString());
                 start += interval;
