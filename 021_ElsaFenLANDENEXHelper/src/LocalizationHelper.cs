@@ -33,9 +33,10 @@ namespace ElsaFen.LANDENEX.Helper
                 var callingAssembly = new StackFrame(1).GetMethod().DeclaringType.Assembly;
                 resourceType = callingAssembly.GetTypes().Single(s => s.Name=="Resources");
             }
-            ResManager = new WhitelabelResourceManager(resourceType);
+            var resManager = new WhitelabelResourceManager(resourceType);
+            ResManager = resManager;
 
-            var translatedValue = ResManager.GetString(key);
+            var translatedValue = resManager.GetString(key);
             // Null, empty or whitespace-only results all fall back to defaultValue.
             if (string.IsNullOrWhiteSpace(translatedValue))
                 return defaultValue;
@@ -54,9 +55,10 @@ namespace ElsaFen.LANDENEX.Helper
                 var callingAssembly = new StackFrame(1).GetMethod().DeclaringType.Assembly;
                 resourceType = callingAssembly.GetTypes().Single(s => s.Name == "Resources");
             }
-            ResManager = new WhitelabelResourceManager(resourceType);
+            var resManager = new WhitelabelResourceManager(resourceType);
+            ResManager = resManager;
 
-            string result = ResManager.GetString(key);
+            string result = resManager.GetString(key);
             // Uses the same blank test as Translate, so a key whose value is only whitespace
             // counts as absent.
             if (string.IsNullOrWhiteSpace(result))
