@@ -38,6 +38,11 @@ namespace ElsaFen.LANDENEX.Import.Handlers
                     return this.DecryptFromStream(dataStream);
                 }
             }
+            catch (BadPasswordException ex)
+            {
+                this._password = null;
+                throw new FailedImportedFileException(file, ex);
+            }
             catch (Exception ex)
             {
                 throw new FailedImportedFileException(file, ex);
