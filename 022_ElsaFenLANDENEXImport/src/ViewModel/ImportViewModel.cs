@@ -240,6 +240,7 @@ namespace ElsaFen.LANDENEX.Import.ViewModel
                     this.ImportCompleted(ImportOptions.ImportTemplate);
                     break;
                 case AccuWinProFileExtension.Landenex:
+                    this.importResult = false;
                     this.ImportV3PatientFile(filePath);
 
                     if (this.importResult)
