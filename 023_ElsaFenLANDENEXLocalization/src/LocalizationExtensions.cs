@@ -22,18 +22,20 @@ namespace ElsaFen.LANDENEX.Localization
         /// <returns></returns>
         public static String Translate(this string defaultValue, string key, Type resourceType = null)
         {
-            if (_caching.ContainsKey(key))
+            var resourceAssembly = resourceType == null ? new StackFrame(1).GetMethod().DeclaringType.Assembly : resourceType.Assembly;
+            var cacheKey = resourceAssembly.FullName + "\u0000" + key + "\u0000" + defaultValue;
+            if (_caching.ContainsKey(cacheKey))
             {
-                return _caching[key];
+                return _caching[cacheKey];
             }
             else
             {
                 if (resourceType == null)
                 {
-                    resourceType = new StackFrame(1).GetMethod().DeclaringType.Assembly.GetTypes().Single(s => s.Name=="Resources");
+                    resourceType = resourceAssembly.GetTypes().Single(s => s.Name=="Resources");
                 }
                 var value = LocalizationManager.Instance().Translate(key, defaultValue, resourceType).ToString();
-                _caching.Add(key, value);
+                _caching.Add(cacheKey, value);
                 return value;
             }
         }

@@ -53,10 +53,10 @@ namespace ElsaFen.LANDENEX.Tests.ProgramMonitor
         private static void WithViewModel(ProgramConfigurationTemplate lastTemplate, Action<ProgramMonitorViewModel> test)
         {
             // The view models' texts name no resource type, so Translate would search their assembly's types, whose views
-            // need WPF's PresentationFramework (not here): look the same keys up in the same resources first.
-            foreach (var key in new[] { "None", "mins", "Check_Patient" })
+            // need WPF's PresentationFramework (not here): look the same keys and default texts up in the same resources first.
+            foreach (var text in new[] { new[] { "None", "None" }, new[] { "mins", "mins" }, new[] { "Check Patient", "Check_Patient" } })
             {
-                key.Translate(key, typeof(global::ElsaFen.LANDENEX.ProgramMonitor.Properties.Resources));
+                text[0].Translate(text[1], typeof(global::ElsaFen.LANDENEX.ProgramMonitor.Properties.Resources));
             }
 
             // The patient and order lookups are built but never run.
