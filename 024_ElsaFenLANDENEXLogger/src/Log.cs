@@ -65,6 +65,8 @@ namespace ElsaFen.LANDENEX.Logger
 
         public void WriteError(string userId, string errorMessage)
         {
+            lock (m_LockObject)
+            {
 
             if (IsCreateNewLogFile)
             {
@@ -84,12 +86,15 @@ namespace ElsaFen.LANDENEX.Logger
             m_StringBuilder.Append(Environment.NewLine);
 
             File.AppendAllText(ExceptionFileName, m_StringBuilder.ToString());
+            }
         }
 
         public void Write(string action, string userId)
         {
             if (DiagnosticsOn)
             {
+                lock (m_LockObject)
+                {
                 if (IsCreateNewLogFile)
                 {
                     CheckForFileValidity(FileName);
@@ -107,6 +112,7 @@ namespace ElsaFen.LANDENEX.Logger
                 m_StringBuilder.Append(Environment.NewLine);
 
                 File.AppendAllText(FileName, m_StringBuilder.ToString());
+                }
             }
         }
 
