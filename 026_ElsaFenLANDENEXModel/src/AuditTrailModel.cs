@@ -236,7 +236,7 @@ namespace ElsaFen.LANDENEX.Model
                     {
                         LandenexAuditTrail landenexAuditTrail = new LandenexAuditTrail();
                         DateTime dateTime;
-                        DateTime.TryParse(userElement.Attribute("ActionDate").Value, out dateTime);
+                        DateTime.TryParse(userElement?.Attribute("ActionDate").Value, out dateTime);
                         landenexAuditTrail.ActionDate = dateTime.ToString();
                         landenexAuditTrail.UserName = userElement != null ? userElement.Attribute("Name").Value : string.Empty;
                         landenexAuditTrail.PatientId = studyElement.Attribute("Id").Value;
