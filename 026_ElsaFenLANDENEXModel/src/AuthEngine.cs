@@ -60,7 +60,10 @@ namespace ElsaFen.LANDENEX.Model
             if (!this.m_AppSetting.AuthenticationRequired)
             {
                 this.LoginAppDefaultUser();
-                this.LANDENEXLoggedInUser.IsInternal = true;
+                if (this.LANDENEXLoggedInUser != null)
+                {
+                    this.LANDENEXLoggedInUser.IsInternal = true;
+                }
             }
         }
 
@@ -246,6 +249,8 @@ namespace ElsaFen.LANDENEX.Model
                         if (result.IsSucessful)
                         {
                             isSucessful = true;
+                            this.LANDENEXLoggedInUser = model;
+                            this.LANDENEXLoggedInUser.UserId = result.UserInfo.UserId;
                             this.LANDENEXLoggedInUser.UserName = this.m_Encrypter.Decrypt(encryptedUserName);
                             this.LANDENEXLoggedInUser.UserStatus = UserStatus.Active.ToString();
                             this.LANDENEXLoggedInUser.IsInternal = true;
