@@ -54,8 +54,9 @@ namespace ElsaFen.LANDENEX.Model
         {
             get
             {
-                var monthName = (DateTime.Now).ToString("MMMM", CultureInfo.InvariantCulture);
-                var year = (DateTime.UtcNow).ToString("yyyy");
+                var now = DateTime.Now;
+                var monthName = now.ToString("MMMM", CultureInfo.InvariantCulture);
+                var year = now.ToString("yyyy");
                 var fileNameWithoutExt = monthName + "_" + year + "_" + "Log.txt";
                 return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), fileNameWithoutExt);
             }
@@ -72,20 +73,22 @@ namespace ElsaFen.LANDENEX.Model
                 if (DiagnosticsOn)
                 {
                     string eventString = eventToLog.ToString();
-                    StreamWriter writer = new StreamWriter(LogFileName, true);
-                    if (string.IsNullOrEmpty(UserName))
-                    {                        
-                        UserName = AuthEngine.Instance.LANDENEXLoggedInUser != null ? AuthEngine.Instance.LANDENEXLoggedInUser.UserName : string.Empty;
+                    using (StreamWriter writer = new StreamWriter(LogFileName, true))
+                    {
+                        if (string.IsNullOrEmpty(UserName))
+                        {                        
+                            UserName = AuthEngine.Instance.LANDENEXLoggedInUser != null ? AuthEngine.Instance.LANDENEXLoggedInUser.UserName : string.Empty;
+                        }
+
+                        string timestampWithUser = string.Format("[{0} {1}, {2}] {3}\n",
+                            DateTime.UtcNow.ToShortDateString(),
+                            DateTime.UtcNow.ToLongTimeString(),
+                            UserName,
+                            eventString);
+
+                        writer.WriteLine(timestampWithUser);
+                        writer.Close();
                     }
-
-                    string timestampWithUser = string.Format("[{0} {1}, {2}] {3}\n",
-                        DateTime.UtcNow.ToShortDateString(),
-                        DateTime.UtcNow.ToLongTimeString(),
-                        UserName,
-                        eventString);
-
-                    writer.WriteLine(timestampWithUser);
-                    writer.Close();
                 }
             }
             catch (LANDENEXDbContextException)
