@@ -44,7 +44,7 @@ namespace ElsaFen.LANDENEX.Model
                 var serializedContent = File.ReadAllText(FilePath);
                 var exportConfigurations = JsonConvert.DeserializeObject<Dictionary<string, LANDENEXExportConfiguration>>(serializedContent);
 
-                return exportConfigurations;
+                return exportConfigurations ?? new Dictionary<string, LANDENEXExportConfiguration>();
             }
 
             return new Dictionary<string, LANDENEXExportConfiguration>();
