@@ -263,7 +263,7 @@ namespace ElsaFen.LANDENEX.Model
                     }
 
                     testDate = HelperFunctions.StringToDate(theLandenexGroupDetailRecord.EndDate);
-                    if (testDate.Ticks >= dateFrom.Ticks && testDate.Ticks <= dateTo.Ticks)
+                    if (isStudyInDateRange || (testDate.Ticks >= dateFrom.Ticks && testDate.Ticks <= dateTo.Ticks))
                     {
                         isStudyInDateRange = true;
                     }
