@@ -107,6 +107,8 @@ namespace ElsaFen.LANDENEX.Model
         /// <returns>The created/saved patient id</returns>
         public long CreateOrSavePatient(LANDENEXPatient landenexPatient)
         {
+            // The caller keeps its readable object; the clone is encrypted and saved.
+            landenexPatient = landenexPatient.Clone();
             landenexPatient.PatientFirstName = _encrypter.Encrypt(landenexPatient.PatientFirstName);
             landenexPatient.PatientMiddleName = _encrypter.Encrypt(landenexPatient.PatientMiddleName);
             landenexPatient.PatientLastName = _encrypter.Encrypt(landenexPatient.PatientLastName);
@@ -234,6 +236,7 @@ namespace ElsaFen.LANDENEX.Model
                 landenexPatient.InsuranceId = _encrypter.Decrypt(landenexPatient.InsuranceId);
                 landenexPatient.InsurancStatus = _encrypter.Decrypt(landenexPatient.InsurancStatus);
                 landenexPatient.GroupName = _encrypter.Decrypt(landenexPatient.GroupName);
+                landenexPatient.ReasonForTest = _encrypter.Decrypt(landenexPatient.ReasonForTest);
                 landenexPatient.AssuranceId = _encrypter.Decrypt(landenexPatient.AssuranceId);
                 landenexPatient.Bed = _encrypter.Decrypt(landenexPatient.Bed);
                 landenexPatient.AwakeSystolicLowThreshold = landenexPatient.AwakeSystolicLowThreshold;
