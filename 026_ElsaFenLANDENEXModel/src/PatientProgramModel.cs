@@ -260,33 +260,39 @@ namespace ElsaFen.LANDENEX.Model
 
                     foreach (var it in landenexPatientProgram.CentralWaveformData)
                     {
-                        it.Year = this.databaseEncrypter.Encrypt(it.Year);
-                        it.Month = this.databaseEncrypter.Encrypt(it.Month);
-                        it.Day = this.databaseEncrypter.Encrypt(it.Day);
-                        it.Hour = this.databaseEncrypter.Encrypt(it.Hour);
-                        it.Min = this.databaseEncrypter.Encrypt(it.Min);
-                        it.Sec = this.databaseEncrypter.Encrypt(it.Sec);
-                        it.Retry = this.databaseEncrypter.Encrypt(it.Retry);
-                        it.Spare = this.databaseEncrypter.Encrypt(it.Spare);
-                        it.Systolic = this.databaseEncrypter.Encrypt(it.Systolic);
-                        it.Diastolic = this.databaseEncrypter.Encrypt(it.Diastolic);
-                        it.CentralSystolic = this.databaseEncrypter.Encrypt(it.CentralSystolic);
-                        it.CentralDaistolic = this.databaseEncrypter.Encrypt(it.CentralDaistolic);
-                        it.CentralPulsePressure = this.databaseEncrypter.Encrypt(it.CentralPulsePressure);
-                        it.CentralAugmentationPressure = this.databaseEncrypter.Encrypt(it.CentralAugmentationPressure);
-                        it.CentralAugmentationIndex = this.databaseEncrypter.Encrypt(it.CentralAugmentationIndex);
-                        it.CentralAugmentationIndex75 = this.databaseEncrypter.Encrypt(it.CentralAugmentationIndex75);
-                        it.CentralMeanAttrialPressure = this.databaseEncrypter.Encrypt(it.CentralMeanAttrialPressure);
-                        it.CentralHeartRate = this.databaseEncrypter.Encrypt(it.CentralHeartRate);
-                        it.CentralQualityControl = this.databaseEncrypter.Encrypt(it.CentralQualityControl);
-                        it.CentralErrorCode = this.databaseEncrypter.Encrypt(it.CentralErrorCode);
-                        it.CentralDebugCode = this.databaseEncrypter.Encrypt(it.CentralDebugCode);
-                        it.Spare2 = this.databaseEncrypter.Encrypt(it.Spare2);
-                        it.Spare3 = this.databaseEncrypter.Encrypt(it.Spare3);
-                        it.Checksum = this.databaseEncrypter.Encrypt(it.Checksum);
+                        var waveformDbLayer = new LANDENEXCentralWaveformBPData
+                        {
+                            Index = it.Index,
+                            Year = this.databaseEncrypter.Encrypt(it.Year),
+                            Month = this.databaseEncrypter.Encrypt(it.Month),
+                            Day = this.databaseEncrypter.Encrypt(it.Day),
+                            Hour = this.databaseEncrypter.Encrypt(it.Hour),
+                            Min = this.databaseEncrypter.Encrypt(it.Min),
+                            Sec = this.databaseEncrypter.Encrypt(it.Sec),
+                            Retry = this.databaseEncrypter.Encrypt(it.Retry),
+                            Spare = this.databaseEncrypter.Encrypt(it.Spare),
+                            Systolic = this.databaseEncrypter.Encrypt(it.Systolic),
+                            Diastolic = this.databaseEncrypter.Encrypt(it.Diastolic),
+                            CentralSystolic = this.databaseEncrypter.Encrypt(it.CentralSystolic),
+                            CentralDaistolic = this.databaseEncrypter.Encrypt(it.CentralDaistolic),
+                            CentralPulsePressure = this.databaseEncrypter.Encrypt(it.CentralPulsePressure),
+                            CentralAugmentationPressure = this.databaseEncrypter.Encrypt(it.CentralAugmentationPressure),
+                            CentralAugmentationIndex = this.databaseEncrypter.Encrypt(it.CentralAugmentationIndex),
+                            CentralAugmentationIndex75 = this.databaseEncrypter.Encrypt(it.CentralAugmentationIndex75),
+                            CentralMeanAttrialPressure = this.databaseEncrypter.Encrypt(it.CentralMeanAttrialPressure),
+                            CentralHeartRate = this.databaseEncrypter.Encrypt(it.CentralHeartRate),
+                            CentralQualityControl = this.databaseEncrypter.Encrypt(it.CentralQualityControl),
+                            CentralErrorCode = this.databaseEncrypter.Encrypt(it.CentralErrorCode),
+                            CentralDebugCode = this.databaseEncrypter.Encrypt(it.CentralDebugCode),
+                            Spare2 = this.databaseEncrypter.Encrypt(it.Spare2),
+                            Spare3 = this.databaseEncrypter.Encrypt(it.Spare3),
+                            Checksum = this.databaseEncrypter.Encrypt(it.Checksum),
+                            MeasuredBrachialData = it.MeasuredBrachialData,
+                            CentralAveragePressurePulseData = it.CentralAveragePressurePulseData
+                        };
                         patientProgramMonitor.NotifyProgressChanged(1, 0);
 
-                        landenexPatientProgramDbLayer.CentralWaveformData.Add(it);
+                        landenexPatientProgramDbLayer.CentralWaveformData.Add(waveformDbLayer);
                     }
                 }
                 #endregion
