@@ -728,9 +728,9 @@ namespace ElsaFen.LANDENEX.Model
             if (System.Text.Encoding.ASCII.GetBytes(bluetoothEnabledStatus).Length > 0)
             {
                 monitorConfigurationParameters.BluetoothEnabledStatus =
-                    System.Text.Encoding.ASCII.GetBytes(bluetoothEnabledStatus)[0] == 0
+                    bluetoothEnabledStatus[0] == 0
                         ? "No"
-                        : (System.Text.Encoding.ASCII.GetBytes(bluetoothEnabledStatus)[0] == 255
+                        : (bluetoothEnabledStatus[0] == 255
                             ? "UnKnown"
                             : "Included");
             }
@@ -1140,7 +1140,7 @@ namespace ElsaFen.LANDENEX.Model
                     if (isSequenceCodeStarted)
                     {
                         normalizedIndexesCount++;
-                        var endEventDateTime = GetEndEventDateTime(landenexEventCodes[startSequenceEventIndex], sequenceId, schedule);
+                        var endEventDateTime = GetEndEventDateTime(landenexEventCodes[startSequenceEventIndex], sequenceId - 1, schedule);
                         normalizedEventCodes.Add(new LANDENEXEventCode
                         {
                             Index = index + normalizedIndexesCount,
@@ -1570,9 +1570,9 @@ namespace ElsaFen.LANDENEX.Model
                 new RetrieveDataEventArgs
                 {
                     OperationInProgress = e.OperationInProgress,
-                    PercentageOfProgress = e.PercentageOfProgress,
+                    PercentageOfProgress = _progressBarCount,
                     Message = null,
-                    MaximumProgress = e.MaximumProgress
+                    MaximumProgress = MaximumProgress
                 });
         }
 
