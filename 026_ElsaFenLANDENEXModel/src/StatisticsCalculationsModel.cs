@@ -534,7 +534,7 @@ namespace ElsaFen.LANDENEX.Model
         {
             try
             {
-                var isInTimeResult = false;
+                var isInTimeResult = true;
                 var totalBpReadings = 0;
                 foreach (var bpRecord in bpRecords)
                 {
@@ -1031,7 +1031,7 @@ namespace ElsaFen.LANDENEX.Model
                     {
                         var timeStart = new TimeSpan(timeRange.DtStart.Hour, timeRange.DtStart.Minute, timeRange.DtStart.Second);
                         var timeEnd = new TimeSpan(timeRange.DtEnd.Hour, timeRange.DtEnd.Minute, timeRange.DtEnd.Second);
-                        var timeReading = new TimeSpan(bpReading.ReadingDateTime.Hour, bpReading.ReadingDateTime.Minute, bpReading.ReadingDateTime.Minute);
+                        var timeReading = new TimeSpan(bpReading.ReadingDateTime.Hour, bpReading.ReadingDateTime.Minute, bpReading.ReadingDateTime.Second);
 
                         if (timeStart == timeEnd)
                         {
@@ -1624,12 +1624,12 @@ namespace ElsaFen.LANDENEX.Model
             var dates = brachialBpData.GroupBy(x => x.ReadingDateTime.Date).ToList().OrderBy(x => x.Key).ToList()
                                         .Select(x => x.Key)
                                         .ToList();
-            for (DateTime date = dates[0]; date <= dates[dates.Count - 1]; date = date.AddDays(1))
+            for (DateTime date = dates.FirstOrDefault(); date <= dates.LastOrDefault(); date = date.AddDays(1))
             {
                 if (brachialBpData.Exists(x => x.ReadingDateTime.Year == date.Year && x.ReadingDateTime.Month == date.Month && x.ReadingDateTime.Day == date.Day && x.ReadingDateTime.Hour >= qCPeriod.DtStart.Hour))
                 {
                     double hourInterval = 0;
-                    while (hourInterval < (qCPeriod.DtEnd - qCPeriod.DtStart).TotalHours)
+                    while (hourInterval < ((qCPeriod.DtEnd - qCPeriod.DtStart).TotalHours + 24) % 24)
                     {
                         DateTime timeStart = new DateTime(date.Year, date.Month, date.Day, qCPeriod.DtStart.Hour, qCPeriod.DtStart.Minute, 0).AddHours(hourInterval);
                         DateTime endTime = timeStart.AddMinutes(59).AddSeconds(59);
