@@ -17,8 +17,8 @@ namespace ElsaFen.LANDENEX.PatientInformation.Converter
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
 
-            var patientField = (string)values[0];
-            var importedPatientField = (string)values[1];
+            var patientField = values[0] as string;
+            var importedPatientField = values[1] as string;
 
             return new BitmapImage(GetImagePath(patientField, importedPatientField));
         }
