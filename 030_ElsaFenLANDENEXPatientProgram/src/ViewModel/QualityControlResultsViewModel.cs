@@ -5,6 +5,7 @@ using ElsaFen.LANDENEX.PatientProgram.Properties;
 using ElsaFen.LANDENEX.ViewModelHelper;
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Media;
@@ -170,12 +171,27 @@ namespace ElsaFen.LANDENEX.PatientProgram.ViewModel
         /// <returns>The green tick image if satisfied, otherwise the red cross image.</returns>
         private BitmapSource GetImage(bool isCriteriaSatisfied)
         {
-            return Imaging.CreateBitmapSourceFromHBitmap(isCriteriaSatisfied ?
-              new System.Drawing.Bitmap(Properties.Resources.GreenCheck).GetHbitmap() : new System.Drawing.Bitmap(Properties.Resources.RedX).GetHbitmap(),
-              IntPtr.Zero,
-              System.Windows.Int32Rect.Empty,
-              BitmapSizeOptions.FromEmptyOptions());
+            using (var bitmap = isCriteriaSatisfied ?
+              new System.Drawing.Bitmap(Properties.Resources.GreenCheck) : new System.Drawing.Bitmap(Properties.Resources.RedX))
+            {
+                IntPtr hBitmap = bitmap.GetHbitmap();
+                try
+                {
+                    return Imaging.CreateBitmapSourceFromHBitmap(hBitmap,
+                      IntPtr.Zero,
+                      System.Windows.Int32Rect.Empty,
+                      BitmapSizeOptions.FromEmptyOptions());
+                }
+                finally
+                {
+                    DeleteObject(hBitmap);
+                }
+            }
         }
+
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         /// <summary>
         /// Close the current window on Ok button click event.
