@@ -38,6 +38,7 @@ namespace ElsaFen.LANDENEX.PatientProgram.ViewModel
         private bool studyDiscarded;
         private bool isImportNewPatientInfo;
         private IList<LANDENEXPatientProgram> _encryptedImportedStudies;
+        private long? importResult;
         private LandenexPatientInformation landenexPatientInformation;
         private BackgroundWorker retrieveDataWorker;
         private readonly System.IntPtr windowHandle;
@@ -163,10 +164,18 @@ namespace ElsaFen.LANDENEX.PatientProgram.ViewModel
                 case PatientRetrievalFlow.GetStudy:
                     var study = RetrievePatient(patientInformationResponse);
                     GetOrdersAndSaveStudy(selectedPatientId, study);
-                    e.Result = study?.PatientProgramID;
+                    if (e != null)
+                    {
+                        e.Result = study?.PatientProgramID;
+                    }
                     return;
                 case PatientRetrievalFlow.ImportLANDENEXFile:
+                    importResult = null;
                     ImportPatient(selectedPatientId);
+                    if (e != null)
+                    {
+                        e.Result = importResult;
+                    }
                     return;
             }
         }
@@ -378,10 +387,10 @@ namespace ElsaFen.LANDENEX.PatientProgram.ViewModel
                 OnProgressChanged(new CustomEventArgs { Result = true, Message = message });
                 if (importModel.SavePatientProgramData(selectedPatientId, _encryptedImportedStudies, isImportNewPatientInfo))
                 {
-                    this.CompleteRetrieve(selectedPatientId);
+                    if (IsRunSynchronously) this.CompleteRetrieve(selectedPatientId); else importResult = selectedPatientId;
                     this._encryptedImportedStudies = null;
                 }
-                else
+                else if (IsRunSynchronously)
                 {
                     this.CompleteRetrieve(null);
                 }
@@ -630,7 +639,9 @@ namespace ElsaFen.LANDENEX.PatientProgram.ViewModel
 
         private void RetrieveDataworker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            CompleteRetrieve((long?)e.Result);
+            CompleteRetrieve(e.Error == null && !e.Cancelled ? (long?)e.Result : null);
+            resetEvent?.Dispose();
+            resetEvent = null;
         }
 
         private void CompleteRetrieve(long? programId)
