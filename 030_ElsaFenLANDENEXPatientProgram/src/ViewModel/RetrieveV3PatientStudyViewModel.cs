@@ -659,7 +659,7 @@ namespace ElsaFen.LANDENEX.PatientProgram.ViewModel
             try
             {
                 this.IsWorkerBusy = false;
-                if (e.Result != null && !string.IsNullOrWhiteSpace(e.Result.ToString()))
+                if (e.Error == null && !e.Cancelled && e.Result != null && !string.IsNullOrWhiteSpace(e.Result.ToString()))
                 {
                     this.ProgramId = (long)e.Result;
                     //// Log Audit
@@ -704,6 +704,8 @@ namespace ElsaFen.LANDENEX.PatientProgram.ViewModel
                 {
                     this._patientProgramMonitor.RetrieveDataProgessChanged -= this.PatientProgramModelRetrieveDataProgessChanged;
                 }
+
+                this.resetEvent.Dispose();
             }
         }
 
