@@ -36,7 +36,6 @@ namespace ElsaFen.LANDENEX.ProgramTemplate
             }
             set
             {
-                m_IsSelected = value;
                 SetProperty<bool>(ref m_IsSelected, value, "IsSelected");
             }
         }
