@@ -211,7 +211,7 @@ namespace ElsaFen.LANDENEX.Report.Model
                 Collection<LandenexEditedBp> m_LANDENEXEditedBpList = new Collection<LandenexEditedBp>();
 
                 BPDataReadings bPDataReadings = ABPStudyDataHelper.Instance.GetReadingsAndEvents();
-                if (bPDataReadings != null && bPDataReadings.Count == 0)
+                if (bPDataReadings == null || bPDataReadings.Count == 0)
                 {
                     m_LANDENEXEditedBpList.Add(new LandenexEditedBp());
                     return m_LANDENEXEditedBpList;
