@@ -280,11 +280,11 @@ namespace ElsaFen.LANDENEX.Report.Model
                 }
 
                 abpmStatsitic.Dispose();
-                overall.Dispose();
+                overall?.Dispose();
                 overall = null;
-                awake.Dispose();
+                awake?.Dispose();
                 awake = null;
-                asleep.Dispose();
+                asleep?.Dispose();
                 asleep = null;
                 //// line by line highlight
                 int count = 1;
@@ -348,7 +348,7 @@ namespace ElsaFen.LANDENEX.Report.Model
                 }
 
                 abpmStatsitic.Dispose();
-                whiteCoat.Dispose();
+                whiteCoat?.Dispose();
                 whiteCoat = null;
                 return statisticse;
             }
@@ -381,6 +381,7 @@ namespace ElsaFen.LANDENEX.Report.Model
             try
             {
                 content = new TimeSliceViewModel();
+                TimeSliceViewModel createdContent = content;
                 viewModel = new StatisticsOverviewViewModel();
                 switch (statisticesType)
                 {
@@ -396,6 +397,11 @@ namespace ElsaFen.LANDENEX.Report.Model
                     case StatisticType.WhiteCoat:
                         content = viewModel.WhiteCoatContent as TimeSliceViewModel;
                         break;
+                }
+
+                if (!ReferenceEquals(createdContent, content))
+                {
+                    createdContent.Dispose();
                 }
 
                 if (content != null)

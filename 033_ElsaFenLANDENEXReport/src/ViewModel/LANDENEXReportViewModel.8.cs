@@ -44,7 +44,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                 if (_statistics != null && LandenexConfiguration.Instance.LandenexData.DataParamterOptionsContainer.IsWhiteCoatAnalysis)
                 {
                     var statisticsWhiteCoatCollection = _statistics.GetWhiteCoat().ToList();
-                    if (statisticsWhiteCoatCollection != null)
+                    if (statisticsWhiteCoatCollection.Count > 0)
                     {
                         ModifyRdlc(ref xmlDoc, "Textbox",
                                    "txtWhiteCoat",
