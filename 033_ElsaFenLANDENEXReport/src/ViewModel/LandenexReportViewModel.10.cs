@@ -433,7 +433,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                                             }
                                             else if (value.ChildNodes[nodeCount].ChildNodes[nodeCount1].HasChildNodes)
                                             {
-                                                for (int nodeLength2 = value.ChildNodes[nodeCount].ChildNodes.Count, nodeCount2 = 0; nodeCount2 < nodeLength2; nodeCount2++)
+                                                for (int nodeLength2 = value.ChildNodes[nodeCount].ChildNodes[nodeCount1].ChildNodes.Count, nodeCount2 = 0; nodeCount2 < nodeLength2; nodeCount2++)
                                                 {
                                                     if (value.ChildNodes[nodeCount].ChildNodes[nodeCount1].ChildNodes[nodeCount2].Name == ActualTagName)
                                                     {
@@ -442,7 +442,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                                                     }
                                                     else if (value.ChildNodes[nodeCount].ChildNodes[nodeCount1].ChildNodes[nodeCount2].HasChildNodes)
                                                     {
-                                                        for (int nodeLength3 = value.ChildNodes[nodeCount].ChildNodes[nodeCount2].ChildNodes.Count, nodeCount3 = 0; nodeCount3 < nodeLength3; nodeCount3++)
+                                                        for (int nodeLength3 = value.ChildNodes[nodeCount].ChildNodes[nodeCount1].ChildNodes[nodeCount2].ChildNodes.Count, nodeCount3 = 0; nodeCount3 < nodeLength3; nodeCount3++)
                                                         {
                                                             if (value.ChildNodes[nodeCount].ChildNodes[nodeCount1].ChildNodes[nodeCount2].ChildNodes[0].Name == "TextRun")
                                                             {
@@ -451,7 +451,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                                                             }
                                                             else if (value.ChildNodes[nodeCount].ChildNodes[nodeCount1].ChildNodes[nodeCount2].ChildNodes[nodeCount3] != null && value.ChildNodes[nodeCount].ChildNodes[nodeCount1].ChildNodes[nodeCount2].ChildNodes[nodeCount3].HasChildNodes)
                                                             {
-                                                                for (int nodeLength4 = value.ChildNodes[nodeCount].ChildNodes[nodeCount2].ChildNodes[nodeCount3].ChildNodes.Count, nodeCount4 = 0; nodeCount4 < nodeLength4; nodeCount4++)
+                                                                for (int nodeLength4 = value.ChildNodes[nodeCount].ChildNodes[nodeCount1].ChildNodes[nodeCount2].ChildNodes[nodeCount3].ChildNodes.Count, nodeCount4 = 0; nodeCount4 < nodeLength4; nodeCount4++)
                                                                 {
                                                                     if (value.ChildNodes[nodeCount].ChildNodes[nodeCount1].ChildNodes[nodeCount2].ChildNodes[nodeCount3].ChildNodes[nodeCount4].Name == ActualTagName)
                                                                     {
@@ -461,9 +461,9 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                                                                     else if (value.ChildNodes[nodeCount].ChildNodes[nodeCount1].ChildNodes[nodeCount2].ChildNodes[nodeCount3].ChildNodes[nodeCount4].HasChildNodes)
                                                                     {
                                                                         int nodeLength5 =
-                                                                            value.ChildNodes[nodeCount].ChildNodes[nodeCount2].ChildNodes[nodeCount3].ChildNodes[nodeCount4].ChildNodes.Count;
+                                                                            value.ChildNodes[nodeCount].ChildNodes[nodeCount1].ChildNodes[nodeCount2].ChildNodes[nodeCount3].ChildNodes[nodeCount4].ChildNodes.Count;
                                                                         int nodeCount5 = 0;
-                                                                        while (nodeCount4 < nodeLength5)
+                                                                        while (nodeCount5 < nodeLength5)
                                                                         {
                                                                             if (
                                                                                 value.ChildNodes[nodeCount].ChildNodes[
