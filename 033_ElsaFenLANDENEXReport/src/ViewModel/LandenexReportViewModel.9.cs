@@ -122,7 +122,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                         if (ABPStudyDataHelper.Instance.LANDENEXPatientProgram.AdditionalTimePeriods.Count.Equals(0))
                         {
                             e.DataSources.Add(new ReportDataSource(
-                              "dsAdditionalTimePeriod_",
+                              "dsAdditionalTimePeriod_0",
                               new Collection<BPReadingsStatistic>()));
                         }
                         break;
