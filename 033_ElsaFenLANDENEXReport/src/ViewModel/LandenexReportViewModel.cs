@@ -206,7 +206,9 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
 					_rptViewer = rpt;
 				}
 
+				_rptViewer.RenderingComplete -= RptViewer_RenderingComplete;
 				_rptViewer.RenderingComplete += RptViewer_RenderingComplete;
+				_rptViewer.LocalReport.SubreportProcessing -= LocalReport_SubreportProcessing;
 				_rptViewer.LocalReport.SubreportProcessing += LocalReport_SubreportProcessing;
 				_rptViewer.ShowExportButton = true;
 				_rptViewer.ProcessingMode = ProcessingMode.Local;
@@ -386,7 +388,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
 		}
 		private void PushParameter(ReportParameter param)
 		{
-			Parameters.Add(param.Name, param.Values[0]);
+			Parameters[param.Name] = param.Values[0];
 		}
 		private void SetParametersToReport()
 		{
@@ -433,7 +435,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
 
 		private void DoTranslations()
 		{
-			if (ABPStudyDataHelper.Instance.LANDENEXPatientProgram.Gender.ToLower().Equals("prefernottosay"))
+			if (ABPStudyDataHelper.Instance.LANDENEXPatientProgram == null || string.IsNullOrWhiteSpace(ABPStudyDataHelper.Instance.LANDENEXPatientProgram.Gender) || ABPStudyDataHelper.Instance.LANDENEXPatientProgram.Gender.ToLower().Equals("prefernottosay"))
 			{
 				ModifyRdlc(ref _xmlDocument, "Textbox", "txtGender", "Value", "");
 				return;
