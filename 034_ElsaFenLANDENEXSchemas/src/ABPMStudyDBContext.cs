@@ -120,7 +120,7 @@ namespace ElsaFen.LANDENEX.Schemas
                     patientProgram.Note1 = item.Note1;
                     patientProgram.Note2 = item.Note2;
                     patientProgram.PatientProgramID = item.PatientProgramID;
-                    patientProgram.QCReadingCapturePerHour = item.QCReadingCapturePercent;
+                    patientProgram.QCReadingCapturePerHour = item.QCReadingCapturePerHoure;
                     patientProgram.QCReadingCapturePercent = item.QCReadingCapturePercent;
                     patientProgram.QCReviewPeriodEnd = item.QCReviewPeriodEnd;
                     patientProgram.QCReviewPeriodStart = item.QCReviewPeriodStart;
@@ -572,11 +572,15 @@ namespace ElsaFen.LANDENEX.Schemas
                     foreach (var item in patientPrograms)
                     {
                         int patientProgramBrachialBPdatasCount = item.PatientProgramBrachialBPdatas.Count;
+                        if (patientProgramBrachialBPdatasCount == 0)
+                        {
+                            continue;
+                        }
 
                         var study = new PatientStudy
                                     {
-                                        EndDate = item.PatientProgramBrachialBPdatas.ElementAt(patientProgramBrachialBPdatasCount - 1).ReadingDate,
-                                        StartDate = item.PatientProgramBrachialBPdatas.ElementAt(0).ReadingDate,
+                                        EndDate = item.PatientProgramBrachialBPdatas.OrderBy(p => p.RecordID).Select(p => p.ReadingDate).LastOrDefault(),
+                                        StartDate = item.PatientProgramBrachialBPdatas.OrderBy(p => p.RecordID).Select(p => p.ReadingDate).FirstOrDefault(),
                                         PatientProgramId = item.PatientProgramID,
                                         StudyNumber = i
                                     };
@@ -1122,6 +1126,7 @@ namespace ElsaFen.LANDENEX.Schemas
 
                                         };
                                     context.AddToThresholds(bpTh);
+                                    context.SaveChanges();
 
                                     pRecord.UseBrachialCustom = Y;
                                     pRecord.ModifiedBy = loggedInUserId;
@@ -1172,7 +1177,7 @@ namespace ElsaFen.LANDENEX.Schemas
                         if (centralThreshold.IsGlobal)
                         {
                             var threshold = context.CentralThresholds.FirstOrDefault(x => x.IsGlobal == true);
-                            if (centralThreshold != null)
+                            if (threshold != null)
                             {
                                 threshold.CentralAwakeSystolic = centralThreshold.AwakeSystolic;
                                 threshold.CentralAsleepSystolic = centralThreshold.AsleepSystolic;
@@ -1182,17 +1187,17 @@ namespace ElsaFen.LANDENEX.Schemas
                                 threshold.CAPAsleep = centralThreshold.AsleepCap;
                                 threshold.CAIXAwake = centralThreshold.AwakeCaix;
                                 threshold.CAIXAsleep = centralThreshold.AsleepCaix;
-                                threshold.CAIX75Awake = centralThreshold.AwakeCaix;
-                                threshold.CAIX75Asleep = centralThreshold.AsleepCaix;
+                                threshold.CAIX75Awake = centralThreshold.AwakeCaix75;
+                                threshold.CAIX75Asleep = centralThreshold.AsleepCaix75;
                                 threshold.IsAwakeActive = centralThreshold.IsAwake.Equals(null) ? true : centralThreshold.IsAwake;
                                 threshold.IsGlobal = true;
                                 threshold.ModifiedBy = loggedInUserId;
                                 threshold.ModifiedOn = DateTime.UtcNow;
                                 threshold.Deleted = N;
                             }
-                            centralBPThresholdId = threshold.ThresholdID;
+                            centralBPThresholdId = threshold != null ? threshold.ThresholdID : 0;
 
-                            if (pRecord != null)
+                            if (pRecord != null && threshold != null)
                             {
                                 pRecord.UseCentralCustom = N;
                                 pRecord.ModifiedBy = loggedInUserId;
@@ -1202,9 +1207,9 @@ namespace ElsaFen.LANDENEX.Schemas
                         }
                         else
                         {
-                            var xIfCustom = bpThreshold.BrachialBPStandard.Equals(BrachialBPStandard.BP_ABPM_Guildline)
+                            var xIfCustom = bpThreshold != null && bpThreshold.BrachialBPStandard.Equals(BrachialBPStandard.BP_ABPM_Guildline)
                                 ? BrachialBPStandard.BP_ABPM_Guildline.ToString()
-                                : bpThreshold.BrachialBPStandard.Equals(BrachialBPStandard.Canadian_Hypertension_Society)
+                                : bpThreshold != null && bpThreshold.BrachialBPStandard.Equals(BrachialBPStandard.Canadian_Hypertension_Society)
                                     ? BrachialBPStandard.Canadian_Hypertension_Society.ToString()
                                     : string.Empty;
 
@@ -1221,8 +1226,8 @@ namespace ElsaFen.LANDENEX.Schemas
                                     existingThreshold.CAPAsleep = centralThreshold.AsleepCap;
                                     existingThreshold.CAIXAwake = centralThreshold.AwakeCaix;
                                     existingThreshold.CAIXAsleep = centralThreshold.AsleepCaix;
-                                    existingThreshold.CAIX75Awake = centralThreshold.AwakeCaix;
-                                    existingThreshold.CAIX75Asleep = centralThreshold.AsleepCaix;
+                                    existingThreshold.CAIX75Awake = centralThreshold.AwakeCaix75;
+                                    existingThreshold.CAIX75Asleep = centralThreshold.AsleepCaix75;
                                     existingThreshold.IsGlobal = false;
                                     existingThreshold.ModifiedBy = loggedInUserId;
                                     existingThreshold.ModifiedOn = DateTime.UtcNow;
@@ -1249,8 +1254,8 @@ namespace ElsaFen.LANDENEX.Schemas
                                         CAPAsleep = centralThreshold.AsleepCap,
                                         CAIXAwake = centralThreshold.AwakeCaix,
                                         CAIXAsleep = centralThreshold.AsleepCaix,
-                                        CAIX75Awake = centralThreshold.AwakeCaix,
-                                        CAIX75Asleep = centralThreshold.AsleepCaix,
+                                        CAIX75Awake = centralThreshold.AwakeCaix75,
+                                        CAIX75Asleep = centralThreshold.AsleepCaix75,
                                         CreatedBy = loggedInUserId,
                                         CreatedOn = DateTime.UtcNow,
                                         Deleted = N,
@@ -1258,6 +1263,7 @@ namespace ElsaFen.LANDENEX.Schemas
                                         IsGlobal = false
                                     };
                                     context.AddToCentralThresholds(centralTh);
+                                    context.SaveChanges();
                                     pRecord.UseCentralCustom = Y;
                                     pRecord.ModifiedBy = loggedInUserId;
                                     pRecord.ModifiedOn = DateTime.UtcNow;
