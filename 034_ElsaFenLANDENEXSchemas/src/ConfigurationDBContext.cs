@@ -89,7 +89,20 @@ namespace ElsaFen.LANDENEX.Schemas
 
                         foreach (var item in objLANDENEXConfig.ConfigDetails)
                         {
-                            oconfig.ConfigurationDetails.Where(e1 => e1.ConfigurationSection.Equals(item.SectionName)).First().ConfigurationXML = item.SectionXML.ToString();
+                            var detail = oconfig.ConfigurationDetails.Where(e1 => e1.ConfigurationSection.Equals(item.SectionName)).FirstOrDefault();
+                            if (detail != null)
+                            {
+                                detail.ConfigurationXML = item.SectionXML.ToString();
+                            }
+                            else
+                            {
+                                objLANDENEXEntities.AddToConfigurationDetails(new ConfigurationDetail()
+                                {
+                                    ConfigurationSection = item.SectionName,
+                                    ConfigurationXML = item.SectionXML.ToString(),
+                                    ConfigurationID = oconfig.ConfigurationID
+                                });
+                            }
                         }
                     }
                     else
