@@ -62,9 +62,9 @@ namespace ElsaFen.LANDENEX.Schemas
 						{
 							IQueryable<PatientProgram> landenexPatientProgram = groupEntities.PatientPrograms.Where(c => c.PatientID == patient && c.Deleted == No);
 
-							MovePatientToGroup(groupName, groupEntities, patient, landenexPatientProgram);
-
 							SaveGroupName(groupEntities, groupName, userId);
+
+							MovePatientToGroup(groupName, groupEntities, patient, landenexPatientProgram);
 						}
 
 						return groupEntities.SaveChanges() > 0;
@@ -120,8 +120,8 @@ namespace ElsaFen.LANDENEX.Schemas
 						foreach (var awpgroup in groups)
 						{
 							// Going inside the result
-							PatientProgramBrachialBPdata firstPatientProgramBrachialBPdata = awpgroup.PatientProgramBrachialBPdatas.FirstOrDefault();
-							PatientProgramBrachialBPdata lastPatientProgramBrachialBPdata = awpgroup.PatientProgramBrachialBPdatas.LastOrDefault();
+							PatientProgramBrachialBPdata firstPatientProgramBrachialBPdata = awpgroup.PatientProgramBrachialBPdatas.OrderBy(p => p.RecordID).FirstOrDefault();
+							PatientProgramBrachialBPdata lastPatientProgramBrachialBPdata = awpgroup.PatientProgramBrachialBPdatas.OrderBy(p => p.RecordID).LastOrDefault();
 
 							if (firstPatientProgramBrachialBPdata != null && lastPatientProgramBrachialBPdata != null)
 							{
@@ -291,7 +291,7 @@ namespace ElsaFen.LANDENEX.Schemas
 				if (!String.IsNullOrEmpty(p))
 				{
 					// Fetching data from database
-					IQueryable<Group> result = groupEntities.Groups.Where(c => String.Compare(c.GroupName, p, StringComparison.CurrentCultureIgnoreCase) == 0);
+					IQueryable<Group> result = groupEntities.Groups.Where(c => c.GroupName == p && c.Deleted == No);
 
 					if (result == null || result.Count() == 0)
 					{
@@ -340,6 +340,7 @@ namespace ElsaFen.LANDENEX.Schemas
 
 							if (group != null)
 							{
+								group.CreatedBy = userId;
 
 								groupEntities.AddToGroups(group);
 
@@ -377,6 +378,7 @@ namespace ElsaFen.LANDENEX.Schemas
 
 								if (group != null)
 								{
+									group.CreatedBy = userId;
 									groupEntities.AddToGroups(group);
 								}
 
