@@ -281,8 +281,8 @@ namespace ElsaFen.LANDENEX.Schemas
             }
 
             // Returns an unattached Group for the caller to add, or null when a group of that name
-            // is already stored; with "Cardio" stored, "cardio" yields null, and a soft-deleted
-            // group of that name still counts, so it is not recreated.
+            // is already stored; with "Cardio" stored, "cardio" yields null, while a soft-deleted
+            // group of that name does not count, so it is recreated.
             return this.IsGroupExists(entities, groupName)
                 ? null
                 : new Group { GroupName = groupName, Deleted = N, CreatedBy = user, CreatedOn = DateTime.UtcNow };
@@ -298,9 +298,9 @@ namespace ElsaFen.LANDENEX.Schemas
         /// </returns>
         private bool IsGroupExists(LANDENEXEntities entities, string groupName)
         {
-            // No Deleted filter is applied, and the comparison ignores case under the current
-            // culture.
-            return entities.Groups.Any(group => string.Compare(group.GroupName, groupName, StringComparison.CurrentCultureIgnoreCase) == 0);
+            // Only live groups count, and the comparison ignores case.
+            var upperGroupName = groupName.ToUpperInvariant();
+            return entities.Groups.Any(group => group.GroupName.ToUpper() == upperGroupName && group.Deleted == N);
         }
 
         /// <summary>
