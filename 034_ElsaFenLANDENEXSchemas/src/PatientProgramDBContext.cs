@@ -4,7 +4,7 @@
  * connection and begin a transaction. They resolve physicians through UpdatePhysicianInfo, which
  * may insert a physician and save inside that transaction. They save the study row first to get
  * its generated ID, then attach readings, event codes, encrypted time periods and monitor
- * settings, and commit only when a final SaveChanges reports rows. The time-slice methods and
+ * settings, and commit after a final SaveChanges that reports rows or follows a saved new study. The time-slice methods and
  * GetPatientMonitorConfiguration each use a short-lived context of their own, every public method
  * wraps failures in LANDENEXDbContextException, and NotifyProgress reports per-item progress through
  * RetrieveDataProgessChanged.
@@ -58,13 +58,12 @@ namespace ElsaFen.LANDENEX.Schemas
         /// <summary>
         /// Inserts a new study or updates an existing one inside a single transaction. Insert
         /// happens when PatientProgramID is not positive or no live row has that ID; otherwise the
-        /// existing row is updated. Returns the study ID only for an insert whose final SaveChanges
-        /// wrote rows, and 0 in every other case.
+        /// existing row is updated. Returns the study ID for an insert, and 0 for an update.
         /// </summary>
         public long SavePatientProgram(LANDENEXPatientProgram landenexPatientProgramRaw, string userId)
         {
-            // Holds the row count from the final SaveChanges only; both the commit and the return
-            // value depend on it being positive.
+            // Holds the row count from the final SaveChanges only; the commit depends on it being
+            // positive unless a new study row was saved.
             var result = 0;
             long patientProgramID = 0;
             // Declared outside the try so the catch can roll it back; it is still null if the work
@@ -403,9 +402,9 @@ namespace ElsaFen.LANDENEX.Schemas
                     // waveforms.
                     result = context.SaveChanges();
 
-                    // Commit happens only when at least one row was written here; a count of 0
-                    // skips Commit and makes the method return 0.
-                    if (result > 0)
+                    // Commit happens when at least one row was written here or a new study row
+                    // was saved above.
+                    if (result > 0 || isNew)
                     {
                         pdbTransaction.Commit();
                     }
@@ -417,14 +416,21 @@ namespace ElsaFen.LANDENEX.Schemas
                 // error wrapped in LANDENEXDbContextException.
                 if (pdbTransaction != null)
                 {
-                    pdbTransaction.Rollback();
+                    try
+                    {
+                        pdbTransaction.Rollback();
+                    }
+                    catch (Exception)
+                    {
+                        // The transaction already ended when the connection was closed.
+                    }
                 }
                 throw new LANDENEXDbContextException(eX);
             }
 
             // On the update path patientProgramID is never assigned, so a successful update also
             // returns 0; only a successful insert returns the new ID.
-            return result > 0 ? patientProgramID : 0;
+            return patientProgramID;
         }
 
         /// <summary>
@@ -623,9 +629,8 @@ namespace ElsaFen.LANDENEX.Schemas
                             }
                         }
                         // Unlike SavePatientProgram, the import also copies current medication,
-                        // SpoonedState and the threshold awake and sleep times. The study takes
-                        // patientId from the parameter, while the configuration row below takes
-                        // LandenexPatientID from each study.
+                        // SpoonedState and the threshold awake and sleep times. The study and the
+                        // configuration row below both take patientId from the parameter.
                         var clinicalApp = new PatientProgram
                         {
                         PatientID = patientId,
@@ -741,7 +746,7 @@ namespace ElsaFen.LANDENEX.Schemas
                                     patientProgramMonitorConfiguration.CreatedBy = userId;
                                     patientProgramMonitorConfiguration.CreatedOn = DateTime.UtcNow;
                                     patientProgramMonitorConfiguration.PatientProgramId = clinicalApp.PatientProgramID;
-                                    patientProgramMonitorConfiguration.PatientID = landenexPatientProgram.LandenexPatientID;
+                                    patientProgramMonitorConfiguration.PatientID = patientId;
                                     patientProgramMonitorConfiguration.Deleted = NO;
                                     context.AddToPatientProgramMonitorConfigurations(patientProgramMonitorConfiguration);
                                 }
@@ -749,9 +754,10 @@ namespace ElsaFen.LANDENEX.Schemas
                         }
 
                         // Overwritten for each study, so after the loop it reflects only the last
-                        // study. A study whose final save writes no rows is not committed.
+                        // study. Each study is committed after its final save, even one that
+                        // writes no rows.
                         result = context.SaveChanges() > 0;
-                        if (result)
+                        if (clinicalApp != null)
                         {
                             pdbTransaction.Commit();
                         }
@@ -763,7 +769,14 @@ namespace ElsaFen.LANDENEX.Schemas
             {
                 if (pdbTransaction != null)
                 {
-                    pdbTransaction.Rollback();
+                    try
+                    {
+                        pdbTransaction.Rollback();
+                    }
+                    catch (Exception)
+                    {
+                        // The transaction already ended, by commit or when the connection was closed.
+                    }
                 }
                 throw new LANDENEXDbContextException(eX);
             }
