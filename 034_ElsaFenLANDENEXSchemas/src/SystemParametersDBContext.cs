@@ -71,7 +71,10 @@ namespace ElsaFen.LANDENEX.Schemas
                 // by releasing the managed resources in the catch block
                 // will release our resource but throw the exception
                 // thereafter to the service layer.
-                m_SystemParameterEntities.Dispose();
+                if (m_SystemParameterEntities != null)
+                {
+                    m_SystemParameterEntities.Dispose();
+                }
                 throw new LANDENEXDbContextException(exception);
             }
         }
@@ -147,7 +150,10 @@ namespace ElsaFen.LANDENEX.Schemas
                 // by releasing the managed resources in the catch block
                 // will release our resource but throw the exception
                 // thereafter to the service layer.
-                m_SystemParameterEntities.Dispose();
+                if (m_SystemParameterEntities != null)
+                {
+                    m_SystemParameterEntities.Dispose();
+                }
                 throw new LANDENEXDbContextException(exception);
             }
         }
@@ -189,7 +195,10 @@ namespace ElsaFen.LANDENEX.Schemas
                 // by releasing the managed resources in the catch block
                 // will release our resource but throw the exception
                 // thereafter to the service layer.
-                m_SystemParameterEntities.Dispose();
+                if (m_SystemParameterEntities != null)
+                {
+                    m_SystemParameterEntities.Dispose();
+                }
                 throw new LANDENEXDbContextException(exception);
             }
         }
