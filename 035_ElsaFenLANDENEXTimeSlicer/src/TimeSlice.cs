@@ -179,9 +179,18 @@ namespace ElsaFen.LANDENEX.TimeSlicer
 
         #endregion
 
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            CreateTimeSlice();
+        }
+
         private void CreateTimeSlice()
         {
             ClearTimeSlices();
+
+            if (TimeSliceGrid == null)
+                return;
 
             if (SleepInterval != null)
             {
