@@ -108,7 +108,8 @@ namespace ElsaFen.LANDENEX.ViewHelper
             IsSequence2Valid = true;
             IsSequence3Valid = true;
             IsSequence4Valid = true;
-            CbpIntervalCollection1.Add(Nonevalue);
+            if (!CbpIntervalCollection1.Contains(Nonevalue))
+                CbpIntervalCollection1.Add(Nonevalue);
         }
 
         public bool IsAddSequenceEnabled
@@ -706,7 +707,7 @@ namespace ElsaFen.LANDENEX.ViewHelper
             }
             else if (LowestIntervalFromStandardTAB > 1)
             {
-                if (brachialMin < LowestIntervalFromStandardTAB)
+                if (brachialMin <= LowestIntervalFromStandardTAB)
                 {
                     CalculatedMinimumTime = brachialMin - 1;
                     if (MinTimeReading > CalculatedMinimumTime)
