@@ -95,7 +95,7 @@ namespace ElsaFen.LANDENEX.ViewModelHelper.Configuration
         {
             get
             {
-                String[] pArgbVals = m_brachialARGB.Split(',');
+                String[] pArgbVals = BrachialARGB.Split(',');
                 return Color.FromArgb(byte.Parse(pArgbVals[A]),
                                           byte.Parse(pArgbVals[R]),
                                           byte.Parse(pArgbVals[G]),
@@ -107,7 +107,7 @@ namespace ElsaFen.LANDENEX.ViewModelHelper.Configuration
         {
             get
             {
-                String[] cArgbVals = m_centralARGB.Split(',');
+                String[] cArgbVals = CentralARGB.Split(',');
                     return Color.FromArgb(byte.Parse(cArgbVals[A]),
                                           byte.Parse(cArgbVals[R]),
                                           byte.Parse(cArgbVals[G]),
