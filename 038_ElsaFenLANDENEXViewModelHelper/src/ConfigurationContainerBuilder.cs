@@ -25,7 +25,8 @@ namespace ElsaFen.LANDENEX.ViewModelHelper
             EmailContainer = Deserialize<EmailContainer>(ConfigSection.Email, landenexConfigurationContainer);
             ReportContainer = Deserialize<ReportContainer>(ConfigSection.Report, landenexConfigurationContainer);
             ExportContainer = Deserialize<ExportContainer>(ConfigSection.Export, landenexConfigurationContainer);
-            DeserializeExport(landenexConfigurationContainer.ExportConfiguration);
+            if (ExportContainer != null)
+                DeserializeExport(landenexConfigurationContainer.ExportConfiguration);
         }
 
         /// <summary>
