@@ -238,8 +238,8 @@ namespace ElsaFen.LANDENEX.ViewModelHelper
                     {
                         auditBody.Add(new XElement("Field",
                                                    new XAttribute("Name", field.Field),
-                                                   new XAttribute("OldValue", field.OldValue),
-                                                   new XAttribute("NewValue", field.NewValue)
+                                                   new XAttribute("OldValue", field.OldValue ?? string.Empty),
+                                                   new XAttribute("NewValue", field.NewValue ?? string.Empty)
                                       ));
                     }
 
