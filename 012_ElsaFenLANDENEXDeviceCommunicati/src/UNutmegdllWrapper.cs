@@ -437,7 +437,7 @@ namespace ElsaFen.LANDENEX.DeviceCommunication
 
                 logFileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
                                                                                                    Process.GetCurrentProcess().ProcessName,
-                                                                                                   string.Format("{0}_{1:yyyy}_DllWrapper_Log.txt", DateTime.Now.ToString("MMMM", CultureInfo.InvariantCulture), DateTime.UtcNow));
+                                                                                                   string.Format("{0}_{1:yyyy}_DllWrapper_Log.txt", DateTime.Now.ToString("MMMM", CultureInfo.InvariantCulture), DateTime.Now));
                 return logFileName;
             }
         }
