@@ -103,5 +103,33 @@ namespace ElsaFen.LANDENEX.Tests.CommonFunctions
             Assert.Equal(brachial, BPDataConverter.GetBrachialTimeInterval(brachialIndex));
             Assert.Equal(central, BPDataConverter.GetCentralTimeInterval(brachialIndex, centralIndex));
         }
+
+        [Fact]
+        public void A_reading_with_a_permanent_code_keeps_the_error_tag()
+        {
+            var program = new LANDENEXPatientProgram();
+            program.BrachialBPData.Add(Reading("4"));
+
+            var reading = new BPDataConverter().ConvertAWPBPDataToBPDataReading(program).Single();
+
+            Assert.Equal("!", reading.TaggedContent);
+            Assert.Equal("--", reading.BrachialSysValueDisplay);
+        }
+
+        [Theory]
+        [InlineData("0", "0", "")]
+        [InlineData("4", "0", "4")]
+        public void Central_records_keep_the_computed_event_code(string errorCode, string storedEventCode, string eventCode)
+        {
+            var central = new LANDENEXCentralBPData
+            {
+                RecordId = 7, Systolic = "110", Diastolic = "79", HeartRate = "71", ErrorCode = errorCode, EventCode = storedEventCode,
+                IsTagged = "false", ReadingDate = ReadingTime.ToString("yyyy-MM-dd HH:mm:ss")
+            };
+
+            var record = new BPDataConverter().ConvertToCentralBpRecords(new[] { central }, new List<LANDENEXEventCode>()).Single();
+
+            Assert.Equal(eventCode, record.EventCode);
+        }
     }
 }

@@ -52,5 +52,15 @@ namespace ElsaFen.LANDENEX.Tests.ConfigurationPart
 
             Assert.Equal("[][]n2", new PatientProgramPlaceholderService().ReplacePlaceholder("[%DOB%][%NOTE1%]%NOTE2%", Now, "u", program));
         }
+
+        [Fact]
+        public void ReplacePlaceholder_writes_afternoon_times_on_the_24_hour_clock()
+        {
+            var program = Program();
+            program.StudyStartDateDate = "2024-03-04 20:15:00";
+
+            Assert.Equal("2024-03-04 20-15-00_14-07-08",
+                new PatientProgramPlaceholderService().ReplacePlaceholder("%DATE%_%TIME%", new DateTime(2024, 3, 5, 14, 7, 8), "u", program));
+        }
     }
 }

@@ -204,6 +204,12 @@ namespace ElsaFen.LANDENEX.Tests.Domain
             Assert.Equal(new[] { "none", "40 mins", "80 mins", "120 mins" }, HelperFunctions.GetCentralIntervalValues(40, "none"));
             Assert.Equal(new[] { "none" }, HelperFunctions.GetCentralIntervalValues(0, "none"));
         }
+
+        [Fact]
+        public void Coefficient_of_variation_of_a_mean_below_one_is_not_zero()
+        {
+            Assert.Equal(50, HelperFunctions.GetCoefficientOfVariation(0.25, 0.5), 6);
+        }
     }
 
     public class OrderServiceTests

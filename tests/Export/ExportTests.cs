@@ -283,5 +283,17 @@ namespace ElsaFen.LANDENEX.Tests.Export
             Assert.Equal("Night", data.ProgramConfigurationTemplate.TemplateName);
             Assert.Equal("07", data.ProgramConfigurationTemplate.AwakeTimeHour);
         }
+
+        [Fact]
+        public void AsciiExportLeavesTheStudyMeanArterialPressureUntouched()
+        {
+            var study = Study();
+            study.BrachialBPData.Clear();
+            study.BrachialBPData.Add(Reading(9, "140", "90", "201", "", "08:00", false, true)); // heart rate out of range
+
+            WriteAscii(new ExportASCIIContainer { IsAllEditedBps = true, SelectedDelimiters = ExportDelimeters.Comma }, study);
+
+            Assert.Equal("100", study.BrachialBPData[0].MeanArterialPressure);
+        }
     }
 }

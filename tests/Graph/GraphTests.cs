@@ -127,5 +127,21 @@ namespace ElsaFen.LANDENEX.Tests.Graph
             Assert.All(area, p => Assert.Equal(140, p.Y));
             Assert.Equal(135, area[1].Threshold);
         }
+
+        [Fact]
+        public void CreateSeries_keeps_a_single_point_just_after_waking_within_the_study()
+        {
+            var area = Area(new Collection<BPDataPoint>(), Point(7.25, 140));
+
+            Assert.Equal(new[] { 7.25, 7.25, 7.75 }, area.Select(p => (p.ReadingDate - Day).TotalHours));
+        }
+
+        [Fact]
+        public void CreateSeries_keeps_a_single_last_point_just_before_sleep_within_the_study()
+        {
+            var area = Area(new Collection<BPDataPoint>(), Point(20, 150, true), Point(21.75, 140));
+
+            Assert.Equal(new[] { 21.25, 21.75, 21.75 }, area.Select(p => (p.ReadingDate - Day).TotalHours));
+        }
     }
 }

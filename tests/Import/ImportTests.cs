@@ -215,5 +215,21 @@ namespace ElsaFen.LANDENEX.Tests.Import
             var ex = Assert.Throws<FailedImportedFileException>(() => importer.Import(zipped));
             Assert.Equal(zipped.FullName, ex.File.FullName);
         }
+
+        [Fact]
+        public void Landenex4WrongPasswordIsAskedAgainForTheNextFile()
+        {
+            FileInfo zipped1 = WriteZipped("w1", Study("Zip1"), "pw");
+            FileInfo zipped2 = WriteZipped("w2", Study("Zip2"), "pw");
+            var answers = new Queue<string>(new[] { "wrong", "pw" });
+            var importer = new StandardImporterHandler();
+            var custom = new CustomEncryptionImporterHandler();
+            custom.Prompt += () => answers.Dequeue();
+            importer.SetSuccessor(custom);
+
+            Assert.Throws<FailedImportedFileException>(() => importer.Import(zipped1));
+            Assert.Equal("Zip2", importer.Import(zipped2).Studies.Single().PatientLastName);
+            Assert.Empty(answers);
+        }
     }
 }

@@ -45,5 +45,28 @@ namespace ElsaFen.LANDENEX.Tests.Localization
 
             Assert.Equal(string.Format(expected, global::ElsaFen.LANDENEX.WhiteLabel.Configuration.Instance.Data.Device), TranslateWith(provider, key, "Fallback", resourceType));
         }
+
+        private sealed class ResourceNameProvider : ILocalizationProvider
+        {
+            public object Translate(string key, Type resourceType) => resourceType.Name;
+        }
+
+        [Fact]
+        public void Translate_extension_keeps_each_resource_set_apart_for_the_same_key()
+        {
+            string key = "Key" + Guid.NewGuid().ToString("N");
+            var manager = LocalizationManager.Instance();
+            var previous = manager.LocalizationProvider;
+            manager.LocalizationProvider = new ResourceNameProvider();
+            try
+            {
+                Assert.Equal("LocalizationStrings", "Default".Translate(key, typeof(LocalizationStrings)));
+                Assert.Equal("LocalizationManager", "Default".Translate(key, typeof(LocalizationManager)));
+            }
+            finally
+            {
+                manager.LocalizationProvider = previous;
+            }
+        }
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using ElsaFen.LANDENEX.CommonFunctions;
 using ElsaFen.LANDENEX.DataComponents;
@@ -38,6 +40,33 @@ namespace ElsaFen.LANDENEX.Tests.Model
 
                 Assert.Equal(new[] { "4", "S2", "R1" }, new[] { study.MonitorConfigurationSettings.SiteNumber, study.MonitorConfigurationSettings.StudyNumber, study.StudyReference });
                 Assert.NotEmpty(study.BrachialBPData);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable(UNutmegdllWrapperFactory.UseMonitorSimulatorKey, null);
+            }
+        }
+
+        private static TM250Event SequenceStart(ushort index, byte hour) =>
+            new TM250Event { Index = index, DeviceData = new TM250DeviceEvent { Code = 108, DateTime = new TM250TimeValue { Year = 24, Month = 3, Day = 4, Hour = hour }, Data = new byte[18] } };
+
+        // Two dose-response sequences, scheduled in slots 26 (2 hours) and 27 (5 hours); the monitor logged only
+        // their starts, at 08:00 and 14:00. Each gets an end code after its own duration: 10:00 and 19:00.
+        [Fact]
+        public void A_dose_response_sequence_without_end_code_ends_after_its_own_scheduled_hours()
+        {
+            Environment.SetEnvironmentVariable(UNutmegdllWrapperFactory.UseMonitorSimulatorKey, "true");
+            try
+            {
+                var schedule = new TM250ScheduleTableEntry[30];
+                schedule[26].hour = 2;
+                schedule[27].hour = 5;
+                var monitor = new PatientProgramMonitor(new UNutmegdllWrapperFactory());
+
+                var codes = (IList<LANDENEXEventCode>)typeof(PatientProgramMonitor).GetMethod("GetEventCodes", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(monitor, new object[] { new[] { SequenceStart(1, 8), SequenceStart(2, 14) }, schedule });
+
+                Assert.Equal(new[] { 10, 19 }, codes.Where(c => c.Code == 109).Select(c => c.Hour));
             }
             finally
             {

@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using ElsaFen.LANDENEX.DataComponents;
+using ElsaFen.LANDENEX.DeviceCommunication;
 using ElsaFen.LANDENEX.Encrypter.Encrypter;
 using ElsaFen.LANDENEX.Encrypter.Factory;
 using ElsaFen.LANDENEX.Model;
 using ElsaFen.LANDENEX.Model.DBContextOperationContracts;
+using ElsaFen.LANDENEX.Schemas;
 using Xunit;
 
 namespace ElsaFen.LANDENEX.Tests.Model
@@ -83,6 +85,43 @@ namespace ElsaFen.LANDENEX.Tests.Model
             Assert.Equal(Aes.Encrypt("Main Street 1"), table.Saved.Address);
             Assert.Equal(7, table.Saved.LandenexPatientID);
             Assert.Equal(9, table.Saved.PatientProgramID);
+        }
+
+        private static LANDENEXPatientProgram _storedStudy;
+
+        /// <summary>Stands in for the study table: keeps what SavePatientProgram hands to the database.</summary>
+        private static bool StoreStudy(LANDENEXPatientProgram landenexPatientProgramRaw, ref long __result)
+        {
+            _storedStudy = landenexPatientProgramRaw;
+            __result = 11;
+            return false;
+        }
+
+        [Fact]
+        public void SavePatientProgram_stores_whole_encrypted_waveform_rows_and_leaves_the_callers_readable()
+        {
+            Environment.SetEnvironmentVariable(UNutmegdllWrapperFactory.UseMonitorSimulatorKey, "true");
+            try
+            {
+                // The monitor hands its waveform samples over already encrypted, one comma-separated string each.
+                var waveform = new LANDENEXCentralWaveformBPData { Index = 3, Year = "24", Systolic = "120", MeasuredBrachialData = "w1,w2", CentralAveragePressurePulseData = "p1,p2" };
+                var study = new LANDENEXPatientProgram { SleepTime = "3/4/2024 10:00:00 PM", AwakeTime = "3/4/2024 7:00:00 AM", CentralWaveformData = new List<LANDENEXCentralWaveformBPData> { waveform } };
+                using (new LocalDatabaseConfiguration().StandIn(typeof(PatientProgramDBContext).GetMethod(nameof(PatientProgramDBContext.SavePatientProgram)), typeof(PatientOrderEncryptionTests), nameof(StoreStudy)))
+                {
+                    Assert.Equal(11, new PatientProgramModel().SavePatientProgram(study, "00001", new PatientProgramMonitor(new UNutmegdllWrapperFactory())));
+                }
+
+                var row = _storedStudy.CentralWaveformData.Single();
+                Assert.Equal("120", waveform.Systolic);
+                Assert.Equal(EncrypterFactory.GetDatabaseEncrypter().Encrypt("120"), row.Systolic);
+                Assert.Equal(3, row.Index);
+                Assert.Equal("w1,w2", row.MeasuredBrachialData);
+                Assert.Equal("p1,p2", row.CentralAveragePressurePulseData);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable(UNutmegdllWrapperFactory.UseMonitorSimulatorKey, null);
+            }
         }
     }
 }

@@ -177,5 +177,20 @@ namespace ElsaFen.LANDENEX.Tests.Model
             Assert.Equal(new[] { true, false, true }, results.Select(r => r.IsCriteriaSatisfied));
             Assert.Null(model.GetQualityControlResults(off, QualityControlReadings()));
         }
+
+        // Review period 22:00-02:00 crosses midnight. Readings every 30 minutes from 21:30 to 02:30: the
+        // eight from 22:00 to 01:30 lie in it, all valid (100 %), two in each of its four hours.
+        [Fact]
+        public void Quality_control_review_period_may_cross_midnight()
+        {
+            var configuration = QualityControl();
+            configuration.QCReviewPeriodStart = "22:00";
+            configuration.QCReviewPeriodEnd = "02:00";
+            var readings = Enumerable.Range(0, 11).Select(i => R(i + 1, 21.5 + i * 0.5, 120, 80)).ToList();
+
+            var results = new StatisticsCalculationsModel().GetQualityControlResults(configuration, readings);
+
+            Assert.Equal(new[] { true, true, true }, results.Select(r => r.IsCriteriaSatisfied));
+        }
     }
 }

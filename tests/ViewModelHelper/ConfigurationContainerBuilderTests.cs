@@ -59,5 +59,18 @@ namespace ElsaFen.LANDENEX.Tests.ViewModelHelper
             Assert.True(button.IsExportPDFEnabled && !button.IsExportAsciiEnabled);
             Assert.Equal("Short", builder.ExportContainer.ExportPDFContainer.ReportName);
         }
+
+        [Fact]
+        public void Build_without_an_export_section_leaves_the_export_container_empty()
+        {
+            var xml = new XElement(ConfigSection.Landenex.ToString(), new XAttribute("name", "Clinic"),
+                Section(new HardwareContainer { SelectedPort = "COM3" }, ConfigSection.Hardware));
+            var builder = new ConfigurationContainerBuilder();
+
+            new LANDENEXConfigurationContainer(xml, new LANDENEXExportConfiguration { ButtonFolderPath = "/data/export" }, builder);
+
+            Assert.Equal("COM3", builder.HardwareContainer.SelectedPort);
+            Assert.Null(builder.ExportContainer);
+        }
     }
 }
