@@ -158,7 +158,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
 
                 case LANDENEXMainTabName.MonitorSystemConfiguration:
                     {
-                        //US#16752: Printing fails when clicking on Print icon on Monitor system configuration tab
+                        //Printing fails when clicking on Print icon on Monitor system configuration tab
                         SetMonitorSystemConfigurationSubReport();
                         PushParameter(new Microsoft.Reporting.WinForms.ReportParameter("MonitorConfigPageParam", "false"));
                         break;
@@ -253,7 +253,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                 brachialSystolic = (cenTralWaveformData.Systolic == 0) ? notAvaliable : (cenTralWaveformData.Systolic.ToString() == cbpError) ? cbpErrorText : cenTralWaveformData.Systolic.ToString() + unitMMHG;
                 brachialDiastolic = (cenTralWaveformData.Diastolic == 0) ? notAvaliable : (cenTralWaveformData.Diastolic.ToString() == cbpError) ? cbpErrorText : cenTralWaveformData.Diastolic.ToString() + unitMMHG;
 
-                //US#16752: Check to identify HeartRate should be displayed the captured value or 'NA' if no value was achieved.
+                //Check to identify HeartRate should be displayed the captured value or 'NA' if no value was achieved.
                 heartRate = (cenTralWaveformData.HeartRate == 0) ? notAvaliable : cenTralWaveformData.HeartRate.ToString() + unitHR;
 
                 ModifyRdlc(ref xmlCBPPage, "Textbox", "txtCBPSYS", "Value", brachialSystolic);
@@ -439,7 +439,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
             }
         }
 
-        //US#16752: Added parameter ReportOutputType to indentify if report is going to print or save as a PDF file.
+        //Added parameter ReportOutputType to indentify if report is going to print or save as a PDF file.
         /// <summary>
         /// Generate Central Blood pressure Page report
         /// </summary>
@@ -478,7 +478,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                     _cbprptViewer.RefreshReport();
                     if (outPutType == ReportOutputType.Pdf)
                     {
-                        //US#16752: User always ask for save as a file and not for print report.
+                        //User always ask for save as a file and not for print report.
                         byte[] bytes;
                         string deviceInfo = string.Empty;
                         string mimeType;
@@ -495,7 +495,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                             if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                             {
                                 System.IO.FileInfo _currentSaveFileInfo = new System.IO.FileInfo(saveFileDialog.FileName);
-                                //US#16752: Check to identify if the user tries to save the file and the file is opened by other process at the moment.
+                                //Check to identify if the user tries to save the file and the file is opened by other process at the moment.
                                 if (_currentSaveFileInfo.Exists && IsFileLocked(_currentSaveFileInfo))
                                 {
                                     WpfMessageBox.Show(_localization.GetLocalizedValue("CentralFileReportOpen", "Cannot save the file. Please check if file is open.", typeof(Properties.Resources)));

@@ -262,7 +262,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
             ModifyRdlc(ref dosageResponseXmlDocument, "Textbox", "txtDRDuration_" + row.ToString(), "Value", dosageResponseSequence.Duration);
         }
 
-        //DE205408 - start - To achieve footer alignment of diagonally located page
+        //To achieve footer alignment of diagonally located page
         //clone page break tag from PageBreakTag rdlc file
         private XmlNode ClonePageBreakTagFromRDLC()
         {
@@ -289,7 +289,6 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
             }
             return clonedPageBreakTag;
         }
-        // DE205408 - End
 
         /// <summary>
         /// Generate XmlNode to the new Additional Time Period Porition
