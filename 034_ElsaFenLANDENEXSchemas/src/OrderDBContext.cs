@@ -24,57 +24,57 @@ namespace ElsaFen.LANDENEX.Schemas
 
     public void SaveOrder(LANDENEXOrder landenexOrder)
     {
-      using (var ebi = new LANDENEXEntities(connectionString))
+      using (var entities = new LANDENEXEntities(connectionString))
       {
         Order request = new Order();
         MapFromLANDENEXOrder(request, landenexOrder);
-        ebi.AddToOrders(request);
-        ebi.SaveChanges();
+        entities.AddToOrders(request);
+        entities.SaveChanges();
       }
     }
 
     public void UpdateOrder(LANDENEXOrder landenexOrder)
     {
-      using (var ebi = new LANDENEXEntities(connectionString))
+      using (var entities = new LANDENEXEntities(connectionString))
       {
         // First throws if no order has this id, so updating an unknown order fails rather than
         // inserting one.
-        Order order = ebi.Orders.First(o => o.OrderID == landenexOrder.Id);
+        Order order = entities.Orders.First(o => o.OrderID == landenexOrder.Id);
         MapFromLANDENEXOrder(order, landenexOrder);
-        ebi.SaveChanges();
+        entities.SaveChanges();
       }
     }
 
     public IEnumerable<LANDENEXOrder> GetOrdersByLANDENEXPatientId(long landenexPatientID)
     {
-      using (var ebi = new LANDENEXEntities(connectionString))
+      using (var entities = new LANDENEXEntities(connectionString))
       {
         // The method group makes Select run in memory after the SQL filter, and ToList maps every
         // row while the context is still open, because MapFromOrder reads order.Patient.
-        return ebi.Orders.Where(o => o.PatientID == landenexPatientID).Select(MapFromOrder).ToList();
+        return entities.Orders.Where(o => o.PatientID == landenexPatientID).Select(MapFromOrder).ToList();
       }
     }
 
     public IEnumerable<LANDENEXOrder> GetOrders()
     {
-      using (var ebi = new LANDENEXEntities(connectionString))
+      using (var entities = new LANDENEXEntities(connectionString))
       {
-        return ebi.Orders.Select(MapFromOrder).ToList();
+        return entities.Orders.Select(MapFromOrder).ToList();
       }
     }
 
     public bool DeleteOrders(IEnumerable<int> landenexOrderIds)
     {
-      using (var ebi = new LANDENEXEntities(connectionString))
+      using (var entities = new LANDENEXEntities(connectionString))
       {
         foreach (var landenexOrderId in landenexOrderIds)
         {
           // A missing id throws here before SaveChanges runs, so none of the orders is deleted.
-          Order currentOrder = ebi.Orders.First(o => o.OrderID == landenexOrderId);
-          ebi.Orders.DeleteObject(currentOrder);
+          Order currentOrder = entities.Orders.First(o => o.OrderID == landenexOrderId);
+          entities.Orders.DeleteObject(currentOrder);
         }
         // An empty id list changes nothing, so this returns false.
-        return ebi.SaveChanges() > 0;
+        return entities.SaveChanges() > 0;
       }
     }
 

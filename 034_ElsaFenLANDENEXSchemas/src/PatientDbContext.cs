@@ -57,20 +57,20 @@ namespace ElsaFen.LANDENEX.Schemas
         {
             try
             {
-                using (var ent = new LANDENEXEntities(this.connectionString))
+                using (var entities = new LANDENEXEntities(this.connectionString))
                 {
                     foreach (var studyId in studyIds)
                     {
                         // All IDs are flagged in one context and saved by a single SaveChanges;
                         // First throws when an ID has no study, the catch wraps it, and because
                         // the save is never reached none of the list is stored.
-                        var study = ent.PatientPrograms.First(s => s.PatientProgramID == studyId);
+                        var study = entities.PatientPrograms.First(s => s.PatientProgramID == studyId);
                         study.Deleted = Y;
                     }
 
                     // True when at least one row was written; an empty ID list reaches this point
                     // with no changes and returns false.
-                    return ent.SaveChanges() > 0;
+                    return entities.SaveChanges() > 0;
                 }
             }
             catch (Exception exc)

@@ -444,7 +444,7 @@ namespace ElsaFen.LANDENEX.Schemas
             // slice overlaps no other.
             try
             {
-                using (var timeSlice = new LANDENEXEntities(connectionString))
+                using (var entities = new LANDENEXEntities(connectionString))
                 {
                     var timeSliceInfo = new PatientProgramTimeSlice
                     {
@@ -454,9 +454,9 @@ namespace ElsaFen.LANDENEX.Schemas
                         EndTime = newTimeSlice.EndTime,
                         RecordID = newTimeSlice.RecordID
                     }; 
-                    timeSlice.AddToPatientProgramTimeSlice(timeSliceInfo);
+                    entities.AddToPatientProgramTimeSlice(timeSliceInfo);
                     // True when SaveChanges reports at least one written row.
-                    return timeSlice.SaveChanges() > 0;
+                    return entities.SaveChanges() > 0;
                 }
             }
             catch (Exception eX)
@@ -475,9 +475,9 @@ namespace ElsaFen.LANDENEX.Schemas
             // be found. Returns false when no row has that RecordID.
             try
             {
-                using (var timeSlice = new LANDENEXEntities(connectionString))
+                using (var entities = new LANDENEXEntities(connectionString))
                 {
-                    var updatedTimeSlice = timeSlice.PatientProgramTimeSlice.FirstOrDefault(x => x.RecordID == existingTimeSlice.RecordID);
+                    var updatedTimeSlice = entities.PatientProgramTimeSlice.FirstOrDefault(x => x.RecordID == existingTimeSlice.RecordID);
                     if (updatedTimeSlice == null)
                         return false;
                     updatedTimeSlice.TimeSliceName = existingTimeSlice.TimeSliceName;
@@ -486,7 +486,7 @@ namespace ElsaFen.LANDENEX.Schemas
                     // Writes back the same RecordID the row was matched on, so the identifier
                     // never changes here.
                     updatedTimeSlice.RecordID = existingTimeSlice.RecordID; 
-                    return timeSlice.SaveChanges() > 0;
+                    return entities.SaveChanges() > 0;
                 }
             }
             catch (Exception eX)
@@ -505,13 +505,13 @@ namespace ElsaFen.LANDENEX.Schemas
             // none exists. Otherwise it marks the row for removal and deletes it with SaveChanges.
             try
             {
-                using (var timeSlice = new LANDENEXEntities(connectionString))
+                using (var entities = new LANDENEXEntities(connectionString))
                 {
-                    var deletedTimeSlice = timeSlice.PatientProgramTimeSlice.FirstOrDefault(x => x.RecordID == existingTimeSlice.RecordID);
+                    var deletedTimeSlice = entities.PatientProgramTimeSlice.FirstOrDefault(x => x.RecordID == existingTimeSlice.RecordID);
                     if (deletedTimeSlice == null)
                         return false;
-                    timeSlice.DeleteObject(deletedTimeSlice); 
-                    return timeSlice.SaveChanges() > 0;
+                    entities.DeleteObject(deletedTimeSlice); 
+                    return entities.SaveChanges() > 0;
                 }
             }
             catch (Exception eX)
@@ -532,11 +532,11 @@ namespace ElsaFen.LANDENEX.Schemas
             try
             {
 
-                using (var payment = new LANDENEXEntities(connectionString))
+                using (var entities = new LANDENEXEntities(connectionString))
                 {
                     // Takes the first configuration row for the study. With several rows and no
                     // ordering, which one is returned depends on the database.
-                    var monitorConfigurationSettings = payment.PatientProgramMonitorConfigurations.FirstOrDefault(x =>x.PatientProgramId == programId);
+                    var monitorConfigurationSettings = entities.PatientProgramMonitorConfigurations.FirstOrDefault(x =>x.PatientProgramId == programId);
                     if (monitorConfigurationSettings == null)
                         return monitorSettings;
                     monitorSettings.IsQualityControlAdded = monitorConfigurationSettings.IsQualityControlAdded;
