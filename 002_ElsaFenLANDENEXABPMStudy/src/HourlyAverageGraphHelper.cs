@@ -308,10 +308,10 @@ namespace ElsaFen.LANDENEX.ABPMStudy
 						m_HourlyAverageChart.Header.Text = abpStudyComparison + "\n" + string.Format(linesDefinition, ABPStudyDataHelper.Instance.BPData.First().ReadingDateTime.ToString(existingCultureInfo), m_HourlyAverageViewModel.ReferenceStudy.ToString(existingCultureInfo));
 						break;
 					case HAGraphType.Difference:
-						string abpStudyComparison1 = localizationData.GetLocalizedValue("ABP_Study_Comparison", "ABP Study Comparison", typeof(Resources));
-						string linesDefinition1 = localizationData.GetLocalizedValue("ABP_Study_Comparison_Reference", "Reference = {0}", typeof(Resources));
+						string differenceTitle = localizationData.GetLocalizedValue("ABP_Study_Comparison", "ABP Study Comparison", typeof(Resources));
+						string referenceLineFormat = localizationData.GetLocalizedValue("ABP_Study_Comparison_Reference", "Reference = {0}", typeof(Resources));
 
-						m_HourlyAverageChart.Header.Text = abpStudyComparison1 + "\n" + string.Format(linesDefinition1, m_HourlyAverageViewModel.ReferenceStudy.ToString(existingCultureInfo));
+						m_HourlyAverageChart.Header.Text = differenceTitle + "\n" + string.Format(referenceLineFormat, m_HourlyAverageViewModel.ReferenceStudy.ToString(existingCultureInfo));
 						break;
 					case HAGraphType.Hourly:
 						string hourlyAverages = localizationData.GetLocalizedValue("ABPHourlyAverage_Hourly_Title", "Hourly Averages Graph", typeof(Resources));

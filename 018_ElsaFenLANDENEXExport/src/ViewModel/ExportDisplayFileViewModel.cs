@@ -684,8 +684,8 @@ namespace ElsaFen.LANDENEX.Export.ViewModel
                 {
                     case ExportFileOptions.ASCII:
                         var writer = AsciiFileWriter.Create();
-                        var writerFactory = new StatisticsCalculationsModel();
-                        writer.Write(fileName, landenexPatientProgram, writerFactory);
+                        var statisticsCalculator = new StatisticsCalculationsModel();
+                        writer.Write(fileName, landenexPatientProgram, statisticsCalculator);
                         break;
                     case ExportFileOptions.GDT:
                         result = GDTFileWriter.Create().Write(fileName, landenexPatientProgram, null);

@@ -191,11 +191,11 @@ namespace ElsaFen.LANDENEX.Report.Model
                 // A BP type other than Brachial or Central gets an empty list of readings. That
                 // list does not hit the central guard below and goes on to the summary
                 // calculation.
-                var readigs = bPType.Equals(BPType.Brachial) ? ABPStudyDataHelper.Instance.BrachialBPDataReadings : bPType.Equals(BPType.Central) ? ABPStudyDataHelper.Instance.CentralBPDataReadings : new List<BPRecord>();
+                var readings = bPType.Equals(BPType.Brachial) ? ABPStudyDataHelper.Instance.BrachialBPDataReadings : bPType.Equals(BPType.Central) ? ABPStudyDataHelper.Instance.CentralBPDataReadings : new List<BPRecord>();
 
                 // Support for Central BP readings missing.
                 // The application under such case shows the percentage as 100 against 0%.
-                if (readigs != null && readigs.Count == 0 && bPType.Equals(BPType.Central))
+                if (readings != null && readings.Count == 0 && bPType.Equals(BPType.Central))
                 {
                     // This guard applies only to a central request whose reading list exists but
                     // is empty, and it returns a single slice of 100 above and 0 below. A null
@@ -223,21 +223,21 @@ namespace ElsaFen.LANDENEX.Report.Model
                     //summary of whole parameter
                     case StatisticType.Whole:
                         // Passing no time range asks for all readings regardless of time of day.
-                        m_StatisticSummaryData = GetStatisticSummary(readigs, null, summaryParameters,
+                        m_StatisticSummaryData = GetStatisticSummary(readings, null, summaryParameters,
                             statisticesType);
                         break;
 
                     //summary of awake parameter
                     case StatisticType.Awake:
                         // Awake uses the range from awake time to asleep time.
-                        m_StatisticSummaryData = GetStatisticSummary(readigs, m_AwakeTime, summaryParameters,
+                        m_StatisticSummaryData = GetStatisticSummary(readings, m_AwakeTime, summaryParameters,
                             statisticesType);
                         break;
 
                     //summary of Asleep parameter
                     case StatisticType.Asleep:
                         // Asleep uses the range from asleep time back to awake time.
-                        m_StatisticSummaryData = GetStatisticSummary(readigs, m_AsleepTime, summaryParameters,
+                        m_StatisticSummaryData = GetStatisticSummary(readings, m_AsleepTime, summaryParameters,
                             statisticesType);
                         break;
                 }

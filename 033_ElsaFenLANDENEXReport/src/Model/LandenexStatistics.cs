@@ -320,12 +320,12 @@ namespace ElsaFen.LANDENEX.Report.Model
         public IEnumerable<LandenexStatistics> GetWhiteCoat()
         {
             StatisticsOverviewViewModel abpmStatsitic = null;
-            Collection<LandenexStatistics> statisticse = null;
+            Collection<LandenexStatistics> statistics = null;
             TimeSliceViewModel whiteCoat = null;
             try
             {
                 abpmStatsitic = new StatisticsOverviewViewModel();
-                statisticse = new Collection<LandenexStatistics>();
+                statistics = new Collection<LandenexStatistics>();
                 whiteCoat = abpmStatsitic.WhiteCoatContent as TimeSliceViewModel;
                 if (whiteCoat != null)
                 {
@@ -333,7 +333,7 @@ namespace ElsaFen.LANDENEX.Report.Model
                     {
                         Collection<BPReadingsStatistic> bpReadingStatistics = whiteCoat.BPReadingsStatistics;
                         Collection<BPReadingsStatistic> centralBloodPRessureReadingStatistics = whiteCoat.CentralBloodPressureReadingsStatistics;
-                        statisticse.Add(new LandenexStatistics()
+                        statistics.Add(new LandenexStatistics()
                         {
                             Period = whiteCoat.HeaderText,
                             Samples = whiteCoat.ValidReadingCount.ToString(CultureInfo.InvariantCulture),
@@ -342,15 +342,15 @@ namespace ElsaFen.LANDENEX.Report.Model
                             SystolicBPLoad = whiteCoat.SystolicBpLoad,
                             DiastolicBPLoad = whiteCoat.DiastolicBpLoad
                         });
-                        statisticse.Add(this.GetLandenexStatistics(StatisticesType.Mean, bpReadingStatistics, centralBloodPRessureReadingStatistics));
-                        statisticse.Add(this.GetLandenexStatistics(StatisticesType.StandardDeviation, bpReadingStatistics, centralBloodPRessureReadingStatistics));
+                        statistics.Add(this.GetLandenexStatistics(StatisticesType.Mean, bpReadingStatistics, centralBloodPRessureReadingStatistics));
+                        statistics.Add(this.GetLandenexStatistics(StatisticesType.StandardDeviation, bpReadingStatistics, centralBloodPRessureReadingStatistics));
                     }
                 }
 
                 abpmStatsitic.Dispose();
                 whiteCoat?.Dispose();
                 whiteCoat = null;
-                return statisticse;
+                return statistics;
             }
             catch (LANDENEXModelException)
             {
