@@ -218,15 +218,15 @@ namespace ElsaFen.LANDENEX.Schemas
                         {
                             DateTime centralBpDateTime = BPDataConverter.GetDateTimeWithRespectToReference(
                                    long.Parse(encrypter.Decrypt(item.PatientProgramCentralBPDatas.ElementAt(0).ReadingDate)));
-                            double hourInteger = Convert.ToDouble("120");
+                            double lockoutMinutes = 120;
                             double d;
                             if (
                                 !string.IsNullOrEmpty(lockoutPeriod)
                                 && double.TryParse(lockoutPeriod, out d))
                             {
-                                hourInteger = d;
+                                lockoutMinutes = d;
                             }
-                            showCentralBpList = IsCbpPeriodLockout(centralBpDateTime, hourInteger);
+                            showCentralBpList = IsCbpPeriodLockout(centralBpDateTime, lockoutMinutes);
                         }
                         if (item.PatientProgramDoseResponseSequences != null)
                         {

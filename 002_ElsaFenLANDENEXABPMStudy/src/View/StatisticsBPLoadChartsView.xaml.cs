@@ -101,7 +101,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
 
             Annotation ann = null;
             //Systolic Pie Chart
-            var pie1 = new Pie
+            var systolicPie = new Pie
             {
                 Chart = OverallSystolic.Chart,
                 UsePatterns = true
@@ -111,16 +111,16 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
             {
                 int aboveValue = m_BPLoadChartsViewModel.OverallSummaryData.PercentageOfRecordsAboveSystolicThreshold;
                 int belowValue = 100 - aboveValue;
-                pie1.Add(new[] { belowValue, aboveValue });
-                pie1.Marks.Style = MarksStyles.Percent;
-                pie1.Marks.FontSeriesColor = true;
-                pie1.Marks.Font.Bold = true;
-                pie1.Colors.Clear();
+                systolicPie.Add(new[] { belowValue, aboveValue });
+                systolicPie.Marks.Style = MarksStyles.Percent;
+                systolicPie.Marks.FontSeriesColor = true;
+                systolicPie.Marks.Font.Bold = true;
+                systolicPie.Colors.Clear();
 
-                pie1.Colors.Add(m_BPLoadChartsViewModel.BrachialBelowThresholdColor.Color);
-                pie1.Colors.Add(m_BPLoadChartsViewModel.BrachialAboveThresholdColor.Color);
+                systolicPie.Colors.Add(m_BPLoadChartsViewModel.BrachialBelowThresholdColor.Color);
+                systolicPie.Colors.Add(m_BPLoadChartsViewModel.BrachialAboveThresholdColor.Color);
                 OverallSystolic.Series.Clear();
-                OverallSystolic.Series.Add(pie1);
+                OverallSystolic.Series.Add(systolicPie);
                 OverallSystolic.Legend.Visible = false;
                 OverallSystolic.Header.Visible = false;
             }
@@ -128,22 +128,22 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
             {
                 string calculationAlertMessage = m_Localization.GetLocalizedValue("BP_Load_No_Data_Available", "Unable to calculate: \n no data available", typeof(Resources));
                 calculationAlertMessage = calculationAlertMessage.Replace("\\n", "\n");
-                pie1.Add(new int[1]);
-                pie1.Marks = null;
-                pie1.AutoCircleResize = true;
+                systolicPie.Add(new int[1]);
+                systolicPie.Marks = null;
+                systolicPie.AutoCircleResize = true;
                 OverallSystolic.Height = 140;
                 OverallSystolic.Width = 200;
                 OverallSystolic.Series.Clear();
-                OverallSystolic.Series.Add(pie1);
+                OverallSystolic.Series.Add(systolicPie);
                 OverallSystolic.Legend.Visible = false;
                 OverallSystolic.Header.Visible = false;
-                pie1.Colors.Clear();
-                pie1.Colors.Add(System.Windows.Media.Colors.LightGray);
+                systolicPie.Colors.Clear();
+                systolicPie.Colors.Add(System.Windows.Media.Colors.LightGray);
                 ann = GetAnnotation(OverallSystolic, calculationAlertMessage);
             }
             
             //Diastolic  Pie chart
-            var pie2 = new Pie
+            var diastolicPie = new Pie
             {
                 Chart = OverallDiastolic.Chart,
                 UsePatterns = true
@@ -157,17 +157,17 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
                 }
                 int aboveValue = m_BPLoadChartsViewModel.OverallSummaryData.PercentageOfRecordsAboveDiastolicThreshold;
                 int belowValue = 100 - aboveValue;
-                pie2.Add(new[] { belowValue, aboveValue });
-                pie2.Marks.Style = MarksStyles.Percent;
-                pie2.Marks.FontSeriesColor = true;
-                pie2.Marks.Font.Bold = true;
-                pie2.Colors.Clear();
+                diastolicPie.Add(new[] { belowValue, aboveValue });
+                diastolicPie.Marks.Style = MarksStyles.Percent;
+                diastolicPie.Marks.FontSeriesColor = true;
+                diastolicPie.Marks.Font.Bold = true;
+                diastolicPie.Colors.Clear();
 
                  
-                pie2.Colors.Add(m_BPLoadChartsViewModel.BrachialBelowThresholdColor.Color);
-                pie2.Colors.Add(m_BPLoadChartsViewModel.BrachialAboveThresholdColor.Color);
+                diastolicPie.Colors.Add(m_BPLoadChartsViewModel.BrachialBelowThresholdColor.Color);
+                diastolicPie.Colors.Add(m_BPLoadChartsViewModel.BrachialAboveThresholdColor.Color);
                 OverallDiastolic.Series.Clear();
-                OverallDiastolic.Series.Add(pie2);
+                OverallDiastolic.Series.Add(diastolicPie);
                 OverallDiastolic.Legend.Visible = false;
                 OverallDiastolic.Header.Visible = false;
             }
@@ -175,22 +175,22 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
             {
                 string calculationAlertMessage = m_Localization.GetLocalizedValue("BP_Load_No_Data_Available", "Unable to calculate: \n no data available", typeof(Resources));
                 calculationAlertMessage = calculationAlertMessage.Replace("\\n", "\n");
-                pie2.Add(new int[1]);
-                pie2.Marks = null;
-                pie2.AutoCircleResize = true;
+                diastolicPie.Add(new int[1]);
+                diastolicPie.Marks = null;
+                diastolicPie.AutoCircleResize = true;
                 OverallDiastolic.Height = 140;
                 OverallDiastolic.Width = 200;
                 OverallDiastolic.Series.Clear();
-                OverallDiastolic.Series.Add(pie2);
+                OverallDiastolic.Series.Add(diastolicPie);
                 OverallDiastolic.Legend.Visible = false;
                 OverallDiastolic.Header.Visible = false;
-                pie2.Colors.Clear();
-                pie2.Colors.Add(System.Windows.Media.Colors.LightGray);
+                diastolicPie.Colors.Clear();
+                diastolicPie.Colors.Add(System.Windows.Media.Colors.LightGray);
                 ann = GetAnnotation(OverallDiastolic, calculationAlertMessage);
             }
 
             // Central Systolic pie chart       
-            var pie3 = new Pie
+            var centralSystolicPie = new Pie
             {
                 Chart = OverallCSystolic.Chart,
                 UsePatterns = true
@@ -201,26 +201,26 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
             {
                 string calculationAlertMessage = m_Localization.GetLocalizedValue("BP_Load_No_CBP_Data_Available", "Unable to calculate: \n no cBP data available", typeof(Resources));
                 calculationAlertMessage = calculationAlertMessage.Replace("\\n", "\n");
-                pie3.Add(new int[1]);
-                pie3.Marks = null;
-                pie3.AutoCircleResize = true;
+                centralSystolicPie.Add(new int[1]);
+                centralSystolicPie.Marks = null;
+                centralSystolicPie.AutoCircleResize = true;
                 OverallCSystolic.Height = 140;
                 OverallCSystolic.Width = 200;
-                pie3.Colors.Clear();
-                pie3.Colors.Add(System.Windows.Media.Colors.LightGray);
+                centralSystolicPie.Colors.Clear();
+                centralSystolicPie.Colors.Add(System.Windows.Media.Colors.LightGray);
                 GetAnnotation(OverallCSystolic, calculationAlertMessage);
             }
             else if (m_BPLoadChartsViewModel.CentralAwakeSystolicThreshold.Contains("--") || m_BPLoadChartsViewModel.CentralAsleepSystolicThreshold.Contains("--"))
             {
                 string calculationAlertMessage = m_Localization.GetLocalizedValue("BP_Load_No_Threshold_Set", "Unable to calculate: \n no threshold set", typeof(Resources));
                 calculationAlertMessage = calculationAlertMessage.Replace("\\n", "\n");
-                pie3.Add(new int[1]);
-                pie3.Marks = null;
-                pie3.AutoCircleResize = true;
+                centralSystolicPie.Add(new int[1]);
+                centralSystolicPie.Marks = null;
+                centralSystolicPie.AutoCircleResize = true;
                 OverallCSystolic.Height = 140;
                 OverallCSystolic.Width = 200;
-                pie3.Colors.Clear();
-                pie3.Colors.Add(System.Windows.Media.Colors.LightGray);
+                centralSystolicPie.Colors.Clear();
+                centralSystolicPie.Colors.Add(System.Windows.Media.Colors.LightGray);
                 GetAnnotation(OverallCSystolic, calculationAlertMessage);
             }
             else
@@ -232,18 +232,18 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
                 }
                 int aboveValue = m_BPLoadChartsViewModel.OverallCentralSummaryData.PercentageOfRecordsAboveSystolicThreshold;
                 int belowValue = 100 - aboveValue;
-                pie3.Add(new[] { belowValue, aboveValue });
-                pie3.Marks.Style = MarksStyles.Percent;
-                pie3.Marks.FontSeriesColor = true;
-                pie3.Marks.Font.Bold = true;
-                pie3.Colors.Clear();
-                pie3.Colors.Add(m_BPLoadChartsViewModel.CentralBelowThresholdColor.Color);
-                pie3.Colors.Add(m_BPLoadChartsViewModel.CentralAboveThresholdColor.Color);
+                centralSystolicPie.Add(new[] { belowValue, aboveValue });
+                centralSystolicPie.Marks.Style = MarksStyles.Percent;
+                centralSystolicPie.Marks.FontSeriesColor = true;
+                centralSystolicPie.Marks.Font.Bold = true;
+                centralSystolicPie.Colors.Clear();
+                centralSystolicPie.Colors.Add(m_BPLoadChartsViewModel.CentralBelowThresholdColor.Color);
+                centralSystolicPie.Colors.Add(m_BPLoadChartsViewModel.CentralAboveThresholdColor.Color);
             }
             
 
             OverallCSystolic.Series.Clear();
-            OverallCSystolic.Series.Add(pie3);
+            OverallCSystolic.Series.Add(centralSystolicPie);
             OverallCSystolic.Legend.Visible = false;
             OverallCSystolic.Header.Visible = false;
 
@@ -255,7 +255,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
         private void DrawAwakePieCharts()
         {
             //Sytolic Pie chart
-            var pie1 = new Pie
+            var systolicPie = new Pie
             {
                 Chart = AwakeSystolic.Chart,
                 UsePatterns = true
@@ -267,12 +267,12 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
             {
                 string calculationAlertMessage = m_Localization.GetLocalizedValue("BP_Load_No_Data_Available", "Unable to calculate: \n no data available", typeof(Resources));
                 calculationAlertMessage = calculationAlertMessage.Replace("\\n", "\n");
-                pie1.Add(new int[1]);
-                pie1.Marks = null;
+                systolicPie.Add(new int[1]);
+                systolicPie.Marks = null;
                 AwakeSystolic.Height = 140;
                 AwakeSystolic.Width = 200;
-                pie1.Colors.Clear();
-                pie1.Colors.Add(System.Windows.Media.Colors.LightGray);
+                systolicPie.Colors.Clear();
+                systolicPie.Colors.Add(System.Windows.Media.Colors.LightGray);
                 ann= GetAnnotation(AwakeSystolic, calculationAlertMessage);
             }
             else
@@ -284,21 +284,21 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
                 }
                 int aboveValue = m_BPLoadChartsViewModel.AwakeSummaryData.PercentageOfRecordsAboveSystolicThreshold;
                 int belowValue = 100 - aboveValue;
-                pie1.Add(new[] { belowValue, aboveValue });
-                pie1.Marks.Style = MarksStyles.Percent;
-                pie1.Marks.FontSeriesColor = true;
-                pie1.Marks.Font.Bold = true;
-                pie1.Colors.Clear();
-                pie1.Colors.Add(m_BPLoadChartsViewModel.BrachialBelowThresholdColor.Color);
-                pie1.Colors.Add(m_BPLoadChartsViewModel.BrachialAboveThresholdColor.Color);
+                systolicPie.Add(new[] { belowValue, aboveValue });
+                systolicPie.Marks.Style = MarksStyles.Percent;
+                systolicPie.Marks.FontSeriesColor = true;
+                systolicPie.Marks.Font.Bold = true;
+                systolicPie.Colors.Clear();
+                systolicPie.Colors.Add(m_BPLoadChartsViewModel.BrachialBelowThresholdColor.Color);
+                systolicPie.Colors.Add(m_BPLoadChartsViewModel.BrachialAboveThresholdColor.Color);
             }
             AwakeSystolic.Series.Clear();
-            AwakeSystolic.Series.Add(pie1);
+            AwakeSystolic.Series.Add(systolicPie);
             AwakeSystolic.Legend.Visible = false;
             AwakeSystolic.Header.Visible = false;
 
             //Diastolic Pie chart
-            var pie2 = new Pie
+            var diastolicPie = new Pie
             {
                 Chart = AwakeDiastolic.Chart,
                 UsePatterns = true
@@ -309,12 +309,12 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
             {
                 string calculationAlertMessage = m_Localization.GetLocalizedValue("BP_Load_No_Data_Available", "Unable to calculate: \n no data available", typeof(Resources));
                 calculationAlertMessage = calculationAlertMessage.Replace("\\n", "\n");
-                pie2.Add(new int[1]);
-                pie2.Marks = null;
+                diastolicPie.Add(new int[1]);
+                diastolicPie.Marks = null;
                 AwakeDiastolic.Height = 140;
                 AwakeDiastolic.Width = 200;
-                pie2.Colors.Clear();
-                pie2.Colors.Add(System.Windows.Media.Colors.LightGray);
+                diastolicPie.Colors.Clear();
+                diastolicPie.Colors.Add(System.Windows.Media.Colors.LightGray);
                 ann = GetAnnotation(AwakeDiastolic, calculationAlertMessage);
             }
             else
@@ -326,21 +326,21 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
                 }
                 int aboveValue = m_BPLoadChartsViewModel.AwakeSummaryData.PercentageOfRecordsAboveDiastolicThreshold;
                 int belowValue = 100 - aboveValue;
-                pie2.Add(new[] { belowValue, aboveValue });
-                pie2.Marks.Style = MarksStyles.Percent;
-                pie2.Marks.FontSeriesColor = true;
-                pie2.Marks.Font.Bold = true;
-                pie2.Colors.Clear();
-                pie2.Colors.Add(m_BPLoadChartsViewModel.BrachialBelowThresholdColor.Color);
-                pie2.Colors.Add(m_BPLoadChartsViewModel.BrachialAboveThresholdColor.Color);
+                diastolicPie.Add(new[] { belowValue, aboveValue });
+                diastolicPie.Marks.Style = MarksStyles.Percent;
+                diastolicPie.Marks.FontSeriesColor = true;
+                diastolicPie.Marks.Font.Bold = true;
+                diastolicPie.Colors.Clear();
+                diastolicPie.Colors.Add(m_BPLoadChartsViewModel.BrachialBelowThresholdColor.Color);
+                diastolicPie.Colors.Add(m_BPLoadChartsViewModel.BrachialAboveThresholdColor.Color);
             }
             AwakeDiastolic.Series.Clear();
-            AwakeDiastolic.Series.Add(pie2);
+            AwakeDiastolic.Series.Add(diastolicPie);
             AwakeDiastolic.Legend.Visible = false;
             AwakeDiastolic.Header.Visible = false;
 
             //Central Systolic Pie chart
-            var pie3 = new Pie
+            var centralSystolicPie = new Pie
             {
                 Chart = AwakeCSystolic.Chart,
                 UsePatterns = true
@@ -349,36 +349,36 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
             {
                 string calculationAlertMessage = m_Localization.GetLocalizedValue("BP_Load_No_CBP_Data_Available", "Unable to calculate: \n no cBP data available", typeof(Resources));
                 calculationAlertMessage = calculationAlertMessage.Replace("\\n", "\n");
-                pie3.Add(new int[1]);
-                pie3.Marks = null;
+                centralSystolicPie.Add(new int[1]);
+                centralSystolicPie.Marks = null;
                 AwakeCSystolic.Height = 140;
                 AwakeCSystolic.Width = 200;
-                pie3.Colors.Clear();
-                pie3.Colors.Add(System.Windows.Media.Colors.LightGray);
+                centralSystolicPie.Colors.Clear();
+                centralSystolicPie.Colors.Add(System.Windows.Media.Colors.LightGray);
                 GetAnnotation(AwakeCSystolic, calculationAlertMessage);
             }
             else if (m_BPLoadChartsViewModel.AwakeSummaryData.ValidRecordCount == 0)
             {
                 string calculationAlertMessage = m_Localization.GetLocalizedValue("BP_Load_No_Data_Available", "Unable to calculate: \n no data available", typeof(Resources));
                 calculationAlertMessage = calculationAlertMessage.Replace("\\n", "\n");
-                pie3.Add(new int[1]);
-                pie3.Marks = null;
+                centralSystolicPie.Add(new int[1]);
+                centralSystolicPie.Marks = null;
                 AwakeCSystolic.Height = 140;
                 AwakeCSystolic.Width = 200;
-                pie3.Colors.Clear();
-                pie3.Colors.Add(System.Windows.Media.Colors.LightGray);
+                centralSystolicPie.Colors.Clear();
+                centralSystolicPie.Colors.Add(System.Windows.Media.Colors.LightGray);
                 GetAnnotation(AwakeCSystolic, calculationAlertMessage);
             }
             else if (m_BPLoadChartsViewModel.CentralAwakeSystolicThreshold.Contains("--"))
             {
                 string calculationAlertMessage = m_Localization.GetLocalizedValue("BP_Load_No_Threshold_Set", "Unable to calculate: \n no threshold set", typeof(Resources));
                 calculationAlertMessage = calculationAlertMessage.Replace("\\n", "\n");
-                pie3.Add(new int[1]);
-                pie3.Marks = null;
+                centralSystolicPie.Add(new int[1]);
+                centralSystolicPie.Marks = null;
                 AwakeCSystolic.Height = 140;
                 AwakeCSystolic.Width = 200;
-                pie3.Colors.Clear();
-                pie3.Colors.Add(System.Windows.Media.Colors.LightGray);
+                centralSystolicPie.Colors.Clear();
+                centralSystolicPie.Colors.Add(System.Windows.Media.Colors.LightGray);
                 GetAnnotation(AwakeCSystolic, calculationAlertMessage);
             }
             else
@@ -390,17 +390,17 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
                 }
                 int aboveValue = m_BPLoadChartsViewModel.AwakeCentralSummaryData.PercentageOfRecordsAboveSystolicThreshold;
                 int belowValue = 100 - aboveValue;
-                pie3.Add(new[] { belowValue, aboveValue });
-                pie3.Marks.Style = MarksStyles.Percent;
-                pie3.Marks.FontSeriesColor = true;
-                pie3.Marks.Font.Bold = true;
-                pie3.Colors.Clear();
-                pie3.Colors.Add(m_BPLoadChartsViewModel.CentralBelowThresholdColor.Color);
-                pie3.Colors.Add(m_BPLoadChartsViewModel.CentralAboveThresholdColor.Color); 
+                centralSystolicPie.Add(new[] { belowValue, aboveValue });
+                centralSystolicPie.Marks.Style = MarksStyles.Percent;
+                centralSystolicPie.Marks.FontSeriesColor = true;
+                centralSystolicPie.Marks.Font.Bold = true;
+                centralSystolicPie.Colors.Clear();
+                centralSystolicPie.Colors.Add(m_BPLoadChartsViewModel.CentralBelowThresholdColor.Color);
+                centralSystolicPie.Colors.Add(m_BPLoadChartsViewModel.CentralAboveThresholdColor.Color); 
             }
             
             AwakeCSystolic.Series.Clear();
-            AwakeCSystolic.Series.Add(pie3);
+            AwakeCSystolic.Series.Add(centralSystolicPie);
             AwakeCSystolic.Legend.Visible = false;
             AwakeCSystolic.Header.Visible = false;
            
@@ -412,7 +412,7 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
         private void DrawAsleepPieCharts()
         {
             //Systolic Pie chart
-            var pie1 = new Pie
+            var systolicPie = new Pie
             {
                 Chart = AsleepSystolic.Chart,
                 UsePatterns = true
@@ -426,12 +426,12 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
             {
                 string calculationAlertMessage = m_Localization.GetLocalizedValue("BP_Load_No_Data_Available", "Unable to calculate: \n no data available", typeof(Resources));
                 calculationAlertMessage = calculationAlertMessage.Replace("\\n", "\n");
-                pie1.Add(new int[1]);
-                pie1.Marks = null;
+                systolicPie.Add(new int[1]);
+                systolicPie.Marks = null;
                 AsleepSystolic.Height = 140;
                 AsleepSystolic.Width = 200;
-                pie1.Colors.Clear();
-                pie1.Colors.Add(System.Windows.Media.Colors.LightGray);
+                systolicPie.Colors.Clear();
+                systolicPie.Colors.Add(System.Windows.Media.Colors.LightGray);
                 ann = GetAnnotation(AsleepSystolic, calculationAlertMessage);
             }
             else
@@ -443,21 +443,21 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
                 }
                 int aboveValue = m_BPLoadChartsViewModel.AsleepSummaryData.PercentageOfRecordsAboveSystolicThreshold;
                 int belowValue = 100 - aboveValue;
-                pie1.Add(new[] { belowValue, aboveValue });
-                pie1.Marks.Style = MarksStyles.Percent;
-                pie1.Marks.FontSeriesColor = true;
-                pie1.Marks.Font.Bold = true;
-                pie1.Colors.Clear();
-                pie1.Colors.Add(m_BPLoadChartsViewModel.BrachialBelowThresholdColor.Color);
-                pie1.Colors.Add(m_BPLoadChartsViewModel.BrachialAboveThresholdColor.Color); 
+                systolicPie.Add(new[] { belowValue, aboveValue });
+                systolicPie.Marks.Style = MarksStyles.Percent;
+                systolicPie.Marks.FontSeriesColor = true;
+                systolicPie.Marks.Font.Bold = true;
+                systolicPie.Colors.Clear();
+                systolicPie.Colors.Add(m_BPLoadChartsViewModel.BrachialBelowThresholdColor.Color);
+                systolicPie.Colors.Add(m_BPLoadChartsViewModel.BrachialAboveThresholdColor.Color); 
             }
             AsleepSystolic.Series.Clear();
-            AsleepSystolic.Series.Add(pie1);
+            AsleepSystolic.Series.Add(systolicPie);
             AsleepSystolic.Legend.Visible = false;
             AsleepSystolic.Header.Visible = false;
 
             //Diastolic Pie chart
-            var pie2 = new Pie
+            var diastolicPie = new Pie
             {
                 Chart = AsleepDiastolic.Chart,
                 UsePatterns = true
@@ -467,12 +467,12 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
             {
                 string calculationAlertMessage = m_Localization.GetLocalizedValue("BP_Load_No_Data_Available", "Unable to calculate: \n no data available", typeof(Resources));
                 calculationAlertMessage = calculationAlertMessage.Replace("\\n", "\n");
-                pie2.Add(new int[1]);
-                pie2.Marks = null;
+                diastolicPie.Add(new int[1]);
+                diastolicPie.Marks = null;
                 AsleepDiastolic.Height = 140;
                 AsleepDiastolic.Width = 200;
-                pie2.Colors.Clear();
-                pie2.Colors.Add(System.Windows.Media.Colors.LightGray);
+                diastolicPie.Colors.Clear();
+                diastolicPie.Colors.Add(System.Windows.Media.Colors.LightGray);
                 ann = GetAnnotation(AsleepDiastolic, calculationAlertMessage);
             }
             else
@@ -484,21 +484,21 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
                 }
                 int aboveValue = m_BPLoadChartsViewModel.AsleepSummaryData.PercentageOfRecordsAboveDiastolicThreshold;
                 int belowValue = 100 - aboveValue;
-                pie2.Add(new[] { belowValue, aboveValue });
-                pie2.Marks.Style = MarksStyles.Percent;
-                pie2.Marks.FontSeriesColor = true;
-                pie2.Marks.Font.Bold = true;
-                pie2.Colors.Clear();
-                pie2.Colors.Add(m_BPLoadChartsViewModel.BrachialBelowThresholdColor.Color);
-                pie2.Colors.Add(m_BPLoadChartsViewModel.BrachialAboveThresholdColor.Color); 
+                diastolicPie.Add(new[] { belowValue, aboveValue });
+                diastolicPie.Marks.Style = MarksStyles.Percent;
+                diastolicPie.Marks.FontSeriesColor = true;
+                diastolicPie.Marks.Font.Bold = true;
+                diastolicPie.Colors.Clear();
+                diastolicPie.Colors.Add(m_BPLoadChartsViewModel.BrachialBelowThresholdColor.Color);
+                diastolicPie.Colors.Add(m_BPLoadChartsViewModel.BrachialAboveThresholdColor.Color); 
             }
             AsleepDiastolic.Series.Clear();
-            AsleepDiastolic.Series.Add(pie2);
+            AsleepDiastolic.Series.Add(diastolicPie);
             AsleepDiastolic.Legend.Visible = false;
             AsleepDiastolic.Header.Visible = false;
 
             //Central Systolic Pie chart
-            var pie3 = new Pie
+            var centralSystolicPie = new Pie
             {
                 Chart = AsleepCSystolic.Chart,               
                 UsePatterns = true
@@ -509,36 +509,36 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
             {
                 string calculationAlertMessage = m_Localization.GetLocalizedValue("BP_Load_No_CBP_Data_Available", "Unable to calculate: \n no cBP data available", typeof(Resources));
                 calculationAlertMessage = calculationAlertMessage.Replace("\\n", "\n");
-                pie3.Add(new int[1]);
-                pie3.Marks = null;
+                centralSystolicPie.Add(new int[1]);
+                centralSystolicPie.Marks = null;
                 AsleepCSystolic.Height = 140;
                 AsleepCSystolic.Width = 200;
-                pie3.Colors.Clear();
-                pie3.Colors.Add(System.Windows.Media.Colors.LightGray);
+                centralSystolicPie.Colors.Clear();
+                centralSystolicPie.Colors.Add(System.Windows.Media.Colors.LightGray);
                 GetAnnotation(AsleepCSystolic, calculationAlertMessage);
             }
             else if (m_BPLoadChartsViewModel.AsleepSummaryData.ValidRecordCount == 0)
             {
                 string calculationAlertMessage = m_Localization.GetLocalizedValue("BP_Load_No_Data_Available", "Unable to calculate: \n no data available", typeof(Resources));
                 calculationAlertMessage = calculationAlertMessage.Replace("\\n", "\n");
-                pie3.Add(new int[1]);
-                pie3.Marks = null;
+                centralSystolicPie.Add(new int[1]);
+                centralSystolicPie.Marks = null;
                 AsleepCSystolic.Height = 140;
                 AsleepCSystolic.Width = 200;
-                pie3.Colors.Clear();
-                pie3.Colors.Add(System.Windows.Media.Colors.LightGray);
+                centralSystolicPie.Colors.Clear();
+                centralSystolicPie.Colors.Add(System.Windows.Media.Colors.LightGray);
                 GetAnnotation(AsleepCSystolic, calculationAlertMessage);
             }
             else if (m_BPLoadChartsViewModel.CentralAsleepSystolicThreshold.Contains("--"))
             {
                 string calculationAlertMessage = m_Localization.GetLocalizedValue("BP_Load_No_Threshold_Set", "Unable to calculate: \n no threshold set", typeof(Resources));
                 calculationAlertMessage = calculationAlertMessage.Replace("\\n", "\n");
-                pie3.Add(new int[1]);
-                pie3.Marks = null;
+                centralSystolicPie.Add(new int[1]);
+                centralSystolicPie.Marks = null;
                 AsleepCSystolic.Height = 140;
                 AsleepCSystolic.Width = 200;
-                pie3.Colors.Clear();
-                pie3.Colors.Add(System.Windows.Media.Colors.LightGray);
+                centralSystolicPie.Colors.Clear();
+                centralSystolicPie.Colors.Add(System.Windows.Media.Colors.LightGray);
                 GetAnnotation(AsleepCSystolic, calculationAlertMessage);
             }
             else
@@ -550,17 +550,17 @@ namespace ElsaFen.LANDENEX.ABPMStudy.View
                 }
                 int aboveValue = m_BPLoadChartsViewModel.AsleepCentralSummaryData.PercentageOfRecordsAboveSystolicThreshold;
                 int belowValue = 100 - aboveValue;
-                pie3.Add(new[] { belowValue, aboveValue });
-                pie3.Marks.Style = MarksStyles.Percent;
-                pie3.Marks.FontSeriesColor = true;
-                pie3.Marks.Font.Bold = true;
-                pie3.Colors.Clear();
-                pie3.Colors.Add(m_BPLoadChartsViewModel.CentralBelowThresholdColor.Color);
-                pie3.Colors.Add(m_BPLoadChartsViewModel.CentralAboveThresholdColor.Color);  
+                centralSystolicPie.Add(new[] { belowValue, aboveValue });
+                centralSystolicPie.Marks.Style = MarksStyles.Percent;
+                centralSystolicPie.Marks.FontSeriesColor = true;
+                centralSystolicPie.Marks.Font.Bold = true;
+                centralSystolicPie.Colors.Clear();
+                centralSystolicPie.Colors.Add(m_BPLoadChartsViewModel.CentralBelowThresholdColor.Color);
+                centralSystolicPie.Colors.Add(m_BPLoadChartsViewModel.CentralAboveThresholdColor.Color);  
             }
            
             AsleepCSystolic.Series.Clear();
-            AsleepCSystolic.Series.Add(pie3);
+            AsleepCSystolic.Series.Add(centralSystolicPie);
             AsleepCSystolic.Legend.Visible = false;
             AsleepCSystolic.Header.Visible = false;
 
