@@ -1,5 +1,5 @@
 // Stand-in for the Plossum.CommandLine library (not served by any registry): only the attributes and
-// enums that 039 WhiteLabel's Program.cs uses to describe its options.
+// enums that WhiteLabel's Program.cs uses to describe its options.
 using System;
 
 namespace Plossum.CommandLine

@@ -1,4 +1,4 @@
-// Stand-in for the Plossum.CommandLine library (not served by any registry): the parser 039 WhiteLabel's
+// Stand-in for the Plossum.CommandLine library (not served by any registry): the parser WhiteLabel's
 // Program.cs uses. It reads the process arguments into the properties marked with CommandLineOption,
 // in the styles the CommandLineManager enables, and records errors instead of throwing.
 using System;

@@ -1,5 +1,5 @@
 // Stand-in for the Plossum.CommandLine library (not served by any registry): the usage text that
-// 039 WhiteLabel's Program.cs prints, listing the options by group and, on request, the parse errors.
+// WhiteLabel's Program.cs prints, listing the options by group and, on request, the parse errors.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;

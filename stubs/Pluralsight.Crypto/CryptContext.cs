@@ -1,4 +1,4 @@
-// Replacement for the Pluralsight.Crypto library (not served by any registry), written from its callers in 016 Encrypter:
+// Replacement for the Pluralsight.Crypto library (not served by any registry), written from its callers in Encrypter:
 // makes self-signed RSA certificates. The key, the certificate and its PKCS#12 packing are done by BouncyCastle, so it
 // works where the framework's own certificate making does not (Mono).
 using System;

@@ -1,4 +1,4 @@
-// Replacement for the Pluralsight.Crypto library (not served by any registry), written from its callers in 016 Encrypter:
+// Replacement for the Pluralsight.Crypto library (not served by any registry), written from its callers in Encrypter:
 // the properties of a self-signed certificate to make.
 using System;
 using System.Security.Cryptography.X509Certificates;

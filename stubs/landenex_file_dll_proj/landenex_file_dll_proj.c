@@ -1,6 +1,6 @@
 /*
  * Stand-in for the vendor's version-3 patient-file reader (landenex_file_dll_proj.dll), which no registry
- * serves. It holds only the functions 022's AWPv3PatientFileReader calls (Helper/AWPv3Dll.cs) and reads
+ * serves. It holds only the functions Import's AWPv3PatientFileReader calls (Helper/AWPv3Dll.cs) and reads
  * the patient, its studies and their readings from a plain UTF-8 text file of its own layout:
  *
  *   one record a line: KEYWORD, one space, then fields separated by '|' (a field holds no '|' or line break);
@@ -30,7 +30,7 @@
  * LANDENEXFileGetBPCount the readings with (tagged 1) or without (tagged 0) a tag among the awake (awake 1)
  * and the asleep (asleep 1) ones. Studies and readings are numbered from 1 in file order. Texts go out as
  * UTF-16, cut to the size of the caller's buffers; a reading's Reason is 0 and CS the low byte of the sum
- * of its other bytes. Built by 022's project where a C compiler is (liblandenex_file_dll_proj.so, which
+ * of its other bytes. Built by Import's project where a C compiler is (liblandenex_file_dll_proj.so, which
  * Mono finds beside the assemblies).
  */
 #include <stdint.h>

@@ -68,7 +68,7 @@ namespace ElsaFen.LANDENEX.Tests.ABPMStudy
             Assert.Equal(121, rows[0].BrachialSysValue.First);
         }
 
-        // Awake 140/80 (14 readings), asleep 110/70 (9): the summary tab shows one text of 002's resources per statement.
+        // Awake 140/80 (14 readings), asleep 110/70 (9): the summary tab shows one text of ABPMStudy's resources per statement.
         [Theory]
         [InlineData(InterpretiveSummaryOptions.JNC, "The awake mean systolic blood pressure is high.")]
         [InlineData(InterpretiveSummaryOptions.ESH, "The awake systolic mean is high.")]

@@ -19,7 +19,7 @@ namespace ElsaFen.LANDENEX.Tests.AccuWinPro
             string root = Path.GetFullPath(Path.Combine(output, "..", "..", "..", ".."));
             var assemblies = Directory.GetFiles(output, "ElsaFen.LANDENEX.*").Where(f => f.EndsWith(".dll") || f.EndsWith(".exe"))
                 .Select(Assembly.LoadFrom).ToList();
-            var xamls = Directory.GetDirectories(root, "0*").SelectMany(d => Directory.GetFiles(d, "*.xaml", SearchOption.AllDirectories)).ToList();
+            var xamls = Directory.GetDirectories(root, "ElsaFen.LANDENEX.*").SelectMany(d => Directory.GetFiles(d, "*.xaml", SearchOption.AllDirectories)).ToList();
             Assert.NotEmpty(xamls);
 
             int found = 0;

@@ -141,8 +141,8 @@ namespace ElsaFen.LANDENEX.Tests.Schemas
             .Select(m => new object[] { m.ReturnType }).Concat(new[] { new object[] { typeof(IAuditTrailEngine) } });
 
         /// <summary>
-        /// Every member of a contract the models reach the database through is implemented in 034 (or
-        /// 005), and nothing the implementation calls inside those assemblies has an empty body.
+        /// Every member of a contract the models reach the database through is implemented in Schemas (or
+        /// AuditTrail), and nothing the implementation calls inside those assemblies has an empty body.
         /// </summary>
         [Theory]
         [MemberData(nameof(Contracts))]
