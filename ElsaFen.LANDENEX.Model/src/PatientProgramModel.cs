@@ -444,14 +444,14 @@ namespace ElsaFen.LANDENEX.Model
 
                 var statisticsModel = new StatisticsCalculationsModel();
 
-                var A108ListLocal = eventCodes.ToList();
-                var A108List = A108ListLocal.Where(item => item.Code == 108).OrderBy(x => x.Year)
+                var eventCodeList = eventCodes.ToList();
+                var sequenceStartEvents = eventCodeList.Where(item => item.Code == 108).OrderBy(x => x.Year)
                                                                   .ThenBy(x => x.Month)
                                                                   .ThenBy(x => x.Day)
                                                                   .ThenBy(x => x.Hour)
                                                                   .ThenBy(x => x.Minute)
                                                                   .ThenBy(x => x.Second);
-                var A109List = A108ListLocal.Where(item => item.Code == 109).OrderBy(x => x.Year)
+                var sequenceEndEvents = eventCodeList.Where(item => item.Code == 109).OrderBy(x => x.Year)
                                                                   .ThenBy(x => x.Month)
                                                                   .ThenBy(x => x.Day)
                                                                   .ThenBy(x => x.Hour)
@@ -461,31 +461,31 @@ namespace ElsaFen.LANDENEX.Model
                 // Holds Current index we are in the bpData list
                 var currentIndex = 0;
 
-                var tmpA108List = A108List.ToList();
-                var tmpA109List = A109List.ToList();
+                var sequenceStarts = sequenceStartEvents.ToList();
+                var sequenceEnds = sequenceEndEvents.ToList();
                 var bpDataList = bpData.ToList();
 
-                for (var i = 0; i < tmpA108List.Count; i++)
+                for (var i = 0; i < sequenceStarts.Count; i++)
                 {
-                    var currentEvent = tmpA108List.ElementAt(i);
+                    var currentEvent = sequenceStarts.ElementAt(i);
                     var startDateTime = new DateTime(currentEvent.Year, currentEvent.Month, currentEvent.Day, currentEvent.Hour, currentEvent.Minute, currentEvent.Second);
 
                     var nextEventIndex = i + 1;
 
                     DateTime endDateTime;
-                    if (nextEventIndex < tmpA108List.Count)
+                    if (nextEventIndex < sequenceStarts.Count)
                     {
-                        var nextEvent = tmpA108List.ElementAt(nextEventIndex);
+                        var nextEvent = sequenceStarts.ElementAt(nextEventIndex);
                         var nextEventStartTime = new DateTime(nextEvent.Year, nextEvent.Month, nextEvent.Day,
                             nextEvent.Hour, nextEvent.Minute, nextEvent.Second);
-                        var firstA109OfSequence = tmpA109List.FirstOrDefault(x => new DateTime(x.Year, x.Month, x.Day, x.Hour, x.Minute, x.Second) > startDateTime &&
+                        var firstSequenceEnd = sequenceEnds.FirstOrDefault(x => new DateTime(x.Year, x.Month, x.Day, x.Hour, x.Minute, x.Second) > startDateTime &&
                                                                                   new DateTime(x.Year, x.Month, x.Day, x.Hour, x.Minute, x.Second) <= nextEventStartTime);
-                        endDateTime = firstA109OfSequence != null ? new DateTime(firstA109OfSequence.Year, firstA109OfSequence.Month, firstA109OfSequence.Day, firstA109OfSequence.Hour, firstA109OfSequence.Minute, firstA109OfSequence.Second) : nextEventStartTime;
+                        endDateTime = firstSequenceEnd != null ? new DateTime(firstSequenceEnd.Year, firstSequenceEnd.Month, firstSequenceEnd.Day, firstSequenceEnd.Hour, firstSequenceEnd.Minute, firstSequenceEnd.Second) : nextEventStartTime;
                     }
                     else
                     {
-                        var firstA109OfSequence = tmpA109List.FirstOrDefault(x => new DateTime(x.Year, x.Month, x.Day, x.Hour, x.Minute, x.Second) > startDateTime);
-                        endDateTime = firstA109OfSequence != null ? new DateTime(firstA109OfSequence.Year, firstA109OfSequence.Month, firstA109OfSequence.Day, firstA109OfSequence.Hour, firstA109OfSequence.Minute, firstA109OfSequence.Second) : bpDataList.Last().ReadingEndDateTime;
+                        var firstSequenceEnd = sequenceEnds.FirstOrDefault(x => new DateTime(x.Year, x.Month, x.Day, x.Hour, x.Minute, x.Second) > startDateTime);
+                        endDateTime = firstSequenceEnd != null ? new DateTime(firstSequenceEnd.Year, firstSequenceEnd.Month, firstSequenceEnd.Day, firstSequenceEnd.Hour, firstSequenceEnd.Minute, firstSequenceEnd.Second) : bpDataList.Last().ReadingEndDateTime;
                     }
 
                     var sequence = new DosageResponseSequence { SequenceId = count++, StartTime = startDateTime, EndTime = endDateTime };
