@@ -171,8 +171,8 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
         /// To set indivisual manipulating field
         /// </summary>
         /// <param name="xmlCBPPage">Xml Document</param>
-        /// <param name="cenTralWaveformData">CentralWaveform data</param>
-        private void SetTextboxValues(XmlDocument xmlCBPPage, CentralWaveformBPData cenTralWaveformData)
+        /// <param name="centralWaveformData">CentralWaveform data</param>
+        private void SetTextboxValues(XmlDocument xmlCBPPage, CentralWaveformBPData centralWaveformData)
         {
 
             try
@@ -250,39 +250,39 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                     ModifyRdlc(ref xmlCBPPage, "Textbox", "txtPatientGender", "Value", string.Empty);
                     ModifyRdlc(ref xmlCBPPage, "Textbox", "txtPatientStudyReference", "Value", string.Empty);
                 }
-                brachialSystolic = (cenTralWaveformData.Systolic == 0) ? notAvaliable : (cenTralWaveformData.Systolic.ToString() == cbpError) ? cbpErrorText : cenTralWaveformData.Systolic.ToString() + unitMMHG;
-                brachialDiastolic = (cenTralWaveformData.Diastolic == 0) ? notAvaliable : (cenTralWaveformData.Diastolic.ToString() == cbpError) ? cbpErrorText : cenTralWaveformData.Diastolic.ToString() + unitMMHG;
+                brachialSystolic = (centralWaveformData.Systolic == 0) ? notAvaliable : (centralWaveformData.Systolic.ToString() == cbpError) ? cbpErrorText : centralWaveformData.Systolic.ToString() + unitMMHG;
+                brachialDiastolic = (centralWaveformData.Diastolic == 0) ? notAvaliable : (centralWaveformData.Diastolic.ToString() == cbpError) ? cbpErrorText : centralWaveformData.Diastolic.ToString() + unitMMHG;
 
                 //Check to identify HeartRate should be displayed the captured value or 'NA' if no value was achieved.
-                heartRate = (cenTralWaveformData.HeartRate == 0) ? notAvaliable : cenTralWaveformData.HeartRate.ToString() + unitHR;
+                heartRate = (centralWaveformData.HeartRate == 0) ? notAvaliable : centralWaveformData.HeartRate.ToString() + unitHR;
 
                 ModifyRdlc(ref xmlCBPPage, "Textbox", "txtCBPSYS", "Value", brachialSystolic);
                 ModifyRdlc(ref xmlCBPPage, "Textbox", "txtCBPDIA", "Value", brachialDiastolic);
                 string cbpTime = string.Empty;
-                TimeSpan cbpActualTime = new TimeSpan(cenTralWaveformData.Hour, cenTralWaveformData.Min, cenTralWaveformData.Sec);
+                TimeSpan cbpActualTime = new TimeSpan(centralWaveformData.Hour, centralWaveformData.Min, centralWaveformData.Sec);
                 string cbpReadingTime = cbpActualTime.ToString(@"hh\:mm");
-                if (cenTralWaveformData.Year != 0 && cenTralWaveformData.Month != 0 && cenTralWaveformData.Day != 0)
+                if (centralWaveformData.Year != 0 && centralWaveformData.Month != 0 && centralWaveformData.Day != 0)
                 {
-                    cbpTime = new DateTime(HelperFunctions.GetYear(cenTralWaveformData.Year), cenTralWaveformData.Month, cenTralWaveformData.Day).ToShortDateString();
+                    cbpTime = new DateTime(HelperFunctions.GetYear(centralWaveformData.Year), centralWaveformData.Month, centralWaveformData.Day).ToShortDateString();
                 }
 
                 firstReading = string.Format("{0}  {1}", cbpReadingTime, cbpTime);
-                int index = cenTralWaveformData.Index;
+                int index = centralWaveformData.Index;
                 ModifyRdlc(ref xmlCBPPage, "Textbox", "txtCBPReadling", "Value", "#" + index.ToString() + " " + firstReading);
                 ModifyRdlc(ref xmlCBPPage, "Textbox", "txtCBPHR", "Value", heartRate);
-                centralSystolic = (cenTralWaveformData.CentralSystolic == 0) ? notAvaliable : (cenTralWaveformData.CentralSystolic.ToString() == cbpError) ? cbpErrorText : cenTralWaveformData.CentralSystolic.ToString() + unitMMHG;
+                centralSystolic = (centralWaveformData.CentralSystolic == 0) ? notAvaliable : (centralWaveformData.CentralSystolic.ToString() == cbpError) ? cbpErrorText : centralWaveformData.CentralSystolic.ToString() + unitMMHG;
                 ModifyRdlc(ref xmlCBPPage, "Textbox", "txtCBPcSYS", "Value", centralSystolic);
-                centralDiastolic = (cenTralWaveformData.CentralDaistolic == 0) ? notAvaliable : (cenTralWaveformData.CentralDaistolic.ToString() == cbpError) ? cbpErrorText : cenTralWaveformData.CentralDaistolic.ToString() + unitMMHG;
+                centralDiastolic = (centralWaveformData.CentralDaistolic == 0) ? notAvaliable : (centralWaveformData.CentralDaistolic.ToString() == cbpError) ? cbpErrorText : centralWaveformData.CentralDaistolic.ToString() + unitMMHG;
                 ModifyRdlc(ref xmlCBPPage, "Textbox", "txtCBPcDIA", "Value", centralDiastolic);
-                augmentIndex = (cenTralWaveformData.CentralAugmentationIndex == 0) ? notAvaliable : (cenTralWaveformData.CentralAugmentationIndex.ToString() == cbpError) ? cbpErrorText : cenTralWaveformData.CentralAugmentationIndex.ToString() + unitAI;
+                augmentIndex = (centralWaveformData.CentralAugmentationIndex == 0) ? notAvaliable : (centralWaveformData.CentralAugmentationIndex.ToString() == cbpError) ? cbpErrorText : centralWaveformData.CentralAugmentationIndex.ToString() + unitAI;
                 ModifyRdlc(ref xmlCBPPage, "Textbox", "txtCBPcAIX", "Value", augmentIndex);
-                augmentIndex75 = (cenTralWaveformData.CentralAugmentationIndex75 == 0) ? notAvaliable : (cenTralWaveformData.CentralAugmentationIndex75.ToString() == cbpError) ? cbpErrorText : cenTralWaveformData.CentralAugmentationIndex75.ToString() + unitAI;
+                augmentIndex75 = (centralWaveformData.CentralAugmentationIndex75 == 0) ? notAvaliable : (centralWaveformData.CentralAugmentationIndex75.ToString() == cbpError) ? cbpErrorText : centralWaveformData.CentralAugmentationIndex75.ToString() + unitAI;
                 ModifyRdlc(ref xmlCBPPage, "Textbox", "txtCBPcAIX75", "Value", augmentIndex75);
-                augmentPressure = (cenTralWaveformData.CentralAugmentationPressure == 0) ? notAvaliable : (cenTralWaveformData.CentralAugmentationPressure.ToString() == cbpError) ? cbpErrorText : cenTralWaveformData.CentralAugmentationPressure.ToString() + unitMMHG;
+                augmentPressure = (centralWaveformData.CentralAugmentationPressure == 0) ? notAvaliable : (centralWaveformData.CentralAugmentationPressure.ToString() == cbpError) ? cbpErrorText : centralWaveformData.CentralAugmentationPressure.ToString() + unitMMHG;
                 ModifyRdlc(ref xmlCBPPage, "Textbox", "txtCBPcAP", "Value", augmentPressure);
-                pusePressure = (cenTralWaveformData.CentralPulsePressure == 0) ? notAvaliable : (cenTralWaveformData.CentralPulsePressure.ToString() == cbpError) ? cbpErrorText : cenTralWaveformData.CentralPulsePressure.ToString() + unitMMHG;
+                pusePressure = (centralWaveformData.CentralPulsePressure == 0) ? notAvaliable : (centralWaveformData.CentralPulsePressure.ToString() == cbpError) ? cbpErrorText : centralWaveformData.CentralPulsePressure.ToString() + unitMMHG;
                 ModifyRdlc(ref xmlCBPPage, "Textbox", "txtCBPcPP", "Value", pusePressure);
-                meanArterialPressure = (cenTralWaveformData.CentralMeanAttrialPressure == 0) ? notAvaliable : (cenTralWaveformData.CentralMeanAttrialPressure.ToString() == cbpError) ? cbpErrorText : cenTralWaveformData.CentralMeanAttrialPressure.ToString() + unitMMHG;
+                meanArterialPressure = (centralWaveformData.CentralMeanAttrialPressure == 0) ? notAvaliable : (centralWaveformData.CentralMeanAttrialPressure.ToString() == cbpError) ? cbpErrorText : centralWaveformData.CentralMeanAttrialPressure.ToString() + unitMMHG;
                 ModifyRdlc(ref xmlCBPPage, "Textbox", "txtCBPcMAP", "Value", meanArterialPressure);
 
             }
@@ -300,39 +300,39 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
             return toRound - toRound % multiple;
         }
 
-        private void LoadAverageCentralWaveform(TChart chart, CentralWaveformBPData cenTralWaveformData, double samplesProcessed)
+        private void LoadAverageCentralWaveform(TChart chart, CentralWaveformBPData centralWaveformData, double samplesProcessed)
         {
-            if (cenTralWaveformData != null && cenTralWaveformData.CentralAveragePressurePulse != null && cenTralWaveformData.CentralAveragePressurePulse.Count > 0)
+            if (centralWaveformData != null && centralWaveformData.CentralAveragePressurePulse != null && centralWaveformData.CentralAveragePressurePulse.Count > 0)
             {
                 CBPGraph graph = new CBPGraph(chart);
-                int patientWaveformSeriesDuration = (int)((cenTralWaveformData.CentralAveragePressurePulse.Count / samplesProcessed) * 1000);
+                int patientWaveformSeriesDuration = (int)((centralWaveformData.CentralAveragePressurePulse.Count / samplesProcessed) * 1000);
 
-                double[] avgCBPWave = new double[cenTralWaveformData.CentralAveragePressurePulse.Count];
-                for (int i = 0; i < cenTralWaveformData.CentralAveragePressurePulse.Count; i++)
+                double[] avgCBPWave = new double[centralWaveformData.CentralAveragePressurePulse.Count];
+                for (int i = 0; i < centralWaveformData.CentralAveragePressurePulse.Count; i++)
                 {
-                    avgCBPWave[i] = cenTralWaveformData.CentralAveragePressurePulse[i];
+                    avgCBPWave[i] = centralWaveformData.CentralAveragePressurePulse[i];
                 }
                 graph.SetXAxis("ms", 0, patientWaveformSeriesDuration, 200);
                 graph.SetXAxisLabels(0, patientWaveformSeriesDuration, 200);
-                int lowestValue = RoundDown(cenTralWaveformData.CentralDaistolic - 5, 10);
-                int heighestValue = cenTralWaveformData.CentralSystolic + 5;
+                int lowestValue = RoundDown(centralWaveformData.CentralDaistolic - 5, 10);
+                int heighestValue = centralWaveformData.CentralSystolic + 5;
                 int HighValue = RoundUp(heighestValue, 10);
                 graph.SetYAxis("mmHg", lowestValue, HighValue, 10);
                 graph.AddLineSeries(avgCBPWave, Colors.Red, true);
             }
         }
-        private void LoadMeasuredBrachicalWaveform(TChart chart, CentralWaveformBPData cenTralWaveformData, double samplesProcessed)
+        private void LoadMeasuredBrachicalWaveform(TChart chart, CentralWaveformBPData centralWaveformData, double samplesProcessed)
         {
-            if (cenTralWaveformData != null && cenTralWaveformData.MeasuredBrachialCuffWaveform != null && cenTralWaveformData.MeasuredBrachialCuffWaveform.Count > 0)
+            if (centralWaveformData != null && centralWaveformData.MeasuredBrachialCuffWaveform != null && centralWaveformData.MeasuredBrachialCuffWaveform.Count > 0)
             {
                 CBPGraph graph = new CBPGraph(chart);
-                int waveformCount = cenTralWaveformData.MeasuredBrachialCuffWaveform.Count;
-                int patientWaveformSeriesDuration = (int)(cenTralWaveformData.MeasuredBrachialCuffWaveform.Count / samplesProcessed);
+                int waveformCount = centralWaveformData.MeasuredBrachialCuffWaveform.Count;
+                int patientWaveformSeriesDuration = (int)(centralWaveformData.MeasuredBrachialCuffWaveform.Count / samplesProcessed);
 
                 double[] measureBrachicalwawform = new double[waveformCount];
                 for (int i = 0; i < waveformCount; i++)
                 {
-                    measureBrachicalwawform[i] = cenTralWaveformData.MeasuredBrachialCuffWaveform[i];
+                    measureBrachicalwawform[i] = centralWaveformData.MeasuredBrachialCuffWaveform[i];
                 }
                 graph.SetXAxis("sec", 0, patientWaveformSeriesDuration, 1);
                 //Hide Left Y Axis line
@@ -341,7 +341,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
 
             }
         }
-        private void GenerateCharts(ref XmlDocument xmlPageBreak, CentralWaveformBPData cenTralWaveformData)
+        private void GenerateCharts(ref XmlDocument xmlPageBreak, CentralWaveformBPData centralWaveformData)
         {
             //8 seconds run is 1024 samples. Means 128 samples per second
             double samplesProcessed = 128;
@@ -357,7 +357,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                 chart.Panel.Gradient.Visible = false;
                 chart.Panel.Bevel.Outer = Steema.TeeChart.WPF.Drawing.BevelStyles.None;
 
-                LoadAverageCentralWaveform(chart, cenTralWaveformData, samplesProcessed);
+                LoadAverageCentralWaveform(chart, centralWaveformData, samplesProcessed);
                 // Create the chart Text header.
                 chart.Header.Text = _localization.GetLocalizedValue("AverageCentralWaveformHeader","Average Central Waveform",typeof(Properties.Resources));
                 MemoryStream imgstream = new MemoryStream();
@@ -398,7 +398,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                 chartBrachial.Legend.Visible = false;
                 chartBrachial.Zoom.Allow = false;
 
-                LoadMeasuredBrachicalWaveform(chartBrachial, cenTralWaveformData, samplesProcessed);
+                LoadMeasuredBrachicalWaveform(chartBrachial, centralWaveformData, samplesProcessed);
                 // Create the chart Text header.
                 chartBrachial.Header.Text = _localization.GetLocalizedValue("MeasuredBrachialWaveformHeader","Measured Brachial Waveform",typeof(Properties.Resources));
                 imgstream = new MemoryStream();
@@ -461,9 +461,9 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                     _cbprptViewer.ProcessingMode = Microsoft.Reporting.WinForms.ProcessingMode.Local;
                     _cbprptViewer.LocalReport.EnableExternalImages = true;
                     _cbprptViewer.RenderingComplete += new RenderingCompleteEventHandler(CBPRptViewer_RenderingComplete);
-                    CentralWaveformBPData cenTralWaveformData = GetCentralWaveformDataFromSelectedReading(ABPStudyDataHelper.Instance.SelectedBPDataReading);
-                    SetTextboxValues(xmlCBPPage, cenTralWaveformData);
-                    GenerateCharts(ref xmlCBPPage, cenTralWaveformData);
+                    CentralWaveformBPData centralWaveformData = GetCentralWaveformDataFromSelectedReading(ABPStudyDataHelper.Instance.SelectedBPDataReading);
+                    SetTextboxValues(xmlCBPPage, centralWaveformData);
+                    GenerateCharts(ref xmlCBPPage, centralWaveformData);
                     if (System.Threading.Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName == "zh")
                     {
                         AddFontsToRdlc(ref xmlCBPPage, "SimSun");
@@ -548,16 +548,16 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
         }
         private CentralWaveformBPData GetCentralWaveformDataFromSelectedReading(ElsaFen.LANDENEX.DataComponents.BPDataReading SelectedBPDataReading)
         {
-            CentralWaveformBPData cenTralWaveformData = ABPStudyDataHelper.Instance.CentralWaveformBpDataReadings.FirstOrDefault(item => item.Index == SelectedBPDataReading.CIndex);
-            if (cenTralWaveformData == null)
+            CentralWaveformBPData centralWaveformData = ABPStudyDataHelper.Instance.CentralWaveformBpDataReadings.FirstOrDefault(item => item.Index == SelectedBPDataReading.CIndex);
+            if (centralWaveformData == null)
             {
-                cenTralWaveformData = new CentralWaveformBPData()
+                centralWaveformData = new CentralWaveformBPData()
                 {
                     CentralAveragePressurePulse = new Collection<float>(),
                     MeasuredBrachialCuffWaveform = new Collection<float>()
                 };
             }
-            CentralWaveformBPData cbpDataItem = cenTralWaveformData.Clone();
+            CentralWaveformBPData cbpDataItem = centralWaveformData.Clone();
             if (SelectedBPDataReading.IsTagged)
             {
                 cbpDataItem.CentralAveragePressurePulse.Clear();
