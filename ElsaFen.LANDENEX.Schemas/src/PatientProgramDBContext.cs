@@ -707,11 +707,11 @@ namespace ElsaFen.LANDENEX.Schemas
 
                             if (landenexPatientProgram.BPDataEventCodes != null && landenexPatientProgram.BPDataEventCodes.Count > 0)
                             {
-                                foreach (var bpee in landenexPatientProgram.BPDataEventCodes)
+                                foreach (var eventCodeRow in landenexPatientProgram.BPDataEventCodes)
                                 {
                                     // Imported event codes are always inserted as new rows under
                                     // the new study ID.
-                                    context.AddToPatientProgramEventCodes(bpee.CreatePatientProgramEventCode(patientProgramId));
+                                    context.AddToPatientProgramEventCodes(eventCodeRow.CreatePatientProgramEventCode(patientProgramId));
                                 }
                             }
 

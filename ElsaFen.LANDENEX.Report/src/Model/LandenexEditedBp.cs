@@ -233,7 +233,7 @@ namespace ElsaFen.LANDENEX.Report.Model
                 bool isHorizontalSightLine = LandenexConfiguration.Instance.LandenexReport.ReportDetailContainer.IsHorizontalSightLine;
                 int numberOfReadingInHorizontalLine = LandenexConfiguration.Instance.LandenexReport.ReportDetailContainer.HorizontalSightLine;
                 bool evenHorizontalToShow = false;
-                int readingCheng = 1;
+                int readingNumber = 1;
 
                 for (int i = 0; i < bPDataReadings.Count; i++)
                 {
@@ -330,9 +330,9 @@ namespace ElsaFen.LANDENEX.Report.Model
                         editedBp.ErrorCode = readingData.EC;
 
                         editedBp.HorizontalSightLine = evenHorizontalToShow;
-                        if (isHorizontalSightLine && (readingCheng % numberOfReadingInHorizontalLine) == 0)
+                        if (isHorizontalSightLine && (readingNumber % numberOfReadingInHorizontalLine) == 0)
                             evenHorizontalToShow = !evenHorizontalToShow;
-                        readingCheng++;
+                        readingNumber++;
                         m_LANDENEXEditedBpList.Add(editedBp);
                     }
                 }
@@ -375,7 +375,7 @@ namespace ElsaFen.LANDENEX.Report.Model
                 bool isHorizontalSightLine = LandenexConfiguration.Instance.LandenexReport.ReportDetailContainer.IsHorizontalSightLine;
                 int numberOfReadingInHorizontalLine = LandenexConfiguration.Instance.LandenexReport.ReportDetailContainer.HorizontalSightLine;
                 bool evenHorizontalToShow = false;
-                int readingCheng = 1;
+                int readingNumber = 1;
 
                 for (int i = 0; i < bPDataReadings.Count; i++)
                 {
@@ -469,9 +469,9 @@ namespace ElsaFen.LANDENEX.Report.Model
                         }
 
                         editedBp.HorizontalSightLine = evenHorizontalToShow;
-                        if (isHorizontalSightLine && (readingCheng % numberOfReadingInHorizontalLine) == 0)
+                        if (isHorizontalSightLine && (readingNumber % numberOfReadingInHorizontalLine) == 0)
                             evenHorizontalToShow = !evenHorizontalToShow;
-                        readingCheng++;
+                        readingNumber++;
 
                         landenexEditedBpList.Add(editedBp);
                     }

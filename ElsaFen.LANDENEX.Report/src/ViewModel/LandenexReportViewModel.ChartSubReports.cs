@@ -347,13 +347,13 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                     timerange.DtEnd = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, ABPMStudy.ViewModel.ABPStudyDataHelper.Instance.LANDENEXPatientProgram.AdditionalTimePeriods[count].EndTime.Hours,
                         ABPMStudy.ViewModel.ABPStudyDataHelper.Instance.LANDENEXPatientProgram.AdditionalTimePeriods[count].EndTime.Minutes,
                         ABPMStudy.ViewModel.ABPStudyDataHelper.Instance.LANDENEXPatientProgram.AdditionalTimePeriods[count].EndTime.Seconds);
-                    ABPMStudy.ViewModel.TimeSliceViewModel insObj = new ABPMStudy.ViewModel.TimeSliceViewModel(timerange, StatisticType.AdditionalTime);
-                    ModifyRdlc(ref xmlAdditionalTimePeriod, "Textbox", "txtADTPTitle_" + count.ToString(), "Value", "Time Period-" + timePeriodCounter.ToString() + " " + insObj.StatisticsSummary);
+                    ABPMStudy.ViewModel.TimeSliceViewModel timeSliceViewModel = new ABPMStudy.ViewModel.TimeSliceViewModel(timerange, StatisticType.AdditionalTime);
+                    ModifyRdlc(ref xmlAdditionalTimePeriod, "Textbox", "txtADTPTitle_" + count.ToString(), "Value", "Time Period-" + timePeriodCounter.ToString() + " " + timeSliceViewModel.StatisticsSummary);
                     timePeriodCounter++;
 
-                    ModifyRdlc(ref xmlAdditionalTimePeriod, "Textbox", "txtADTPBPLoad_" + count.ToString(), "Value", insObj.BPLoadSummary);
+                    ModifyRdlc(ref xmlAdditionalTimePeriod, "Textbox", "txtADTPBPLoad_" + count.ToString(), "Value", timeSliceViewModel.BPLoadSummary);
                     CloneAdditionalTimePeriod(ref xmlAdditionalTimePeriod, totalAdditionalTimePeriod - 1, count);
-                    insObj.Dispose();
+                    timeSliceViewModel.Dispose();
                 }
 
                 if (Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName == "zh")
@@ -386,7 +386,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                 int totalTimeSlices = ABPMStudy.ViewModel.ABPStudyDataHelper.Instance.TimeSlices.Count;
                 for (int count = 0; count < totalTimeSlices; count++)
                 {
-                    ABPMStudy.ViewModel.TimeSliceViewModel insObj = new ABPMStudy.ViewModel.TimeSliceViewModel(new TimeRange()
+                    ABPMStudy.ViewModel.TimeSliceViewModel timeSliceViewModel = new ABPMStudy.ViewModel.TimeSliceViewModel(new TimeRange()
                     {
                         DtStart = ABPMStudy.ViewModel.ABPStudyDataHelper.Instance.TimeSlices[count].StartDateTime,
                         DtEnd = ABPMStudy.ViewModel.ABPStudyDataHelper.Instance.TimeSlices[count].EndDateTime
@@ -395,9 +395,9 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
 
                     CloneTimeSlice(ref xmlTimeSlicePage, totalTimeSlices - 1, count);
                     ModifyRdlc(ref xmlTimeSlicePage, "Textbox", "txtTimeSliceName_" + count.ToString(), "Value", ABPMStudy.ViewModel.ABPStudyDataHelper.Instance.TimeSlices[count].TimeSliceName);
-                    ModifyRdlc(ref xmlTimeSlicePage, "Textbox", "txtTimeSliceDetails_" + count.ToString(), "Value", insObj.StatisticsSummary);
-                    ModifyRdlc(ref xmlTimeSlicePage, "Textbox", "txtBpLoadDetails_" + count.ToString(), "Value", insObj.BPLoadSummary);
-                    insObj.Dispose();
+                    ModifyRdlc(ref xmlTimeSlicePage, "Textbox", "txtTimeSliceDetails_" + count.ToString(), "Value", timeSliceViewModel.StatisticsSummary);
+                    ModifyRdlc(ref xmlTimeSlicePage, "Textbox", "txtBpLoadDetails_" + count.ToString(), "Value", timeSliceViewModel.BPLoadSummary);
+                    timeSliceViewModel.Dispose();
                 }
                 if (Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName == "zh")
                     AddFontsToRdlc(ref xmlTimeSlicePage, "SimSun");

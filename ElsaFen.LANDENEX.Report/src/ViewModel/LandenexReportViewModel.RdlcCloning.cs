@@ -167,11 +167,11 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                             switch (nextSubHeaderXmlNode.Name)
                             {
                                 case "ReportItems":
-                                    foreach (XmlNode vxarticleReportItems in nextSubHeaderXmlNode.ChildNodes)
+                                    foreach (XmlNode reportItemNode in nextSubHeaderXmlNode.ChildNodes)
                                     {
-                                        if (vxarticleReportItems.Name == "Textbox")
+                                        if (reportItemNode.Name == "Textbox")
                                         {
-                                            XmlNode textBoxNode = vxarticleReportItems;
+                                            XmlNode textBoxNode = reportItemNode;
                                             ModifyDosageResponseTextBoxs(ref textBoxNode, row, nextRow);
                                         }
                                     }
@@ -211,11 +211,11 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                             switch (nextSubHeaderXmlNode.Name)
                             {
                                 case "ReportItems":
-                                    foreach (XmlNode vxarticleReportItems in nextSubHeaderXmlNode.ChildNodes)
+                                    foreach (XmlNode reportItemNode in nextSubHeaderXmlNode.ChildNodes)
                                     {
-                                        if (vxarticleReportItems.Name == "Image")
+                                        if (reportItemNode.Name == "Image")
                                         {
-                                            XmlNode imageNode = vxarticleReportItems;
+                                            XmlNode imageNode = reportItemNode;
                                             ModifyDosageResponseTextBoxs(ref imageNode, row, nextRow);
                                         }
                                     }
