@@ -79,11 +79,6 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         private DateTime m_Duration;
 
         /// <summary>
-        /// The value to determine if Slide range is to be changed by - 1 or - 15
-        /// </summary>
-        private bool IncreaseOrDecrease;
-
-        /// <summary>
         ///  DateTime StartDateTime
         /// </summary>
         private DateTime m_StartDateTime;
@@ -526,10 +521,8 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         /// </summary>
         private void ExecuteIncrementStartTimeCommand()
         {
-            IncreaseOrDecrease = true;
             // Current slider value + 1
             this.SliderStartTime = (this.SliderStartTime + 1);
-            IncreaseOrDecrease = false;
         }
 
         /// <summary>
@@ -546,10 +539,8 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         /// </summary>
         private void ExecuteDecrementStartTimeCommand()
         {
-            IncreaseOrDecrease = true;
             // Current slider value - 1
             this.SliderStartTime = (this.SliderStartTime - 1);
-            IncreaseOrDecrease = false;
         }
 
         /// <summary>
@@ -566,10 +557,8 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         /// </summary>
         private void ExecuteIncrementEndTimeCommand()
         {
-            IncreaseOrDecrease = true;
             // Current slider value + 1
             this.SliderEndTime = (this.SliderEndTime + 1);
-            IncreaseOrDecrease = false;
         }
 
         /// <summary>
@@ -595,10 +584,8 @@ namespace ElsaFen.LANDENEX.ABPMStudy.ViewModel
         /// </summary>
         private void ExecuteDecrementEndTimeCommand()
         {
-            IncreaseOrDecrease = true;
             // Current slider value - 1
             this.SliderEndTime = (this.SliderEndTime - 1);
-            IncreaseOrDecrease = false;
         }
 
         /// <summary>
