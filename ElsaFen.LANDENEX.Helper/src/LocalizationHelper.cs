@@ -13,10 +13,6 @@ namespace ElsaFen.LANDENEX.Helper
 {
     public static class LocalizationHelper
     {
-        /// <summary>
-        /// Replaced on every call, so it always holds the manager built by the most recent lookup.
-        /// </summary>
-        static ResourceManager ResManager;
        /// <summary>
        /// Translates the key based on the passed resource type and returns the required value
        /// </summary>
@@ -34,7 +30,6 @@ namespace ElsaFen.LANDENEX.Helper
                 resourceType = callingAssembly.GetTypes().Single(s => s.Name=="Resources");
             }
             var resManager = new WhitelabelResourceManager(resourceType);
-            ResManager = resManager;
 
             var translatedValue = resManager.GetString(key);
             // Null, empty or whitespace-only results all fall back to defaultValue.
@@ -56,7 +51,6 @@ namespace ElsaFen.LANDENEX.Helper
                 resourceType = callingAssembly.GetTypes().Single(s => s.Name == "Resources");
             }
             var resManager = new WhitelabelResourceManager(resourceType);
-            ResManager = resManager;
 
             string result = resManager.GetString(key);
             // Uses the same blank test as Translate, so a key whose value is only whitespace
