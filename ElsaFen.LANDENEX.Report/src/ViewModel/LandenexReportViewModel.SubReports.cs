@@ -414,7 +414,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                 if (currentReportFormat.ReportPages.IsEditedDataPage)
                 {
                     if ((!currentReportFormat.ReportPages.IsSummaryPage && !currentReportFormat.ReportPages.IsPatientInfoPage
-                    && !currentReportFormat.ReportPages.IsStatisticsPage && !(currentReportFormat.ReportPages.IsTimeSliceStatisticsPage && ABPStudyDataHelper.Instance.TimeSlices.Count > 0) &&
+                    && !currentReportFormat.ReportPages.IsStatisticsPage && !IsTimeSlicePageShown(currentReportFormat) &&
                          _multiplePagesSelected))
                     {
                         SetPageBreakInRectangle(ref _xmlDocument, "rectEditedData");
@@ -433,7 +433,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                     if (omittedData != null && omittedData.Count() > 0)
                     {
                         if ((!currentReportFormat.ReportPages.IsSummaryPage && !currentReportFormat.ReportPages.IsPatientInfoPage
-                        && !currentReportFormat.ReportPages.IsStatisticsPage && !(currentReportFormat.ReportPages.IsTimeSliceStatisticsPage && ABPStudyDataHelper.Instance.TimeSlices.Count > 0)
+                        && !currentReportFormat.ReportPages.IsStatisticsPage && !IsTimeSlicePageShown(currentReportFormat)
                         && !currentReportFormat.ReportPages.IsEditedDataPage && _multiplePagesSelected))
                         {
                             SetPageBreakInRectangle(ref _xmlDocument, "rectOmittedData");
@@ -466,7 +466,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                     if (ABPStudyDataHelper.Instance.DosageResponseSequences != null && ABPStudyDataHelper.Instance.DosageResponseSequences.Count > 0)
                     {
                         if ((!currentReportFormat.ReportPages.IsSummaryPage && !currentReportFormat.ReportPages.IsPatientInfoPage
-                        && !currentReportFormat.ReportPages.IsStatisticsPage && !(currentReportFormat.ReportPages.IsTimeSliceStatisticsPage && ABPStudyDataHelper.Instance.TimeSlices.Count > 0) &&
+                        && !currentReportFormat.ReportPages.IsStatisticsPage && !IsTimeSlicePageShown(currentReportFormat) &&
                              !currentReportFormat.ReportPages.IsEditedDataPage && !currentReportFormat.ReportPages.IsOmittedDataPage &&
                              _multiplePagesSelected))
                         {
@@ -488,7 +488,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                 if (currentReportFormat.ReportPages.IsAASIPage && LandenexConfiguration.Instance.LandenexData.DataParamterOptionsContainer.IsAASI)
                 {
                     if ((!currentReportFormat.ReportPages.IsSummaryPage && !currentReportFormat.ReportPages.IsPatientInfoPage
-                        && !currentReportFormat.ReportPages.IsStatisticsPage && !(currentReportFormat.ReportPages.IsTimeSliceStatisticsPage && ABPStudyDataHelper.Instance.TimeSlices.Count > 0)
+                        && !currentReportFormat.ReportPages.IsStatisticsPage && !IsTimeSlicePageShown(currentReportFormat)
                         && !currentReportFormat.ReportPages.IsEditedDataPage && !currentReportFormat.ReportPages.IsOmittedDataPage
                         && !currentReportFormat.ReportPages.IsDosageResponsePage && _multiplePagesSelected))
                     {
@@ -506,7 +506,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                 if (currentReportFormat.ReportPages.IsBpLoadPage)
                 {
                     if ((!currentReportFormat.ReportPages.IsSummaryPage && !currentReportFormat.ReportPages.IsPatientInfoPage
-                        && !currentReportFormat.ReportPages.IsStatisticsPage && !(currentReportFormat.ReportPages.IsTimeSliceStatisticsPage && ABPStudyDataHelper.Instance.TimeSlices.Count > 0)
+                        && !currentReportFormat.ReportPages.IsStatisticsPage && !IsTimeSlicePageShown(currentReportFormat)
                         && !currentReportFormat.ReportPages.IsEditedDataPage && !currentReportFormat.ReportPages.IsOmittedDataPage
                         && !currentReportFormat.ReportPages.IsDosageResponsePage && !currentReportFormat.ReportPages.IsAASIPage
                         && _multiplePagesSelected))
@@ -525,7 +525,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                 if (currentReportFormat.ReportPages.IsHourlyAvgPage)
                 {
                     if ((!currentReportFormat.ReportPages.IsSummaryPage && !currentReportFormat.ReportPages.IsPatientInfoPage
-                        && !currentReportFormat.ReportPages.IsStatisticsPage && !(currentReportFormat.ReportPages.IsTimeSliceStatisticsPage && ABPStudyDataHelper.Instance.TimeSlices.Count > 0)
+                        && !currentReportFormat.ReportPages.IsStatisticsPage && !IsTimeSlicePageShown(currentReportFormat)
                         && !currentReportFormat.ReportPages.IsEditedDataPage && !currentReportFormat.ReportPages.IsOmittedDataPage
                         && !currentReportFormat.ReportPages.IsDosageResponsePage && !currentReportFormat.ReportPages.IsAASIPage
                         && !currentReportFormat.ReportPages.IsBpLoadPage && _multiplePagesSelected))
@@ -552,7 +552,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                 if (currentReportFormat.ReportPages.IsHistogramPage)
                 {
                     if ((!currentReportFormat.ReportPages.IsSummaryPage && !currentReportFormat.ReportPages.IsPatientInfoPage
-                        && !currentReportFormat.ReportPages.IsStatisticsPage && !(currentReportFormat.ReportPages.IsTimeSliceStatisticsPage && ABPStudyDataHelper.Instance.TimeSlices.Count > 0)
+                        && !currentReportFormat.ReportPages.IsStatisticsPage && !IsTimeSlicePageShown(currentReportFormat)
                         && !currentReportFormat.ReportPages.IsEditedDataPage && !currentReportFormat.ReportPages.IsOmittedDataPage
                         && !currentReportFormat.ReportPages.IsDosageResponsePage && !currentReportFormat.ReportPages.IsAASIPage
                         && !currentReportFormat.ReportPages.IsBpLoadPage && !currentReportFormat.ReportPages.IsHourlyAvgPage && !currentReportFormat.ReportPages.IsStudyComparisionPage
@@ -583,6 +583,15 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
             _rptViewer.LocalReport.Refresh();
 
         }
+
+        /// <summary>
+        /// The time-slice page is shown only when it is chosen and the study has time slices.
+        /// </summary>
+        private static bool IsTimeSlicePageShown(ReportDataCollection currentReportFormat)
+        {
+            return currentReportFormat.ReportPages.IsTimeSliceStatisticsPage && ABPStudyDataHelper.Instance.TimeSlices.Count > 0;
+        }
+
         #region --------------> Add subreport to parent report records <-------------
         private void AddStudyComparisonPage(ReportDataCollection currentReportFormat)
         {
@@ -593,7 +602,7 @@ namespace ElsaFen.LANDENEX.Report.ViewModel
                     if (_hourlyAverageViewModel.HourlyGraphType == HAGraphType.AverageCompare || _hourlyAverageViewModel.HourlyGraphType == HAGraphType.ThreeMonth)
                     {
                         if ((!currentReportFormat.ReportPages.IsSummaryPage && !currentReportFormat.ReportPages.IsPatientInfoPage
-                        && !currentReportFormat.ReportPages.IsStatisticsPage && !(currentReportFormat.ReportPages.IsTimeSliceStatisticsPage && ABPStudyDataHelper.Instance.TimeSlices.Count > 0)
+                        && !currentReportFormat.ReportPages.IsStatisticsPage && !IsTimeSlicePageShown(currentReportFormat)
                         && !currentReportFormat.ReportPages.IsEditedDataPage && !currentReportFormat.ReportPages.IsOmittedDataPage
                         && !currentReportFormat.ReportPages.IsDosageResponsePage && !currentReportFormat.ReportPages.IsAASIPage
                         && !currentReportFormat.ReportPages.IsBpLoadPage && !currentReportFormat.ReportPages.IsHourlyAvgPage
