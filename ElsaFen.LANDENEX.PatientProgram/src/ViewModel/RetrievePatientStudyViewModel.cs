@@ -38,7 +38,6 @@ namespace ElsaFen.LANDENEX.PatientProgram.ViewModel
         private bool studyDiscarded;
         private bool isImportNewPatientInfo;
         private IList<LANDENEXPatientProgram> _encryptedImportedStudies;
-        private long? importResult;
         private LandenexPatientInformation landenexPatientInformation;
         private BackgroundWorker retrieveDataWorker;
         private readonly System.IntPtr windowHandle;
@@ -170,11 +169,10 @@ namespace ElsaFen.LANDENEX.PatientProgram.ViewModel
                     }
                     return;
                 case PatientRetrievalFlow.ImportLANDENEXFile:
-                    importResult = null;
-                    ImportPatient(selectedPatientId);
+                    var importedPatientId = ImportPatient(selectedPatientId);
                     if (e != null)
                     {
-                        e.Result = importResult;
+                        e.Result = importedPatientId;
                     }
                     return;
             }
@@ -378,8 +376,12 @@ namespace ElsaFen.LANDENEX.PatientProgram.ViewModel
             return new ABPMStudyModel().GetPatientBPbyPatientProgram(study.PatientProgramID);
         }
 
-        private void ImportPatient(long selectedPatientId)
+        /// <summary>
+        /// Saves the imported studies; run in the background, it returns the patient id for the worker to complete with.
+        /// </summary>
+        private long? ImportPatient(long selectedPatientId)
         {
+            long? importedPatientId = null;
             var importModel = new ImportModel();
             if (_encryptedImportedStudies != null && _encryptedImportedStudies.Count > 0)
             {
@@ -387,7 +389,7 @@ namespace ElsaFen.LANDENEX.PatientProgram.ViewModel
                 OnProgressChanged(new CustomEventArgs { Result = true, Message = message });
                 if (importModel.SavePatientProgramData(selectedPatientId, _encryptedImportedStudies, isImportNewPatientInfo))
                 {
-                    if (IsRunSynchronously) this.CompleteRetrieve(selectedPatientId); else importResult = selectedPatientId;
+                    if (IsRunSynchronously) this.CompleteRetrieve(selectedPatientId); else importedPatientId = selectedPatientId;
                     this._encryptedImportedStudies = null;
                 }
                 else if (IsRunSynchronously)
@@ -397,6 +399,7 @@ namespace ElsaFen.LANDENEX.PatientProgram.ViewModel
             }
 
             isImportNewPatientInfo = false;
+            return importedPatientId;
         }
 
         private void OnProgressChanged(CustomEventArgs eventArgs)
