@@ -166,6 +166,16 @@ namespace ElsaFen.LANDENEX.Tests.Domain
         }
 
         [Fact]
+        public void A_stream_holding_other_types_than_a_study_is_refused()
+        {
+            using (var stream = new MemoryStream())
+            {
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, new System.Collections.Hashtable { { "k", "v" } });
+                Assert.Throws<System.Runtime.Serialization.SerializationException>(() => stream.DeserializeFromStream<object>());
+            }
+        }
+
+        [Fact]
         public void Time_periods_are_written_under_their_legacy_helper_type_name()
         {
             using (var stream = (MemoryStream)SerializationUtility.SerializeToStream(new List<SpecialTimePeriod> { new SpecialTimePeriod { SequenceName = "X" } }))

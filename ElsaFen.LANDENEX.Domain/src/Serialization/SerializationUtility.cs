@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
@@ -40,8 +41,32 @@ namespace ElsaFen.LANDENEX.Domain.Serialization
                 {
                     return newType;
                 }
-                // default/original behavior here, if name is not in movedClasses;
-                return Type.GetType($"{typeName}, {assemblyName}");
+                // default/original behavior here, if name is not in movedClasses, for the types a stored study or template holds;
+                var type = Type.GetType($"{typeName}, {assemblyName}");
+                if (!IsStoredType(type))
+                {
+                    throw new SerializationException($"{typeName}, {assemblyName} is not a type of a stored study or template.");
+                }
+                return type;
+            }
+
+            private static readonly Type[] StoredFrameworkTypes = { typeof(string), typeof(decimal), typeof(DateTime), typeof(TimeSpan), typeof(Guid), typeof(Nullable<>), typeof(List<>), typeof(Collection<>), typeof(ObservableCollection<>) };
+
+            private static bool IsStoredType(Type type)
+            {
+                if (type == null)
+                {
+                    return false;
+                }
+                if (type.IsArray)
+                {
+                    return IsStoredType(type.GetElementType());
+                }
+                var definition = type.IsGenericType ? type.GetGenericTypeDefinition() : type;
+                // A generic collection's own helper (ObservableCollection's monitor) counts as its collection.
+                var owner = definition.IsNested && definition.DeclaringType.IsGenericTypeDefinition ? definition.DeclaringType : definition;
+                return (type.IsPrimitive || type.IsEnum || StoredFrameworkTypes.Contains(owner) || type.Assembly.GetName().Name.StartsWith("ElsaFen.LANDENEX.", StringComparison.Ordinal))
+                       && type.GetGenericArguments().All(IsStoredType);
             }
         }
 
