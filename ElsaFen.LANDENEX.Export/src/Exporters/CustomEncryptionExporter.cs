@@ -67,8 +67,7 @@ namespace ElsaFen.LANDENEX.Export.Exporters
 
 		private static EncryptionAlgorithm GetEncryptionAlgorithm()
 		{
-			if (System.Security.Cryptography.CryptoConfig.AllowOnlyFipsAlgorithms)
-				return EncryptionAlgorithm.PkzipWeak;
+			// DotNetZip's AES comes from Aes.Create(), which the FIPS-only policy allows.
 			return EncryptionAlgorithm.WinZipAes256;
 		}
 
