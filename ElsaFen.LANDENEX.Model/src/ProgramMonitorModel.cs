@@ -392,9 +392,8 @@ namespace ElsaFen.LANDENEX.Model
                 // LANDENEXModelException.
                 var studyParamData = new char[108];
                 studyParamData[index++] = monitorConfigurationParameters.IsQualityControlSelected ? 'Y' : 'N';
-                // Everything from here, including the copy into the scratchpad, happens only with
-                // quality control selected, so with it off no study block is written to the
-                // device.
+                // The five fields are written only with quality control selected; the flag and the
+                // CRC are copied into the scratchpad either way, so with it off the device gets 'N'.
                 if(monitorConfigurationParameters.IsQualityControlSelected)
                 {
                     var qcStartTime = monitorConfigurationParameters.QCReviewPeriodStart;
@@ -436,18 +435,18 @@ namespace ElsaFen.LANDENEX.Model
                     // The last separator does not advance index, since nothing is written after
                     // it.
                     studyParamData[index] = '#';
-
-                    studyParamData = HelperFunctions.CalculateCRC(studyParamData, false);
-
-                    //write to device uploadParams buffer
-                    var indexToUploadParamsBuffer = 528;
-                    // A 108-char buffer written from offset 528 ends just before offset 636, where
-                    // the time-period index block starts.
-                    foreach (char ch in studyParamData)
-                    {
-                        parameters.TO250ScratchpadEx[indexToUploadParamsBuffer++] = ch;
-                    } 
                 }
+
+                studyParamData = HelperFunctions.CalculateCRC(studyParamData, false);
+
+                //write to device uploadParams buffer
+                var indexToUploadParamsBuffer = 528;
+                // A 108-char buffer written from offset 528 ends just before offset 636, where
+                // the time-period index block starts.
+                foreach (char ch in studyParamData)
+                {
+                    parameters.TO250ScratchpadEx[indexToUploadParamsBuffer++] = ch;
+                } 
 
                 //write timePeriod Array
                 var indexToDownloadTimePeriodArrayBuffer = 636;

@@ -133,6 +133,7 @@ namespace ElsaFen.LANDENEX.Tests.ProgramMonitor
 
                     var programmed = factory.CreateUNutmegdllWrapper().DownLoadConfig().schedule[26];
                     Assert.Equal("60", BPDataConverter.GetCentralTimeInterval(programmed.interval, programmed.cbpInterval));
+                    Assert.Equal('N', factory.CreateUNutmegdllWrapper().DownLoadConfig().TO250ScratchpadEx[528]); // quality control off
                 });
             }
             finally
