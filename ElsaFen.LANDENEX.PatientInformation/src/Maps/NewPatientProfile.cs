@@ -33,7 +33,7 @@ namespace ElsaFen.LANDENEX.PatientInformation.Maps
 
         private static DateTime? GetBirthdate(string birthDate)
         {
-            if (!string.IsNullOrWhiteSpace(birthDate))
+            if (!string.IsNullOrWhiteSpace(birthDate) && HelperFunctions.StringToDate(birthDate) != DateTime.MinValue)
             {
                 return HelperFunctions.StringToDate(birthDate);
             }

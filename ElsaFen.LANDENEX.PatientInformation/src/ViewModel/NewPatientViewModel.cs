@@ -313,6 +313,8 @@ namespace ElsaFen.LANDENEX.PatientInformation.ViewModel
         {
             if (IsDirty == false)
             {
+                _patientWindowStatus = PopUpStatus.Cancel;
+                RaiseClose(null, EventArgs.Empty);
                 return;
             }
             LocalizationData localization = new LocalizationData();
@@ -344,7 +346,7 @@ namespace ElsaFen.LANDENEX.PatientInformation.ViewModel
             PatientLastName = temp.PatientLastName;
 
             DateTime birthDate;
-            if (DateTime.TryParse(temp.BirthDate, Thread.CurrentThread.CurrentCulture, System.Globalization.DateTimeStyles.None, out birthDate))
+            if (DateTime.TryParse(temp.BirthDate, Thread.CurrentThread.CurrentCulture, System.Globalization.DateTimeStyles.None, out birthDate) && birthDate != DateTime.MinValue)
             {
                 BirthDate = birthDate;
             }
