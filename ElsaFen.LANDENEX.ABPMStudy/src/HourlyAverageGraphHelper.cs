@@ -353,11 +353,11 @@ namespace ElsaFen.LANDENEX.ABPMStudy
 
 		public void DrawBands()
 		{
-			DateTime minTime = m_HourlyAverageViewModel.HourlyAverageList.Min(p => p.HourDate);
-			DateTime maxTime = m_HourlyAverageViewModel.HourlyAverageList.Max(p => p.HourDate);
+			DateTime minTime = m_HourlyAverageViewModel.HourlyAverageList.Select(p => p.HourDate).DefaultIfEmpty().Min();
+			DateTime maxTime = m_HourlyAverageViewModel.HourlyAverageList.Select(p => p.HourDate).DefaultIfEmpty().Max();
 			TimeSpan sleepStartTime;
 			DateTime sleepEndTime;
-			if (IsWhiteCoat)
+			if (IsWhiteCoat && m_HourlyAverageViewModel.HourlyAverageList.Count > 0)
 			{
 				double startTime = minTime.ToOADate();
 				DateTime endTimeDT = minTime.AddHours(1);
