@@ -26,7 +26,7 @@
  * layout is read, a file in another layout is refused (LANDENEXFileOpen fails).
  *
  * Every function returns 0xFFFF when it fails (file not open, study or reading out of range); the counts
- * are returned as the value: LANDENEXFileGetStudyCount the studies (curr_study: the last one),
+ * are returned as the value: LANDENEXFileGetStudyCount the studies (curr_study: the last one; file_name: the path opened),
  * LANDENEXFileGetBPCount the readings with (tagged 1) or without (tagged 0) a tag among the awake (awake 1)
  * and the asleep (asleep 1) ones. Studies and readings are numbered from 1 in file order. Texts go out as
  * UTF-16, cut to the size of the caller's buffers; a reading's Reason is 0 and CS the low byte of the sum
@@ -50,7 +50,7 @@ typedef struct {
     Reading *bp; int bp_count;
 } Study;
 typedef struct {
-    int open; char *name, *id, *demo[7], *extra[4]; int thr[4], thr_low[4];
+    int open; char *path, *name, *id, *demo[7], *extra[4]; int thr[4], thr_low[4];
     Study *studies; int study_count;
 } PatientFile;
 
@@ -103,7 +103,7 @@ static void clear(PatientFile *p)
         for (j = 0; j < s->bp_count; j++) free(s->bp[j].comment);
         free(s->bp);
     }
-    free(p->studies); free(p->name); free(p->id);
+    free(p->studies); free(p->path); free(p->name); free(p->id);
     for (i = 0; i < 7; i++) free(p->demo[i]);
     for (i = 0; i < 4; i++) free(p->extra[i]);
     memset(p, 0, sizeof *p);
@@ -197,14 +197,15 @@ uint16_t LANDENEXFileOpen(uint16_t which, uint16_t *file_name)
     fclose(in);
     if (!ok || !files[which].name) { clear(&files[which]); return FAIL; }
     files[which].open = 1;
+    files[which].path = dup(path);
     return (uint16_t)(which + 1);
 }
 
-uint16_t LANDENEXFileGetStudyCount(uint16_t which, uint16_t *curr_study)
+uint16_t LANDENEXFileGetStudyCount(uint16_t which, uint16_t *curr_study, uint16_t *file_name)
 {
     PatientFile *p = slot(which);
     if (!p) return FAIL;
-    *curr_study = (uint16_t)p->study_count;
+    *curr_study = (uint16_t)p->study_count; put(file_name, p->path, 255);
     return (uint16_t)p->study_count;
 }
 

@@ -34,6 +34,9 @@ namespace ElsaFen.LANDENEX.Tests.Import
                 "BP 2024-03-01 08:15|142|91|72|108|0||1|",
                 "BP 2024-03-01 09:15|150|95|75|113|0|*|1|moved",
                 "BP 2024-03-01 23:15|118|72|60|87|0||0|",
+                "STUDY 2024-05-01 08:00|2024-05-02 08:00|0",
+                "MONITOR 3|V2.1|23:30|07:00|280|1|1",
+                "BP 2024-05-01 08:15|130|85|70|100|0||1|",
             });
 
             // No SQL Server here: take the plain AES database encrypter instead of asking the server.
@@ -49,7 +52,8 @@ namespace ElsaFen.LANDENEX.Tests.Import
             var patient = reader.ImportedPatient;
             Assert.Equal(new[] { "P-3001", "Eva", "Maria", "Müller", "Hauptstr. 1", "Female", "168", "Dr. Kern" },
                 new[] { patient.ExternalPatientId, patient.PatientFirstName, patient.PatientMiddleName, patient.PatientLastName, patient.AddressLine1, patient.Gender, patient.Height, patient.Physician });
-            var study = Assert.Single(reader.ImportedPatientData.Studies);
+            Assert.Equal(2, reader.ImportedPatientData.Studies.Count);
+            var study = reader.ImportedPatientData.Studies[0];
             Assert.Equal("Hypertension", decrypt.Decrypt(study.TestReason));
             Assert.Equal("Roth", decrypt.Decrypt(study.ReferringPhysician.LastName));
             Assert.Equal(135, study.BrachialThreshold.AwakeSystolic);
@@ -59,6 +63,10 @@ namespace ElsaFen.LANDENEX.Tests.Import
             Assert.Equal(new[] { "false", "true", "false" }, study.BrachialBPData.Select(r => decrypt.Decrypt(r.IsTagged)));
             Assert.Equal(new DateTime(2024, 3, 1, 23, 15, 0),
                 BPDataConverter.GetDateTimeWithRespectToReference(long.Parse(decrypt.Decrypt(study.BrachialBPData[2].ReadingDate))));
+            // Each study keeps its own sleep period.
+            Assert.Equal(new[] { "22:00-06:30", "23:30-07:00" }, reader.ImportedPatientData.Studies.Select(s =>
+                BPDataConverter.GetDateTimeWithRespectToReference(long.Parse(decrypt.Decrypt(s.SleepTime))).ToString("HH:mm") + "-" +
+                BPDataConverter.GetDateTimeWithRespectToReference(long.Parse(decrypt.Decrypt(s.AwakeTime))).ToString("HH:mm")));
         }
     }
 }

@@ -13,7 +13,7 @@ namespace ElsaFen.LANDENEX.Import.Helper
         [DllImport("landenex_file_dll_proj.dll"
             , CharSet = CharSet.Unicode
             , CallingConvention = CallingConvention.StdCall)]
-        public static extern ushort LANDENEXFileGetStudyCount(ushort which, ref ushort curr_study);
+        public static extern ushort LANDENEXFileGetStudyCount(ushort which, ref ushort curr_study, char[] file_name);
 
 
         //LANDENEX_FILE_API UINT16 LANDENEXFileGetPatientName( UINT16 which, char *name, char *id);

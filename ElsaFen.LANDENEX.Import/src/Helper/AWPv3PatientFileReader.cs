@@ -50,7 +50,7 @@ namespace ElsaFen.LANDENEX.Import.Helper
                 return;
             }
 
-            var returnValue = AWPv3DllWrapper.LANDENEXFileGetStudyCount(WhichParameter, ref patientId);
+            var returnValue = AWPv3DllWrapper.LANDENEXFileGetStudyCount(WhichParameter, ref patientId, new char[ExtraLargeSizeCharArray]);
 
             this.ReadPatientName();
             this.ReadPatientDemographics();
@@ -363,6 +363,9 @@ namespace ElsaFen.LANDENEX.Import.Helper
                 (int)t_o2_cfg.sleep_start_hour,
                 (int)t_o2_cfg.sleep_start_min,
                 0).GetTotalSecondsFromReference();
+
+            patientProgram.AwakeTime = this.encrypter.Encrypt(this.awakeTimeSeconds);
+            patientProgram.SleepTime = this.encrypter.Encrypt(this.asleepTimeSeconds);
         }
 
         private void ReadBPData(LANDENEXPatientProgram patientProgram, ushort studyIndex)
@@ -486,9 +489,6 @@ namespace ElsaFen.LANDENEX.Import.Helper
                 patientProgram.BirthDate = this.ImportedPatient.BirthDate;
                 patientProgram.Weight = this.ImportedPatient.Weight;
                 patientProgram.Height = this.ImportedPatient.Height;
-
-                patientProgram.AwakeTime = this.encrypter.Encrypt(this.awakeTimeSeconds);
-                patientProgram.SleepTime = this.encrypter.Encrypt(this.asleepTimeSeconds);
 
                 patientProgram.InsuranceID = this.ImportedPatient.InsuranceId;
                 patientProgram.AssuranceId = this.ImportedPatient.AssuranceId;
