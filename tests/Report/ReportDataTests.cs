@@ -42,11 +42,11 @@ namespace ElsaFen.LANDENEX.Tests.Report
             helper.CentralBPDataReadings = new List<BPRecord>();
             helper.BrachialBPDataReadings = new List<BPRecord>
             {
-                Record(9, 121, 63), Record(10, 125, 70), Record(11, 131, 78), Record(12, 140, 81),
+                Record(9, 75, 63), Record(10, 125, 70), Record(11, 131, 78), Record(12, 140, 81),
                 Record(13, 200, 120, tagged: true), Record(14, 0, 0)
             };
 
-            // The axis of all histograms starts at the lowest value of any of them: PRP (sys x HR / 1000 = 8).
+            // The axis of all histograms starts at the lowest value of any of them: PRP (sys x HR / 1000 = 5), which the first bin holds.
             var bins = new LandenexFrequencyHistogram().GetFrequencyHistogramPoints(statistic, BPType.Brachial, StatisticType.Overall);
 
             Assert.Equal("5-10", bins.First().BinRange);

@@ -213,7 +213,7 @@ namespace ElsaFen.LANDENEX.Report.Model
                 foreach (var b in histogramBins)
                 {
                     b.TotalReadings = histogramPoints.Count;
-                    if (b.Start == 0)
+                    if (b.Start == histogramBins[0].Start)
                     {
                         if (item >= b.Start && item <= b.End)
                             b.Count = b.Count + 1;
