@@ -405,7 +405,7 @@ namespace ElsaFen.LANDENEX.UserManagement.ViewModel
                 this.SetProperty(ref m_SelectedLANDENEXUser, value, () => this.SelectedLANDENEXUser);
                 if (m_SelectedLANDENEXUser != null)
                 {
-                    this.IsSelectedUserSameAsLoggedOnUser = AuthEngine.Instance.LANDENEXLoggedInUser.UserName.Equals(this.SelectedLANDENEXUser.UserName, StringComparison.OrdinalIgnoreCase) ? true : false;
+                    this.IsSelectedUserSameAsLoggedOnUser = string.Equals(AuthEngine.Instance.LANDENEXLoggedInUser?.UserName, this.SelectedLANDENEXUser.UserName, StringComparison.OrdinalIgnoreCase) ? true : false;
                 }
             }
         }
