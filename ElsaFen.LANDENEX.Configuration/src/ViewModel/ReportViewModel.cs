@@ -136,7 +136,7 @@ namespace ElsaFen.LANDENEX.Configuration.ViewModel
                         break;
                     case ConfigSection.ReportDetails:
                         if (m_reportDetailsViewModel == null)
-                            m_reportDetailsViewModel = new ReportDetailViewModel(this.ReportContainer.ReportDetailContainer);
+                            m_reportDetailsViewModel = new ReportDetailViewModel(this.ReportContainer != null ? this.ReportContainer.ReportDetailContainer : new ReportDetailContainer());
                         this.Content = m_reportDetailsViewModel;
                         break;
                     default:
