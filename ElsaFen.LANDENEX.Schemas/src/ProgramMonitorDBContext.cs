@@ -147,7 +147,14 @@ namespace ElsaFen.LANDENEX.Schemas
             {
                 if (transaction != null)
                 {
-                    transaction.Rollback();
+                    try
+                    {
+                        transaction.Rollback();
+                    }
+                    catch (Exception)
+                    {
+                        // The transaction already ended when the connection was closed.
+                    }
                 }
                 throw new LANDENEXDbContextException(exception);
             }
@@ -330,7 +337,14 @@ namespace ElsaFen.LANDENEX.Schemas
             {
                 if (transaction != null)
                 {
-                    transaction.Rollback();
+                    try
+                    {
+                        transaction.Rollback();
+                    }
+                    catch (Exception)
+                    {
+                        // The transaction already ended when the connection was closed.
+                    }
                 }
                 throw new LANDENEXDbContextException(exception);
             }
