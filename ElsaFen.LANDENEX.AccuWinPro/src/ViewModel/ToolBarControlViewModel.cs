@@ -38,6 +38,7 @@ using ElsaFen.LANDENEX.Export.ViewModel;
 using ElsaFen.LANDENEX.Export.ViewContract;
 using ElsaFen.LANDENEX.Email.View;
 using ElsaFen.LANDENEX.Email.ViewModel;
+using ElsaFen.LANDENEX.ErrorDialog;
 using EmailViewModel = ElsaFen.LANDENEX.Email.ViewModel.EmailViewModel;
 using ElsaFen.LANDENEX.Import.View;
 using ElsaFen.LANDENEX.Import.ViewModel;
@@ -1066,9 +1067,10 @@ namespace ElsaFen.LANDENEX.AccuWinPro.ViewModel
                         ABPStudyDataHelper.Instance.LANDENEXPatientProgram.StudyNumber);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 _windowLauncherFacade.CloseChildWindow();
+                ErrorDialogEngine.Instance.ShowErrorDialog(ex);
                 return false;
             }
 
