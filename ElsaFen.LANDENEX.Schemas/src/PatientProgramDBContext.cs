@@ -416,14 +416,7 @@ namespace ElsaFen.LANDENEX.Schemas
                 // error wrapped in LANDENEXDbContextException.
                 if (pdbTransaction != null)
                 {
-                    try
-                    {
-                        pdbTransaction.Rollback();
-                    }
-                    catch (Exception)
-                    {
-                        // The transaction already ended when the connection was closed.
-                    }
+                    pdbTransaction.RollbackUnlessEnded();
                 }
                 throw new LANDENEXDbContextException(eX);
             }
@@ -769,14 +762,7 @@ namespace ElsaFen.LANDENEX.Schemas
             {
                 if (pdbTransaction != null)
                 {
-                    try
-                    {
-                        pdbTransaction.Rollback();
-                    }
-                    catch (Exception)
-                    {
-                        // The transaction already ended, by commit or when the connection was closed.
-                    }
+                    pdbTransaction.RollbackUnlessEnded();
                 }
                 throw new LANDENEXDbContextException(eX);
             }

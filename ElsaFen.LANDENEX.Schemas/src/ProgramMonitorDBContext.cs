@@ -11,6 +11,7 @@ using ElsaFen.LANDENEX.Encrypter.Factory;
 using ElsaFen.LANDENEX.Helper;
 using ElsaFen.LANDENEX.Model.DBContextOperationContracts;
 using ElsaFen.LANDENEX.Domain.Extensions;
+using ElsaFen.LANDENEX.Schemas.Extensions;
 
 namespace ElsaFen.LANDENEX.Schemas
 {
@@ -147,14 +148,7 @@ namespace ElsaFen.LANDENEX.Schemas
             {
                 if (transaction != null)
                 {
-                    try
-                    {
-                        transaction.Rollback();
-                    }
-                    catch (Exception)
-                    {
-                        // The transaction already ended when the connection was closed.
-                    }
+                    transaction.RollbackUnlessEnded();
                 }
                 throw new LANDENEXDbContextException(exception);
             }
@@ -337,14 +331,7 @@ namespace ElsaFen.LANDENEX.Schemas
             {
                 if (transaction != null)
                 {
-                    try
-                    {
-                        transaction.Rollback();
-                    }
-                    catch (Exception)
-                    {
-                        // The transaction already ended when the connection was closed.
-                    }
+                    transaction.RollbackUnlessEnded();
                 }
                 throw new LANDENEXDbContextException(exception);
             }
