@@ -27,8 +27,6 @@ namespace ElsaFen.LANDENEX.Import.Helper
         private const int ExtraLargeSizeCharArray = 255;
         private const int CommentsSizeCharArray = 2048;
 
-        private long awakeTimeSeconds;
-        private long asleepTimeSeconds;
         private BPThreshold threshold;
         private readonly IValueEncrypter encrypter;
         
@@ -348,7 +346,7 @@ namespace ElsaFen.LANDENEX.Import.Helper
             patientProgram.MonitorConfigurationSettings.BluetoothEnabledStatus =
                 this.encrypter.Encrypt(patientProgram.MonitorConfigurationSettings.BluetoothEnabledStatus);
             
-            this.awakeTimeSeconds = new DateTime(
+            var awakeTimeSeconds = new DateTime(
                 DateTime.UtcNow.Year,
                 DateTime.UtcNow.Month,
                 DateTime.UtcNow.Day,
@@ -356,7 +354,7 @@ namespace ElsaFen.LANDENEX.Import.Helper
                 (int)t_o2_cfg.sleep_end_min,
                 0).GetTotalSecondsFromReference();
 
-            this.asleepTimeSeconds = new DateTime(
+            var asleepTimeSeconds = new DateTime(
                 DateTime.UtcNow.Year,
                 DateTime.UtcNow.Month,
                 DateTime.UtcNow.Day,
@@ -364,8 +362,8 @@ namespace ElsaFen.LANDENEX.Import.Helper
                 (int)t_o2_cfg.sleep_start_min,
                 0).GetTotalSecondsFromReference();
 
-            patientProgram.AwakeTime = this.encrypter.Encrypt(this.awakeTimeSeconds);
-            patientProgram.SleepTime = this.encrypter.Encrypt(this.asleepTimeSeconds);
+            patientProgram.AwakeTime = this.encrypter.Encrypt(awakeTimeSeconds);
+            patientProgram.SleepTime = this.encrypter.Encrypt(asleepTimeSeconds);
         }
 
         private void ReadBPData(LANDENEXPatientProgram patientProgram, ushort studyIndex)
