@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Globalization;
 using System.Threading;
 using ElsaFen.LANDENEX.DataComponents;
 using ElsaFen.LANDENEX.Model;

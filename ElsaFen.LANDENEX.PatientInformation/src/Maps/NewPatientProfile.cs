@@ -33,9 +33,11 @@ namespace ElsaFen.LANDENEX.PatientInformation.Maps
 
         private static DateTime? GetBirthdate(string birthDate)
         {
-            if (!string.IsNullOrWhiteSpace(birthDate) && HelperFunctions.StringToDate(birthDate) != DateTime.MinValue)
+            if (!string.IsNullOrWhiteSpace(birthDate))
             {
-                return HelperFunctions.StringToDate(birthDate);
+                // A patient saved without a birth date holds DateTime.MinValue.
+                var date = HelperFunctions.StringToDate(birthDate);
+                return date == DateTime.MinValue ? (DateTime?)null : date;
             }
             return null;
         }
